@@ -1,0 +1,7 @@
+namespace SelreLio.PrintDriver
+{
+    public partial class PrintDriverPostBio
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,33 @@
+namespace SelreLio.User.Messages
+{
+    public partial class uImageViewerP
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::Telerik.Web.UI.RadScriptManager RadScriptManager1;
+        protected global::Telerik.Web.UI.RadStyleSheetManager RadStyleSheetManager1;
+        protected global::Telerik.Web.UI.RadScriptBlock scriptBlock;
+        protected global::System.Web.UI.WebControls.CheckBox chkThumbAll;
+        protected global::System.Web.UI.WebControls.Label lblPages;
+        protected global::Telerik.Web.UI.RadComboBox cboSelectFrame;
+        protected global::System.Web.UI.WebControls.Label lblZoom;
+        protected global::System.Web.UI.WebControls.ImageButton btnZoomOut;
+        protected global::System.Web.UI.WebControls.ImageButton btnZoomIn;
+        protected global::System.Web.UI.WebControls.Label lblRotate;
+        protected global::System.Web.UI.WebControls.ImageButton btnRotateCounter;
+        protected global::System.Web.UI.WebControls.ImageButton btnRotateClockwise;
+        protected global::System.Web.UI.WebControls.LinkButton btnRotate0;
+        protected global::System.Web.UI.WebControls.LinkButton btnRotate90;
+        protected global::System.Web.UI.WebControls.LinkButton btnRotate180;
+        protected global::System.Web.UI.WebControls.LinkButton btnRotate270;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden currentRotate;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hiddenPath;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden hiddenZoom;
+        protected global::System.Web.UI.WebControls.Image imgView;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl thumbNailList;
+        protected global::System.Web.UI.WebControls.Repeater ThumbnailRepeater;
+        protected global::System.Web.UI.WebControls.HiddenField hfDeselectedPages;
+        protected global::Telerik.Web.UI.RadAjaxManager RadAjaxManager;
+        protected global::Telerik.Web.UI.RadAjaxLoadingPanel RadAjaxLoadingPanel;
+    }
+}

@@ -1,0 +1,25 @@
+namespace report_webApp_Ajax
+{
+    public partial class _Default
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::Telerik.Web.UI.RadStyleSheetManager StyleSheetManager;
+
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
+
+        protected global::Telerik.Web.UI.RadScriptBlock scriptblock;
+
+        protected global::Telerik.Web.UI.RadDateTimePicker RadDateTimePicker1;
+
+        protected global::Telerik.Web.UI.RadDateTimePicker RadDateTimePicker2;
+
+        protected global::Telerik.Web.UI.RadComboBox RadComboBox1;
+
+        protected global::System.Web.UI.WebControls.Button Button1;
+
+        protected global::System.Web.UI.WebControls.Panel pnlData;
+
+        protected global::Telerik.ReportViewer.WebForms.ReportViewer ReportViewer1;
+    }
+}
