@@ -183,7 +183,7 @@ namespace WelsaRix.FaxServer
 							output.SetField(TiffTag.IMAGELENGTH, height);
 							output.SetField(TiffTag.COMPRESSION, comp);
 							output.SetField(TiffTag.ROWSPERSTRIP, height);
-							output.SetField(TiffTag.SUBFILETYPE, (numDirs > 1 ? FileType.PAGE : FileType.NONE));
+							output.SetField(TiffTag.SUBFILETYPE, (numDirs > 1 ? FileType.PAGE : (FileType)0));
 							output.SetField(TiffTag.XRESOLUTION, xres);
 							output.SetField(TiffTag.YRESOLUTION, yres);
 							output.SetField(TiffTag.FILLORDER, FillOrder.MSB2LSB);
@@ -192,6 +192,8 @@ namespace WelsaRix.FaxServer
 							output.SetField(TiffTag.PAGENUMBER, num, numDirs);
 							output.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
 							output.SetField(TiffTag.PHOTOMETRIC, Photometric.MINISWHITE);
+							output.SetField(TiffTag.BITSPERSAMPLE, 1);
+							output.SetField(TiffTag.SAMPLESPERPIXEL, 1);
 							output.SetField(TiffTag.SOFTWARE, Software);
 							output.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
 
@@ -246,8 +248,8 @@ namespace WelsaRix.FaxServer
 		}
 		
 		/// <summary>
-		/// Thresholds a bitmap to 1 bit per pixel. A pixel whose bytes at offsets 1 to 3 sum above
-		/// 500 (765 at most) sets its bit. The caller owns the result, and the original is not
+		/// Thresholds a bitmap to 1 bit per pixel. A pixel whose blue, green and red bytes (offsets 0
+		/// to 2) sum above 500 (765 at most) sets its bit. The caller owns the result, and the original is not
 		/// disposed.
 		/// </summary>
 		public static Bitmap ConvertToBitonal(Bitmap original)
@@ -284,7 +286,7 @@ namespace WelsaRix.FaxServer
 				// Iterate pixels
 				for (var column = 0; column < width; column++)
 				{
-					if (sourceBuffer[sidx + 1] + sourceBuffer[sidx + 2] + sourceBuffer[sidx + 3] > threshold)
+					if (sourceBuffer[sidx] + sourceBuffer[sidx + 1] + sourceBuffer[sidx + 2] > threshold)
 						pixel += (byte)bit8;
 					
 					// Shift background bit
@@ -433,7 +435,7 @@ namespace WelsaRix.FaxServer
 		/// Compressed input is decoded on read and encoded again on write. Uncompressed input is
 		/// copied raw.
 		/// </summary>
-		static void CopyStrips(Tiff input, Tiff output)
+		internal static void CopyStrips(Tiff input, Tiff output)
 		{
 			bool isEncoded = false;
 			FieldValue[] res = input.GetField(TiffTag.COMPRESSION);

@@ -1,11 +1,6 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
-using UltimateSaml.SAML2.Schema.Core;
-using UltimateSaml.SAML2.Schema.Protocol;
-using UltimateSaml.SAML2.Schema.Metadata;
-using UltimateSaml.SAML2.Util;
 using System.Web.UI;
-using UltimateSaml.SAML2.Crypto;
 
 namespace SelreLio
 {

@@ -37,11 +37,11 @@ internal class FormPost
             var value = this.parameters[key];
             // Names and values are attribute-encoded because they go inside quoted attribute
             // values.
-            parameters.AppendFormat("<input type=\"hidden\" name=\"{0}\" value=\"{1}\"/>", SamlUtil.HtmlAttributeEncode(key), SamlUtil.HtmlAttributeEncode(value));
+            parameters.AppendFormat("<input type=\"hidden\" name=\"{0}\" value=\"{1}\"/>", HttpUtility.HtmlAttributeEncode(key), HttpUtility.HtmlAttributeEncode(value));
         }
 
         var form = new StringBuilder();
-        form.AppendFormat(formHtmlTemplate, SamlUtil.HtmlAttributeEncode(url), parameters);
+        form.AppendFormat(formHtmlTemplate, HttpUtility.HtmlAttributeEncode(url), parameters);
         return form.ToString();
     }
 
@@ -51,7 +51,7 @@ internal class FormPost
 
         if (XTrace.HasListeners())
         {
-            SamlUtil.Trace("SAML form to POST: " + html);
+            Quatezo.Saml.Utility.Trace("SAML form to POST: " + html);
         }
 
         // The writer is flushed but not disposed, so the caller's stream stays open.

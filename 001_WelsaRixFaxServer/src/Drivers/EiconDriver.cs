@@ -18,7 +18,7 @@ namespace WelsaRix.FaxServer.Drivers
         ReceiveCallback _receiveCb;
         ValidateCallback _validateCb;
 
-        private static readonly ILog _log = LogManager.GetLogger(typeof(BrooktroutDriver));
+        private static readonly ILog _log = LogManager.GetLogger(typeof(EiconDriver));
 
         /// <summary>
         /// The callbacks are registered at construction, so the driver can raise events as soon as

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.IO;
 using System.Drawing.Imaging;
 using log4net;
+using BitMiracle.LibTiff.Classic;
 
 namespace WelsaRix.FaxServer.Imaging
 {
@@ -168,14 +169,11 @@ namespace WelsaRix.FaxServer.Imaging
 				tmpbmp = newbmp;
 			}
 
-			// save the image as tiff
-			EncoderParameters ep=new EncoderParameters(2);
-			// multi-frame + save flag
-			ep.Param[0]=new EncoderParameter(Encoder.SaveFlag,(long)EncoderValue.MultiFrame);
-			// use CCITT Group 4 compression
-			ep.Param[1]=new EncoderParameter(Encoder.Compression,(long)EncoderValue.CompressionCCITT4);
+			// save the image as tiff; Mono's GDI+ cannot encode 1-bit or multi-page TIFF, so LibTiff
+			// writes the group 4 pages
+			Tiff output = Tiff.Open (outputFile, "w");
 			// The file is opened a second time so later pages can be selected here while the first
-			// converted page serves as the multi-frame writer.
+			// converted page is written from tmpbmp.
 			Bitmap inputImage = (Bitmap)Bitmap.FromFile (imageFile);
 			int pageCount;
 			try {
@@ -188,17 +186,14 @@ namespace WelsaRix.FaxServer.Imaging
 			// run through all the pages
 			for (int i=0; i<pageCount; i++){
 				if (i == 0) {
-					// The first save opens the output as multi-frame; each later page is appended
-					// with SaveAdd and all are closed by the flush below.
-					tmpbmp.Save (outputFile, imageCodec, ep );
+					// The first page is the converted bitmap; each later page is converted and
+					// appended, and the file is closed below.
+					WriteFaxPage (output, tmpbmp);
 				} else {
 					inputImage.SelectActiveFrame(FrameDimension.Page, i);
 					Bitmap newInputImage = ImageConverter.ConvertImage (inputImage, dpi);
 					if (newInputImage != null) {
-						ep = new EncoderParameters (2);
-						ep.Param[0] = new EncoderParameter (Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage);
-						ep.Param[1] = new EncoderParameter (Encoder.Compression, (long)EncoderValue.CompressionCCITT4);
-						tmpbmp.SaveAdd (newInputImage, ep);
+						WriteFaxPage (output, newInputImage);
 						if (newInputImage != inputImage) {
 							newInputImage.Dispose ();
 						}
@@ -209,15 +204,39 @@ namespace WelsaRix.FaxServer.Imaging
 			// free
 			inputImage.Dispose ();
 
-			// flush any pending frames
-			ep = new EncoderParameters (1);
-			ep.Param [0] = new EncoderParameter (Encoder.SaveFlag, (long)EncoderValue.Flush);
-			tmpbmp.SaveAdd (ep);
+			// close the output
+			output.Close ();
 			tmpbmp.Dispose();
 
 			// Counts every page visited, including pages whose conversion returned null and were
 			// skipped.
 			return imageCount;
+		}
+
+		/// <summary>
+		/// Appends a 1-bit bitmap (palette index 1 white) to the TIFF as one group 4 page.
+		/// </summary>
+		static void WriteFaxPage (Tiff output, Bitmap page) {
+			output.SetField (TiffTag.IMAGEWIDTH, page.Width);
+			output.SetField (TiffTag.IMAGELENGTH, page.Height);
+			output.SetField (TiffTag.BITSPERSAMPLE, 1);
+			output.SetField (TiffTag.SAMPLESPERPIXEL, 1);
+			output.SetField (TiffTag.COMPRESSION, Compression.CCITTFAX4);
+			output.SetField (TiffTag.PHOTOMETRIC, Photometric.MINISWHITE);
+			output.SetField (TiffTag.ROWSPERSTRIP, page.Height);
+			output.SetField (TiffTag.XRESOLUTION, page.HorizontalResolution);
+			output.SetField (TiffTag.YRESOLUTION, page.VerticalResolution);
+			output.SetField (TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
+			BitmapData data = page.LockBits (new Rectangle (0, 0, page.Width, page.Height), ImageLockMode.ReadOnly, PixelFormat.Format1bppIndexed);
+			byte[] row = new byte [data.Stride];
+			for (int y = 0; y < page.Height; y++) {
+				Marshal.Copy ((IntPtr) (data.Scan0.ToInt64 () + (long) y * data.Stride), row, 0, row.Length);
+				for (int x = 0; x < row.Length; x++)
+					row [x] = (byte) ~row [x];
+				output.WriteScanline (row, y);
+			}
+			page.UnlockBits (data);
+			output.WriteDirectory ();
 		}
 
 		private bool IsPrintStream (string printFile) {
@@ -344,45 +363,31 @@ namespace WelsaRix.FaxServer.Imaging
 					return;
 				}
 
-				ImageCodecInfo imageCodec = GetEncoderInfo ("image/tiff");
-				// The first input is opened twice: outputImage writes the output, and the loop
-				// reopens it as input to read its pages.
-				Bitmap outputImage = (Bitmap) Bitmap.FromFile(imageFiles[0]);
-
-				EncoderParameters encoderParameters=new EncoderParameters(2);
-				// multi-frame + save flag
-				encoderParameters.Param[0]=new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.MultiFrame);
-				EncoderParameter epParam;
-				epParam = new EncoderParameter (Encoder.Compression, (long)encoderValue);
-				encoderParameters.Param[1]=(EncoderParameter)epParam;
-
-				int imageCount = 0;
-				for (int fileCount = 0; fileCount < imageFiles.Length; fileCount++) {
-					Bitmap inputImage = (Bitmap) Bitmap.FromFile (imageFiles[fileCount]);
-					for (int i=0; i<inputImage.GetFrameCount(FrameDimension.Page); i++) {
-						inputImage.SelectActiveFrame(FrameDimension.Page,i);
-						if (imageCount == 0){
-							// The first page writes outputImage's own active frame; later pages
-							// are appended from inputImage.
-							outputImage.Save(outputFile, imageCodec, encoderParameters);
-						} else {
-							epParam = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage);
-							encoderParameters = new EncoderParameters(2);
-							encoderParameters.Param[0]=(EncoderParameter)epParam;
-							encoderParameters.Param[1]=(EncoderParameter)new EncoderParameter(Encoder.Compression, (long)encoderValue);
-							outputImage.SaveAdd(inputImage, encoderParameters);
+				// Mono's GDI+ cannot encode multi-page TIFF: the pages are joined with LibTiff, then
+				// re-encoded by the LibTiff ImageConverter.
+				string joined = outputFile + ".join";
+				using (Tiff output = Tiff.Open (joined, "w")) {
+					for (int fileCount = 0; fileCount < imageFiles.Length; fileCount++) {
+						using (Tiff input = Tiff.Open (imageFiles[fileCount], "r")) {
+							if (input == null)
+								throw new ArgumentException ("not a TIFF image: " + imageFiles[fileCount]);
+							for (short i=0; i<input.NumberOfDirectories (); i++) {
+								input.SetDirectory (i);
+								WelsaRix.FaxServer.ImageConverter.CopyTags (input, output);
+								WelsaRix.FaxServer.ImageConverter.CopyStrips (input, output);
+								output.WriteDirectory ();
+							}
 						}
-						imageCount++;
 					}
-					inputImage.Dispose();
 				}
-
-				encoderParameters = new EncoderParameters(1);
-				epParam = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.Flush);
-				encoderParameters.Param[0]=(EncoderParameter)epParam;
-				// Flushing closes the multi-frame file; without it the output is left incomplete.
-				outputImage.SaveAdd(encoderParameters);
-				outputImage.Dispose();
+				Compression comp = encoderValue == EncoderValue.CompressionCCITT3 ? Compression.CCITTFAX3 :
+					encoderValue == EncoderValue.CompressionCCITT4 ? Compression.CCITTFAX4 :
+					encoderValue == EncoderValue.CompressionRle ? Compression.CCITTRLE :
+					encoderValue == EncoderValue.CompressionLZW ? Compression.LZW : Compression.NONE;
+				int pages = WelsaRix.FaxServer.ImageConverter.ConvertImage (joined, outputFile, comp, false);
+				File.Delete (joined);
+				if (pages == 0)
+					throw new InvalidOperationException ("the images could not be joined");
 			} catch (Exception) {
 				throw;
 			}

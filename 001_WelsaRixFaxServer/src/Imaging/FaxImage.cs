@@ -122,7 +122,7 @@ namespace WelsaRix.FaxServer.Imaging
 
 				// Fits the image to the margin box on one side and scales the other side to keep
 				// proportions.
-				if (w / rect.Width > h / rect.Height)
+				if ((float)w / rect.Width > (float)h / rect.Height)
 				{
 					w = rect.Width;
 					h = (image.Height * rect.Width) / image.Width;
@@ -253,7 +253,7 @@ namespace WelsaRix.FaxServer.Imaging
 			WritePrinterString(hPrinter, pt);
 
 			int widthBytes = bmpData1.Stride;
-			for (int curHeight = 0; curHeight < h - 1; curHeight++)
+			for (int curHeight = 0; curHeight < h; curHeight++)
 			{
 				if (this.optimize)
 				{
@@ -276,7 +276,7 @@ namespace WelsaRix.FaxServer.Imaging
 				}
 				// Rows advance by stride, not by width, so the padding bytes are part of each row
 				// sent.
-				data1 = (IntPtr) (data1.ToInt32() + widthBytes);
+				data1 = (IntPtr) (data1.ToInt64() + widthBytes);
 			}
 
 			// Ends raster graphics, then a form feed ejects the page.
@@ -313,7 +313,7 @@ namespace WelsaRix.FaxServer.Imaging
 		/// </summary>
 		public int Print(string imageFile, string printerName, PaperKind paperKind, Margins pageMargins)
 		{
-			if (printerName[0] == '\\' && printerName[1] == '\\')
+			if (printerName != null && printerName.Length > 1 && printerName[0] == '\\' && printerName[1] == '\\')
 			{
 				// print to network printer
 				return PrintToNetwork(imageFile, printerName, paperKind, pageMargins);
@@ -512,7 +512,7 @@ namespace WelsaRix.FaxServer.Imaging
 								resultXml.DocumentElement.AppendChild(node);
 							}
 
-							count = results.Length;
+							count += results.Length;
 						}
 					}
 				}

@@ -115,9 +115,9 @@ namespace WelsaRix.FaxServer.Imaging
 					gr.DrawImage (bitmap, destRect, srcRect, GraphicsUnit.Pixel);
 					gr.Dispose ();
 
-					// The 24-bit scaled image is reduced to 1 bit per pixel by copying it through
-					// GDI into a two-colour DIB.
-					Bitmap monoImage = ConvertPixelFormat (image, 1);
+					// The 24-bit scaled image is reduced to 1 bit per pixel by the managed threshold
+					// (Win32 GDI, which ConvertPixelFormat needs, is not there under Mono).
+					Bitmap monoImage = WelsaRix.FaxServer.ImageConverter.ConvertToBitonal (image);
 					monoImage.SetResolution (image.HorizontalResolution, image.VerticalResolution);
 					return monoImage;
 				}

@@ -56,6 +56,7 @@ namespace Quatezo.Saml
 
         private static readonly RandomNumberGenerator Random = RandomNumberGenerator.Create();
         private readonly RSAPKCS1SignatureFormatter m_Formatter;
+        private readonly string m_Algorithm;
 
         #endregion fields
 
@@ -72,12 +73,13 @@ namespace Quatezo.Saml
         {
             m_Formatter = new RSAPKCS1SignatureFormatter(new RSACryptoServiceProvider());
             m_Formatter.SetHashAlgorithm(algorithm);
+            m_Algorithm = algorithm;
         }
 
         /// <summary>
         /// Initializes the SecureIdentifierGenerator class.
         /// </summary>
-        public SecureIdentifierGenerator() : this("SHA1PRNG")
+        public SecureIdentifierGenerator() : this("SHA1")
         {
         }
 
@@ -110,7 +112,7 @@ namespace Quatezo.Saml
         {
             var rawId = new byte[size];
             Random.GetBytes(rawId);
-            rawId = m_Formatter.CreateSignature(rawId);
+            rawId = m_Formatter.CreateSignature(HashAlgorithm.Create(m_Algorithm).ComputeHash(rawId));
             return "_" + Hex.ToString(rawId);
         }
 

@@ -529,7 +529,20 @@ namespace Quatezo.Saml
                 throw new SamlException(SamlExceptionStatus.XmlIsNotAnEntityDescriptor);
             }
 
-            KeyDescriptor signingKeyDescriptor = idpSsoDescriptor.KeyDescriptors[0];
+            // The signing key is the first key whose use is "signing" or not given.
+            KeyDescriptor signingKeyDescriptor = null;
+            foreach (KeyDescriptor keyDescriptor in idpSsoDescriptor.KeyDescriptors)
+            {
+                if (signingKeyDescriptor == null && (string.IsNullOrEmpty(keyDescriptor.Use) || keyDescriptor.Use == "signing"))
+                {
+                    signingKeyDescriptor = keyDescriptor;
+                }
+            }
+            if (signingKeyDescriptor == null)
+            {
+                throw new SamlException(SamlExceptionStatus.XmlIsNotAnEntityDescriptor);
+            }
+
             KeyInfo keyInfo = signingKeyDescriptor.KeyInfoObject;
             if (keyInfo == null)
             {
@@ -679,6 +692,16 @@ namespace Quatezo.Saml
                 {
                     throw new SamlException(SamlExceptionStatus.TheXmlDoesNotContainAnSignature);
                 }
+
+                // A signed element inside a larger document (an assertion in a Response, a message
+                // in a SOAP body) is checked on a copy of that element alone: the enveloped
+                // signature transform only finds the signature there.
+                XmlElement signedElement = this.signature.ParentNode as XmlElement;
+                if (signedElement != null && signedElement != signedElement.OwnerDocument.DocumentElement)
+                {
+                    return ValidateAlone(keyInfo, signedElement);
+                }
+
                 signedXml.LoadXml(this.signature);
 
                 if (keyInfo != null)
@@ -688,12 +711,65 @@ namespace Quatezo.Saml
 
                 ConfigureValidationKey(signedXml);
 
-                return signedXml.CheckSignature();
+                return signedXml.CheckSignature() && ReferencesSignedElement(signedXml, signedElement);
             }
             catch (Exception ex)
             {
                 throw new SamlException(ex, SamlExceptionStatus.FailedToVerifyTheXmlSignature);
             }
+        }
+
+        /// <summary>
+        ///     Validates the signature on a new document that holds only the signed element.
+        /// </summary>
+        private bool ValidateAlone(KeyInfo keyInfo, XmlElement signedElement)
+        {
+            XmlDocument document = new XmlDocument();
+            document.PreserveWhitespace = true;
+            document.XmlResolver = null;
+            document.LoadXml(signedElement.OuterXml);
+            int index = 0;
+            for (XmlNode node = signedElement.FirstChild; node != this.signature; node = node.NextSibling)
+            {
+                index++;
+            }
+
+            XmlDocument savedDocument = this.ownerDocument;
+            XmlElement savedSignature = this.signature;
+            try
+            {
+                this.ownerDocument = document;
+                this.signature = (XmlElement) document.DocumentElement.ChildNodes[index];
+                return Validate(keyInfo, CreateSignedXml());
+            }
+            finally
+            {
+                this.ownerDocument = savedDocument;
+                this.signature = savedSignature;
+            }
+        }
+
+        /// <summary>
+        ///     Checks that the signature has one reference and that it resolves to the element that
+        ///     holds the signature, so that content signed elsewhere in the document is not taken
+        ///     for this object's content.
+        /// </summary>
+        private static bool ReferencesSignedElement(SignedXml signedXml, XmlElement signedElement)
+        {
+            if (signedElement == null)
+            {
+                // A signature made by Sign on this object is not part of a document yet.
+                return true;
+            }
+
+            if (signedXml.SignedInfo.References.Count != 1)
+            {
+                return false;
+            }
+
+            string uri = ((Reference) signedXml.SignedInfo.References[0]).Uri;
+            return uri != null && uri.StartsWith("#")
+                && signedXml.GetIdElement(signedElement.OwnerDocument, uri.Substring(1)) == signedElement;
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace Quatezo.Saml
             // literal and change the query, so such ids are rejected before the query is built.
             if (id != null && id.IndexOf('\'') >= 0)
             {
-                Functions.FailInvalidXML("Signed request XML does not have an request ID of " + id);
+                Utility.Trace("Signed request XML does not have an request ID of " + id);
                 return null;
             }
 
@@ -50,7 +50,7 @@ namespace Quatezo.Saml
             // element.
             if (signedElement == null)
             {
-                Functions.FailInvalidXML("Signed request XML does not have an request ID of " + id);
+                Utility.Trace("Signed request XML does not have an request ID of " + id);
             }
 
             return signedElement;
@@ -87,7 +87,7 @@ namespace Quatezo.Saml
             // literal reason.
             if (id != null && id.IndexOf('\'') >= 0)
             {
-                Functions.FailInvalidXML("Signed response XML does not contain a response ID of " + id);
+                Utility.Trace("Signed response XML does not contain a response ID of " + id);
                 return null;
             }
 
@@ -101,7 +101,7 @@ namespace Quatezo.Saml
 
             if (signedElement == null)
             {
-                Functions.FailInvalidXML("Signed response XML does not contain a response ID of " + id);
+                Utility.Trace("Signed response XML does not contain a response ID of " + id);
             }
 
             return signedElement;

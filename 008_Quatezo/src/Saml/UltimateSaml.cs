@@ -452,6 +452,10 @@ namespace Quatezo.Saml
         public abstract XmlElement GetXml(
             XmlDocument xmlDocument);
 
+        protected SamlObject() : this(null)
+        {
+        }
+
         protected SamlObject(XmlElement element)
         {
             if (element != null)

@@ -119,7 +119,7 @@ namespace Quatezo.Saml
                     break;
 
                 default:
-                    throw new SamlException(SamlExceptionStatus.NoSymmetricFormatterAvailableForAlgorithm, fromAlgorithm.KeyAlgorithm);
+                    throw new SamlException(SamlExceptionStatus.UnsupportedDataEncryptionMethod, fromAlgorithm.KeyAlgorithm);
             }
 
             if (symmetricKey != null)
@@ -127,7 +127,7 @@ namespace Quatezo.Saml
                 int symmetricKeySize = symmetricKey.Length * 8;
                 if (symmetricKeySize != algorithm.KeySize)
                 {
-                    throw new SamlException(SamlExceptionStatus.SymmetricKeyDoesNotHaveTheCorrectKeySize, symmetricKeySize, fromAlgorithm.KeyAlgorithm);
+                    throw new SamlException(SamlExceptionStatus.KeySizeDoesNotMatchTheKeyAlgorithm, symmetricKeySize, fromAlgorithm.KeyAlgorithm);
                 }
 
                 algorithm.Key = symmetricKey;
@@ -193,7 +193,7 @@ namespace Quatezo.Saml
                             break;
 
                         default:
-                            throw new SamlException(SamlExceptionStatus.EncryptedKeyUsesAnUnsupportedEncryptionAlgorithm, keyInfoEncryptedKey.EncryptedKey.EncryptionMethod.KeyAlgorithm);
+                            throw new SamlException(SamlExceptionStatus.UnsupportedKeyEncryptionMethod, keyInfoEncryptedKey.EncryptedKey.EncryptionMethod.KeyAlgorithm);
                     }
                 }
                 else
@@ -400,7 +400,7 @@ namespace Quatezo.Saml
             }
             catch (Exception exception)
             {
-                throw new SamlException(SamlExceptionStatus.FailedToUnboundArtifact, exception);
+                throw new SamlException(exception, SamlExceptionStatus.FailedToConvertFromBase64String);
             }
 
             return returnValue;
@@ -453,7 +453,7 @@ namespace Quatezo.Saml
             }
             catch (Exception exception)
             {
-                throw new SamlException(SamlExceptionStatus.FailedToUnboundArtifact, exception);
+                throw new SamlException(exception, SamlExceptionStatus.FailedToConvertFromBase64String);
             }
         }
 
@@ -484,7 +484,7 @@ namespace Quatezo.Saml
                 return true;
             }
 
-            throw new SamlException(SamlExceptionStatus.IsPassivePropertyOnAuthnRequestHasAnInvalidValue, from);
+            throw new SamlException(SamlExceptionStatus.FailedToConvertToBoolean, from);
         }
 
         /// <summary>
@@ -514,7 +514,7 @@ namespace Quatezo.Saml
             }
             catch (Exception exception)
             {
-                throw new SamlException(SamlExceptionStatus.FailedToParseDateTime, exception);
+                throw new SamlException(exception, SamlExceptionStatus.FailedToConvertToDateTime);
             }
         }
 
@@ -537,7 +537,7 @@ namespace Quatezo.Saml
         public static string ToDateTimeString(DateTime dateTime)
         {
             var utcString = new StringBuilder();
-            utcString.Append(dateTime.ToString("s"));
+            utcString.Append((dateTime.Kind == DateTimeKind.Local ? dateTime.ToUniversalTime() : dateTime).ToString("s"));
             utcString.Append("Z");
             return utcString.ToString();
         }

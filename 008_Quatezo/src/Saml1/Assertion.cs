@@ -19,12 +19,12 @@ namespace Quatezo.Saml1
         /// <returns>The Signed XML.</returns>
         protected override SignedXml CreateSignedXml()
         {
-            if (this.xmlDocument == null)
+            if (this.ownerDocument == null)
             {
                 XmlElement xmlElement = this.GetXml();
-                this.xmlDocument = xmlElement.OwnerDocument;
+                this.ownerDocument = xmlElement.OwnerDocument;
             }
-            return new SignedSamlXml(this.xmlDocument);
+            return new SignedXmlWithIds(this.ownerDocument);
         }
 
         #region Member variables and constructors
@@ -80,7 +80,7 @@ namespace Quatezo.Saml1
         ///     When the supplied XML does not represent a valid Saml Assertion.
         /// </exception>
         public Assertion(string base64String)
-            : this(TypeConvertor.GetNodeXmlDocument(base64String))
+            : this(Utility.Base64Decode(base64String))
         {
         }
 
@@ -114,7 +114,7 @@ namespace Quatezo.Saml1
             this.assertionID = xmlElement.GetAttribute("AssertionID");
 
             this.issuer = xmlElement.GetAttribute("Issuer");
-            this.issueInstant = TypeConvertor.ToDateTime(xmlElement.GetAttribute("IssueInstant"));
+            this.issueInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("IssueInstant"));
             foreach (XmlNode node in xmlElement.ChildNodes)
             {
                 if (node is XmlElement)
@@ -205,7 +205,7 @@ namespace Quatezo.Saml1
                     xmlDocument.ImportNode(this.SignatureElement, true));
             }
 
-            assertionElement.SetAttribute("IssueInstant", TypeConvertor.FromDateTime(this.issueInstant));
+            assertionElement.SetAttribute("IssueInstant", Utility.ToDateTimeString(this.issueInstant));
             if (this.conditions != null)
             {
                 assertionElement.AppendChild(this.conditions.GetXml(xmlDocument));

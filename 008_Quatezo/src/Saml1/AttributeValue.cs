@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Quatezo.Saml;
-using Quatezo.Saml1.Protocol;
 
 namespace Quatezo.Saml1
 {

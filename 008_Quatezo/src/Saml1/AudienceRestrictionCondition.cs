@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Quatezo.Saml;
-using Quatezo.Saml1.Protocol;
 
 namespace Quatezo.Saml1
 {

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using Quatezo.Saml;
-using Quatezo.Saml1.Protocol;
 
 namespace Quatezo.Saml1
 {
@@ -52,7 +51,7 @@ namespace Quatezo.Saml1
 			// The instant is parsed only when present, so a missing attribute never reaches the
 			// ISO 8601 parser.
 			if (xmlElement.HasAttribute("AuthenticationInstant"))
-                _authenticationInstant = Util.Iso8601ToDateTime(xmlElement.GetAttribute("AuthenticationInstant"));
+                _authenticationInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("AuthenticationInstant"));
 
 			foreach (XmlNode xmlNode in xmlElement.ChildNodes)
 			{
@@ -103,7 +102,7 @@ namespace Quatezo.Saml1
 
 			xmlSttmnt.SetAttribute("AuthenticationMethod", _authenticationMethod);
 			// The instant is always written, including DateTime.MinValue when none was parsed.
-			xmlSttmnt.SetAttribute("AuthenticationInstant", Util.DateTimeToIso8601(_authenticationInstant));
+			xmlSttmnt.SetAttribute("AuthenticationInstant", Utility.ToDateTimeString(_authenticationInstant));
 
 			if (_subjectLocality != null)
 				xmlSttmnt.AppendChild(_subjectLocality.GetXml(xmlDocument));

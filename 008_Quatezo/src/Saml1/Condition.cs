@@ -1,5 +1,4 @@
 using Quatezo.Saml;
-using Quatezo.Saml1.Protocol;
 using System.Xml;
 
 namespace Quatezo.Saml1

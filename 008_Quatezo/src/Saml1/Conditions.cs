@@ -66,13 +66,13 @@ namespace Quatezo.Saml1
             // treated as a limit or written out.
             if (xmlElement.HasAttribute("NotBefore"))
             {
-                _notBefore = SamlDateTime.Parse(xmlElement.GetAttribute("NotBefore"));
+                _notBefore = Utility.FromDateTimeString(xmlElement.GetAttribute("NotBefore"));
                 _hasNotBefore = true;
             }
 
             if (xmlElement.HasAttribute("NotOnOrAfter"))
             {
-                _notOnOrAfter = SamlDateTime.Parse(xmlElement.GetAttribute("NotOnOrAfter"));
+                _notOnOrAfter = Utility.FromDateTimeString(xmlElement.GetAttribute("NotOnOrAfter"));
                 _hasNotOnOrAfter = true;
             }
 
@@ -182,12 +182,12 @@ namespace Quatezo.Saml1
 
             if (_hasNotBefore)
             {
-                xmlElement.SetAttribute("NotBefore", SamlDateTime.ToString(_notBefore));
+                xmlElement.SetAttribute("NotBefore", Utility.ToDateTimeString(_notBefore));
             }
 
             if (_hasNotOnOrAfter)
             {
-                xmlElement.SetAttribute("NotOnOrAfter", SamlDateTime.ToString(_notOnOrAfter));
+                xmlElement.SetAttribute("NotOnOrAfter", Utility.ToDateTimeString(_notOnOrAfter));
             }
 
             // Only the two known condition types are serialized; any other Condition added to the

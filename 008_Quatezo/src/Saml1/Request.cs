@@ -47,7 +47,7 @@ namespace Quatezo.Saml1 {
     /// Initializes a new instance of the <see cref="Request"/> class.
     /// </summary>
     /// <param name="base64String">A serialized Request in Base64.</param>
-    public Request(string base64String) : this(Utility.ConvertFromBase64String(base64String)) {}
+    public Request(string base64String) : this(Utility.Base64Decode(base64String)) {}
 
     /// <summary>
     /// Initializes a new instance of the <see cref="Request"/> class.
@@ -61,12 +61,12 @@ namespace Quatezo.Saml1 {
     /// Both the envelope name and the namespace of the chosen SOAP version must match, so a SOAP
     /// 1.1 envelope read as SOAP 1.2 fails with XmlIsNotASoapMessage.
     /// </summary>
-    private static XmlElement GetEnclosedSamlMessage(XmlElement envelopElement, SoapVersion soapVersion) {
-      if (!envelopElement.LocalName.Equals("Envelope") || !envelopElement.NamespaceURI.Equals(GetSoapNamespace(soapVersion))) {
+    internal static XmlElement GetEnclosedSamlMessage(XmlElement envelopElement, SoapVersion soapVersion) {
+      if (!envelopElement.LocalName.Equals("Envelope") || !envelopElement.NamespaceURI.Equals(GetEnvelopeNamespace(soapVersion))) {
         throw new SamlException(SamlExceptionStatus.XmlIsNotASoapMessage);
       }
 
-      string soapNamespace = GetSoapNamespace(soapVersion);
+      string soapNamespace = GetEnvelopeNamespace(soapVersion);
       StringBuilder xPath = new StringBuilder();
       xPath.AppendFormat("*[local-name(.) = '{0}' and namespace-uri(.) = '{1}']", "Body", soapNamespace);
 
@@ -146,7 +146,7 @@ namespace Quatezo.Saml1 {
         throw new SamlException(ex, SamlExceptionStatus.FailedToConvertVersionNumber);
       }
 
-      _issueInstant = Utility.CheckAndConvertToUtcTimeString(xmlElement.GetAttribute("IssueInstant"));
+      _issueInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("IssueInstant"));
 
       foreach (XmlNode node in xmlElement.ChildNodes) {
         if (node is XmlElement) {
@@ -169,8 +169,8 @@ namespace Quatezo.Saml1 {
 
           // The signature check comes first so that a signature child is kept as the signature and
           // not tested against the query types.
-          if (SignableSamlObject.IsSamlSignature(childElement)) {
-            Signature = childElement;
+          if (IsSignatureElement(childElement)) {
+            signature = childElement;
           } else if (AuthenticationQuery.IsValid(childElement)) {
             _requests.Add(new AuthenticationQuery(childElement));
           } else if (AttributeQuery.IsValid(childElement)) {
@@ -210,14 +210,14 @@ namespace Quatezo.Saml1 {
       temp.SetAttribute("RequestID", _id);
       temp.SetAttribute("MajorVersion", _majorVersion.ToString());
       temp.SetAttribute("MinorVersion", _minorVersion.ToString());
-      temp.SetAttribute("IssueInstant", Utility.ConvertToUtcTimeString(_issueInstant));
+      temp.SetAttribute("IssueInstant", Utility.ToDateTimeString(_issueInstant));
 
       foreach (RespondWith respondWith in _respondWith) {
         temp.AppendChild(respondWith.GetXml(xmlDocument));
       }
 
-      if (Signature != null) {
-        temp.AppendChild(xmlDocument.ImportNode(Signature, true));
+      if (signature != null) {
+        temp.AppendChild(xmlDocument.ImportNode(signature, true));
       }
 
       return temp;
@@ -328,12 +328,12 @@ namespace Quatezo.Saml1 {
     protected override SignedXml CreateSignedXml() {
       // The document is built once and kept, so later signing and checking work on the same DOM
       // the signature reference points into.
-      if (SignatureDocument == null) {
+      if (ownerDocument == null) {
         XmlElement envelope = GetXml();
-        SignatureDocument = envelope.OwnerDocument;
+        ownerDocument = envelope.OwnerDocument;
       }
 
-      return new Saml1AddAssertionIdXrefSignedXml(SignatureDocument);
+      return new SignedXmlWithSaml1RequestIds(ownerDocument);
     }
 
     /// <summary>
@@ -392,7 +392,7 @@ namespace Quatezo.Saml1 {
         response = GetEnclosedSamlMessage(responseEnvelope, soapVersion);
         Response samlResponse = new Response(response);
         if(XTrace.HasListeners()) {
-          Utility.Trace("SAML message extracted: ", samlResponse.GetXml().OuterXml);
+          Utility.Trace("SAML message extracted: " + samlResponse.GetXml().OuterXml);
         }
         return samlResponse;
       } catch (Exception ex) {

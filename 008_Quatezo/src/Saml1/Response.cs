@@ -40,7 +40,7 @@ namespace Quatezo.Saml1 {
     /// Initializes a new instance of the <see cref="Response"/> class.
     /// </summary>
     /// <param name="base64String">A serialized Response string in Base64</param>
-    public Response(string base64String) : this(Utility.ConvertFromBase64String(base64String)) {}
+    public Response(string base64String) : this(Utility.Base64Decode(base64String)) {}
 
     /// <summary>
     /// Initializes a new instance of the <see cref="Response"/> class.
@@ -62,7 +62,7 @@ namespace Quatezo.Saml1 {
         throw new SamlException(ex, SamlExceptionStatus.FailedToConvertVersionNumber);
       }
 
-      _issueInstant = Utility.CheckAndConvertToUtcTimeString(xmlElement.GetAttribute("IssueInstant"));
+      _issueInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("IssueInstant"));
 
       if (xmlElement.HasAttribute("Recipient")) {
         _recipient = xmlElement.GetAttribute("Recipient");
@@ -77,8 +77,8 @@ namespace Quatezo.Saml1 {
         if (node is XmlElement) {
           XmlElement childElement = (XmlElement) node;
 
-          if (SignableSamlObject.IsSamlSignature(childElement)) {
-            Signature = childElement;
+          if (IsSignatureElement(childElement)) {
+            signature = childElement;
           } else if (Status.IsValid(childElement)) {
             // When several Status children appear, the last one wins.
             _status = new Status(childElement);
@@ -120,14 +120,14 @@ namespace Quatezo.Saml1 {
 
       temp.SetAttribute("MajorVersion", _majorVersion.ToString());
       temp.SetAttribute("MinorVersion", _minorVersion.ToString());
-      temp.SetAttribute("IssueInstant", Utility.ConvertToUtcTimeString(_issueInstant));
+      temp.SetAttribute("IssueInstant", Utility.ToDateTimeString(_issueInstant));
 
       if (_recipient != null) {
         temp.SetAttribute("Recipient", _recipient);
       }
 
-      if (Signature != null) {
-        temp.AppendChild(xmlDocument.ImportNode(Signature, true));
+      if (signature != null) {
+        temp.AppendChild(xmlDocument.ImportNode(signature, true));
       }
 
       return temp;
@@ -290,14 +290,14 @@ namespace Quatezo.Saml1 {
     /// </summary>
     /// <returns>A signed XML instance that will be used for this response.</returns>
     protected override SignedXml CreateSignedXml() {
-      if (SignatureDocument == null) {
+      if (ownerDocument == null) {
         XmlElement envelope = GetXml();
-        SignatureDocument = envelope.OwnerDocument;
+        ownerDocument = envelope.OwnerDocument;
       }
 
       // Responses use a different SignedXml subclass than requests, so reference resolution
       // differs between the two.
-      return new Saml1AddAssertionReferenceSignedXml(SignatureDocument);
+      return new SignedXmlWithSaml1ResponseIds(ownerDocument);
     }
   }
 }

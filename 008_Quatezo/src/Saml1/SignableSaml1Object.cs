@@ -113,7 +113,7 @@ namespace Quatezo.Saml1
             XmlElement content = ToSoap(soapVersion);
             if (Quatezo.Diagnostics.XTrace.HasListeners())
             {   // Log it too.
-                TypeConvertor.WriteTrace("Sending SOAP message: " + content.OuterXml);
+                Utility.Trace("Sending SOAP message: " + content.OuterXml);
             }
             content.OwnerDocument.Save(output);
         }

@@ -47,7 +47,7 @@ namespace Quatezo.Saml1
 			}
             // An unmatched id throws instead of returning null, so verification stops with a SAML
             // error naming the id.
-            if (elem == null) { Util.ThrowSamlException("Assertion ID '{0}' is not present", new string[] { id }); }
+            if (elem == null) { throw new SamlException(string.Format("Assertion ID '{0}' is not present", id)); }
             return elem;
         }
     }

@@ -1,6 +1,5 @@
 using System.Xml;
 using Quatezo.Saml;
-using Quatezo.Saml1.Protocol;
 
 namespace Quatezo.Saml1
 {

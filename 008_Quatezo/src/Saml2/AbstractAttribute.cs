@@ -94,7 +94,7 @@ namespace Quatezo.Saml2
             for (int i = 0; i < m_attributeValues.Count; i++) {
                 AttributeValue attributeValue = m_attributeValues[i];
                 // Every value gets the current parser before it is written.
-                attributeValue.AttributeValueParser = attributeValueParser;
+                attributeValue._valueParser = attributeValueParser;
                 xmlElement.AppendChild(attributeValue.GetXml(xmlElement.OwnerDocument));
             }
         }

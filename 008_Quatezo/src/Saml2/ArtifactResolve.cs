@@ -45,11 +45,11 @@ namespace Quatezo.Saml2
         /// </summary>
         protected override SignedXml CreateSignedXml()
         {
-            if (m_xmlDocument == null) {
+            if (ownerDocument == null) {
                 XmlElement element = GetXml();
-                m_xmlDocument = element.OwnerDocument;
+                ownerDocument = element.OwnerDocument;
             }
-            SignedXmlAssertion xml = new SignedXmlAssertion(m_xmlDocument);
+            Saml2AssertionSignedXml xml = new Saml2AssertionSignedXml(ownerDocument);
             return xml;
         }
 
@@ -65,7 +65,7 @@ namespace Quatezo.Saml2
                     if (XTrace.HasListeners())
                     {
                         // log message
-                        Tools.Debug("SOAP request received: " + request);
+                        Utility.Trace("SOAP request received: " + request);
                     }
 
                     // convert soap message to saml message
@@ -79,7 +79,7 @@ namespace Quatezo.Saml2
                     if (XTrace.HasListeners())
                     {
                         // log message
-                        Tools.Debug("Converted SAML message: {0}", soapXmlElement.OuterXml);
+                        Utility.Trace("Converted SAML message: {0}", soapXmlElement.OuterXml);
                     }
                     xmlElement = soapXmlElement;
                 }

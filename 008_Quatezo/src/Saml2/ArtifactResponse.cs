@@ -23,13 +23,13 @@ namespace Quatezo.Saml2
 
         protected override SignedXml CreateSignedXml()
         {
-            if (m_xmlDocument == null) {
+            if (ownerDocument == null) {
                 XmlElement element = GetXml();
-                m_xmlDocument = element.OwnerDocument;
+                ownerDocument = element.OwnerDocument;
             }
-            // This uses SignedXmlSaml2 for ID lookup, unlike the assertion-based signer used by
+            // This uses NameIdMappingResponseSignedXml for ID lookup, unlike the ArtifactResolve-only signer used by
             // ArtifactResolve.
-            SignedXmlSaml2 xml = new SignedXmlSaml2(m_xmlDocument);
+            NameIdMappingResponseSignedXml xml = new NameIdMappingResponseSignedXml(ownerDocument);
             return xml;
         }
 
@@ -78,7 +78,7 @@ namespace Quatezo.Saml2
             try {
                 XmlElement soapResponse = SoapTools.BuildSoapMessage(GetXml());
                 if (XTrace.HasListeners()) {		
-                    Tools.Debug("SOAP response to send: " + soapResponse.OuterXml);
+                    Utility.Trace("SOAP response to send: " + soapResponse.OuterXml);
                 }
                 // The output stream is closed after saving, so nothing more can be written to the
                 // HTTP response.
@@ -111,7 +111,7 @@ namespace Quatezo.Saml2
                 // log message
                 if (XTrace.HasListeners()) {	
                     // log message
-                    Tools.Debug("SOAP request to send: " + xmlDocument.OuterXml);
+                    Utility.Trace("SOAP request to send: " + xmlDocument.OuterXml);
                 }
 
                 // POST with text/xml and a SOAPAction header is the SOAP 1.1 shape used for the
@@ -132,7 +132,7 @@ namespace Quatezo.Saml2
                         string response = streamReader.ReadToEnd();
                         if (XTrace.HasListeners()) {		
                             // log message
-                            Tools.Debug("Received SOAP response message: " + response);
+                            Utility.Trace("Received SOAP response message: " + response);
                         }
 
                         // convert soap message to saml message
@@ -143,7 +143,7 @@ namespace Quatezo.Saml2
                 XmlElement samlMessageThroughSoap = SoapTools.GetProcessedMessage(xmlDocument.DocumentElement);
                 if (XTrace.HasListeners()) {		
                     // log message
-                    Tools.Debug("Response converted from SOAP message: {0}", samlMessageThroughSoap.OuterXml);
+                    Utility.Trace("Response converted from SOAP message: {0}", samlMessageThroughSoap.OuterXml);
                 }
 
                 xmlElement = samlMessageThroughSoap;
@@ -195,7 +195,7 @@ namespace Quatezo.Saml2
             XmlElement element = (XmlElement)document.SelectSingleNode(selection);
             if (element == null)
             {
-                Tools.Debug("Assertion ID '{0}' is not present", new object[] { idValue });
+                Utility.Trace("Assertion ID '{0}' is not present", idValue);
             }
             return element;
         }

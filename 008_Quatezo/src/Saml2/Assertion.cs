@@ -54,7 +54,7 @@ namespace Quatezo.Saml2
                 m_id = xmlElement.GetAttribute("ID");
             }
             if (xmlElement.HasAttribute("IssueInstant")) {
-                m_issueInstant = Tools.ConvertFromUtcTimeString(xmlElement.GetAttribute("IssueInstant"));
+                m_issueInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("IssueInstant"));
             }
 
             // go through child nodes
@@ -63,8 +63,8 @@ namespace Quatezo.Saml2
                     XmlElement element = (XmlElement)node;
                     // Signature is tested first so it is kept as raw XML; single-valued children
                     // keep the last occurrence read.
-                    if (IsSignatureValid(element)) {
-                        m_signatureXmlElement = element;
+                    if (IsSignatureElement(element)) {
+                        signature = element;
                     } else if (Issuer.IsValid(element)) {
                         m_issuer = new Issuer(element);
                     } else if (Subject.IsValid(element)) {
@@ -90,11 +90,11 @@ namespace Quatezo.Saml2
         /// </summary>
         protected override System.Security.Cryptography.Xml.SignedXml CreateSignedXml()
         {
-            if (m_xmlDocument == null) {
+            if (ownerDocument == null) {
                 XmlElement element = GetXml();
-                m_xmlDocument = element.OwnerDocument;
+                ownerDocument = element.OwnerDocument;
             }
-            SignedXmlAssertion xml = new SignedXmlAssertion(m_xmlDocument);
+            SignedXmlAssertion xml = new SignedXmlAssertion(ownerDocument);
             return xml;
         }
 
@@ -163,7 +163,7 @@ namespace Quatezo.Saml2
                 assertionElement.SetAttribute("ID", m_id);
             }
             if (m_issueInstant != DateTime.MinValue) {
-                assertionElement.SetAttribute("IssueInstant", Tools.ConvertToUtcTimeString(m_issueInstant));
+                assertionElement.SetAttribute("IssueInstant", Utility.ToDateTimeString(m_issueInstant));
             }
 
             if (m_issuer != null) {

@@ -44,11 +44,11 @@ namespace Quatezo.Saml2
         protected override SignedXml CreateSignedXml()
         {	
             // The document is made on first signing and kept, so edits after that are not signed.
-            if (m_xmlDocument == null) {
+            if (ownerDocument == null) {
                 XmlElement element = GetXml();
-                m_xmlDocument = element.OwnerDocument;
+                ownerDocument = element.OwnerDocument;
             }
-            SignedXmlSaml2 xml = new SignedXmlSaml2(m_xmlDocument);
+            NameIdMappingResponseSignedXml xml = new NameIdMappingResponseSignedXml(ownerDocument);
             return xml;
         }
 

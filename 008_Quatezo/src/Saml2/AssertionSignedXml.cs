@@ -40,11 +40,11 @@ namespace Quatezo.Saml2
                 idElement = (XmlElement)document.SelectSingleNode(xpathToIdElement);
             }
 
-            // Unlike METASignedXml, a missing element is reported through Util.Throw instead of
+            // Unlike METASignedXml, a missing element is reported by throwing a SamlException instead of
             // returning null.
             if (idElement == null)
             {
-                Util.Throw("AssertionSignedXml ID '{0}' is not present", idValue);
+                throw new Quatezo.Saml.SamlException(string.Format("AssertionSignedXml ID '{0}' is not present", idValue));
             }
 
             return idElement;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography.Xml;
 using System.Xml;
 using Quatezo.Saml;
-using Quatezo.Saml.XmlCrypto;
 
 namespace Quatezo.Saml2 {
   /// <summary>
@@ -34,7 +33,7 @@ namespace Quatezo.Saml2 {
 
       // The check name differs from IsValid below; the exception is raised only after the base
       // constructor has already run on the element.
-      if (!IsElementAttribQuery(xmlElement))
+      if (!IsValid(xmlElement))
         throw new SamlException(SamlExceptionStatus.XmlIsNotAnAttributeQuery);
 
       // Child elements that are not SAML attributes are silently ignored rather than rejected.
@@ -55,12 +54,12 @@ namespace Quatezo.Saml2 {
     protected override SignedXml CreateSignedXml() {
       // The signature document is built once from GetXml and then reused, so later edits to the
       // query are not reflected in a signature made afterwards.
-      if (base.SignatureXmlDocument == null) {
+      if (base.ownerDocument == null) {
         var xmlElement = GetXml();
-        base.SignatureXmlDocument = xmlElement.OwnerDocument;
+        base.ownerDocument = xmlElement.OwnerDocument;
       }
 
-      return new SamlSignedXml(base.SignatureXmlDocument);
+      return new NameIdMappingResponseSignedXml(base.ownerDocument);
     }
 
     /// <summary>

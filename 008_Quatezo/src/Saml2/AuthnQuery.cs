@@ -1,7 +1,6 @@
 using System.Security.Cryptography.Xml;
 using System.Xml;
 using Quatezo.Saml;
-using Quatezo.Saml.XmlCrypto;
 
 namespace Quatezo.Saml2 {
   /// <summary>
@@ -31,7 +30,7 @@ namespace Quatezo.Saml2 {
     /// </param>
     public AuthnQuery(XmlElement xmlElement) : base(xmlElement) {
       // Runs after the base constructor has already processed the element.
-      if (!IsElementAttribQuery(xmlElement))
+      if (!IsValid(xmlElement))
         throw new SamlException(SamlExceptionStatus.XmlIsNotAnAuthenticationQuery);
 
       // An absent SessionIndex leaves the field null, which GetXml then omits.
@@ -56,12 +55,12 @@ namespace Quatezo.Saml2 {
     /// </returns>
     protected override SignedXml CreateSignedXml() {
       // The signing document is created once and reused, so later changes are not included in it.
-      if (base.SignatureXmlDocument == null) {
+      if (base.ownerDocument == null) {
         var xmlElement = GetXml();
-        base.SignatureXmlDocument = xmlElement.OwnerDocument;
+        base.ownerDocument = xmlElement.OwnerDocument;
       }
 
-      return new SamlSignedXml(base.SignatureXmlDocument);
+      return new NameIdMappingResponseSignedXml(base.ownerDocument);
     }
 
     /// <summary>

@@ -6,7 +6,6 @@ using System.Web;
 using System.Xml;
 using Quatezo.Diagnostics;
 using Quatezo.Saml;
-using Quatezo.Saml.XmlCrypto;
 
 namespace Quatezo.Saml2 {
   /// <summary>
@@ -160,7 +159,7 @@ namespace Quatezo.Saml2 {
       string relayState;
       // The key is passed to the redirect binding, which extracts the message and relay state from
       // the query.
-      var xmlElement = HttpRedirectBinding.ExtractMessageFromQuery(redirectUrl, messageQueryName, key, out relayState);
+      var xmlElement = SamlpSignature.RedirectBindingParseQueryString(redirectUrl, messageQueryName, key, out relayState);
 
       var authnRequest = new AuthnRequest(xmlElement);
       authnRequest._relayState = relayState;
@@ -195,10 +194,10 @@ namespace Quatezo.Saml2 {
     /// </returns>
     public static AuthnRequest CreateFromHttpPost(HttpRequest httpRequest, string messageFormVariableName) {
       // Collect message.
-      var xmlBase64 = SamlUtility.ExtractMessageFromHttp(httpRequest, messageFormVariableName);
+      var xmlBase64 = Utility.GetHttpFormParameter(httpRequest, messageFormVariableName);
       // An absent or empty form field is reported with the field name.
       if (string.IsNullOrEmpty(xmlBase64))
-        throw new SamlException(SamlExceptionStatus.MissingMessageFormVariable, messageFormVariableName);
+        throw new SamlException(SamlExceptionStatus.NoSamlMessageFormVariable, messageFormVariableName);
 
       // Decode message.
       string xml;
@@ -215,7 +214,7 @@ namespace Quatezo.Saml2 {
 
       // The decoded XML is traced only when listeners exist, which skips formatting otherwise.
       if (XTrace.HasListeners())
-        SamlUtility.TraceInformation("Received AuthnRequest base 64 message: {0}", xml);
+        Utility.Trace("Received AuthnRequest base 64 message: {0}", xml);
 
       // Load XML.
       xmlDocument = new XmlDocument();
@@ -231,7 +230,7 @@ namespace Quatezo.Saml2 {
       // Instantiate authentication request.
       authnRequest = new AuthnRequest(xmlElement);
       // Relay state is read from the same request; it is null when absent.
-      authnRequest._relayState = SamlUtility.ExtractMessageFromHttp(httpRequest, "RelayState");
+      authnRequest._relayState = Utility.GetHttpFormParameter(httpRequest, "RelayState");
 
       return authnRequest;
     }
@@ -260,10 +259,10 @@ namespace Quatezo.Saml2 {
         throw new SamlException(SamlExceptionStatus.XmlIsNotAnAuthenticationRequest);
 
       if (xmlElement.HasAttribute("ForceAuthn"))
-        _forceAuthn = SamlUtility.ConvertToBoolean(xmlElement.GetAttribute("ForceAuthn"));
+        _forceAuthn = Utility.FromString(xmlElement.GetAttribute("ForceAuthn"));
 
       if (xmlElement.HasAttribute("IsPassive"))
-        _isPassive = SamlUtility.ConvertToBoolean(xmlElement.GetAttribute("IsPassive"));
+        _isPassive = Utility.FromString(xmlElement.GetAttribute("IsPassive"));
 
       if (xmlElement.HasAttribute("ProtocolBinding"))
         _protocolBinding = xmlElement.GetAttribute("ProtocolBinding");
@@ -311,12 +310,12 @@ namespace Quatezo.Saml2 {
     protected override SignedXml CreateSignedXml() {
       // The signing document is built once from GetXml and reused, so later property changes are
       // not included in it.
-      if (base.SignatureXmlDocument == null) {
+      if (base.ownerDocument == null) {
         var xmlElement = GetXml();
-        base.SignatureXmlDocument = xmlElement.OwnerDocument;
+        base.ownerDocument = xmlElement.OwnerDocument;
       }
 
-      return new SamlSignedXml(base.SignatureXmlDocument);
+      return new NameIdMappingResponseSignedXml(base.ownerDocument);
     }
 
     /// <summary>
@@ -560,8 +559,8 @@ namespace Quatezo.Saml2 {
     public void Redirect(HttpResponse httpResponse, string baseUrl, string relayState, AsymmetricAlgorithm key) {
       // The message is built from a fresh GetXml; the key is passed to the redirect binding for
       // signing.
-      var nameValueCollection = HttpRedirectBinding.Serialize("SAMLRequest", GetXml(), relayState, key);
-      var redirectUrl = SamlUtility.CreateRedirectUrl(baseUrl, nameValueCollection);
+      var nameValueCollection = SamlpSignature.RedirectBindingComputeSignatureAndGeneratQueryString("SAMLRequest", GetXml(), relayState, key);
+      var redirectUrl = Utility.AppendEncodedNameValuesToHttpRedirectUrl(baseUrl, nameValueCollection);
       // Response.Redirect ends the response, so code after this call on the same request may not
       // run.
       httpResponse.Redirect(redirectUrl);
@@ -583,20 +582,20 @@ namespace Quatezo.Saml2 {
       // The POST form carries plain base-64 of UTF-8 XML, the encoding CreateFromHttpPost
       // reverses; no key is used here.
       var xmlElement = GetXml();
-      var httpPostBindingParser = new HttpPostBindingBuilder();
-      httpPostBindingParser.Destination = baseUrl;
-      httpPostBindingParser.AddFormVariable(
+      var httpPostBindingParser = new FormPost();
+      httpPostBindingParser.Url = baseUrl;
+      httpPostBindingParser.Add(
         "SAMLRequest", Convert.ToBase64String(Encoding.UTF8.GetBytes(xmlElement.OuterXml)));
       // A null relay state omits the field, while an empty string is still sent.
       if (relayState != null)
-        httpPostBindingParser.AddFormVariable("RelayState", relayState);
+        httpPostBindingParser.Add("RelayState", relayState);
 
       if (XTrace.HasListeners())
-        SamlUtility.TraceInformation("AuthnRequest, HTTP form data to send: " + httpPostBindingParser);
+        Utility.Trace("AuthnRequest, HTTP form data to send: " + httpPostBindingParser);
 
       // The form is written straight to the output stream; the caller decides when the response
       // ends.
-      httpPostBindingParser.WriteForm(httpResponse.OutputStream);
+      httpPostBindingParser.Write(httpResponse.OutputStream);
     }
   }
 }

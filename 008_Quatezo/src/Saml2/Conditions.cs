@@ -57,12 +57,12 @@ namespace Quatezo.Saml2
 
             if (xmlElement.HasAttribute("NotBefore"))
             {
-                notBefore = SamlUtil.ConvertIsoDateTimeToUniversalDateTime(xmlElement.GetAttribute("NotBefore"));
+                notBefore = Utility.FromDateTimeString(xmlElement.GetAttribute("NotBefore"));
             }
 
             if (xmlElement.HasAttribute("NotOnOrAfter"))
             {
-                notOnOrAfter = SamlUtil.ConvertIsoDateTimeToUniversalDateTime(xmlElement.GetAttribute("NotOnOrAfter"));
+                notOnOrAfter = Utility.FromDateTimeString(xmlElement.GetAttribute("NotOnOrAfter"));
             }
 
             // Children other than AudienceRestriction, OneTimeUse or ProxyRestriction are dropped,
@@ -151,12 +151,12 @@ namespace Quatezo.Saml2
 
             if (notBefore != DateTime.MinValue)
             {
-                conditionsElement.SetAttribute("NotBefore", SamlUtil.ConvertUniversalDateTimeToIsoDateTime(notBefore));
+                conditionsElement.SetAttribute("NotBefore", Utility.ToDateTimeString(notBefore));
             }
 
             if (notOnOrAfter != DateTime.MaxValue)
             {
-                conditionsElement.SetAttribute("NotOnOrAfter", SamlUtil.ConvertUniversalDateTimeToIsoDateTime(notOnOrAfter));
+                conditionsElement.SetAttribute("NotOnOrAfter", Utility.ToDateTimeString(notOnOrAfter));
             }
 
             foreach (Condition condition in conditions)

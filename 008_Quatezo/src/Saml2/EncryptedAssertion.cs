@@ -41,7 +41,7 @@ namespace Quatezo.Saml2
             try
             {
                 var xmlElement = samlAssertion.GetXml();
-                EncryptedData = SamlUtil.Encrypt(xmlElement, x509Certificate, dataEncryptionMethod);
+                EncryptedData = Utility.EncryptXml(xmlElement, x509Certificate, dataEncryptionMethod);
             }
             catch (Exception exception)
             {
@@ -54,7 +54,7 @@ namespace Quatezo.Saml2
         {
             try
             {
-                EncryptedData = SamlUtil.Encrypt(samlAssertion, x509Certificate, dataEncryptionMethod);
+                EncryptedData = Utility.EncryptXml(samlAssertion, x509Certificate, dataEncryptionMethod);
             }
             catch (Exception exception)
             {
@@ -85,8 +85,8 @@ namespace Quatezo.Saml2
         {
             try
             {
-                // No EncryptedKey is passed here, so finding the key is left to SamlUtil.Decrypt.
-                return SamlUtil.Decrypt(EncryptedData, null, keyDecryptingKey, dataEncryptionMethod);
+                // No EncryptedKey is passed here, so finding the key is left to Utility.DecryptXml.
+                return Utility.DecryptXml(EncryptedData, null, keyDecryptingKey, dataEncryptionMethod);
             }
             catch (Exception exception)
             {

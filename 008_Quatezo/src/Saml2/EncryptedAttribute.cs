@@ -39,7 +39,7 @@ namespace Quatezo.Saml2
                 var xmlDocument = new XmlDocument();
                 xmlDocument.PreserveWhitespace = true;
                 var xmlElement = samlAttribute.GetXml(xmlDocument);
-                EncryptedData = SamlUtil.Encrypt(xmlElement, x509Certificate, dataEncryptionMethod);
+                EncryptedData = Utility.EncryptXml(xmlElement, x509Certificate, dataEncryptionMethod);
             }
             catch (Exception exception)
             {
@@ -60,7 +60,7 @@ namespace Quatezo.Saml2
             try
             {
                 // Any failure, including a malformed Attribute, comes back as a SamlException.
-                return new Attribute(SamlUtil.Decrypt(EncryptedData, encryptedKey, keyDecryptingKey, dataEncryptionMethod));
+                return new Attribute(Utility.DecryptXml(EncryptedData, encryptedKey, keyDecryptingKey, dataEncryptionMethod));
             }
             catch (Exception exception)
             {

@@ -39,7 +39,7 @@ namespace Quatezo.Saml2
                 var xmlDocument = new XmlDocument();
                 xmlDocument.PreserveWhitespace = true;
                 var xmlElement = nameId.GetXml(xmlDocument);
-                EncryptedData = SamlUtil.Encrypt(xmlElement, x509Certificate, dataEncryptionMethod);
+                EncryptedData = Utility.EncryptXml(xmlElement, x509Certificate, dataEncryptionMethod);
             }
             catch (Exception exception)
             {
@@ -58,7 +58,7 @@ namespace Quatezo.Saml2
         {
             try
             {
-                return new NameId(SamlUtil.Decrypt(EncryptedData, null, keyDecryptingKey, dataEncryptionMethod));
+                return new NameId(Utility.DecryptXml(EncryptedData, null, keyDecryptingKey, dataEncryptionMethod));
             }
             catch (Exception exception)
             {

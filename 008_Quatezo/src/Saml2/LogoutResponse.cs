@@ -34,16 +34,16 @@ namespace Quatezo.Saml2 {
         }
 
         /// <summary>
-        /// The document is built once and cached in signedXmlDocument, so later signing and
+        /// The document is built once and cached in ownerDocument, so later signing and
         /// verification work on the same XML rather than a fresh copy.
         /// </summary>
         protected override SignedXml CreateSignedXml() {
-            if (signedXmlDocument == null) {
+            if (ownerDocument == null) {
                 var xmlElement = GetXml();
-                signedXmlDocument = xmlElement.OwnerDocument;
+                ownerDocument = xmlElement.OwnerDocument;
             }
 
-            return new ProtocolSignedXml(signedXmlDocument);
+            return new NameIdMappingResponseSignedXml(ownerDocument);
         }
 
         public static bool IsValid(XmlElement xmlElement) {
@@ -61,11 +61,11 @@ namespace Quatezo.Saml2 {
         /// passed on for signing the query string.
         /// </summary>
         public void Redirect(HttpResponse httpResponse, string logoutUrl, string relayState, AsymmetricAlgorithm key) {
-            var nvc = Utility.CreateNameValueCollection("SAMLResponse", GetXml(), relayState, key);
-            var redirectUrl = logoutUrl.AddQueryString(nvc);
+            var nvc = SamlpSignature.RedirectBindingComputeSignatureAndGeneratQueryString("SAMLResponse", GetXml(), relayState, key);
+            var redirectUrl = Utility.AppendEncodedNameValuesToHttpRedirectUrl(logoutUrl, nvc);
 
             if (XTrace.HasListeners()) {
-                Serializer.WriteTrace("Redirect to: " + redirectUrl);
+                Utility.Trace("Redirect to: " + redirectUrl);
             }
 
             // Passing false keeps the current request running instead of aborting the thread, so
@@ -92,11 +92,11 @@ namespace Quatezo.Saml2 {
         }
 
         /// <summary>
-        /// relayState is filled from the URL by Utility.Extract and kept read-only on the result.
+        /// relayState is filled from the URL by SamlpSignature.RedirectBindingParseQueryString and kept read-only on the result.
         /// </summary>
         public static LogoutResponse Create(string redirectUrl, string messageQueryName, AsymmetricAlgorithm key) {
             string relayState;
-            var xmlElement = Utility.Extract(redirectUrl, messageQueryName, key, out relayState);
+            var xmlElement = SamlpSignature.RedirectBindingParseQueryString(redirectUrl, messageQueryName, key, out relayState);
             var logoutResponse = new LogoutResponse(xmlElement);
             logoutResponse._relayState = relayState;
             return logoutResponse;

@@ -27,12 +27,12 @@ namespace Quatezo.Saml2 {
         /// produced at that moment; later property changes are not seen by it.
         /// </summary>
         protected override SignedXml CreateSignedXml() {
-            if (signedXmlDocument == null) {
+            if (ownerDocument == null) {
                 var xmlElement = GetXml();
-                signedXmlDocument = xmlElement.OwnerDocument;
+                ownerDocument = xmlElement.OwnerDocument;
             }
 
-            return new ProtocolSignedXml(signedXmlDocument);
+            return new NameIdMappingResponseSignedXml(ownerDocument);
         }
 
         /// <summary>

@@ -20,12 +20,12 @@ namespace Quatezo.Saml2 {
         /// Caches the generated document so signing and verification act on one XML tree.
         /// </summary>
         protected override SignedXml CreateSignedXml() {
-            if (signedXmlDocument == null) {
+            if (ownerDocument == null) {
                 var xmlElement = GetXml();
-                signedXmlDocument = xmlElement.OwnerDocument;
+                ownerDocument = xmlElement.OwnerDocument;
             }
 
-            return new ProtocolSignedXml(signedXmlDocument);
+            return new NameIdMappingResponseSignedXml(ownerDocument);
         }
 
         public static bool IsValid(XmlElement xmlElement) {

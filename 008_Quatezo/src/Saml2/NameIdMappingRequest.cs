@@ -89,13 +89,13 @@ namespace Quatezo.Saml2
 		/// <returns> Signed xml. </returns>
 		protected override SignedXml CreateSignedXml()
 		{
-			if (OwnerDocument == null)
+			if (ownerDocument == null)
 			{
 				var xml = GetXml();
-				OwnerDocument = xml.OwnerDocument;
+				ownerDocument = xml.OwnerDocument;
 			}
 
-			return new NameIdMappingRequestSignedXml(OwnerDocument);
+			return new NameIdMappingResponseSignedXml(ownerDocument);
 		}
 
 		/// <summary> Checking if the Xml element is a valid NameIDMappingRequest Xml element. </summary>

@@ -67,13 +67,13 @@ namespace Quatezo.Saml2
 		/// <returns> Signed xml. </returns>
 		protected override SignedXml CreateSignedXml()
 		{
-			if (OwnerDocument == null)
+			if (ownerDocument == null)
 			{
 				var xml = GetXml();
-				OwnerDocument = xml.OwnerDocument;
+				ownerDocument = xml.OwnerDocument;
 			}
 
-			return new NameIdMappingResponseSignedXml(OwnerDocument);
+			return new NameIdMappingResponseSignedXml(ownerDocument);
 		}
 
 		/// <summary> Checking if the Xml element is a valid NameIDMappingResponse Xml element. </summary>

@@ -59,7 +59,7 @@ namespace Quatezo.Saml2
 
 			if (element == null)
 			{
-				Utils.DebugMessage("ID '{0}' is not present in the XML element.", idValue);
+				Saml.Utility.Trace("ID '{0}' is not present in the XML element.", idValue);
 			}
 
 			return element;

@@ -52,7 +52,7 @@ namespace Quatezo.Saml2
 
 			if (xmlElement.HasAttribute("AllowCreate"))
 			{
-				allowCreate = Utils.ToBoolean(xmlElement.GetAttribute("AllowCreate"));
+				allowCreate = Utility.FromString(xmlElement.GetAttribute("AllowCreate"));
 			}
 		}
 

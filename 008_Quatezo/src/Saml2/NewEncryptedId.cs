@@ -47,7 +47,7 @@ namespace Quatezo.Saml2
 			{
 				var xmlDocument = new XmlDocument { PreserveWhitespace = true };
 				var xmlElement = nameId.GetXml(xmlDocument);
-				EncryptedData = xmlElement.Encrypt(x509Certificate, dataEncryptionMethod);
+				EncryptedData = Utility.EncryptXml(xmlElement, x509Certificate, dataEncryptionMethod);
 			}
 			catch (Exception exception)
 			{
@@ -67,7 +67,7 @@ namespace Quatezo.Saml2
 		{
 			try
 			{
-				return new NameId(EncryptedData.Decrypt(null, keyDecryptingKey, dataEncryptionMethod));
+				return new NameId(Utility.DecryptXml(EncryptedData, null, keyDecryptingKey, dataEncryptionMethod));
 			}
 			catch (Exception exception)
 			{

@@ -26,7 +26,7 @@ namespace Quatezo.Saml2
                 if (childNode is XmlElement)
                 {
                     var childElement = (XmlElement)childNode;
-                    if (SignableSamlObject.IsValid(childElement))
+                    if (SignableSamlObject.IsSignatureElement(childElement))
                     {
                         signature = childElement;
                     }
@@ -46,18 +46,18 @@ namespace Quatezo.Saml2
         }
 
         /// <summary>
-        /// The document to sign is built lazily from GetXml() and cached in samlXml, so later calls
+        /// The document to sign is built lazily from GetXml() and cached in ownerDocument, so later calls
         /// sign that same document.
         /// </summary>
         protected override SignedXml CreateSignedXml()
         {
-            if (samlXml == null)
+            if (ownerDocument == null)
             {
                 var xmlElement = GetXml();
-                samlXml = xmlElement.OwnerDocument;
+                ownerDocument = xmlElement.OwnerDocument;
             }
 
-            return new SignedProtocolMessageSignedXml(samlXml);
+            return new NameIdMappingResponseSignedXml(ownerDocument);
         }
     }
 }

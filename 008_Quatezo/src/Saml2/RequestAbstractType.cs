@@ -55,7 +55,7 @@ namespace Quatezo.Saml2 {
       }
 
       if (xmlElement.HasAttribute("IssueInstant")) {
-        _issueInstant = Utility.CheckAndConvertToUtcTimeString(xmlElement.GetAttribute("IssueInstant"));
+        _issueInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("IssueInstant"));
       }
 
       if (xmlElement.HasAttribute("Destination")) {
@@ -71,8 +71,8 @@ namespace Quatezo.Saml2 {
         if (node is XmlElement) {
           XmlElement childElement = (XmlElement) node;
 
-          if (SignableSamlObject.IsSamlSignature(childElement)) {
-            Signature = childElement;
+          if (IsSignatureElement(childElement)) {
+            signature = childElement;
           } else if (Issuer.IsValid(childElement)) {
             _issuer = new Issuer(childElement);
           } else if (Extensions.IsValid(childElement)) {
@@ -96,7 +96,7 @@ namespace Quatezo.Saml2 {
       }
 
       if (IssueInstant != DateTime.MinValue) {
-        xmlElement.SetAttribute("IssueInstant", Utility.ConvertToUtcTimeString(_issueInstant));
+        xmlElement.SetAttribute("IssueInstant", Utility.ToDateTimeString(_issueInstant));
       }
 
       if (!string.IsNullOrEmpty(_destination)) {
@@ -113,10 +113,10 @@ namespace Quatezo.Saml2 {
         xmlElement.AppendChild(_issuer.GetXml(xmlElement.OwnerDocument));
       }
 
-      if (Signature != null) {
+      if (signature != null) {
         // The stored signature is imported into the target document, so it must come from a parse
         // or an earlier signing pass.
-        xmlElement.AppendChild(xmlElement.OwnerDocument.ImportNode(Signature, true));
+        xmlElement.AppendChild(xmlElement.OwnerDocument.ImportNode(signature, true));
       }
 
       if (_extensions != null) {

@@ -37,7 +37,7 @@ namespace Quatezo.Saml2
 
 		/// <summary> Initialising a new instance of the Response class. </summary>
 		/// <param name="base64String"> Base64 encoded text. </param>
-		public Response(string base64String) : this(Utils.ToXmlElement(base64String))
+		public Response(string base64String) : this(Utility.Base64Decode(base64String))
 		{
 		}
 
@@ -63,9 +63,9 @@ namespace Quatezo.Saml2
 
 						// if our signature is empty, and this assertion is signed, copy it
 						// this way, our signature represents first assertion in the list of assertions
-						if (assertion.IsSigned() && Signature == null)
+						if (assertion.IsSigned() && signature == null)
 						{
-							Signature = assertion.Signature;
+							signature = assertion.signature;
 						}
 					}
 					else
@@ -87,13 +87,13 @@ namespace Quatezo.Saml2
 		/// <returns> Signed xml. </returns>
 		protected override SignedXml CreateSignedXml()
 		{
-			if (OwnerDocument == null)
+			if (ownerDocument == null)
 			{
 				var xml = GetXml();
-				OwnerDocument = xml.OwnerDocument;
+				ownerDocument = xml.OwnerDocument;
 			}
 
-			return new NameIdMappingResponseSignedXml(OwnerDocument);
+			return new NameIdMappingResponseSignedXml(ownerDocument);
 		}
 
 		/// <summary> Get assertions </summary>
@@ -238,11 +238,11 @@ namespace Quatezo.Saml2
 		/// <returns> A SAML Response. </returns>
 		public static Response Create(HttpRequest httpRequest, string messageFormVariableName)
 		{
-			string base64Text = Utils.RetrieveMessageFormVariableWebRequest(httpRequest, messageFormVariableName);
+			string base64Text = Utility.GetHttpFormParameter(httpRequest, messageFormVariableName);
 
 			if (String.IsNullOrEmpty(base64Text))
 			{
-				throw new SamlException(SamlExceptionStatus.NoSamlMessageWasFoundInWebRequest, new[] { messageFormVariableName });
+				throw new SamlException(SamlExceptionStatus.NoSamlMessageFormVariable, new[] { messageFormVariableName });
 			}
 
 			string decodedSamlResponse;
@@ -258,12 +258,12 @@ namespace Quatezo.Saml2
 
 			if (XTrace.HasListeners())
 			{
-				Utils.DebugMessage("SAML Response: {0}", decodedSamlResponse);
+				Utility.Trace("SAML Response: {0}", decodedSamlResponse);
 			}
 
 			var xmlDocument = new XmlDocument { PreserveWhitespace = true, XmlResolver = null };
 			xmlDocument.LoadXml(decodedSamlResponse);
-			var samlResponse = new Response(xmlDocument.DocumentElement) { relayState = Utils.RetrieveMessageFormVariableWebRequest(httpRequest, "RelayState") };
+			var samlResponse = new Response(xmlDocument.DocumentElement) { relayState = Utility.GetHttpFormParameter(httpRequest, "RelayState") };
 
 			return samlResponse;
 		}
@@ -294,17 +294,17 @@ namespace Quatezo.Saml2
 		{
 			XmlElement samlResponseElement = this.GetXml();
 
-			var htmlHttpPostForms = new HtmlHttpPostForm { TargetUrl = targetUrl };
-			htmlHttpPostForms.AddFormElement(messageFormVariableName, Convert.ToBase64String(Encoding.UTF8.GetBytes(samlResponseElement.OuterXml)));
+			var htmlHttpPostForms = new FormPost { Url = targetUrl };
+			htmlHttpPostForms.Add(messageFormVariableName, Convert.ToBase64String(Encoding.UTF8.GetBytes(samlResponseElement.OuterXml)));
 
 			if (relayState != null)
 			{
-				htmlHttpPostForms.AddFormElement("RelayState", relayState);
+				htmlHttpPostForms.Add("RelayState", relayState);
 			}
 
 			if (XTrace.HasListeners())
 			{
-				Utils.DebugMessage("HTTP Post Form to send: " + htmlHttpPostForms);
+				Utility.Trace("HTTP Post Form to send: " + htmlHttpPostForms);
 			}
 
 			htmlHttpPostForms.Write(output);

@@ -71,7 +71,7 @@ namespace Quatezo.Saml2
 
 			if (xmlElement.HasAttribute("NotOnOrAfter"))
 			{
-				_notOnOrAfter = Utility.ConvertToLocalTime(xmlElement.GetAttribute("NotOnOrAfter"));
+				_notOnOrAfter = Utility.FromDateTimeString(xmlElement.GetAttribute("NotOnOrAfter"));
 			}
 			// When several identifier elements appear, the last one of each kind is kept; session
 			// indexes are all collected in order.
@@ -108,12 +108,12 @@ namespace Quatezo.Saml2
 		/// </summary>
 		protected override SignedXml CreateSignedXml()
 		{
-			if (xmlDocument == null)
+			if (ownerDocument == null)
 			{
 				XmlElement xmlElement = GetXml();
-				xmlDocument = xmlElement.OwnerDocument;
+				ownerDocument = xmlElement.OwnerDocument;
 			}
-			return new SignedSamlXml(xmlDocument);
+			return new NameIdMappingResponseSignedXml(ownerDocument);
 		}
 
 		#endregion
@@ -145,7 +145,7 @@ namespace Quatezo.Saml2
 
 			if (_notOnOrAfter != DateTime.MaxValue)
 			{
-				xmlElement.SetAttribute("NotOnOrAfter", Utility.ConvertToIsoString(_notOnOrAfter));
+				xmlElement.SetAttribute("NotOnOrAfter", Utility.ToDateTimeString(_notOnOrAfter));
 			}
 			if (_baseId != null)
 			{
@@ -268,7 +268,7 @@ namespace Quatezo.Saml2
 		{
 			string relayState;
 			XmlElement hm =
-				SamlHttpUtility.GetMessageFromRedirect(redirectUrl, messageQueryName, key, out relayState);
+				SamlpSignature.RedirectBindingParseQueryString(redirectUrl, messageQueryName, key, out relayState);
 			LogoutRequest lo = new LogoutRequest(hm);
 			lo._RelayState = relayState;
 			return lo;
@@ -292,8 +292,8 @@ namespace Quatezo.Saml2
 		public void Redirect(HttpResponse httpResponse, string baseUrl, string relayState, AsymmetricAlgorithm key)
 		{
 			NameValueCollection nameValueCollection =
-				SamlHttpUtility.SetMessageForRedirect("SAMLRequest", GetXml(), relayState, key);
-			string url = Utility.CreateUrl(baseUrl, nameValueCollection);
+				SamlpSignature.RedirectBindingComputeSignatureAndGeneratQueryString("SAMLRequest", GetXml(), relayState, key);
+			string url = Utility.AppendEncodedNameValuesToHttpRedirectUrl(baseUrl, nameValueCollection);
 			httpResponse.Redirect(url);
 		}
 		#endregion

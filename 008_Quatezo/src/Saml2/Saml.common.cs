@@ -40,7 +40,7 @@ namespace Quatezo.Saml2
 
 				default:
 					// An enum value outside the six named ones, such as a cast integer, ends here.
-					throw new SamlException(SamlExceptionStatus.XmlIsInvalid, binding);
+					throw new SamlException(SamlExceptionStatus.InvalidBinding, binding);
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace Quatezo.Saml2
 				default:
 					// Matching is exact and case-sensitive; a null or differently cased URI also
 					// ends here.
-					throw new SamlException(SamlExceptionStatus.XmlIsInvalid, bindingUri);
+					throw new SamlException(SamlExceptionStatus.InvalidBinding, bindingUri);
 			}
 		}
 	}

@@ -27,11 +27,11 @@ namespace Quatezo.Saml2 {
         return null;
       }
 
-      // Only an ArtifactResolve element in the assertion namespace carrying this ID is matched; an
+      // Only an ArtifactResolve element in the protocol namespace carrying this ID is matched; an
       // element of another name or namespace returns null.
       string xPath = string.Format(
         "//*[local-name(.) = '{0}' and namespace-uri(.) = '{1}' and @{2}='{3}']",
-        "ArtifactResolve", "urn:oasis:names:tc:SAML:2.0:assertion", "ID", id);
+        "ArtifactResolve", "urn:oasis:names:tc:SAML:2.0:protocol", "ID", id);
 
       XmlElement idElem = (XmlElement) document.SelectSingleNode(xPath);
 

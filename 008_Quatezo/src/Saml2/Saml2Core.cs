@@ -99,7 +99,7 @@ namespace Quatezo.Saml2
 			}
 			if (xmlElement.HasAttribute("AuthnInstant"))
 			{
-				_authnInstant = XmlHelper.GetUniversalTime(xmlElement.GetAttribute("AuthnInstant"));
+				_authnInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("AuthnInstant"));
 			}
 			if (xmlElement.HasAttribute("SessionIndex"))
 			{
@@ -107,7 +107,7 @@ namespace Quatezo.Saml2
 			}
 			if (xmlElement.HasAttribute("SessionNotOnOrAfter"))
 			{
-				_sessionNotOnOrAfter = XmlHelper.GetUniversalTime(xmlElement.GetAttribute("SessionNotOnOrAfter"));
+				_sessionNotOnOrAfter = Utility.FromDateTimeString(xmlElement.GetAttribute("SessionNotOnOrAfter"));
 			}
 			foreach (XmlNode node in xmlElement.ChildNodes)
 			{
@@ -136,7 +136,7 @@ namespace Quatezo.Saml2
 			var element = xmlDocument.CreateElement("saml", "AuthnStatement", @"urn:oasis:names:tc:SAML:2.0:assertion");
 			if (_authnInstant != DateTime.MinValue)
 			{
-				element.SetAttribute("AuthnInstant", XmlHelper.ToUniversalTime(_authnInstant));
+				element.SetAttribute("AuthnInstant", Utility.ToDateTimeString(_authnInstant));
 			}
 			if (!string.IsNullOrEmpty(_sessionIndex))
 			{
@@ -144,9 +144,9 @@ namespace Quatezo.Saml2
 			}
 			if (_sessionNotOnOrAfter != DateTime.MaxValue)
 			{
-				element.SetAttribute("SessionNotOnOrAfter", XmlHelper.ToUniversalTime(_sessionNotOnOrAfter));
+				element.SetAttribute("SessionNotOnOrAfter", Utility.ToDateTimeString(_sessionNotOnOrAfter));
 			}
-			element.SetAttribute("AuthnInstant", XmlHelper.ToUniversalTime(_authnInstant));
+			element.SetAttribute("AuthnInstant", Utility.ToDateTimeString(_authnInstant));
 			if (_subjectLocality != null)
 			{
 				element.AppendChild(_subjectLocality.GetXml(xmlDocument));
@@ -239,7 +239,7 @@ namespace Quatezo.Saml2
 			: base(xmlElement)
 		{
 			_actions = new System.Collections.Generic.List<Action>();
-			if (!SubjectQuery.IsSubjectQuery(xmlElement))
+			if (!IsValid(xmlElement))
 			{
 				throw new SamlException(SamlExceptionStatus.XmlIsNotAnAuthenticationDecisionQuery);
 			}
@@ -266,12 +266,12 @@ namespace Quatezo.Saml2
 
 		protected override System.Security.Cryptography.Xml.SignedXml CreateSignedXml()
 		{
-			if (_xmlDocument == null)
+			if (ownerDocument == null)
 			{
 				var element = GetXml();
-				_xmlDocument = element.OwnerDocument;
+				ownerDocument = element.OwnerDocument;
 			}
-			return new PatchedSignedXml(_xmlDocument);
+			return new NameIdMappingResponseSignedXml(ownerDocument);
 		}
 
 		public static bool IsValid(XmlElement xmlElement)

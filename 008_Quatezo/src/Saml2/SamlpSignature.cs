@@ -84,7 +84,7 @@ namespace Quatezo.Saml2
 					signatureAlgorithm = "http://www.w3.org/2000/09/xmldsig#rsa-sha1";
 				}
 				queryString.Add("SigAlg", signatureAlgorithm);
-				var bytes = _RedirectBindingSignData(key, Encoding.UTF8.GetBytes(XmlHelper.BuildQueryString(queryString)));
+				var bytes = _RedirectBindingSignData(key, Encoding.UTF8.GetBytes(Utility.EncodeNameValuesIntoHttpQueryString(queryString)));
 				queryString.Add("Signature", Convert.ToBase64String(bytes));
 			}
 			if (XTrace.HasListeners())
@@ -194,7 +194,7 @@ namespace Quatezo.Saml2
 				{
 					if (!(key is RSACryptoServiceProvider))
 					{
-						throw new SamlException(SamlExceptionStatus.KeyTypeIsNotSupported);
+						throw new SamlException(SamlExceptionStatus.KeyTypeIsNotSupported, key.GetType().FullName);
 					}
 					flag = ((RSACryptoServiceProvider)key).VerifyData(signedData, new SHA1CryptoServiceProvider(), signature);
 				}
@@ -225,7 +225,7 @@ namespace Quatezo.Saml2
 			{
 				throw new SamlException(exception, SamlExceptionStatus.FailedToConvertHttpRedirectSignature);
 			}
-			var queryString2 = XmlHelper.ParseQueryString(queryString, false);
+			var queryString2 = Utility.ConvertHttpQueryStringToNameValueCollection(queryString, false);
 			var queryString3 = new NameValueCollection();
 			queryString3.Add(messageName, queryString2[messageName]);
 			if (queryString2["RelayState"] != null)
@@ -233,7 +233,7 @@ namespace Quatezo.Saml2
 				queryString3.Add("RelayState", queryString2["RelayState"]);
 			}
 			queryString3.Add("SigAlg", queryString2["SigAlg"]);
-			var str = XmlHelper.BuildQueryString(queryString3, false);
+			var str = Utility.EncodeNameValuesIntoHttpQueryString(queryString3, false);
 			if (XTrace.HasListeners())
 			{
 				XTrace.WriteLine("CheckSignature - Signed data: " + str);
@@ -248,12 +248,12 @@ namespace Quatezo.Saml2
 
 		public static XmlElement RedirectBindingParseQueryString(string queryString, string messageName, AsymmetricAlgorithm key, out string relayState)
 		{
-			var collection = XmlHelper.ParseQueryString(queryString);
+			var collection = Utility.ConvertHttpQueryStringToNameValueCollection(queryString);
 			var message = collection[messageName];
 			if (string.IsNullOrEmpty(message))
 			{
 				object[] args = { messageName };
-				throw new SamlException(SamlExceptionStatus.QueryStringIsMissingMessageName, args);
+				throw new SamlException(SamlExceptionStatus.NoSamlMessageQueryStringParameter, args);
 			}
 			var document = _RedirectBindingParseMessage(message);
 			var signature = collection["Signature"];

@@ -43,7 +43,7 @@ namespace Quatezo.Saml2
                 m_version = xmlElement.GetAttribute("Version");
             }
             if (xmlElement.HasAttribute("IssueInstant")) {
-                m_issueInstant = Tools.ConvertFromUtcTimeString(xmlElement.GetAttribute("IssueInstant"));
+                m_issueInstant = Utility.FromDateTimeString(xmlElement.GetAttribute("IssueInstant"));
             }
             if (xmlElement.HasAttribute("Destination")) {
                 m_destination = xmlElement.GetAttribute("Destination");
@@ -58,8 +58,8 @@ namespace Quatezo.Saml2
                     XmlElement element = (XmlElement) node;
                     // Signature is tested first so a ds:Signature child is kept as raw XML and not
                     // parsed as another type; for repeated children the last one wins.
-                    if (IsSignatureValid(element)) {
-                        m_signatureXmlElement = element;
+                    if (IsSignatureElement(element)) {
+                        signature = element;
                     } else if (Issuer.IsValid(element)) {
                         m_issuer = new Issuer(element);
                     } else if (Extensions.IsValid(element)) {
@@ -95,7 +95,7 @@ namespace Quatezo.Saml2
                 xmlElement.SetAttribute("Version", m_version);
             }
             if (m_issueInstant != DateTime.MinValue) {
-                xmlElement.SetAttribute("IssueInstant", Tools.ConvertToUtcTimeString(m_issueInstant));
+                xmlElement.SetAttribute("IssueInstant", Utility.ToDateTimeString(m_issueInstant));
             }
             if (!String.IsNullOrEmpty(m_destination)) {
                 xmlElement.SetAttribute("Destination", m_destination);
@@ -108,8 +108,8 @@ namespace Quatezo.Saml2
             if (m_issuer != null) {
                 xmlElement.AppendChild(m_issuer.GetXml(xmlElement.OwnerDocument));
             }
-            if (m_signatureXmlElement != null) {
-                xmlElement.AppendChild(xmlElement.OwnerDocument.ImportNode(m_signatureXmlElement, true));
+            if (signature != null) {
+                xmlElement.AppendChild(xmlElement.OwnerDocument.ImportNode(signature, true));
             }
             if (m_extensions != null) {
                 xmlElement.AppendChild(m_extensions.GetXml(xmlElement.OwnerDocument));

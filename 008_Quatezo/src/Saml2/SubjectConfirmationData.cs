@@ -49,11 +49,11 @@ namespace Quatezo.Saml2
 
             if (xmlElement.HasAttribute("NotBefore"))
             {
-                notBefore = Functions.GetDateTime(xmlElement.GetAttribute("NotBefore"));
+                notBefore = Utility.FromDateTimeString(xmlElement.GetAttribute("NotBefore"));
             }
             if (xmlElement.HasAttribute("NotOnOrAfter"))
             {
-                notOnOrAfter = Functions.GetDateTime(xmlElement.GetAttribute("NotOnOrAfter"));
+                notOnOrAfter = Utility.FromDateTimeString(xmlElement.GetAttribute("NotOnOrAfter"));
             }
             // These three attributes become "" when absent, and GetXml skips empty strings, so
             // absent attributes round-trip as absent.
@@ -162,11 +162,11 @@ namespace Quatezo.Saml2
             // is not written.
             if (notBefore != DateTime.MinValue)
             {
-                root.SetAttribute("NotBefore", Functions.GetDateTime(notBefore));
+                root.SetAttribute("NotBefore", Utility.ToDateTimeString(notBefore));
             }
             if (notOnOrAfter != DateTime.MaxValue)
             {
-                root.SetAttribute("NotOnOrAfter", Functions.GetDateTime(notOnOrAfter));
+                root.SetAttribute("NotOnOrAfter", Utility.ToDateTimeString(notOnOrAfter));
             }
             if (!string.IsNullOrEmpty(this.recipient))
             {

@@ -21,8 +21,8 @@ namespace Quatezo.Saml2
 
         protected SubjectQuery(XmlElement xmlElement) : base(xmlElement)
         {
-            // Only an element named exactly SubjectQuery passes, so derived query elements with
-            // other names are rejected here.
+            // SubjectQuery and the query elements derived from it (AttributeQuery, AuthnQuery,
+            // AuthzDecisionQuery) pass; any other element is rejected here.
             if (!IsElementValid(xmlElement)) {
                 throw new SamlException(SamlExceptionStatus.XmlIsNotASubjectQuery);
             }
@@ -41,7 +41,19 @@ namespace Quatezo.Saml2
 
         internal static bool IsElementValid(XmlElement xmlElement)
         {
-            return xmlElement.LocalName.Equals("SubjectQuery") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:2.0:protocol");
+            return (xmlElement.LocalName.Equals("SubjectQuery") || xmlElement.LocalName.Equals("AttributeQuery") || xmlElement.LocalName.Equals("AuthnQuery") || xmlElement.LocalName.Equals("AuthzDecisionQuery")) && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:2.0:protocol");
+        }
+
+        /// <summary>
+        /// The Subject follows the base content (Issuer, Signature, Extensions), as the schema
+        /// orders it.
+        /// </summary>
+        protected override void UpdateXml(XmlElement xmlElement)
+        {
+            base.UpdateXml(xmlElement);
+            if (m_subject != null) {
+                xmlElement.AppendChild(m_subject.GetXml(xmlElement.OwnerDocument));
+            }
         }
 
         public Subject Subject

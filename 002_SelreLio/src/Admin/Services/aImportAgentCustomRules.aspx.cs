@@ -17,7 +17,6 @@ using FXC3.BL.Data;
 
 using log4net;
 using log4net.Config;
-using UltimateSaml.SAML2.HttpBindings;
 
 namespace SelreLio.Admin.Services
 {

@@ -15,7 +15,6 @@ using FXC3.FXCException;
 using FXC3.Log;
 
 using log4net;
-using UltimateSaml;
 using System.ServiceModel;
 
 using WelsaRix.Common.Databinders;

@@ -21,8 +21,6 @@ using WelsaRix.Common.WebControls;
 
 using log4net;
 using FXC3.BP.IF.Retr;
-using UltimateSaml;
-using UltimateSaml.UsMgr.UsMgrServ;
 using WelsaRix.Common.ExtendType;
 
 namespace SelreLio.User.Messages

@@ -106,7 +106,7 @@ namespace Quatezo.Saml.Binding
             SamlArtifact artifact = obj as SamlArtifact;
 
             if (artifact != null)
-                return ByteCompare.Compare(artifact.ToByteArray(), this.ToByteArray());
+                return ByteArrays.AreEqual(artifact.ToByteArray(), this.ToByteArray());
 
             return false;
         }
@@ -149,7 +149,7 @@ namespace Quatezo.Saml.Binding
                 return false;
             }
 
-            return ByteCompare.Compare(left.ToByteArray(), right.ToByteArray());
+            return ByteArrays.AreEqual(left.ToByteArray(), right.ToByteArray());
         }
 
         public static bool operator !=(SamlArtifact left, SamlArtifact right)
@@ -163,7 +163,7 @@ namespace Quatezo.Saml.Binding
                 return true;
             }
 
-            return !ByteCompare.Compare(left.ToByteArray(), right.ToByteArray());
+            return !ByteArrays.AreEqual(left.ToByteArray(), right.ToByteArray());
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace Quatezo.Saml1.Binding
             typeCode[0] = artifact[0];
             typeCode[1] = artifact[1];
 
-            if (!ByteCompare.Compare(typeCode, _TypeBytes))
+            if (!ByteArrays.AreEqual(typeCode, _TypeBytes))
             {
                 throw new ArgumentException("Artifact is not of appropriate type.", "artifact");
             }

@@ -53,7 +53,7 @@ namespace Quatezo.Saml1.Binding
             typeCode[0] = artifact[0];
             typeCode[1] = artifact[1];
 
-            if (!ByteCompare.Compare(typeCode, SamlTypeCode))
+            if (!ByteArrays.AreEqual(typeCode, SamlTypeCode))
             {
                 throw new ArgumentException("Artifact is not of appropriate type.", "artifact");
             }

@@ -88,7 +88,7 @@ namespace Quatezo.Saml2.Binding
 			not[0] = artifact[2];
 			not[1] = artifact[3];
 
-			if (ArtifactHelper.CompareTypeCode(artifactTypeCode, _artifactTypeCode))
+			if (!ByteArrays.AreEqual(artifactTypeCode, _artifactTypeCode))
 			{
 				throw new ArgumentException("Illegal artifact type code");
 			}
@@ -151,14 +151,14 @@ namespace Quatezo.Saml2.Binding
 
 		public void SendPostForm(Stream outputStream, string assertionConsumerServiceUrl, string relayState)
 		{
-			var builder = new HttpArtifactPostFormBuilder();
-			builder._postUrl = assertionConsumerServiceUrl;
-			builder.AddHiddenFormField("SAMLart", ToString());
+			var builder = new FormPost();
+			builder.Url = assertionConsumerServiceUrl;
+			builder.Add("SAMLart", ToString());
 			if (relayState != null)
 			{
-				builder.AddHiddenFormField("RelayState", relayState);
+				builder.Add("RelayState", relayState);
 			}
-			builder.GenerateForm(outputStream);
+			builder.Write(outputStream);
 		}
 
 		public void Redirect(HttpResponse httpResponse, string assertionConsumerServiceUrl, string relayState)
@@ -174,7 +174,7 @@ namespace Quatezo.Saml2.Binding
 			{
 				queryString.Add("RelayState", relayState);
 			}
-			XmlHelper.RedirectHttp(httpResponse, assertionConsumerServiceUrl, queryString);
+			Utility.RedirectHttpResponseWithEncodedQueryString(httpResponse, assertionConsumerServiceUrl, queryString);
 		}
 
 		public string RelayState
@@ -190,7 +190,7 @@ namespace Quatezo.Saml2.Binding
 			try
 			{
 				// look for urn in the query string
-				var artifact = XmlHelper.GetQueryStringOrPostForm(httpRequest, "SAMLart");
+				var artifact = Utility.GetHttpQueryStringParameter(httpRequest, "SAMLart") ?? Utility.GetHttpFormParameter(httpRequest, "SAMLart");
 
 				if (string.IsNullOrEmpty(artifact))
 				{
@@ -199,7 +199,7 @@ namespace Quatezo.Saml2.Binding
 
 				// create type object
 				var saml2Artifact = new Saml2ArtifactType0004(artifact);
-				saml2Artifact._relayState = XmlHelper.GetQueryStringOrPostForm(httpRequest, "RelayState");
+				saml2Artifact._relayState = Utility.GetHttpQueryStringParameter(httpRequest, "RelayState") ?? Utility.GetHttpFormParameter(httpRequest, "RelayState");
 				if (XTrace.HasListeners())
 				{
 					XTrace.WriteLine("Create from Http Artifact Query String. Artifact: {0}, relayState: {1}", saml2Artifact.ToString(), saml2Artifact._relayState);
@@ -215,7 +215,7 @@ namespace Quatezo.Saml2.Binding
 		public static Saml2ArtifactType0004 CreateFromHttpArtifactHttpForm(HttpRequest httpRequest)
 		{
 			XTrace.WriteLine("Creating from http artifact POST form");
-			var artifact = XmlHelper.GetPostFormValue(httpRequest, "SAMLart");
+			var artifact = Utility.GetHttpFormParameter(httpRequest, "SAMLart");
 			if (string.IsNullOrEmpty(artifact))
 			{
 				throw new SamlException(SamlExceptionStatus.SamlArtHiddenFieldIsMissing);
@@ -223,7 +223,7 @@ namespace Quatezo.Saml2.Binding
 
 			// create artifact type object
 			var saml2Artifact = new Saml2ArtifactType0004(artifact);
-			saml2Artifact._relayState = XmlHelper.GetPostFormValue(httpRequest, "RelayState");
+			saml2Artifact._relayState = Utility.GetHttpFormParameter(httpRequest, "RelayState");
 			if (XTrace.HasListeners())
 			{
 				XTrace.WriteLine("HTTP Artifact type 0004, received artifact in HTTP form. Artifact:{0}, relayState:{1}", saml2Artifact.ToString(), saml2Artifact._relayState);

@@ -50,7 +50,7 @@ namespace Quatezo.Saml2.Metadata {
             }
 
             if (xmlElement.HasAttribute("validUntil")) {
-                _validUntil = xmlElement.GetAttribute("validUntil").ToDateTime();
+                _validUntil = Utility.FromDateTimeString(xmlElement.GetAttribute("validUntil"));
             }
 
             if (xmlElement.HasAttribute("cacheDuration")) {
@@ -63,8 +63,8 @@ namespace Quatezo.Saml2.Metadata {
 
                     // A signature child is kept as an element and copied back unchanged in GetXml,
                     // so edits made after loading are not covered by it.
-                    if (IsSignature(element)) {
-                       signatureElement = element;
+                    if (IsSignatureElement(element)) {
+                       signature = element;
                     } else if (element.NamespaceURI.Equals("urn:oasis:names:tc:SAML:2.0:metadata")) {
                         if (Extensions.IsValid(element)) {
                             _extensions = new Extensions(element);
@@ -81,12 +81,12 @@ namespace Quatezo.Saml2.Metadata {
         }
 
         protected override SignedXml CreateSignedXml() {
-            if (signedXmlDocument == null) {
+            if (ownerDocument == null) {
                 var xmlElement = GetXml();
-                signedXmlDocument = xmlElement.OwnerDocument;
+                ownerDocument = xmlElement.OwnerDocument;
             }
 
-            return new MetadataSignedXml(signedXmlDocument);
+            return new METASignedXml(ownerDocument);
         }
 
         public static bool IsValid(XmlElement xmlElement) {
@@ -106,7 +106,7 @@ namespace Quatezo.Saml2.Metadata {
             }
 
             if (_validUntil != DateTime.MaxValue) {
-                xmlElement.SetAttribute("validUntil", _validUntil.ToXmlDateTutcString());
+                xmlElement.SetAttribute("validUntil", Utility.ToDateTimeString(_validUntil));
             }
 
             if (_cacheDuration != null) {

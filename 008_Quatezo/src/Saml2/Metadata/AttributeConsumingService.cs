@@ -43,7 +43,7 @@ namespace Quatezo.Saml2.Metadata {
 
             if (xmlElement.HasAttribute("isDefault")) {
                  // A missing isDefault leaves false.
-                 _isDefault = xmlElement.GetAttribute("isDefault").ToBoolean();
+                 _isDefault = Utility.FromString(xmlElement.GetAttribute("isDefault"));
             }
 
             foreach (XmlNode xmlNode in xmlElement.ChildNodes) {

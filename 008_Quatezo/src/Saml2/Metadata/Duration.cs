@@ -29,7 +29,7 @@ namespace Quatezo.Saml2.Metadata
             {
                 if (string.IsNullOrEmpty(duration))
                 {
-                    throw new ArgumentException("The '{0}' parameter must be specified.".FormatCurrent("duration"), "duration");
+                    throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, "The '{0}' parameter must be specified.", "duration"), "duration");
                 }
                 // A leading '-' sets the sign. A lone "-" runs past the end, and the resulting
                 // exception is wrapped below.

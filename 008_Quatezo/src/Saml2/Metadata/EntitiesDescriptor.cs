@@ -44,7 +44,7 @@ namespace Quatezo.Saml2.Metadata
             }
             if (xmlElement.HasAttribute("validUntil"))
             {
-                this.validUntil = xmlElement.GetAttribute("validUntil").ToDateTime();
+                this.validUntil = Saml.Utility.FromDateTimeString(xmlElement.GetAttribute("validUntil"));
             }
             if (xmlElement.HasAttribute("cacheDuration"))
             {
@@ -63,7 +63,7 @@ namespace Quatezo.Saml2.Metadata
                     // unchanged when the XML is written.
                     if (IsSignatureElement(childElement))
                     {
-                        SignatureElement = childElement;
+                        signature = childElement;
                     }
                     else if (Extensions.IsValid(childElement))
                     {
@@ -88,12 +88,12 @@ namespace Quatezo.Saml2.Metadata
         /// </summary>
         protected override SignedXml CreateSignedXml()
         {
-            if (this.xmlDocument == null)
+            if (this.ownerDocument == null)
             {
                 XmlElement xmlElement = GetXml();
-                this.xmlDocument = xmlElement.OwnerDocument;
+                this.ownerDocument = xmlElement.OwnerDocument;
             }
-            return new SamlSignedXml(this.xmlDocument);
+            return new METASignedXml(this.ownerDocument);
         }
         public static bool IsValid(XmlElement xmlElement)
         {
@@ -110,7 +110,7 @@ namespace Quatezo.Saml2.Metadata
             }
             if (this.validUntil != DateTime.MaxValue)
             {
-                entitiesDescriptorElement.SetAttribute("validUntil", this.validUntil.ToSaml2Format());
+                entitiesDescriptorElement.SetAttribute("validUntil", Saml.Utility.ToDateTimeString(this.validUntil));
             }
             if (this.cacheDuration != null)
             {
@@ -141,12 +141,11 @@ namespace Quatezo.Saml2.Metadata
             return entitiesDescriptorElement;
         }
         /// <summary>
-        /// Compares local time with validUntil. Whether both use the same kind of time depends on
-        /// how ToDateTime builds the value.
+        /// Compares the current UTC time with validUntil, which is read and written as UTC.
         /// </summary>
         public bool IsTimeValid()
         {
-            return DateTime.Now < this.validUntil;
+            return DateTime.UtcNow < this.validUntil;
         }
         public Duration CacheDuration { get { return this.cacheDuration; } set { this.cacheDuration = value; } }
         public IList<EntitiesDescriptor> EntitiesDescriptors { get { return this.entitiesDescriptors; } }

@@ -48,12 +48,12 @@ namespace Quatezo.Saml2.Metadata
         /// </summary>
         protected override SignedXml CreateSignedXml()
         {
-            if (this.xmlDocument == null)
+            if (this.ownerDocument == null)
             {
                 XmlElement xmlElement = GetXml();
-                this.xmlDocument = xmlElement.OwnerDocument;
+                this.ownerDocument = xmlElement.OwnerDocument;
             }
-            return new SamlSignedXml(this.xmlDocument);
+            return new METASignedXml(this.ownerDocument);
         }
         public EntityDescriptor(XmlElement xmlElement)
             : base(xmlElement)
@@ -80,7 +80,7 @@ namespace Quatezo.Saml2.Metadata
             }
             if (xmlElement.HasAttribute("validUntil"))
             {
-                this.validUntil = xmlElement.GetAttribute("validUntil").ToDateTime();
+                this.validUntil = Saml.Utility.FromDateTimeString(xmlElement.GetAttribute("validUntil"));
             }
             if (xmlElement.HasAttribute("cacheDuration"))
             {
@@ -102,7 +102,7 @@ namespace Quatezo.Saml2.Metadata
                     // matching IsValid runs.
                     if (IsSignatureElement(childElement))
                     {
-                        SignatureElement = childElement;
+                        signature = childElement;
                     }
                     else if (Extensions.IsValid(childElement))
                     {
@@ -176,7 +176,7 @@ namespace Quatezo.Saml2.Metadata
             }
             if (this.validUntil != DateTime.MaxValue)
             {
-                entityDescriptorElement.SetAttribute("validUntil", this.validUntil.ToSaml2Format());
+                entityDescriptorElement.SetAttribute("validUntil", Saml.Utility.ToDateTimeString(this.validUntil));
             }
             if (this.cacheDuration != null)
             {

@@ -16,7 +16,6 @@ namespace Quatezo.Saml2.Metadata
         private readonly IList<Attribute> attributes;
         private readonly IList<NameIdMappingService> nameIdMappingServices;
         private readonly IList<SingleSignOnService> singleSignOnServices;
-        private readonly IList<KeyDescriptor> keyDescriptors;
 
         private bool wantAuthnRequestsSigned;
 
@@ -27,7 +26,6 @@ namespace Quatezo.Saml2.Metadata
             this.assertionIdRequestServices = new List<AssertionIdRequestService>();
             this.attributeProfiles = new List<AttributeProfile>();
             this.attributes = new List<Attribute>();
-            this.keyDescriptors = new List<KeyDescriptor>();
         }
 
         /// <summary>
@@ -42,7 +40,6 @@ namespace Quatezo.Saml2.Metadata
             this.assertionIdRequestServices = new List<AssertionIdRequestService>();
             this.attributeProfiles = new List<AttributeProfile>();
             this.attributes = new List<Attribute>();
-            this.keyDescriptors = new List<KeyDescriptor>();
 
             if (!IsValid(xmlElement))
             {
@@ -53,7 +50,7 @@ namespace Quatezo.Saml2.Metadata
             // back.
             if (xmlElement.HasAttribute("WantAuthnRequestsSigned"))
             {
-                this.wantAuthnRequestsSigned = Util.GetBool(xmlElement.GetAttribute("WantAuthnRequestsSigned"));
+                this.wantAuthnRequestsSigned = Utility.FromString(xmlElement.GetAttribute("WantAuthnRequestsSigned"));
             }
 
             foreach (XmlNode node in xmlElement.ChildNodes)
@@ -78,10 +75,6 @@ namespace Quatezo.Saml2.Metadata
                         else if (childElement.LocalName.Equals("AttributeProfile"))
                         {
                             this.attributeProfiles.Add(new AttributeProfile(childElement));
-                        }
-                        else if (KeyDescriptor.IsValid(childElement))
-                        {
-                            this.keyDescriptors.Add(new KeyDescriptor(childElement));
                         }
                     }
                     else if (Attribute.IsValid(childElement))
@@ -128,8 +121,7 @@ namespace Quatezo.Saml2.Metadata
                 xmlElement.AppendChild(attributeProfile.GetXml(xmlDocument));
             }
 
-            // KeyDescriptors collected in the constructor are not written here; key output depends
-            // on the base UpdateXml.
+            // KeyDescriptors are the base RoleDescriptor's list and are written by the base UpdateXml.
             foreach (Attribute attribute in this.attributes)
             {
                 xmlElement.AppendChild(attribute.GetXml(xmlDocument));
@@ -175,14 +167,6 @@ namespace Quatezo.Saml2.Metadata
             get
             {
                 return this.singleSignOnServices;
-            }
-        }
-
-        public IList<KeyDescriptor> KeyDescriptors
-        {
-            get
-            {
-                return this.keyDescriptors;
             }
         }
 

@@ -26,7 +26,7 @@ namespace Quatezo.Saml2.Metadata
                 if (childNode is XmlElement)
                 {
                     var childElement = (XmlElement)childNode;
-                    if (SignableSamlObject.IsValid(childElement))
+                    if (SignableSamlObject.IsSignatureElement(childElement))
                     {
                         signature = childElement;
                     }
@@ -50,13 +50,13 @@ namespace Quatezo.Saml2.Metadata
         /// </summary>
         protected override SignedXml CreateSignedXml()
         {
-            if (samlXml == null)
+            if (ownerDocument == null)
             {
                 var xmlElement = GetXml();
-                samlXml = xmlElement.OwnerDocument;
+                ownerDocument = xmlElement.OwnerDocument;
             }
 
-            return new SignedMetadataMessageSignedXml(samlXml);
+            return new METASignedXml(ownerDocument);
         }
     }
 }

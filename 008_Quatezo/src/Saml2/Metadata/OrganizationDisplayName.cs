@@ -42,7 +42,7 @@ namespace Quatezo.Saml2.Metadata
         {
             XmlElement xmlElement = xmlDocument.CreateElement("md", "OrganizationDisplayName", "urn:oasis:names:tc:SAML:2.0:metadata");
 
-            this.name.SetXmlElement(xmlElement);
+            this.name.SetXml(xmlElement);
 
             return xmlElement;
         }

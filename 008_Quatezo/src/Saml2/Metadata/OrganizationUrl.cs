@@ -42,7 +42,7 @@ namespace Quatezo.Saml2.Metadata
         {
             XmlElement xmlElement = xmlDocument.CreateElement("md", "OrganizationURL", "urn:oasis:names:tc:SAML:2.0:metadata");
 
-            this.url.SetXmlElement(xmlElement);
+            this.url.SetXml(xmlElement);
 
             return xmlElement;
         }

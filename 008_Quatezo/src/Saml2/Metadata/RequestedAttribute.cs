@@ -25,7 +25,7 @@ namespace Quatezo.Saml2.Metadata
             // Absent isRequired leaves the flag false.
             if (xmlElement.HasAttribute("isRequired"))
             {
-                this.isRequired = Util.GetBool(xmlElement.GetAttribute("isRequired"));
+                this.isRequired = Utility.FromString(xmlElement.GetAttribute("isRequired"));
             }
         }
 

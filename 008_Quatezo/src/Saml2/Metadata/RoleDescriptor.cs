@@ -28,12 +28,12 @@ namespace Quatezo.Saml2.Metadata {
         #endregion
 
         protected override SignedXml CreateSignedXml() {
-            if (signedXmlDocument == null) {
+            if (ownerDocument == null) {
                 var xmlElement = GetXml();
-                signedXmlDocument = xmlElement.OwnerDocument;
+                ownerDocument = xmlElement.OwnerDocument;
             }
 
-            return new MetadataSignedXml(signedXmlDocument);
+            return new METASignedXml(ownerDocument);
         }
 
         /// <summary>RoleDescriptor constructor.</summary>
@@ -58,7 +58,7 @@ namespace Quatezo.Saml2.Metadata {
             }
 
             if (xmlElement.HasAttribute("validUntil")) {
-                _validUntil = xmlElement.GetAttribute("validUntil").ToDateTime();
+                _validUntil = Utility.FromDateTimeString(xmlElement.GetAttribute("validUntil"));
             }
 
             if (xmlElement.HasAttribute("cacheDuration")) {
@@ -79,8 +79,8 @@ namespace Quatezo.Saml2.Metadata {
 
                     // Children of any namespace are matched by their IsValid tests; Organization
                     // is single, so the last one wins.
-                    if (IsSignature(element)) {
-                        signatureElement = element;
+                    if (IsSignatureElement(element)) {
+                        signature = element;
                     } else if (Extensions.IsValid(element)) {
                         _extensions = new Extensions(element);
                     } else if (KeyDescriptor.IsValid(element)) {
@@ -116,7 +116,7 @@ namespace Quatezo.Saml2.Metadata {
             }
 
             if (_validUntil != DateTime.MaxValue) {
-                xmlElement.SetAttribute("validUntil", Serializer.ToXmlDateTutcString(_validUntil));
+                xmlElement.SetAttribute("validUntil", Utility.ToDateTimeString(_validUntil));
             }
 
             if (_cacheDuration != null) {
@@ -132,8 +132,8 @@ namespace Quatezo.Saml2.Metadata {
             }
 
             // The node is imported because the signature belongs to the document it was read from.
-            if (signatureElement != null) {
-                xmlElement.AppendChild(xmlElement.OwnerDocument.ImportNode(signatureElement, true));
+            if (signature != null) {
+                xmlElement.AppendChild(xmlElement.OwnerDocument.ImportNode(signature, true));
             }
 
             if (_extensions != null) {
@@ -230,11 +230,10 @@ namespace Quatezo.Saml2.Metadata {
         }
         
         /// <summary>
-        /// Compares local time against the stored value; a validUntil parsed as UTC can be off by
-        /// the local offset.
+        /// Compares the current UTC time with validUntil, which is read and written as UTC.
         /// </summary>
         public bool IsTimeValid() {
-            return DateTime.Now < _validUntil;
+            return DateTime.UtcNow < _validUntil;
         }
     }
 }

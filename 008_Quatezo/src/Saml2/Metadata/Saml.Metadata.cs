@@ -137,7 +137,7 @@ namespace Quatezo.Saml2.Metadata
 			// Without an isDefault attribute the flag stays false.
 			if (xmlElement.HasAttribute("isDefault"))
 			{
-				_isDefault = Utility.ConvertToBoolean(xmlElement.GetAttribute("isDefault"));
+				_isDefault = Utility.FromString(xmlElement.GetAttribute("isDefault"));
 			}
 		}
 

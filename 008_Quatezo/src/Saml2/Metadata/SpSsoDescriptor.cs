@@ -34,12 +34,12 @@ namespace Quatezo.Saml2.Metadata
             // Both signing flags default to false when their attributes are missing.
             if (xmlElement.HasAttribute("AuthnRequestsSigned"))
             {
-                this.authnRequestsSigned = Util.GetBool(xmlElement.GetAttribute("AuthnRequestsSigned"));
+                this.authnRequestsSigned = Utility.FromString(xmlElement.GetAttribute("AuthnRequestsSigned"));
             }
 
             if (xmlElement.HasAttribute("WantAssertionsSigned"))
             {
-                this.wantAssertionsSigned = Util.GetBool(xmlElement.GetAttribute("WantAssertionsSigned"));
+                this.wantAssertionsSigned = Utility.FromString(xmlElement.GetAttribute("WantAssertionsSigned"));
             }
 
             foreach (XmlNode node in xmlElement.ChildNodes)

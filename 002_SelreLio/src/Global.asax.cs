@@ -1,0 +1,34 @@
+using System;
+using System.Configuration;
+using FXC3.DL.DC;
+
+namespace SelreLio
+{
+    /// <summary>
+    /// The portal application: its database connection (the "FXC3" connection string of
+    /// web.config) and the result codes its web services return.
+    /// </summary>
+    public class Global : System.Web.HttpApplication
+    {
+        public static string connStr = ConfigurationManager.ConnectionStrings[DbConnectionString.ConfigName].ConnectionString;
+
+        public const string OK = "OK";
+        public const string INTERNAL_ERROR = "INTERNAL_ERROR";
+        public const string INVALID_USER = "INVALID_USER";
+        public const string INVALID_DELEGATOR = "INVALID_DELEGATOR";
+        public const string INVALID_MESSAGE_ID = "INVALID_MESSAGE_ID";
+        public const string INVALID_DELIVERY_ID = "INVALID_DELIVERY_ID";
+        public const string MESSAGE_NOT_FOUND = "MESSAGE_NOT_FOUND";
+        public const string MESSAGE_IN_PROCESS = "MESSAGE_IN_PROCESS";
+        public const string NOT_MESSAGE_OWNER = "NOT_MESSAGE_OWNER";
+        public const string FOLDER_NOT_FOUND = "FOLDER_NOT_FOUND";
+        public const string CONTACT_NOT_FOUND = "CONTACT_NOT_FOUND";
+        public const string CANCEL_NOT_ALLOW = "CANCEL_NOT_ALLOW";
+        public const string ASSIGN_NOT_ALLOW = "ASSIGN_NOT_ALLOW";
+
+        protected void Application_Start(object sender, EventArgs e)
+        {
+            log4net.Config.XmlConfigurator.Configure();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Default.aspx.cs" Inherits="SelreLio.UserDefault" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>Messages</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <h1>Messages</h1>
+        <p>Signed in as <asp:Label ID="lblUser" runat="server" /> &middot; <a href="../Logout.aspx">Sign out</a></p>
+        <ul>
+            <li><a href="Messages/uMsg.aspx?id=1">Mailbox</a></li>
+            <li><a href="Messages/fSendMessage.aspx">Send a message</a></li>
+            <li><a href="Messages/SendBroadcast.aspx">Send a broadcast</a></li>
+            <li><a href="Search/search.aspx">Search</a></li>
+            <li><a href="AddrBook/uaddrbook.aspx">Address book</a></li>
+            <li><a href="Documents/udoc.aspx">Documents</a></li>
+            <li><a href="Setting/UserProfile.aspx">Profile</a></li>
+            <li><a href="Setting/User_Settings_ManagePassword.aspx">Change password</a></li>
+            <li><a href="Setting/User_Settings_Delegation.aspx">Delegation</a></li>
+            <li><a href="Setting/User_Setting_uRouteSetting.aspx">Routing</a></li>
+        </ul>
+    </form>
+</body>
+</html>

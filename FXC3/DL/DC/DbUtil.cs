@@ -1,0 +1,46 @@
+using System;
+using System.Data;
+using Npgsql;
+
+namespace FXC3.DL.DC
+{
+    /// <summary>Runs SQL with its parameters on the database and returns the rows.</summary>
+    public static class DbUtil
+    {
+        public static DataTable ExecuteQuery(string sql, DataParameterCollection parameters, DbConnectionString connection)
+        {
+            using (var conn = new NpgsqlConnection(connection.ConnectionString))
+            using (var cmd = CreateCommand(conn, sql, parameters))
+            using (var adapter = new NpgsqlDataAdapter(cmd))
+            {
+                var table = new DataTable();
+                adapter.Fill(table);
+                return table;
+            }
+        }
+
+        /// <summary>Runs a command that returns no rows; gives the number of rows it changed.</summary>
+        public static int ExecuteNonQuery(string sql, DataParameterCollection parameters, DbConnectionString connection)
+        {
+            using (var conn = new NpgsqlConnection(connection.ConnectionString))
+            using (var cmd = CreateCommand(conn, sql, parameters))
+            {
+                conn.Open();
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        private static NpgsqlCommand CreateCommand(NpgsqlConnection conn, string sql, DataParameterCollection parameters)
+        {
+            var cmd = new NpgsqlCommand(sql, conn);
+            if (parameters != null)
+            {
+                foreach (var p in parameters)
+                {
+                    cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.DbType) { Value = p.Value ?? DBNull.Value });
+                }
+            }
+            return cmd;
+        }
+    }
+}
