@@ -35,5 +35,42 @@ namespace FXC3
         public const int InvalidLogin = 2001;
         public const int UserInactive = 2002;
         public const int DomainInactive = 2003;
+
+        // Domains
+        public const int DomainNameRequired = 3001001;
+        public const int DomainExists = 3001002;
+        public const int DomainNotFound = 3001003;
+        public const int DomainNotEmpty = 3001004;
+        public const int RootDomain = 3001005;
+        public const int DomainMoveInvalid = 3001006;
+        public const int DomainAccessDenied = 3001007;
+        public const int OwnDomain = 3001008;
+
+        // Domain address books and their contacts
+        public const int AddrBookNameRequired = 3002001;
+        public const int AddrBookExists = 3002002;
+        public const int AddrBookNotFound = 3002003;
+        public const int ExtSourceRequired = 3002004;
+        public const int ExtSourceNotSupported = 3002005;
+        public const int ExtSourceFailed = 3002006;
+        public const int ContactMoveInvalid = 3002007;
+
+        // User groups
+        public const int GroupNameRequired = 3003001;
+        public const int GroupExists = 3003002;
+        public const int GroupNotFound = 3003003;
+
+        // Domain documents and folders (ERR_OBJ_EXISTS is the one the document form tests for)
+        public const int ERR_OBJ_EXISTS = 3007001;
+        public const int DocumentNotFound = 3007002;
+        public const int DocFolderExists = 3007003;
+        public const int DocNameRequired = 3007004;
+        public const int DocFolderNotFound = 3007005;
+        public const int DocFileRequired = 3007006;
+
+        // Delivery templates
+        public const int TemplateNameRequired = 3008001;
+        public const int TemplateExists = 3008002;
+        public const int TemplateNotFound = 3008003;
     }
 }

@@ -2947,9 +2947,9 @@ namespace SelreLio
             doc.XmlResolver = null;
             // This needs a live HTTP request: HttpContext.Current is null outside one, and the
             // call then throws NullReferenceException. MapPath turns the "~" application-relative
-            // path into a physical file path. A missing file or malformed XML throws here, and the
+            // path (its backslashes made slashes, as Mono needs) into a physical file path. A missing file or malformed XML throws here, and the
             // exception reaches the caller of the *Xml method, since there is no further fallback.
-            doc.Load(HttpContext.Current.Server.MapPath(path));
+            doc.Load(HttpContext.Current.Server.MapPath(path.Replace('\\', '/')));
             StringWriter sw = new StringWriter();
             XmlTextWriter xw = new XmlTextWriter(sw);
             // WriteTo writes the document node with all its children, including any declaration

@@ -1,9 +1,11 @@
 using FXC3.BP.IF.Dir;
+using FXC3.BP.IF.Retr;
+using FXC3.BP.Retr;
 using FXC3.DL.DC;
 
 namespace FXC3.BP
 {
-    /// <summary>Creates the layer's managers for a caller.</summary>
+    /// <summary>Creates the layer's managers for a caller (on the application's "FXC3" connection).</summary>
     public static class ProviderBP
     {
         public static ILoginManager CreateLoginMgr(string ipAddress, string connStr)
@@ -14,6 +16,31 @@ namespace FXC3.BP
         public static ILoginManager CreateLoginMgr(string ipAddress, DbConnectionString connStr)
         {
             return new LoginManager(ipAddress, connStr);
+        }
+
+        public static IAdminManager CreateAdminManager(long userID, string ipAddress)
+        {
+            return new AdminManager(userID, ipAddress, null);
+        }
+
+        public static IUserManager CreateUserManager(long userID, string ipAddress)
+        {
+            return new UserManager(userID, ipAddress, null);
+        }
+
+        public static IObjRetrieval CreateObjRetrieval(long userID)
+        {
+            return new ObjRetrieval(userID, null);
+        }
+
+        public static IGridRetrieval CreateGridRetrieval(long userID)
+        {
+            return new GridRetrieval(userID, null);
+        }
+
+        public static IXmlRetrieval CreateXmlRetrieval(long domainID)
+        {
+            return new XmlRetrieval(domainID);
         }
     }
 }

@@ -54,9 +54,4 @@ namespace Telerik.Web.UI
             writer.RenderEndTag();
         }
     }
-
-    /// <summary>Stand-in for Telerik's RadScriptBlock: renders its content (scripts) as it is.</summary>
-    public class RadScriptBlock : Control
-    {
-    }
 }

@@ -14,7 +14,7 @@
             <li><a href="DmnMgnt/Admin_DmnMgnt_AddressBook.aspx">Domain address books</a></li>
             <li><a href="DmnMgnt/Admin_DmnMgnt_UserGroupsForm.aspx">User groups</a></li>
             <li><a href="DmnMgnt/aDmnDocFolders.aspx">Domain document folders</a></li>
-            <li><a href="DmnMgnt/DeliveryTemplateForm.aspx">Delivery templates</a></li>
+            <li><a href="DmnMgnt/DeliveryTemplateForm.aspx?did=<%= authUser.DomainID %>">Delivery templates</a></li>
             <li><a href="DmnMgnt/aResetPwd.aspx">Reset a user's password</a></li>
         </ul>
         <h2>Domain settings</h2>

@@ -37,7 +37,12 @@ namespace FXC3.DL.DC
             {
                 foreach (var p in parameters)
                 {
-                    cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.DbType) { Value = p.Value ?? DBNull.Value });
+                    // DbType.Object leaves the type to the value, so that arrays (long[], int[],
+                    // string[]) reach the database as PostgreSQL arrays (= ANY(@ids), unnest(@ids)).
+                    if (p.DbType == DbType.Object)
+                        cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.Value ?? DBNull.Value));
+                    else
+                        cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.DbType) { Value = p.Value ?? DBNull.Value });
                 }
             }
             return cmd;

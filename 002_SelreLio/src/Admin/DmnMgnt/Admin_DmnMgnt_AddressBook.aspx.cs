@@ -1,20 +1,14 @@
-using SelreLio.Common.Management;
 using System;
 using System.Collections.Generic;
 using System.Web.UI;
-using GARTEVIO3.Entity.Report;
-using GARTEVIO3.Entity.Transport;
 using Telerik.Web.UI;
-using GARTEVIO3.BP.IF.Retr;
-using GARTEVIO3.Entity.Admin;
-using GARTEVIO3.BL.CC;
-using GARTEVIO3.BP.IF.Dir;
+using FXC3.BP.IF.Retr;
+using FXC3.BP.IF.Dir;
 using System.Web.UI.HtmlControls;
 using System.Data;
 using System.Web.UI.WebControls;
 using System.Drawing;
-using GARTEVIO3.BP;
-using WelsaRix.Common.Util.Scheduling;
+using FXC3.BP;
 namespace SelreLio.Admin.DmnMgnt
 {
     public partial class Admin_DmnMgnt_AddressBook : AdminManagementBase
@@ -72,7 +66,7 @@ namespace SelreLio.Admin.DmnMgnt
                     ddl.DropDownWidth = new Unit(width);
                 }
             }
-            catch (GARTEVIO3.GARTEVIOException fxcex)
+            catch (FXC3.FXCException fxcex)
             {
                 HandleException(fxcex, notification);
             }
@@ -100,7 +94,7 @@ namespace SelreLio.Admin.DmnMgnt
 
                 grdAddrBook.DataSource = gridProvider.GetDomainAddrBookDt(Convert.ToInt64(tvDomain.SelectedNode.Value.Trim()));
             }
-            catch (GARTEVIO3.GARTEVIOException fxcex)
+            catch (FXC3.FXCException fxcex)
             {
                 HandleException(fxcex, notification);
                 // Binding an empty table lets the grid render with no rows after a failure.
@@ -108,7 +102,7 @@ namespace SelreLio.Admin.DmnMgnt
             }
             catch (Exception Ex)
             {
-                notification.SetNotification(Ex.Message, GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(Ex.Message, FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
                 grdAddrBook.DataSource = new DataTable();
             }
         }
@@ -165,20 +159,20 @@ namespace SelreLio.Admin.DmnMgnt
                 if (this.GetLocalResourceObject("ResultMoved") != null)
                     resultStr = string.Format(this.GetLocalResourceObject("ResultMoved").ToString().Trim(), e.Node.Text.Trim());
 
-                notification.SetNotification(resultStr, GARTEVIONotification.icon.ok, GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(resultStr, FXCNotification.icon.ok, FXCNotification.Position.TopRight, -5, 5);
 
                 // The move tree's selection is cleared after a move, so no target domain stays
                 // selected.
                 e.Node.TreeView.UnselectAllNodes();
                 grdAddrBook.Rebind();
             }
-            catch (GARTEVIO3.GARTEVIOException fxcex)
+            catch (FXC3.FXCException fxcex)
             {
                 HandleException(fxcex, notification);
             }
             catch (Exception Ex)
             {
-                notification.SetNotification(Ex.Message, GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(Ex.Message, FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
             }
         }
         #endregion
@@ -197,9 +191,9 @@ namespace SelreLio.Admin.DmnMgnt
                 if (!string.IsNullOrWhiteSpace(msg))
                 {
                     if (status.ToLower() == "ok")
-                        notification.SetNotification(msg, GARTEVIONotification.icon.ok, GARTEVIONotification.Position.TopRight, -5, 5);
+                        notification.SetNotification(msg, FXCNotification.icon.ok, FXCNotification.Position.TopRight, -5, 5);
                     else
-                        notification.SetNotification(msg, GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                        notification.SetNotification(msg, FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
                 }
                 grdAddrBook.Rebind();
             }
@@ -220,15 +214,15 @@ namespace SelreLio.Admin.DmnMgnt
                     resultStr = this.GetLocalResourceObject("ResultDeleted").ToString().Trim();
                     // This runs whether or not the resource exists, because only the assignment
                     // above depends on the if.
-                    notification.SetNotification(resultStr, GARTEVIONotification.icon.ok, GARTEVIONotification.Position.TopRight, -5, 5);
+                    notification.SetNotification(resultStr, FXCNotification.icon.ok, FXCNotification.Position.TopRight, -5, 5);
             }
-            catch (GARTEVIO3.GARTEVIOException fxcex)
+            catch (FXC3.FXCException fxcex)
             {
                 HandleException(fxcex, notification);
             }
             catch (Exception Ex)
             {
-                notification.SetNotification(Ex.Message, GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(Ex.Message, FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
             }
         }
         #endregion

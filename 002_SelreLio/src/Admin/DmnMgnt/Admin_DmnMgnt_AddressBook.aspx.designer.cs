@@ -1,4 +1,3 @@
-using SelreLio.Common.Management;
 using Telerik.Web.UI;
 
 namespace SelreLio.Admin.DmnMgnt
@@ -15,7 +14,7 @@ namespace SelreLio.Admin.DmnMgnt
         protected RadToolBarButton tlbbtnMove;
         protected RadToolBarButton tlbbtnRefresh;
         protected System.Web.UI.WebControls.ValidationSummary vs;
-        protected GARTEVIONotification notification;
+        protected FXCNotification notification;
         protected System.Web.UI.WebControls.Label lblDomain;
         protected RadComboBox ddlDomain;
         protected SelreLio.Common.UserControl.FXGrid grdAddrBook;

@@ -1,38 +1,23 @@
-using GARTEVIO3;
-using GARTEVIO3.BL.IF.Net;
-using GARTEVIO3.BL.Net;
-using GARTEVIO3.BP;
+using FXC3;
+using FXC3.BP;
 using Timer = System.Threading.Timer;
-using GARTEVIO3.BP.IF.Admin;
-using GARTEVIO3.BP.IF.Contact;
-using GARTEVIO3.BP.IF.Dir;
-using GARTEVIO3.BP.IF.DM;
+using FXC3.BP.IF.Dir;
 using System;
-using GARTEVIO3.BP.IF.Email;
 using System.Collections.Generic;
-using GARTEVIO3.BP.IF.Net;
-using GARTEVIO3.BP.IF.Retr;
-using GARTEVIO3.BP.IF.User;
-using GARTEVIO3.BP.Retr;
-using GARTEVIO3.Entity;
-using GARTEVIO3.Entity.Dir;
+using FXC3.BP.IF.Retr;
+using FXC3.BP.Retr;
+using FXC3.Entity;
+using FXC3.Entity.Dir;
 using System.Threading;
 using System.Data;
-using GARTEVIO3.Entity.Admin;
-using GARTEVIO3.Entity.Net;
-using GARTEVIO3.Exception;
-using GARTEVIO3.Log;
-using WelsaRix.Common;
-using GARTEVIO3.Secure;
-using WelsaRix.Web.Common;
+using FXC3.Log;
+using FXC3.Secure;
 using SelreLio.Common;
-using GARTEVIO3.BL.UT;
+using FXC3.BL.UT;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Convert = System.Convert;
 using Telerik.Web.UI;
-using GARTEVIO3.DL.Dir;
-using GARTEVIO3.Entity.Retr;
 using System.Drawing;
 
 namespace SelreLio.Admin.DmnMgnt
@@ -86,7 +71,7 @@ namespace SelreLio.Admin.DmnMgnt
                 }
             }
 
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
             }
@@ -110,7 +95,7 @@ namespace SelreLio.Admin.DmnMgnt
                 grdUsrGrp.DataSource = gRetr.GetUserGroupDt(
                     Convert.ToInt64(tvDomain.SelectedNode.Value.Trim()), string.Empty);
             }
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
                 grdUsrGrp.DataSource = new DataTable();
@@ -118,7 +103,7 @@ namespace SelreLio.Admin.DmnMgnt
             catch (System.Exception ex)
             {
                 notification.SetNotification(ex.Message,
-                GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
                 grdUsrGrp.DataSource = new DataTable();
             }
 
@@ -164,19 +149,19 @@ namespace SelreLio.Admin.DmnMgnt
                     this.GetLocalResourceObject("ResultMoved").ToString().Trim()), e.Node.Text.Trim());
 
                 notification.SetNotification(hRetMsg,
-                GARTEVIONotification.icon.ok, GARTEVIONotification.Position.TopRight, -5, 5);
+                FXCNotification.icon.ok, FXCNotification.Position.TopRight, -5, 5);
 
                 e.Node.TreeView.UnselectAllNodes();
                 grdUsrGrp.Rebind();
             }
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
             }
             catch (System.Exception ex)
             {
                 notification.SetNotification(ex.Message,
-                GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
             }
         }
 
@@ -192,10 +177,10 @@ namespace SelreLio.Admin.DmnMgnt
                 {
                     if (retStatus.ToLower() == "ok")
                         notification.SetNotification(retMessage,
-                            GARTEVIONotification.icon.ok, GARTEVIONotification.Position.TopRight, -5, 5);
+                            FXCNotification.icon.ok, FXCNotification.Position.TopRight, -5, 5);
                     else
                         notification.SetNotification(retMessage,
-                            GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                            FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
                 }
 
                 grdUsrGrp.Rebind();
@@ -242,16 +227,16 @@ namespace SelreLio.Admin.DmnMgnt
                     "Selected user group(s) deleted successfully." : 
                     this.GetLocalResourceObject("ResultDeleted").ToString().Trim());
                 notification.SetNotification(hRetMsg,
-                    GARTEVIONotification.icon.ok, GARTEVIONotification.Position.TopRight, -5, 5);
+                    FXCNotification.icon.ok, FXCNotification.Position.TopRight, -5, 5);
             }
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
             }
             catch (System.Exception ex)
             {
                 notification.SetNotification(ex.Message,
-                GARTEVIONotification.icon.delete, GARTEVIONotification.Position.TopRight, -5, 5);
+                FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
             }
         }
 

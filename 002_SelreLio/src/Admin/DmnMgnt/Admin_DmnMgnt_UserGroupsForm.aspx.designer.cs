@@ -13,7 +13,7 @@ namespace SelreLio.Admin.DmnMgnt
         protected global::Telerik.Web.UI.RadToolBarButton tlbbtnMove;
         protected global::Telerik.Web.UI.RadToolBarButton tlbbtnRefresh;
         protected global::System.Web.UI.WebControls.ValidationSummary vs;
-        protected GARTEVIONotification notification;
+        protected FXCNotification notification;
         protected global::System.Web.UI.WebControls.Image imgDmn;
         protected global::System.Web.UI.WebControls.Label lblDomain;
         protected global::Telerik.Web.UI.RadComboBox ddlDomain;

@@ -13,7 +13,10 @@ using FXC3.Entity.Dir;
 
 namespace SelreLio.Admin.DmnMgnt
 {
-    public partial class UserGrpEditForm : Page.AdminManagementBase
+    // The group entity; the portal's namespace SelreLio.User would hide it otherwise.
+    using User = FXC3.Entity.Dir.User;
+
+    public partial class UserGrpEditForm : AdminManagementBase
     {
         #region Temprory Class
         /// <summary>

@@ -66,7 +66,7 @@ namespace SelreLio.Admin.DmnMgnt
                         null);
 
                     //Masck the Data Binding
-                    this.ddlType.DataSource = Localize.DocTypeList(list);
+                    this.ddlType.DataSource = SelreLio.Localize.DocTypeList(list);
                     ddlType.DataBind();
 
                     //If Querystring ID is not null.

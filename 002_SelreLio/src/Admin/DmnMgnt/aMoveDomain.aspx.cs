@@ -1,29 +1,21 @@
-using GARTEVIO3;
-using GARTEVIO3.BL.UT;
-using GARTEVIO3.BP.IF.Dir;
-using GARTEVIO3.BP.IF.Retr;
-using GARTEVIO3.BP.Retr;
-using GARTEVIO3.DL.Report;
-using GARTEVIO3.Entity;
-using GARTEVIO3.Entity.Admin;
-using GARTEVIO3.Entity.Dir;
-using GARTEVIO3.Entity.Report;
-using GARTEVIO3.Exception;
-using WelsaRix.Common;
+using FXC3;
+using FXC3.BL.UT;
+using FXC3.BP.IF.Dir;
+using FXC3.BP.IF.Retr;
+using FXC3.BP.Retr;
+using FXC3.Entity;
+using FXC3.Entity.Dir;
 using SelreLio.Common;
 using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
-using GARTEVIO3.BP.IF.Email;
-using GARTEVIO3.Log;
-using SelreLio.Common.Security;
+using FXC3.Log;
 using System.Drawing;
-using GARTEVIO3.Secure;
-using WelsaRix.Web.Common;
-using GARTEVIO3.BP;
-using UT = GARTEVIO3.BL.UT;
+using FXC3.Secure;
+using FXC3.BP;
+using UT = FXC3.BL.UT;
 
 namespace SelreLio.Admin.DmnMgnt
 {
@@ -58,14 +50,14 @@ namespace SelreLio.Admin.DmnMgnt
                     rcb.DropDownWidth = new Unit(dropDownWidth);
                 }
             }
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
             }
             catch (System.Exception ex)
             {
-                notification.SetNotification(ex.Message, GARTEVIONotification.icon.delete, 
-                    GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(ex.Message, FXCNotification.icon.delete, 
+                    FXCNotification.Position.TopRight, -5, 5);
             }
         }
 
@@ -123,14 +115,14 @@ namespace SelreLio.Admin.DmnMgnt
                     Request.QueryString["id"].Trim(), hRetMsg);
                 ajxManager.ResponseScripts.Add(rstScript);
             }
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
             }
             catch (System.Exception ex)
             {
-                notification.SetNotification(ex.Message, GARTEVIONotification.icon.delete,
-                    GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(ex.Message, FXCNotification.icon.delete,
+                    FXCNotification.Position.TopRight, -5, 5);
             }
         }
 

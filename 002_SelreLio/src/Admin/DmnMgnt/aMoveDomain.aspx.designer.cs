@@ -8,7 +8,7 @@ namespace SelreLio.Admin.DmnMgnt
         protected global::Telerik.Web.UI.RadScriptManager ScriptManager;
         protected global::Telerik.Web.UI.RadToolBar tlbMenu;
         protected global::System.Web.UI.WebControls.ValidationSummary vs;
-        protected GARTEVIONotification notification;
+        protected FXCNotification notification;
         protected global::System.Web.UI.WebControls.Panel pnlData;
         protected global::System.Web.UI.WebControls.Image imgDmn;
         protected global::System.Web.UI.WebControls.Label lblMvDmn;

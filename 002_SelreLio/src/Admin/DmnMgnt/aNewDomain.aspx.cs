@@ -1,28 +1,20 @@
-using GARTEVIO3;
-using GARTEVIO3.BL.UT;
-using GARTEVIO3.BP.IF.Dir;
-using GARTEVIO3.BP.IF.Retr;
-using GARTEVIO3.BP.Retr;
-using GARTEVIO3.DL.Report;
-using GARTEVIO3.Entity;
-using GARTEVIO3.Entity.Admin;
-using GARTEVIO3.Entity.Dir;
-using GARTEVIO3.Entity.Report;
-using GARTEVIO3.Exception;
-using WelsaRix.Common;
+using FXC3;
+using FXC3.BL.UT;
+using FXC3.BP.IF.Dir;
+using FXC3.BP.IF.Retr;
+using FXC3.BP.Retr;
+using FXC3.Entity;
+using FXC3.Entity.Dir;
 using SelreLio.Common;
 using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
-using GARTEVIO3.BP.IF.Email;
-using GARTEVIO3.Log;
-using SelreLio.Common.Security;
-using GARTEVIO3.Secure;
-using WelsaRix.Web.Common;
-using GARTEVIO3.BP;
-using UT = GARTEVIO3.BL.UT;
+using FXC3.Log;
+using FXC3.Secure;
+using FXC3.BP;
+using UT = FXC3.BL.UT;
 
 namespace SelreLio.Admin.DmnMgnt
 {
@@ -43,14 +35,14 @@ namespace SelreLio.Admin.DmnMgnt
                         tvPDmn.FindNodeByValue(Request.QueryString["id"]).Selected = true;
                 }
             }
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
             }
             catch (System.Exception ex)
             {
-                notification.SetNotification(ex.Message, GARTEVIONotification.icon.delete,
-                    GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(ex.Message, FXCNotification.icon.delete,
+                    FXCNotification.Position.TopRight, -5, 5);
             }
         }
 
@@ -79,14 +71,14 @@ namespace SelreLio.Admin.DmnMgnt
                     domainId.ToString(), hRetMsg);
                 ajxManager.ResponseScripts.Add(rstScript);
             }
-            catch (GARTEVIOException fe)
+            catch (FXCException fe)
             {
                 HandleException(fe, notification);
             }
             catch (System.Exception ex)
             {
-                notification.SetNotification(ex.Message, GARTEVIONotification.icon.delete,
-                    GARTEVIONotification.Position.TopRight, -5, 5);
+                notification.SetNotification(ex.Message, FXCNotification.icon.delete,
+                    FXCNotification.Position.TopRight, -5, 5);
             }
         }
 

@@ -1,9 +1,6 @@
-using GARTEVIO3.BP.IF.Dir;
-using GARTEVIO3.BP.IF.Retr;
-using GARTEVIO3.BP.Retr;
-using GARTEVIO3.Exception;
-using WelsaRix.Common;
-using WelsaRix.Web.Common;
+using FXC3.BP.IF.Dir;
+using FXC3.BP.IF.Retr;
+using FXC3.BP.Retr;
 using SelreLio.Common;
 using System;
 using System.Web.UI;

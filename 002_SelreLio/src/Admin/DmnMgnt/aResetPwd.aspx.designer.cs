@@ -10,7 +10,7 @@ namespace SelreLio.Admin.DmnMgnt
         protected global::Telerik.Web.UI.RadToolBarButton tlbbtnSave;
         protected global::Telerik.Web.UI.RadToolBarButton tlbbtnRefresh;
         protected global::System.Web.UI.WebControls.ValidationSummary vs;
-        protected GARTEVIONotification notification;
+        protected FXCNotification notification;
         protected global::System.Web.UI.WebControls.Panel pnlData;
         protected global::System.Web.UI.WebControls.Image imgMSvr;
         protected global::System.Web.UI.WebControls.Label lblResetPwdHdr;

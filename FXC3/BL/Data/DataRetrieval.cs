@@ -1,0 +1,81 @@
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.Data;
+using FXC3.DL.DC;
+
+namespace FXC3.BL.Data
+{
+    /// <summary>
+    /// Lists of (value, text) pairs for combo boxes, in display order. Keys are the values as
+    /// strings. Fixed lists come from here; lists of a domain's objects come from the database.
+    /// </summary>
+    public static class DataRetrieval
+    {
+        public static IDictionary GetGeneralDataSources(long userID, RetrieveTypes retrieveTypes)
+        {
+            return GetGeneralDataSources(userID, retrieveTypes, null);
+        }
+
+        public static IDictionary GetGeneralDataSources(long userID, RetrieveTypes retrieveTypes, object filter)
+        {
+            switch (retrieveTypes)
+            {
+                case RetrieveTypes.Contact_Extenal_Connection_Type:
+                    return List("1", "OLE DB", "2", "ODBC", "3", "Exchange 2003", "4", "Exchange 2007",
+                        "5", "Exchange 2007 SP1", "6", "Exchange 2010", "7", "Exchange 2010 SP1");
+                case RetrieveTypes.DocType:
+                    return List("1", "Document", "2", "Cover page", "4", "Image");
+                case RetrieveTypes.DELIVERY_PRIORITY_CONST_LIST:
+                    return List("10", "Lowest", "50", "Low", "60", "Normal", "70", "High");
+            }
+            throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a general list.");
+        }
+
+        public static IDictionary GetUserDataSources(long userID, RetrieveTypes retrieveTypes)
+        {
+            switch (retrieveTypes)
+            {
+                case RetrieveTypes.Contact_VisibilityID:
+                case RetrieveTypes.USER_VISIBILITY_LIST:
+                    return List("1", "Private", "2", "Public", "3", "Global");
+            }
+            throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a user list.");
+        }
+
+        public static IDictionary GetDomainDataSources(long userID, RetrieveTypes retrieveTypes, long domainID)
+        {
+            string sql;
+            switch (retrieveTypes)
+            {
+                case RetrieveTypes.Domain_Address_Book:
+                    sql = @"SELECT xAddrBookID AS ""xID"", xAddrBookName AS ""xName"" FROM dbo.fxtb_AddrBooks
+                            WHERE xDomainID = @dmn AND NOT xIsAddrBookExt ORDER BY lower(xAddrBookName)";
+                    break;
+                case RetrieveTypes.DomainStructure:
+                    sql = @"SELECT xFolderID AS ""xID"", xFolderName AS ""xName"" FROM dbo.fxtb_DocFolders
+                            WHERE xDomainID = @dmn ORDER BY lower(xFolderName)";
+                    break;
+                case RetrieveTypes.COVERPAGE_LIST_BY_DOMAIN:
+                    sql = @"SELECT d.xDocumentID AS ""xID"", d.xDocName AS ""xName"" FROM dbo.fxtb_Documents d
+                            JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
+                            WHERE f.xDomainID = @dmn AND d.xDocTypeID = 2 ORDER BY lower(d.xDocName)";
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a domain list.");
+            }
+            var p = new DataParameterCollection { new InputDataParameter("@dmn", domainID, DbType.Int64) };
+            var result = new OrderedDictionary();
+            foreach (DataRow r in DbUtil.ExecuteQuery(sql, p, new DbConnectionString(true)).Rows)
+                result.Add(r["xID"].ToString(), r["xName"].ToString());
+            return result;
+        }
+
+        private static IDictionary List(params string[] keyValues)
+        {
+            var result = new OrderedDictionary();
+            for (int i = 0; i < keyValues.Length; i += 2) result.Add(keyValues[i], keyValues[i + 1]);
+            return result;
+        }
+    }
+}

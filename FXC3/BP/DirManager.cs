@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using FXC3.BP.IF.Dir;
+using FXC3.DL.DC;
+using FXC3.Entity.Dir;
+using FXC3.Secure;
+using Npgsql;
+
+namespace FXC3.BP
+{
+    /// <summary>
+    /// Address-book work shared by the administrator's and the user's managers. An external
+    /// source of kind 1 (OLE DB) or 2 (ODBC) is reached here with its connection string read as a
+    /// PostgreSQL (Npgsql) connection string, and its query expression run read-only; the
+    /// Exchange kinds (3 to 7) cannot be reached from this server.
+    /// </summary>
+    internal abstract class DirManager : ManagerBase, IDirManager
+    {
+        private const string AddrBookPwdSalt = "fxtb_AddrBooks";
+
+        protected DirManager(long userID, string ipAddress, DbConnectionString conn) : base(userID, ipAddress, conn) { }
+
+        public void DeleteContactList(List<long> list)
+        {
+            Execute(@"DELETE FROM dbo.fxtb_Contacts c USING dbo.fxtb_AddrBooks b
+                      WHERE b.xAddrBookID = c.xAddrBookID AND c.xContactID = ANY(@ids)
+                        AND b.xDomainID IN " + ScopeSql, P("@ids", Ids(list)));
+        }
+
+        public void MoveContactList(List<long> list, int addrBookID)
+        {
+            var dt = Query(@"SELECT 1 FROM dbo.fxtb_AddrBooks WHERE xAddrBookID = @ab AND NOT xIsAddrBookExt
+                               AND xDomainID IN " + ScopeSql, P("@ab", addrBookID));
+            if (dt.Rows.Count == 0)
+                throw new FXCException(ErrorCodes.ContactMoveInvalid, "Contacts can only be moved to an internal address book of your domains.", true);
+            Execute(@"UPDATE dbo.fxtb_Contacts c SET xAddrBookID = @ab FROM dbo.fxtb_AddrBooks b
+                      WHERE b.xAddrBookID = c.xAddrBookID AND c.xContactID = ANY(@ids)
+                        AND b.xDomainID IN " + ScopeSql, P("@ab", addrBookID), P("@ids", Ids(list)));
+        }
+
+        public bool TestExtConnection(AddrBook addrBook, out string errMsg)
+        {
+            errMsg = string.Empty;
+            CheckExtSource(addrBook);
+            try
+            {
+                // The query runs without rows, so a wrong query fails the test as well.
+                ReadSource(addrBook, string.Empty, "SELECT * FROM (" + TrimQuery(addrBook.QueryExpression) + ") AS q LIMIT 0");
+                return true;
+            }
+            catch (Exception ex) when (ex is NpgsqlException || ex is ArgumentException || ex is InvalidOperationException)
+            {
+                errMsg = ex.Message;
+                return false;
+            }
+        }
+
+        public DataTable ReadExtSource(AddrBook addrBook, string usrNm, string filter)
+        {
+            CheckExtSource(addrBook);
+            DataTable dt;
+            try
+            {
+                dt = ReadSource(addrBook, usrNm, TrimQuery(addrBook.QueryExpression));
+            }
+            catch (Exception ex) when (ex is NpgsqlException || ex is ArgumentException || ex is InvalidOperationException)
+            {
+                throw new FXCException(ErrorCodes.ExtSourceFailed, "The external source could not be read: " + ex.Message, ex);
+            }
+            if (string.IsNullOrWhiteSpace(filter)) return dt;
+
+            var result = dt.Clone();
+            foreach (DataRow r in dt.Rows)
+            {
+                foreach (var v in r.ItemArray)
+                {
+                    if (v != DBNull.Value && v.ToString().IndexOf(filter.Trim(), StringComparison.OrdinalIgnoreCase) >= 0)
+                    {
+                        result.ImportRow(r);
+                        break;
+                    }
+                }
+            }
+            return result;
+        }
+
+        /// <summary>Creates or updates a domain address book of the acting user's domains.</summary>
+        protected int SaveAddrBook(AddrBook ab)
+        {
+            if (string.IsNullOrWhiteSpace(ab.AddrBookName))
+                throw new FXCException(ErrorCodes.AddrBookNameRequired, "Enter the address book name.", true);
+            if (ab.IsAddrBookExt)
+            {
+                if (ab.ConnectionType <= 2) CheckExtSource(ab);
+                else if (string.IsNullOrWhiteSpace(ab.ServerAddress))
+                    throw new FXCException(ErrorCodes.ExtSourceRequired, "Enter the server address of the external source.", true);
+            }
+            CheckDomain(ab.DomainID);
+
+            var values = new[]
+            {
+                P("@dmn", ab.DomainID), P("@name", ab.AddrBookName.Trim()), P("@desc", ab.Desc),
+                P("@vis", ab.VisibilityID), P("@ext", ab.IsAddrBookExt), P("@type", ab.IsAddrBookExt ? ab.ConnectionType : 0),
+                P("@cs", ab.ConnectionString), P("@qry", ab.QueryExpression), P("@svr", ab.ServerAddress),
+                P("@fba", ab.FBAEnabled), P("@ldmn", ab.LoginDomain), P("@luid", ab.LoginUserID),
+                P("@lpwd", string.IsNullOrEmpty(ab.LoginPassword) ? string.Empty : InfoSecure.FXCEncrypt(ab.LoginPassword, AddrBookPwdSalt)),
+                P("@pab", ab.PublicAddressBook), P("@id", ab.AddrBookID)
+            };
+            const string exists = "An address book with this name already exists in the domain.";
+            if (ab.AddrBookID <= 0)
+            {
+                var dt = QueryUnique(ErrorCodes.AddrBookExists, exists,
+                    @"INSERT INTO dbo.fxtb_AddrBooks (xDomainID, xAddrBookName, xDescription, xVisibilityID, xIsAddrBookExt,
+                          xAddrBookConnTypeID, xConnectionString, xQueryExpression, xServerAddress, xFBAEnabled,
+                          xLoginDomain, xLoginUserID, xLoginPassword, xPublicAddressBook)
+                      VALUES (@dmn, @name, @desc, @vis, @ext, @type, @cs, @qry, @svr, @fba, @ldmn, @luid, @lpwd, @pab)
+                      RETURNING xAddrBookID", values);
+                return Convert.ToInt32(dt.Rows[0][0]);
+            }
+            int n = ExecuteUnique(ErrorCodes.AddrBookExists, exists,
+                @"UPDATE dbo.fxtb_AddrBooks SET xDomainID = @dmn, xAddrBookName = @name, xDescription = @desc,
+                      xVisibilityID = @vis, xIsAddrBookExt = @ext, xAddrBookConnTypeID = @type, xConnectionString = @cs,
+                      xQueryExpression = @qry, xServerAddress = @svr, xFBAEnabled = @fba, xLoginDomain = @ldmn,
+                      xLoginUserID = @luid, xLoginPassword = @lpwd, xPublicAddressBook = @pab
+                  WHERE xAddrBookID = @id AND xDomainID IN " + ScopeSql, values);
+            if (n == 0) throw new FXCException(ErrorCodes.AddrBookNotFound, "The address book does not exist.", false);
+            return ab.AddrBookID;
+        }
+
+        /// <summary>The stored login password of an external address book, in clear.</summary>
+        internal static string DecryptAddrBookPwd(string stored)
+        {
+            if (string.IsNullOrEmpty(stored)) return string.Empty;
+            try
+            {
+                return InfoSecure.FXCDecrypt(stored, AddrBookPwdSalt);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is System.Security.Cryptography.CryptographicException)
+            {
+                return string.Empty;
+            }
+        }
+
+        private static void CheckExtSource(AddrBook ab)
+        {
+            if (ab.ConnectionType > 2)
+                throw new FXCException(ErrorCodes.ExtSourceNotSupported, "Exchange address books cannot be reached from this server.", true);
+            if (string.IsNullOrWhiteSpace(ab.ConnectionString) || string.IsNullOrWhiteSpace(ab.QueryExpression))
+                throw new FXCException(ErrorCodes.ExtSourceRequired, "Enter the connection string and the query expression of the external source.", true);
+        }
+
+        private static string TrimQuery(string query)
+        {
+            return query.Trim().TrimEnd(';').Trim();
+        }
+
+        /// <summary>Runs the query on the source in a read-only transaction that is rolled back.</summary>
+        private static DataTable ReadSource(AddrBook ab, string usrNm, string sql)
+        {
+            var csb = new NpgsqlConnectionStringBuilder(ab.ConnectionString.Trim());
+            using (var conn = new NpgsqlConnection(csb.ConnectionString))
+            {
+                conn.Open();
+                using (var tx = conn.BeginTransaction())
+                {
+                    using (var ro = new NpgsqlCommand("SET TRANSACTION READ ONLY", conn, tx)) ro.ExecuteNonQuery();
+                    using (var cmd = new NpgsqlCommand(sql, conn, tx))
+                    using (var adapter = new NpgsqlDataAdapter(cmd))
+                    {
+                        cmd.Parameters.AddWithValue("UserName", usrNm ?? string.Empty);
+                        var table = new DataTable();
+                        adapter.Fill(table);
+                        tx.Rollback();
+                        return table;
+                    }
+                }
+            }
+        }
+    }
+}

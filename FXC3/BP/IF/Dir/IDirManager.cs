@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.Data;
+using FXC3.Entity.Dir;
+
+namespace FXC3.BP.IF.Dir
+{
+    /// <summary>What administrators and users both do on address books.</summary>
+    public interface IDirManager
+    {
+        /// <summary>Deletes the contacts (and their addresses).</summary>
+        void DeleteContactList(List<long> list);
+
+        /// <summary>Moves the contacts to another internal address book.</summary>
+        void MoveContactList(List<long> list, int addrBookID);
+
+        /// <summary>True when the external source of the address book can be reached (and its
+        /// query runs); otherwise false with the reason in errMsg.</summary>
+        bool TestExtConnection(AddrBook addrBook, out string errMsg);
+
+        /// <summary>The rows the external source gives: its query, run with @UserName = usrNm,
+        /// keeping the rows where some column contains filter (when one is given).</summary>
+        DataTable ReadExtSource(AddrBook addrBook, string usrNm, string filter);
+    }
+}

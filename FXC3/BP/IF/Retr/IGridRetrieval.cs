@@ -1,0 +1,30 @@
+using System.Data;
+
+namespace FXC3.BP.IF.Retr
+{
+    /// <summary>
+    /// Rows for the pages' grids, with the column names the pages bind (x*). ItemCount is the
+    /// number of rows of the last call (for a paged call: of all pages).
+    /// </summary>
+    public interface IGridRetrieval
+    {
+        int ItemCount { get; }
+
+        /// <summary>xAddrBookID, xAddrBookName, xAddrBookDesc, xVisibilityID, xIsAddrBookExt,
+        /// xAddrBookConnTypeID, xContactCount, xCrDate.</summary>
+        DataTable GetDomainAddrBookDt(long domainID);
+
+        /// <summary>xUserID (the group's ID), xUserName (its name), xDescription, xMemberCount,
+        /// xCrDate; search filters on the name.</summary>
+        DataTable GetUserGroupDt(long domainID, string search);
+
+        /// <summary>One page of the contacts of an internal address book: xContactID,
+        /// xContactTypeID, xContactType, xDisplayName, xFirstName, xMiddleName, xLastName,
+        /// xCompanyName, xDescription, xVisibilityID, xAddressTypeID, xAddress (the preferred address), xCrDate.
+        /// orderByField is one of those columns; search filters on names, company and address.</summary>
+        DataTable GetAddrBookContactDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search);
+
+        /// <summary>xFolderID, xFolderName, xDescription, xDocCount, xCrDate.</summary>
+        DataTable GetDmnDocFolderDt(long domainID);
+    }
+}

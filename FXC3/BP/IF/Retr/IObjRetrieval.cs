@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using FXC3.Entity.Cfg;
+using FXC3.Entity.Dir;
+using FXC3.Entity.Doc;
+
+namespace FXC3.BP.IF.Retr
+{
+    /// <summary>Reads single objects. A missing object raises FXCException.</summary>
+    public interface IObjRetrieval
+    {
+        Domain GetDomain(long domainID);
+
+        AddrBook GetDomainAddrBook(int addrBookID);
+
+        /// <summary>The group with all its members (active or not) in GroupEntryList.</summary>
+        User GetUserGroup(long groupID);
+
+        /// <summary>The active users of the domain (not of its sub-domains) that are not
+        /// members of the group (0: no group).</summary>
+        List<User> GetActiveUserListByDmnNotInGrp(long domainID, long groupID);
+
+        Document GetDocument(long documentID);
+
+        Template GetTemplate(long templateID);
+    }
+}

@@ -1,0 +1,12 @@
+namespace FXC3.BP.IF.Retr
+{
+    /// <summary>Trees in the tree view's XML format.</summary>
+    public interface IXmlRetrieval
+    {
+        /// <summary>
+        /// The domain and its sub-domains: &lt;Tree&gt; with nested &lt;Node Text="name"
+        /// Value="domain ID" ToolTip="description" Expanded="True"/&gt;, children by name.
+        /// </summary>
+        string GetDomainList();
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using FXC3.DL.DC;
+using Npgsql;
+
+namespace FXC3.BP
+{
+    /// <summary>
+    /// What the managers share: the acting user, the connection, and the check that a domain lies
+    /// in the acting user's domain or below it (fxtb_Domains_Joints holds each domain with itself
+    /// and with each of its ancestors).
+    /// </summary>
+    internal abstract class ManagerBase
+    {
+        /// <summary>The IDs of the acting user's domain and of all its sub-domains (@uid).</summary>
+        protected const string ScopeSql =
+            @"(SELECT j.xJntChildDomainID FROM dbo.fxtb_Domains_Joints j
+               JOIN dbo.fxtb_Users u ON u.xDomainID = j.xJntParentDomainID WHERE u.xUserID = @uid)";
+
+        protected readonly long _userID;
+        protected readonly string _ipAddress;
+        protected readonly DbConnectionString _conn;
+
+        protected ManagerBase(long userID, string ipAddress, DbConnectionString conn)
+        {
+            _userID = userID;
+            _ipAddress = ipAddress;
+            _conn = conn ?? new DbConnectionString(true);
+        }
+
+        protected DataTable Query(string sql, params InputDataParameter[] parameters)
+        {
+            return DbUtil.ExecuteQuery(sql, Params(parameters), _conn);
+        }
+
+        protected int Execute(string sql, params InputDataParameter[] parameters)
+        {
+            return DbUtil.ExecuteNonQuery(sql, Params(parameters), _conn);
+        }
+
+        /// <summary>Runs a command; a unique-key violation becomes FXCException(code, message).</summary>
+        protected DataTable QueryUnique(int code, string message, string sql, params InputDataParameter[] parameters)
+        {
+            try
+            {
+                return Query(sql, parameters);
+            }
+            catch (PostgresException ex) when (ex.SqlState == PostgresErrorCodes.UniqueViolation)
+            {
+                throw new FXCException(code, message, true);
+            }
+        }
+
+        protected int ExecuteUnique(int code, string message, string sql, params InputDataParameter[] parameters)
+        {
+            try
+            {
+                return Execute(sql, parameters);
+            }
+            catch (PostgresException ex) when (ex.SqlState == PostgresErrorCodes.UniqueViolation)
+            {
+                throw new FXCException(code, message, true);
+            }
+        }
+
+        private DataParameterCollection Params(InputDataParameter[] parameters)
+        {
+            var p = new DataParameterCollection { new InputDataParameter("@uid", _userID, DbType.Int64) };
+            p.AddRange(parameters);
+            return p;
+        }
+
+        protected static InputDataParameter P(string name, long value) { return new InputDataParameter(name, value, DbType.Int64); }
+        protected static InputDataParameter P(string name, int value) { return new InputDataParameter(name, value, DbType.Int32); }
+        protected static InputDataParameter P(string name, bool value) { return new InputDataParameter(name, value, DbType.Boolean); }
+        protected static InputDataParameter P(string name, string value) { return new InputDataParameter(name, value ?? string.Empty, DbType.String); }
+        protected static InputDataParameter P(string name, byte[] value) { return new InputDataParameter(name, value, DbType.Binary); }
+        protected static InputDataParameter P(string name, long[] value) { return new InputDataParameter(name, value, DbType.Object); }
+        protected static InputDataParameter P(string name, int[] value) { return new InputDataParameter(name, value, DbType.Object); }
+        protected static InputDataParameter P(string name, string[] value) { return new InputDataParameter(name, value, DbType.Object); }
+
+        protected static long[] Ids(List<long> list) { return list == null ? new long[0] : list.ToArray(); }
+        protected static int[] Ids(List<int> list) { return list == null ? new int[0] : list.ToArray(); }
+
+        /// <summary>Raises DomainNotFound or DomainAccessDenied unless the acting user may act on the domain.</summary>
+        protected void CheckDomain(long domainID)
+        {
+            var dt = Query(@"SELECT EXISTS (SELECT 1 FROM dbo.fxtb_Domains WHERE xDomainID = @dmn) AS ""xExists"",
+                                    @dmn IN " + ScopeSql + @" AS ""xInScope""", P("@dmn", domainID));
+            if (!Convert.ToBoolean(dt.Rows[0]["xExists"]))
+                throw new FXCException(ErrorCodes.DomainNotFound, "The domain does not exist.", false);
+            if (!Convert.ToBoolean(dt.Rows[0]["xInScope"]))
+                throw new FXCException(ErrorCodes.DomainAccessDenied, "You have no rights on this domain.", true);
+        }
+
+        protected static string Str(object value)
+        {
+            return value == null || value == DBNull.Value ? string.Empty : value.ToString();
+        }
+    }
+}

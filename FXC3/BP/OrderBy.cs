@@ -1,0 +1,10 @@
+namespace FXC3.BP
+{
+    /// <summary>Sort direction a grid passes with its sort column.</summary>
+    public enum OrderBy
+    {
+        None = 0,
+        ASC = 1,
+        DESC = 2
+    }
+}

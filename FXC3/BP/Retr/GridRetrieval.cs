@@ -1,0 +1,107 @@
+using System;
+using System.Data;
+using System.Linq;
+using FXC3.BP.IF.Retr;
+using FXC3.DL.DC;
+
+namespace FXC3.BP.Retr
+{
+    /// <summary>Rows for the pages' grids (see IGridRetrieval).</summary>
+    internal class GridRetrieval : ManagerBase, IGridRetrieval
+    {
+        /// <summary>Columns a contact grid may sort on (grid SortExpression = column name).</summary>
+        private static readonly string[] ContactSortColumns =
+        {
+            "xContactID", "xContactTypeID", "xContactType", "xDisplayName", "xFirstName", "xMiddleName", "xLastName",
+            "xCompanyName", "xDescription", "xVisibilityID", "xAddressTypeID", "xAddress", "xCrDate"
+        };
+
+        public GridRetrieval(long userID, DbConnectionString conn) : base(userID, null, conn) { }
+
+        public int ItemCount { get; private set; }
+
+        public DataTable GetDomainAddrBookDt(long domainID)
+        {
+            return Counted(Query(
+                @"SELECT b.xAddrBookID AS ""xAddrBookID"", b.xAddrBookName AS ""xAddrBookName"", b.xDescription AS ""xAddrBookDesc"",
+                         b.xVisibilityID AS ""xVisibilityID"", b.xIsAddrBookExt AS ""xIsAddrBookExt"",
+                         b.xAddrBookConnTypeID AS ""xAddrBookConnTypeID"",
+                         (SELECT count(*) FROM dbo.fxtb_Contacts c WHERE c.xAddrBookID = b.xAddrBookID)::int AS ""xContactCount"",
+                         b.xCrDate AS ""xCrDate""
+                  FROM dbo.fxtb_AddrBooks b WHERE b.xDomainID = @dmn ORDER BY lower(b.xAddrBookName)", P("@dmn", domainID)));
+        }
+
+        public DataTable GetUserGroupDt(long domainID, string search)
+        {
+            return Counted(Query(
+                @"SELECT g.xUserGrpID AS ""xUserID"", g.xUserGrpName AS ""xUserName"", g.xDescription AS ""xDescription"",
+                         (SELECT count(*) FROM dbo.fxtb_UserGroups_Members m WHERE m.xUserGrpID = g.xUserGrpID)::int AS ""xMemberCount"",
+                         g.xCrDate AS ""xCrDate""
+                  FROM dbo.fxtb_UserGroups g
+                  WHERE g.xDomainID = @dmn AND (@search = '' OR g.xUserGrpName ILIKE '%' || @search || '%')
+                  ORDER BY lower(g.xUserGrpName)", P("@dmn", domainID), P("@search", (search ?? string.Empty).Trim())));
+        }
+
+        public DataTable GetAddrBookContactDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, int addrBookID, string search)
+        {
+            // The sort column is one of the known columns (the name goes into the SQL quoted);
+            // anything else sorts by display name.
+            string column = ContactSortColumns.FirstOrDefault(c => string.Equals(c, (orderByField ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase));
+            string order = column == null || orderBySort == OrderBy.None
+                ? @"lower(""xDisplayName""), ""xContactID"""
+                : string.Format(@"""{0}"" {1}, ""xContactID""", column, orderBySort == OrderBy.DESC ? "DESC" : "ASC");
+            if (pageSize <= 0) pageSize = 25;
+            if (pageNumber <= 0) pageNumber = 1;
+
+            var dt = Query(
+                @"SELECT * FROM (
+                    SELECT c.xContactID AS ""xContactID"", c.xContactTypeID AS ""xContactTypeID"", c.xContactTypeID AS ""xContactType"",
+                           c.xDisplayName AS ""xDisplayName"", c.xFirstName AS ""xFirstName"", c.xMiddleName AS ""xMiddleName"",
+                           c.xLastName AS ""xLastName"", c.xCompanyName AS ""xCompanyName"", c.xDescription AS ""xDescription"",
+                           c.xVisibilityID AS ""xVisibilityID"", COALESCE(a.xAddressTypeID, c.xPreferAddressTypeID) AS ""xAddressTypeID"",
+                           COALESCE(a.xDisplayAddress, '') AS ""xAddress"", c.xCrDate AS ""xCrDate"",
+                           count(*) OVER () AS ""xTotal""
+                    FROM dbo.fxtb_Contacts c
+                    LEFT JOIN LATERAL (SELECT ad.xAddressTypeID, ad.xDisplayAddress FROM dbo.fxtb_Contacts_Addresses ad
+                                       WHERE ad.xContactID = c.xContactID
+                                       ORDER BY (ad.xAddressTypeID = c.xPreferAddressTypeID) DESC, ad.xIsPrimary DESC, ad.xSeq
+                                       LIMIT 1) a ON true
+                    WHERE c.xAddrBookID = @ab
+                      AND (@search = '' OR c.xDisplayName ILIKE @like OR c.xFirstName ILIKE @like OR c.xLastName ILIKE @like
+                           OR c.xCompanyName ILIKE @like
+                           OR EXISTS (SELECT 1 FROM dbo.fxtb_Contacts_Addresses s WHERE s.xContactID = c.xContactID AND (s.xDisplayAddress ILIKE @like OR s.xCanonicalAddress ILIKE @like)))
+                  ) q ORDER BY " + order + " LIMIT @size OFFSET @skip",
+                P("@ab", addrBookID), P("@search", (search ?? string.Empty).Trim()), P("@like", "%" + (search ?? string.Empty).Trim() + "%"),
+                P("@size", pageSize), P("@skip", (pageNumber - 1) * pageSize));
+
+            if (dt.Rows.Count > 0)
+            {
+                ItemCount = Convert.ToInt32(dt.Rows[0]["xTotal"]);
+            }
+            else if (pageNumber > 1)
+            {
+                // Past the last page: count the rows so the page can go back to the first one.
+                var all = GetAddrBookContactDt(1, int.MaxValue / 2, null, OrderBy.None, addrBookID, search);
+                ItemCount = all.Rows.Count;
+            }
+            else ItemCount = 0;
+            dt.Columns.Remove("xTotal");
+            return dt;
+        }
+
+        public DataTable GetDmnDocFolderDt(long domainID)
+        {
+            return Counted(Query(
+                @"SELECT f.xFolderID AS ""xFolderID"", f.xFolderName AS ""xFolderName"", f.xDescription AS ""xDescription"",
+                         (SELECT count(*) FROM dbo.fxtb_Documents d WHERE d.xFolderID = f.xFolderID)::int AS ""xDocCount"",
+                         f.xCrDate AS ""xCrDate""
+                  FROM dbo.fxtb_DocFolders f WHERE f.xDomainID = @dmn ORDER BY lower(f.xFolderName)", P("@dmn", domainID)));
+        }
+
+        private DataTable Counted(DataTable dt)
+        {
+            ItemCount = dt.Rows.Count;
+            return dt;
+        }
+    }
+}

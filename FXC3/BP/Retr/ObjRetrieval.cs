@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text;
+using FXC3.BP.IF.Retr;
+using FXC3.DL.DC;
+using FXC3.Entity.Cfg;
+using FXC3.Entity.Dir;
+using FXC3.Entity.Doc;
+
+namespace FXC3.BP.Retr
+{
+    /// <summary>Reads single objects (see IObjRetrieval).</summary>
+    internal class ObjRetrieval : ManagerBase, IObjRetrieval
+    {
+        public ObjRetrieval(long userID) : this(userID, null) { }
+
+        public ObjRetrieval(long userID, DbConnectionString conn) : base(userID, null, conn) { }
+
+        public Domain GetDomain(long domainID)
+        {
+            var dt = Query(
+                @"SELECT d.xDomainID, d.xDomainName, d.xDescription, d.xIsActive, d.xCrDate,
+                         COALESCE(d.xParentDomainID, 0) AS xParentDomainID, COALESCE(p.xDomainName, '') AS xParentDomainName,
+                         (SELECT count(*) FROM dbo.fxtb_Users u WHERE u.xDomainID = d.xDomainID) AS xTotal,
+                         (SELECT count(*) FROM dbo.fxtb_Users u WHERE u.xDomainID = d.xDomainID AND u.xSyncObjectID <> '') AS xSync,
+                         (SELECT count(*) FROM dbo.fxtb_Users u JOIN dbo.fxtb_Domains_Joints j ON j.xJntChildDomainID = u.xDomainID
+                          WHERE j.xJntParentDomainID = d.xDomainID) AS xTotalIncl,
+                         (SELECT count(*) FROM dbo.fxtb_Users u JOIN dbo.fxtb_Domains_Joints j ON j.xJntChildDomainID = u.xDomainID
+                          WHERE j.xJntParentDomainID = d.xDomainID AND u.xSyncObjectID <> '') AS xSyncIncl
+                  FROM dbo.fxtb_Domains d LEFT JOIN dbo.fxtb_Domains p ON p.xDomainID = d.xParentDomainID
+                  WHERE d.xDomainID = @id", P("@id", domainID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DomainNotFound, "The domain does not exist.", false);
+            var r = dt.Rows[0];
+            int total = Convert.ToInt32(r["xTotal"]), sync = Convert.ToInt32(r["xSync"]);
+            int totalIncl = Convert.ToInt32(r["xTotalIncl"]), syncIncl = Convert.ToInt32(r["xSyncIncl"]);
+            return new Domain
+            {
+                DomainID = Convert.ToInt64(r["xDomainID"]),
+                DomainName = r["xDomainName"].ToString(),
+                Description = r["xDescription"].ToString(),
+                IsActive = Convert.ToBoolean(r["xIsActive"]),
+                CrDate = DateTime.SpecifyKind(Convert.ToDateTime(r["xCrDate"]), DateTimeKind.Utc),
+                ParentDomainID = Convert.ToInt64(r["xParentDomainID"]),
+                ParentDomainName = r["xParentDomainName"].ToString(),
+                Summary = new DomainSummary { TotalUser = total, TotalSyncUser = sync, TotalNonSyncUser = total - sync },
+                SummaryInclChild = new DomainSummary { TotalUser = totalIncl, TotalSyncUser = syncIncl, TotalNonSyncUser = totalIncl - syncIncl }
+            };
+        }
+
+        public AddrBook GetDomainAddrBook(int addrBookID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_AddrBooks WHERE xAddrBookID = @id", P("@id", addrBookID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.AddrBookNotFound, "The address book does not exist.", false);
+            var r = dt.Rows[0];
+            return new AddrBook
+            {
+                AddrBookID = Convert.ToInt32(r["xAddrBookID"]),
+                DomainID = Convert.ToInt64(r["xDomainID"]),
+                AddrBookName = r["xAddrBookName"].ToString(),
+                Desc = r["xDescription"].ToString(),
+                VisibilityID = Convert.ToInt32(r["xVisibilityID"]),
+                IsAddrBookExt = Convert.ToBoolean(r["xIsAddrBookExt"]),
+                ConnectionType = Convert.ToInt32(r["xAddrBookConnTypeID"]),
+                ConnectionString = r["xConnectionString"].ToString(),
+                QueryExpression = r["xQueryExpression"].ToString(),
+                ServerAddress = r["xServerAddress"].ToString(),
+                FBAEnabled = Convert.ToBoolean(r["xFBAEnabled"]),
+                LoginDomain = r["xLoginDomain"].ToString(),
+                LoginUserID = r["xLoginUserID"].ToString(),
+                LoginPassword = DirManager.DecryptAddrBookPwd(r["xLoginPassword"].ToString()),
+                PublicAddressBook = r["xPublicAddressBook"].ToString()
+            };
+        }
+
+        public User GetUserGroup(long groupID)
+        {
+            var dt = Query("SELECT xUserGrpID, xDomainID, xUserGrpName, xDescription FROM dbo.fxtb_UserGroups WHERE xUserGrpID = @id",
+                P("@id", groupID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.GroupNotFound, "The user group does not exist.", false);
+            var r = dt.Rows[0];
+            var members = Query(UserListSql + @" JOIN dbo.fxtb_UserGroups_Members m ON m.xUserID = u.xUserID
+                                                WHERE m.xUserGrpID = @id ORDER BY lower(u.xUserName)", P("@id", groupID));
+            return new User
+            {
+                UserID = Convert.ToInt64(r["xUserGrpID"]),
+                DomainID = Convert.ToInt64(r["xDomainID"]),
+                UserName = r["xUserGrpName"].ToString(),
+                Name = r["xUserGrpName"].ToString(),
+                Description = r["xDescription"].ToString(),
+                GroupEntryList = ToUsers(members)
+            };
+        }
+
+        public List<User> GetActiveUserListByDmnNotInGrp(long domainID, long groupID)
+        {
+            return ToUsers(Query(UserListSql + @" WHERE u.xDomainID = @dmn AND u.xIsActive
+                  AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_UserGroups_Members m WHERE m.xUserGrpID = @grp AND m.xUserID = u.xUserID)
+                  ORDER BY lower(u.xUserName)", P("@dmn", domainID), P("@grp", groupID)));
+        }
+
+        /// <summary>Users as list entries: Name "Display name (user name)", IDValue "user|domain".</summary>
+        private const string UserListSql =
+            @"SELECT u.xUserID, u.xUserName, u.xDisplayName, u.xDomainID, u.xIsActive FROM dbo.fxtb_Users u";
+
+        private static List<User> ToUsers(DataTable dt)
+        {
+            return dt.Rows.Cast<DataRow>().Select(r => new User
+            {
+                UserID = Convert.ToInt64(r["xUserID"]),
+                UserName = r["xUserName"].ToString(),
+                Name = string.IsNullOrWhiteSpace(r["xDisplayName"].ToString())
+                    ? r["xUserName"].ToString()
+                    : string.Format("{0} ({1})", r["xDisplayName"], r["xUserName"]),
+                IDValue = string.Format("{0}|{1}", r["xUserID"], r["xDomainID"]),
+                DomainID = Convert.ToInt64(r["xDomainID"]),
+                IsUserActive = Convert.ToBoolean(r["xIsActive"])
+            }).ToList();
+        }
+
+        public Document GetDocument(long documentID)
+        {
+            var dt = Query(@"SELECT d.*, f.xDomainID FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
+                             WHERE d.xDocumentID = @id", P("@id", documentID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
+            var r = dt.Rows[0];
+            return new Document
+            {
+                DocumentID = Convert.ToInt64(r["xDocumentID"]),
+                DomainID = Convert.ToInt64(r["xDomainID"]),
+                FolderID = Convert.ToInt32(r["xFolderID"]),
+                DocName = r["xDocName"].ToString(),
+                DocTypeID = Convert.ToInt32(r["xDocTypeID"]),
+                Desc = r["xDescription"].ToString(),
+                DocFileExt = r["xDocFileExt"].ToString(),
+                FileBytes = r["xFileBytes"] == DBNull.Value ? null : (byte[])r["xFileBytes"],
+                // Base64, as the cover page editor holds it (SaveDocument takes it decoded).
+                Content = r["xContent"] == DBNull.Value ? null : Convert.ToBase64String(Encoding.UTF8.GetBytes(r["xContent"].ToString()))
+            };
+        }
+
+        public Template GetTemplate(long templateID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_Templates WHERE xTemplateID = @id", P("@id", templateID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.TemplateNotFound, "The delivery template does not exist.", false);
+            var r = dt.Rows[0];
+            var comps = Query("SELECT xUsageRef, xData FROM dbo.fxtb_Templates_Components WHERE xTemplateID = @id", P("@id", templateID));
+            return new Template
+            {
+                TemplateID = Convert.ToInt64(r["xTemplateID"]),
+                DomainID = Convert.ToInt64(r["xDomainID"]),
+                Name = r["xTemplateName"].ToString(),
+                Desc = r["xDescription"].ToString(),
+                VisibilityID = Convert.ToInt32(r["xVisibilityID"]),
+                ComponentList = comps.Rows.Cast<DataRow>()
+                    .Select(c => new RawComponent { UsageRef = c["xUsageRef"].ToString(), Data = c["xData"].ToString() }).ToList()
+            };
+        }
+    }
+}

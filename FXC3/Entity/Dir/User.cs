@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace FXC3.Entity.Dir
+{
+    /// <summary>
+    /// A user, or a user group: a group has its ID in UserID, its name in UserName and its
+    /// members in GroupEntryList. In list entries, Name is the text shown and IDValue is
+    /// "&lt;user id&gt;|&lt;domain id&gt;".
+    /// </summary>
+    [Serializable]
+    public class User
+    {
+        public long UserID { get; set; }
+        public string UserName { get; set; }
+        public string Name { get; set; }
+        public string IDValue { get; set; }
+        public string Description { get; set; }
+        public long DomainID { get; set; }
+        public bool IsUserActive { get; set; }
+        public List<User> GroupEntryList { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace FXC3.Entity.Doc
+{
+    /// <summary>
+    /// A domain document in a document folder. DocTypeID: 1 standard document, 2 cover page,
+    /// 4 image. A cover page keeps its HTML in Content (read back Base64-encoded, as the cover
+    /// page editor holds it); an uploaded file keeps its bytes in FileBytes.
+    /// </summary>
+    public class Document
+    {
+        public long DocumentID { get; set; }
+        public long DomainID { get; set; }
+        public int FolderID { get; set; }
+        public string DocName { get; set; }
+        public int DocTypeID { get; set; }
+        public string Desc { get; set; }
+        public string DocFileExt { get; set; }
+        public byte[] FileBytes { get; set; }
+        public string Content { get; set; }
+    }
+}
