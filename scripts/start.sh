@@ -22,6 +22,8 @@ fi
 "$root/scripts/stop.sh" >/dev/null 2>&1 || true
 apps="/:$root/002_SelreLio/src"
 export MONO_IOMAP=all
+# Windows time-zone names the portal asks for, linked to the IANA zones (Mono on Linux knows these only).
+export TZDIR=${TZDIR:-$root/conf/zoneinfo}
 nohup fastcgi-mono-server4 --applications="$apps" --socket=tcp:127.0.0.1:$FASTCGI_PORT \
   > "$run/fastcgi.log" 2>&1 &
 echo $! > "$run/fastcgi.pid"

@@ -66,7 +66,8 @@ namespace Telerik.Web.UI
             foreach (var k in StateKeys)
             {
                 var v = GetProp(k);
-                if (v == null || (v is string && ((string)v).Length == 0)) continue;
+                // an empty Value is kept: it differs from none (which falls back to the Text)
+                if (v == null || (v is string && ((string)v).Length == 0 && k != "Value")) continue;
                 if ((k == "Enabled" || k == "Visible") && (bool)v) continue;
                 list.Add(k); list.Add(v);
             }

@@ -6,8 +6,9 @@
 //                   | <item index>:<button index>   e.g. "3:1" (a button of a drop-down or split button)
 //                   | v:<item value>                e.g. "v:8" (first item, depth-first, with that Value)
 // plus __VIEWSTATE (and __EVENTVALIDATION if present) and the page's other fields.
-// A button with CausesValidation (the default) validates its ValidationGroup first; when the page is
-// then invalid ButtonClick is not raised (as a browser never posts an invalid form). Hidden or
+// A button with CausesValidation (the default) validates its ValidationGroup first, then raises
+// ButtonClick as an ASP.NET button does (Page.IsValid tells the outcome; a browser posts when the
+// validators that its script left enabled pass, which the server cannot know). Hidden or
 // disabled items do not raise ButtonClick. A split button's own part raises ButtonClick for its
 // default button when EnableDefaultButton is set. CheckOnClick buttons toggle Checked (one per Group).
 // Items added from code (also into a drop-down's Buttons) are kept in ViewState.
@@ -331,7 +332,6 @@ namespace Telerik.Web.UI
             if (item.CausesValidation && Page != null)
             {
                 Page.Validate(item.ValidationGroup);
-                if (!Page.IsValid) return;
             }
             OnButtonClick(new RadToolBarEventArgs(item));
         }

@@ -22,6 +22,8 @@ namespace Portal.Tests
         public PortalClient()
         {
             _http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(BaseUrl) };
+            // Named as Chromium names itself, so that the pages render their client-side validation for it.
+            _http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0.0.0 Safari/537.36");
         }
 
         /// <summary>The address of the last page, and its HTML.</summary>
@@ -41,6 +43,71 @@ namespace Portal.Tests
                 form[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Value);
             foreach (var f in fields) form[f.Key] = f.Value;
             return Read(_http.PostAsync(Url, new FormUrlEncodedContent(form)).Result);
+        }
+
+        /// <summary>
+        /// Posts the last page's form back as a browser does: all its fields (<see cref="Fields"/>)
+        /// with the given event target and argument (a control's __doPostBack), the given fields set.
+        /// </summary>
+        public string Post(string target, string argument, IDictionary<string, string> fields = null)
+        {
+            return Read(_http.PostAsync(Url, new FormUrlEncodedContent(Form(target, argument, fields))).Result);
+        }
+
+        /// <summary>As <see cref="Post(string, string, IDictionary{string, string})"/>, sending a file in the given file field.</summary>
+        public string PostFile(string target, string argument, IDictionary<string, string> fields, string fileField, string fileName, byte[] bytes)
+        {
+            var content = new MultipartFormDataContent();
+            foreach (var f in Form(target, argument, fields)) content.Add(new StringContent(f.Value), f.Key);
+            content.Add(new ByteArrayContent(bytes), fileField, fileName);
+            return Read(_http.PostAsync(Url, content).Result);
+        }
+
+        private Dictionary<string, string> Form(string target, string argument, IDictionary<string, string> fields)
+        {
+            var form = Fields();
+            form["__EVENTTARGET"] = target;
+            form["__EVENTARGUMENT"] = argument;
+            foreach (var f in fields ?? new Dictionary<string, string>()) form[f.Key] = f.Value;
+            return form;
+        }
+
+        /// <summary>
+        /// The fields the last page's form sends: its enabled inputs (checkboxes and radios when
+        /// checked, no buttons or files), each select's selected option (else a single select's first) and textareas.
+        /// </summary>
+        public Dictionary<string, string> Fields()
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, @"<(input|select|textarea)\b([^>]*)>(?:(.*?)</\1>)?", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+            {
+                var a = Attributes(m.Groups[2].Value);
+                string name, type = a.TryGetValue("type", out type) ? type.ToLowerInvariant() : "text", value;
+                if (!a.TryGetValue("name", out name) || a.ContainsKey("disabled")) continue;
+                var tag = m.Groups[1].Value.ToLowerInvariant();
+                if (tag == "textarea") form[name] = HttpUtility.HtmlDecode(Regex.Replace(m.Groups[3].Value, "^\r?\n", ""));
+                else if (tag == "select")
+                {
+                    var options = Regex.Matches(m.Groups[3].Value, @"<option\b([^>]*)>", RegexOptions.IgnoreCase);
+                    foreach (Match o in options)
+                    {
+                        var oa = Attributes(o.Groups[1].Value);
+                        if ((!form.ContainsKey(name) && !a.ContainsKey("multiple")) || oa.ContainsKey("selected")) form[name] = oa.TryGetValue("value", out value) ? value : "";
+                    }
+                }
+                else if (type == "checkbox" || type == "radio") { if (a.ContainsKey("checked")) form[name] = a.TryGetValue("value", out value) ? value : "on"; }
+                else if (type != "submit" && type != "button" && type != "image" && type != "file" && type != "reset")
+                    form[name] = a.TryGetValue("value", out value) ? value : "";
+            }
+            return form;
+        }
+
+        private static Dictionary<string, string> Attributes(string tag)
+        {
+            var a = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (Match m in Regex.Matches(tag, @"([\w:$.-]+)(?:\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+)))?"))
+                a[m.Groups[1].Value] = HttpUtility.HtmlDecode(m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Value);
+            return a;
         }
 
         public string SignIn(string userName, string password)
@@ -72,6 +139,24 @@ namespace Portal.Tests
                 foreach (var v in values) cmd.Parameters.Add(new NpgsqlParameter { Value = v });
                 conn.Open();
                 cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>The first row of a query, its columns joined by "|" (null when there is none).</summary>
+        public static string Query(string sql, params object[] values)
+        {
+            using (var conn = new NpgsqlConnection(ConnectionString))
+            using (var cmd = new NpgsqlCommand(sql, conn))
+            {
+                foreach (var v in values) cmd.Parameters.Add(new NpgsqlParameter { Value = v });
+                conn.Open();
+                using (var r = cmd.ExecuteReader())
+                {
+                    if (!r.Read()) return null;
+                    var cols = new string[r.FieldCount];
+                    for (int i = 0; i < cols.Length; i++) cols[i] = Convert.ToString(r.GetValue(i));
+                    return string.Join("|", cols);
+                }
             }
         }
 
