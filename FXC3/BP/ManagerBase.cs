@@ -93,10 +93,5 @@ namespace FXC3.BP
             if (!Convert.ToBoolean(dt.Rows[0]["xInScope"]))
                 throw new FXCException(ErrorCodes.DomainAccessDenied, "You have no rights on this domain.", true);
         }
-
-        protected static string Str(object value)
-        {
-            return value == null || value == DBNull.Value ? string.Empty : value.ToString();
-        }
     }
 }
