@@ -44,6 +44,7 @@ namespace FXC3
         public const int RootDomain = 3001005;
         public const int DomainMoveInvalid = 3001006;
         public const int DomainAccessDenied = 3001007;
+        public const int UserNotFound = 3001009;
         public const int OwnDomain = 3001008;
 
         // Domain address books and their contacts
@@ -72,5 +73,12 @@ namespace FXC3
         public const int TemplateNameRequired = 3008001;
         public const int TemplateExists = 3008002;
         public const int TemplateNotFound = 3008003;
+        // Domain settings, custom dialing rules, the relay
+        public const int DialStringRequired = 3009001;
+        public const int DialRuleNotFound = 3009002;
+        public const int DialRuleInvalid = 3009003;
+        public const int DialRulePosition = 3009004;
+        public const int EmailServerRequired = 3009005;
+        public const int EmailSendFailed = 3009006;
     }
 }

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="Admin_DmnSetting_FaxSetting_Form.aspx.cs" Inherits="SelreLio.Admin_DmnSetting_FaxSettingForm" %>
+<%@ Register TagPrefix="cc1" TagName="FXCNotification" Src="~/FXCNotification.ascx" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
@@ -52,7 +53,7 @@
 
         function ShowCustomDR() {
             $find('<%=winCustomDR.ClientID %>').set_title("Define RAW Fax Dialling Rules");
-            $find('<%=winCustomDR.ClientID %>').setUrl('../Fac/Fac_RAWDR_CustomDef3.aspx');
+            $find('<%=winCustomDR.ClientID %>').setUrl('Admin/DmnSetting/RawFaxCustomRules.aspx?did=' + $find('tvDomain').get_selectedNode().get_value());
             $find('<%=winCustomDR.ClientID %>').show();
         }
     </script>
@@ -270,7 +271,7 @@
                             <td>
                             </td>
                             <td>
-                                <asp:HyperLink ID="hlRawFaxCustomDialRules" runat="server" 
+                                <asp:HyperLink ID="hlRawFaxCustomDialRules" runat="server" NavigateUrl="javascript:ShowCustomDR()" 
                                     meta:resourcekey="hlRawFaxCustomDialRulesResource1">Define Custom Rules</asp:HyperLink>
                             </td>
                         </tr>

@@ -11,7 +11,7 @@ using FXC3.Entity.Doc;
 namespace FXC3.BP
 {
     /// <summary>The administrator's changes (see IAdminManager).</summary>
-    internal class AdminManager : DirManager, IAdminManager
+    internal partial class AdminManager : DirManager, IAdminManager
     {
         public AdminManager(long userID, string ipAddress, DbConnectionString conn) : base(userID, ipAddress, conn) { }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using FXC3.DL.DC;
+using FXC3.Entity.Cfg;
 using Npgsql;
 
 namespace FXC3.BP
@@ -82,6 +83,37 @@ namespace FXC3.BP
 
         protected static long[] Ids(List<long> list) { return list == null ? new long[0] : list.ToArray(); }
         protected static int[] Ids(List<int> list) { return list == null ? new int[0] : list.ToArray(); }
+
+        /// <summary>
+        /// The domain's settings of one kind: the value in force is that of the nearest domain, from
+        /// the domain itself up to the root, that holds its own value (a row not marked inherited),
+        /// else the default. IsSet: the domain inherits (its row says so, or it has none and a parent).
+        /// </summary>
+        protected List<DomainConfig> DomainConfigs(DomainConfigType type, long domainID)
+        {
+            CheckDomain(domainID);
+            var dt = Query(
+                @"SELECT c.xConfigID AS ""xConfigID"", COALESCE(own.xIsSet, d.xParentDomainID IS NOT NULL) AS ""xIsSet"",
+                         COALESCE((SELECT v.xConfigValue FROM dbo.fxtb_Domains_Configs v
+                                   JOIN dbo.fxtb_Domains_Joints j ON j.xJntParentDomainID = v.xDomainID
+                                   WHERE j.xJntChildDomainID = @dmn AND v.xConfigID = c.xConfigID AND NOT v.xIsSet
+                                   ORDER BY (SELECT count(*) FROM dbo.fxtb_Domains_Joints a WHERE a.xJntChildDomainID = v.xDomainID) DESC
+                                   LIMIT 1), c.xDefaultValue) AS ""xConfigValue""
+                  FROM dbo.fxtb_Configs c JOIN dbo.fxtb_Domains d ON d.xDomainID = @dmn
+                  LEFT JOIN dbo.fxtb_Domains_Configs own ON own.xDomainID = @dmn AND own.xConfigID = c.xConfigID
+                  WHERE c.xConfigTypeID = @type ORDER BY c.xConfigID",
+                P("@dmn", domainID), P("@type", (int)type));
+            var list = new List<DomainConfig>();
+            foreach (DataRow r in dt.Rows)
+                list.Add(new DomainConfig
+                {
+                    DomainID = domainID,
+                    ConfigID = (string)r["xConfigID"],
+                    ConfigValue = (string)r["xConfigValue"],
+                    IsSet = (bool)r["xIsSet"]
+                });
+            return list;
+        }
 
         /// <summary>Raises DomainNotFound or DomainAccessDenied unless the acting user may act on the domain.</summary>
         protected void CheckDomain(long domainID)

@@ -159,3 +159,89 @@ CREATE TABLE dbo.fxtb_Templates_Components (
     xData       text NOT NULL DEFAULT '',
     PRIMARY KEY (xTemplateID, xUsageRef)
 );
+
+-- Domain settings. fxtb_Configs lists each setting with its kind (FXC3.BP.DomainConfigType) and
+-- the value a domain has when neither it nor an ancestor sets it. A domain's row either holds its
+-- own value (xIsSet false) or says that it takes its parent's (xIsSet true: "inherit from parent").
+CREATE TABLE dbo.fxtb_Configs (
+    xConfigID     varchar(64) PRIMARY KEY,
+    xConfigTypeID int NOT NULL,
+    xDefaultValue varchar(512) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE dbo.fxtb_Domains_Configs (
+    xDomainID    bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xConfigID    varchar(64) NOT NULL REFERENCES dbo.fxtb_Configs (xConfigID),
+    xConfigValue varchar(512) NOT NULL DEFAULT '',
+    xIsSet       boolean NOT NULL DEFAULT false,
+    PRIMARY KEY (xDomainID, xConfigID)
+);
+
+-- 1 DmnSetting, 2 DomainSetting, 3 EMAIL_SEND_SERVER, 4 FaxSendCustomDR, 5 FaxSetting, 6 UserPermission.
+INSERT INTO dbo.fxtb_Configs (xConfigTypeID, xConfigID, xDefaultValue) VALUES
+ (3, 'EMAIL.SEND.SERVER', ''), (3, 'EMAIL.SEND.PORT', '25'), (3, 'EMAIL.SEND.AUTH.USERNAME', ''),
+ (3, 'EMAIL.SEND.AUTH.PWD', ''), (3, 'EMAIL.SEND.DEFAULT.CREDENTIAL.ON', 'False'), (3, 'EMAIL.SEND.SSL.ON', 'False'),
+ (3, 'EMAIL.SEND.TIMEOUT', '100'),
+ (4, 'FAX.SEND.RAW.DIAL.RULE.INHERIT', '0'),
+ (5, 'TELCO.DIAL.RULES.COUNTRY.CODE', '1'), (5, 'TELCO.DIAL.RULES.AREA.CODE', ''), (5, 'FAX.SEND.DIAL.PREFIX', ''),
+ (5, 'FAX.SEND.DIAL.SUFFIX', ''), (5, 'FAX.SEND.LOCAL.CSID', ''), (5, 'FAX.SEND.LOCAL.CALLER.ID', ''),
+ (5, 'FAX.SEND.XMIT.HEADER', ''), (5, 'FAX.SEND.PAGE.COUNT.LIMIT', '0'), (5, 'FAX.SEND.DIAL.PREFIX.RULE', '0'),
+ (5, 'FAX.SEND.DIAL.SUFFIX.RULE', '0'), (5, 'FAX.SEND.RAW.DIAL.RULE.ON', ''), (5, 'FAX.SEND.DEFAULT.ADDR.TYPE', 'FAC'),
+ (5, 'FAX.SEND.NOTIFY.ATTACH_1', 'False'), (5, 'FAX.SEND.NOTIFY.ATTACH.MAXBYTES_1', '0'), (5, 'FAX.SEND.XMIT.RESO', '196'),
+ (5, 'FAX.RECV.ALLOW.PARTIAL', 'True'), (5, 'FAX.RECV.FORWARD.ATTACH_1', 'True'), (5, 'FAX.RECV.FORWARD.ATTACH.MAXBYTES_1', '0'),
+ (5, 'USER.DEFAULT.COVER.PAGE', ''), (5, 'FAX.RECV.UNASSIGNED.USER', ''), (5, 'SEND.CTRL.USER.XSACT_LIMIT', '0'),
+ (6, 'USER.AUTO.LOGON', 'False'), (6, 'USER.MSG.ASSIGN', 'True'), (6, 'USER.MSG.DELETE.PERMANENT.ALLOW', 'False'),
+ (6, 'USER.OPTION.SET', '4'), (6, 'USER.EXCHANGE.INTEGRATION.ENABLE', 'False'), (6, 'USER.BROADCAST.ALLOW', 'True'),
+ (6, 'USER.DELEGATION.ALLOW', 'True'), (6, 'USER.MSG.AUTO.RESUME.ON', 'False'), (6, 'USER.MSG.HISTORY.VIEW.ALLOW', 'True'),
+ (6, 'USER.ADDRBOOK.EDIT', 'True'), (6, 'USER.ADDRBOOK.EDIT.PRIV', '3'), (6, 'USER.P.FOLDER.LEVEL.ALLOW', '1'),
+ (6, 'USER.MSG.RECEIVE.SUCCESS', 'True'), (6, 'USER.MSG.RECEIVE.FAIL', 'True'), (6, 'USER.MSG.SEND.SUCCESS', 'True'),
+ (6, 'USER.MSG.SEND.FAIL', 'True'), (6, 'USER.MSG.SEND.BATCH', 'False'),
+ (6, 'RECV.CTRL.USER.FORWARD.ON', 'True'), (6, 'RECV.CTRL.USER.FORWARD_2', 'True'), (6, 'RECV.CTRL.USER.FORWARD_9', 'True'),
+ (6, 'RECV.CTRL.USER.FORWARD_1', 'True'), (6, 'RECV.CTRL.USER.FORWARD.ATTACH_1', 'True'),
+ (6, 'RECV.CTRL.USER.FORWARD.ATTACH.MAXBYTES_1', '0'), (6, 'RECV.CTRL.USER.FORWARD_6', 'True'),
+ (6, 'RECV.CTRL.USER.FORWARD_3', 'False'), (6, 'RECV.CTRL.USER.FORWARD_4', 'False'), (6, 'RECV.CTRL.USER.FORWARD_5', 'False'),
+ (6, 'SEND.CTRL.USER.ON', 'True'), (6, 'SEND.CTRL.USER_2', 'True'), (6, 'SEND.CTRL.USER_2.INTL', 'True'),
+ (6, 'SEND.CTRL.USER_2.COLOR', 'False'), (6, 'SEND.CTRL.USER_9', 'True'), (6, 'SEND.CTRL.USER_1', 'True'),
+ (6, 'SEND.CTRL.USER.ATTACH_1', 'True'), (6, 'SEND.CTRL.USER.ATTACH.MAXBYTES_1', '0'), (6, 'SEND.CTRL.USER_3', 'False'),
+ (6, 'SEND.CTRL.USER_4', 'False'), (6, 'SEND.CTRL.USER_5', 'False'), (6, 'SEND.CTRL.USER_6', 'True'),
+ (6, 'FORWARD.CTRL.USER.ON', 'True'), (6, 'DOC.CTRL.USER.UPLOAD.ALLOW', 'True'), (6, 'DOC.CTRL.USER.UPLOAD.QUOTA', '0');
+
+-- RAW-fax custom dialing rules of a domain and of a fax agent, applied in xSeq order (1, 2, ...):
+-- a number starting with xDialString gets that part replaced (xReplaceWith) or xAppendWith appended.
+CREATE TABLE dbo.fxtb_Domains_CustomRules (
+    xCustomID    serial PRIMARY KEY,
+    xDomainID    bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xSeq         int NOT NULL,
+    xDialString  varchar(64) NOT NULL,
+    xReplaceWith varchar(64),
+    xAppendWith  varchar(64),
+    xIsActive    boolean NOT NULL DEFAULT true
+);
+
+CREATE TABLE dbo.fxtb_FaxAgents_CustomRules (
+    xCustomID    serial PRIMARY KEY,
+    xAgentID     int NOT NULL,
+    xSeq         int NOT NULL,
+    xDialString  varchar(64) NOT NULL,
+    xReplaceWith varchar(64),
+    xAppendWith  varchar(64),
+    xIsActive    boolean NOT NULL DEFAULT true
+);
+
+-- Inbound routing rules: a received fax whose routing string matches xRouteByString goes to a
+-- user (xDestTypeID 11) or a user group (12), xDestExprID being its ID; xIsRestrict limits the rule
+-- to the days (xValidDay, 1 = Sunday ... 7) and the "HH:mm" times given.
+CREATE TABLE dbo.fxtb_IBRoutes (
+    xIBRouteID      serial PRIMARY KEY,
+    xPriority       int NOT NULL DEFAULT 0,
+    xRouteByString  varchar(256) NOT NULL DEFAULT '',
+    xDestTypeID     int NOT NULL,
+    xDestExprID     varchar(64) NOT NULL,
+    xIsActive       boolean NOT NULL DEFAULT true,
+    xIsRestrict     boolean NOT NULL DEFAULT false,
+    xAllowLoopBack  boolean NOT NULL DEFAULT false,
+    xValidDay       varchar(16) NOT NULL DEFAULT '',
+    xValidBeginTime varchar(5) NOT NULL DEFAULT '',
+    xValidEndTime   varchar(5) NOT NULL DEFAULT '',
+    xCrDate         timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);

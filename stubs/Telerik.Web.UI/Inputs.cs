@@ -120,6 +120,7 @@ namespace Telerik.Web.UI
         public string OnLoad { get; set; }
         public string OnValueChanging { get; set; }
         public string OnError { get; set; }
+        public string OnIconClick { get; set; }
     }
 
     public class RadTextBox : RadInputControl
@@ -128,6 +129,21 @@ namespace Telerik.Web.UI
         protected override bool Multiline { get { return TextMode == InputMode.MultiLine; } }
         protected override string InputType { get { return TextMode == InputMode.Password ? "password" : "text"; } }
         public bool Resize { get; set; }
+
+        /// <summary>The box's icon (not rendered).</summary>
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public TextBoxIcon Icon { get; } = new TextBoxIcon();
+    }
+
+    public class TextBoxIcon
+    {
+        public string PrimaryIconCssClass { get; set; }
+    }
+
+    /// <summary>The spin buttons' step (no spin buttons are rendered).</summary>
+    public class IncrementSettings
+    {
+        public double Step { get; set; } = 1;
     }
 
     public class NumberFormatSettings
@@ -153,6 +169,9 @@ namespace Telerik.Web.UI
         public double MaxValue { get; set; } = 70368744177664;
         public bool ShowSpinButtons { get; set; }
         public double IncrementSettingsStep { get; set; }
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public IncrementSettings IncrementSettings { get; } = new IncrementSettings();
 
         public double? Value
         {

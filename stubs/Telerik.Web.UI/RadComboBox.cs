@@ -305,6 +305,7 @@ namespace Telerik.Web.UI
 
         public void LoadContentFile(string path)
         {
+            path = path.Replace('\\', '/');
             var file = path.StartsWith("~") || path.StartsWith("/") ? Context.Server.MapPath(path) : path;
             LoadXml(File.ReadAllText(file));
         }

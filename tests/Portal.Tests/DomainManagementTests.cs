@@ -13,20 +13,20 @@ namespace Portal.Tests
     public class DomainManagementTests
     {
         /// <summary>Made-up names get a suffix of this run, so that a second run finds them free.</summary>
-        private static readonly string Run = (System.DateTime.Now.Ticks / 10000 % 100000).ToString();
+        internal static readonly string Run = (System.DateTime.Now.Ticks / 10000 % 100000).ToString();
 
         /// <summary>Signs the administrator in and opens a page by its link on the start page.</summary>
-        private static PortalClient Start(string page)
+        internal static PortalClient Start(string page)
         {
             var c = new PortalClient();
             c.SignIn("admin", "admin");
-            var link = Regex.Match(c.Html, "href=\"(DmnMgnt/" + Regex.Escape(page) + "[^\"]*)\"");
+            var link = Regex.Match(c.Html, "href=\"([^\"]*" + Regex.Escape(page) + "[^\"]*)\"");
             Assert.True(link.Success, page + " is not linked from the start page");
             c.Get("Admin/" + HttpUtility.HtmlDecode(link.Groups[1].Value));
             return c;
         }
 
-        private static Dictionary<string, string> F(params string[] kv)
+        internal static Dictionary<string, string> F(params string[] kv)
         {
             var d = new Dictionary<string, string>();
             for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
@@ -34,20 +34,20 @@ namespace Portal.Tests
         }
 
         /// <summary>The message of the notification the page shows (hidden ones left out).</summary>
-        private static string Notice(PortalClient c)
+        internal static string Notice(PortalClient c)
         {
             var m = Regex.Matches(c.Html, "class=\"RadNotification[^\"]*\">\\s*<img[^>]*><span>([^<]*)</span>");
             return m.Count == 0 ? null : HttpUtility.HtmlDecode(m[m.Count - 1].Groups[1].Value);
         }
 
         /// <summary>What the page's validation summary reports.</summary>
-        private static string Reported(PortalClient c)
+        internal static string Reported(PortalClient c)
         {
             return Regex.Replace(Regex.Match(c.Html, "<div id=\"vs\"[^>]*>(.*?)</div>", RegexOptions.Singleline).Groups[1].Value, "<[^>]+>", " ").Trim();
         }
 
         /// <summary>The id a dialog returns to its opener: closeWin('id', ...).</summary>
-        private static string Closed(PortalClient c)
+        internal static string Closed(PortalClient c)
         {
             var m = Regex.Match(c.Html, @"closeWin\('(\d+)'");
             Assert.True(m.Success, Notice(c));
@@ -55,7 +55,7 @@ namespace Portal.Tests
         }
 
         /// <summary>The grid row (the value of its selection field) that shows the given cell text.</summary>
-        private static string Row(PortalClient c, string grid, string cell)
+        internal static string Row(PortalClient c, string grid, string cell)
         {
             foreach (Match m in Regex.Matches(c.Html, "<tr[^>]*>((?:(?!</tr>).)*)</tr>", RegexOptions.Singleline))
                 if (m.Value.Contains(">" + cell + "<"))
@@ -64,7 +64,7 @@ namespace Portal.Tests
         }
 
         /// <summary>Creates a sub-domain with aNewDomain (as the tree's context menu "Create" opens it).</summary>
-        private static long NewDomain(PortalClient c, long parent, string name)
+        internal static long NewDomain(PortalClient c, long parent, string name)
         {
             c.Get("Admin/DmnMgnt/aNewDomain.aspx?id=" + parent);
             c.Post("tlbMenu", "0", F("txtDmnNm", name, "txtDmnDesc", name + " desk"));

@@ -68,7 +68,8 @@ namespace Portal.Tests
             var form = Fields();
             form["__EVENTTARGET"] = target;
             form["__EVENTARGUMENT"] = argument;
-            foreach (var f in fields ?? new Dictionary<string, string>()) form[f.Key] = f.Value;
+            // A field given as null is left out (an unticked box).
+            foreach (var f in fields ?? new Dictionary<string, string>()) if (f.Value == null) form.Remove(f.Key); else form[f.Key] = f.Value;
             return form;
         }
 

@@ -28,6 +28,8 @@ namespace FXC3.BL.Data
                     return List("1", "Document", "2", "Cover page", "4", "Image");
                 case RetrieveTypes.DELIVERY_PRIORITY_CONST_LIST:
                     return List("10", "Lowest", "50", "Low", "60", "Normal", "70", "High");
+                case RetrieveTypes.EmailPriority:
+                    return List("0", "Normal", "1", "Low", "2", "High");
             }
             throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a general list.");
         }
@@ -39,6 +41,15 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.Contact_VisibilityID:
                 case RetrieveTypes.USER_VISIBILITY_LIST:
                     return List("1", "Private", "2", "Public", "3", "Global");
+                case RetrieveTypes.FaxType:
+                    var roles = new OrderedDictionary();
+                    var p = new DataParameterCollection { new InputDataParameter("@uid", userID, DbType.Int64) };
+                    foreach (DataRow r in DbUtil.ExecuteQuery(@"SELECT g AS ""xID"", CASE g WHEN 1 THEN 'System administrator' WHEN 2 THEN 'Domain administrator'
+                                                                 WHEN 3 THEN 'Super user' ELSE 'Standard user' END AS ""xName""
+                                                                 FROM dbo.fxtb_Users u, generate_series(u.xRoleID, 4) g WHERE u.xUserID = @uid ORDER BY g",
+                                                                 p, new DbConnectionString(true)).Rows)
+                        roles.Add(r["xID"].ToString(), r["xName"].ToString());
+                    return roles;
             }
             throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a user list.");
         }
@@ -57,6 +68,7 @@ namespace FXC3.BL.Data
                             WHERE xDomainID = @dmn ORDER BY lower(xFolderName)";
                     break;
                 case RetrieveTypes.COVERPAGE_LIST_BY_DOMAIN:
+                case RetrieveTypes.DR_DmnCoverPageList:
                     sql = @"SELECT d.xDocumentID AS ""xID"", d.xDocName AS ""xName"" FROM dbo.fxtb_Documents d
                             JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
                             WHERE f.xDomainID = @dmn AND d.xDocTypeID = 2 ORDER BY lower(d.xDocName)";

@@ -18,6 +18,12 @@ namespace FXC3.BL.Data
         /// <summary>The document folders of a domain (ID, name).</summary>
         DomainStructure,
         /// <summary>The cover pages among a domain's documents (ID, name).</summary>
-        COVERPAGE_LIST_BY_DOMAIN
+        COVERPAGE_LIST_BY_DOMAIN,
+        /// <summary>The same list, for the domain's default cover page.</summary>
+        DR_DmnCoverPageList,
+        /// <summary>E-mail priorities (System.Net.Mail.MailPriority values).</summary>
+        EmailPriority,
+        /// <summary>The user roles the acting user may give: its own and those below it (1 to 4).</summary>
+        FaxType
     }
 }

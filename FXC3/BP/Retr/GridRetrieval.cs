@@ -98,6 +98,32 @@ namespace FXC3.BP.Retr
                   FROM dbo.fxtb_DocFolders f WHERE f.xDomainID = @dmn ORDER BY lower(f.xFolderName)", P("@dmn", domainID)));
         }
 
+        public DataTable GetDomainCustomDialRuleDt(long domainID)
+        {
+            CheckDomain(domainID);
+            return Counted(Query(
+                @"SELECT xCustomID AS ""xCustomID"", xSeq AS ""xSeq"", xDialString AS ""xDialString"",
+                         COALESCE(xReplaceWith, '') AS ""xReplaceWith"", COALESCE(xAppendWith, '') AS ""xAppendWith"", xIsActive AS ""xIsActive""
+                  FROM dbo.fxtb_Domains_CustomRules WHERE xDomainID = @dmn ORDER BY xSeq", P("@dmn", domainID)));
+        }
+
+        public DataTable GetIBRouteDtByDomain(long domainID, string search)
+        {
+            CheckDomain(domainID);
+            return Counted(Query(
+                @"SELECT * FROM (SELECT r.xIBRouteID AS ""xIBRouteID"", r.xPriority AS ""xPriority"", r.xRouteByString AS ""xRouteByString"",
+                         r.xDestTypeID AS ""xDestTypeID"", r.xDestExprID AS ""xDestExprID"",
+                         COALESCE(u.xUserName, g.xUserGrpName, '') AS ""xDestExpr"", COALESCE(u.xDomainID, g.xDomainID) AS dmn,
+                         r.xIsActive AS ""xIsActive"", r.xIsRestrict AS ""xIsRestrict"", r.xValidDay AS ""xValidDay"",
+                         r.xValidBeginTime AS ""xValidBeginTime"", r.xValidEndTime AS ""xValidEndTime""
+                  FROM dbo.fxtb_IBRoutes r
+                  LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
+                  LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID) x
+                  WHERE dmn IN (SELECT xJntChildDomainID FROM dbo.fxtb_Domains_Joints WHERE xJntParentDomainID = @dmn)
+                    AND (@search = '' OR ""xRouteByString"" ILIKE '%' || @search || '%' OR ""xDestExpr"" ILIKE '%' || @search || '%')
+                  ORDER BY ""xPriority"", ""xIBRouteID""", P("@dmn", domainID), P("@search", search)));
+        }
+
         private DataTable Counted(DataTable dt)
         {
             ItemCount = dt.Rows.Count;

@@ -18,6 +18,18 @@ namespace FXC3.BP.Retr
 
         public ObjRetrieval(long userID, DbConnectionString conn) : base(userID, null, conn) { }
 
+        public List<DomainConfig> GetDomainConfigList(DomainConfigType domainConfigType, long dmnID)
+        {
+            return DomainConfigs(domainConfigType, dmnID);
+        }
+
+        public string GetUserName(long userID)
+        {
+            var dt = Query("SELECT xUserName FROM dbo.fxtb_Users WHERE xUserID = @id", P("@id", userID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.UserNotFound, "The user does not exist.", false);
+            return (string)dt.Rows[0][0];
+        }
+
         public Domain GetDomain(long domainID)
         {
             var dt = Query(

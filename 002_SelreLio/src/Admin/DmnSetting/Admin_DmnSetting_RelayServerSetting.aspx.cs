@@ -7,11 +7,9 @@ using Telerik.Web.UI;
 using FXC3;
 using FXC3.BL.Data;
 using FXC3.BP;
-using FXC3.BP.Reference;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.BP.Retr;
-using FXC3.Entity.Log;
 using FXC3.Entity.Cfg;
 
 namespace SelreLio.Admin.DmnSetting

@@ -5,7 +5,6 @@ using Telerik.Web.UI;
 using FXC3.Entity.Cfg;
 using FXC3.Entity;
 using FXC3.Entity.Fax;
-using FXC3.Exception;
 using System.Web;
 
 namespace SelreLio.Admin.DmnSetting

@@ -1,14 +1,10 @@
 using System;
 using SelreLio.Common;
 using Telerik.Web.UI;
-using FXC3.BP.Common.Resources;
 using FXC3.BP.IF.Dir;
 using FXC3.BP;
-using FXC3.Log.IF;
 using FXC3.Entity;
-using FXC3.Secure.IF;
 using FXC3.BP.IF.Retr;
-using Fxc3.BL.IF;
 
 namespace SelreLio.Admin.DmnSetting
 {

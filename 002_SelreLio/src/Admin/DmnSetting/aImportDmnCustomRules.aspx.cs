@@ -1,12 +1,9 @@
 using System;
 using SelreLio.Common;
 using Telerik.Web.UI;
-using FXC3.BP.Common.Resources;
 using FXC3.BP.IF.Dir;
 using FXC3.BP;
 using FXC3.Entity;
-using FXC3.Secure.IF;
-using Fxc3.BL.IF;
 using FXC3.BP.IF.Retr;
 using FXC3.BP.Retr;
 

@@ -9,10 +9,7 @@ using Telerik.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using FXC3.Entity;
-using FXC3.Secure.IF;
-using Fxc3.BL.IF;
 using FXC3.BP.IF.Retr;
-using FXC3.BP.Common.Resources;
 
 namespace SelreLio.Admin.DmnSetting
 {

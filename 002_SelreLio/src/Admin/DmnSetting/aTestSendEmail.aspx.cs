@@ -8,9 +8,7 @@ using Telerik.Web.UI;
 using FXC3;
 using FXC3.BL.Data;
 using FXC3.BP;
-using FXC3.BP.Reference;
 using FXC3.BP.IF.Dir;
-using FXC3.Entity.Log;
 using FXC3.Entity.Cfg;
 
 namespace SelreLio.Admin.DmnSetting

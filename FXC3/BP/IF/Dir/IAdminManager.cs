@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Doc;
+using FXC3.Entity.Fax;
 
 namespace FXC3.BP.IF.Dir
 {
@@ -50,5 +51,38 @@ namespace FXC3.BP.IF.Dir
         /// <summary>Creates (no TemplateID) or updates a delivery template with its components;
         /// returns its ID.</summary>
         long SaveTemplate(Template template);
+
+        /// <summary>Stores the settings (each for its DomainID).</summary>
+        void SaveSetting(DomainConfigType domainConfigType, List<DomainConfig> configList);
+
+        /// <summary>Stores the settings for the administrator's domain and each of its sub-domains.</summary>
+        void ApplyToAll(DomainConfigType domainConfigType, List<DomainConfig> configList);
+
+        /// <summary>Without a CustomID, adds the rule at the end of its domain's rules; with one,
+        /// updates it (only its active flag when no DialString is given).</summary>
+        void SaveDmnCustomDialingRule(DomainCustomRule rule);
+
+        void DeleteDmnCustomDialingRuleList(List<int> customIDs);
+
+        /// <summary>Swaps the rule with its neighbour: chgSeq -1 the one before, 1 the one after.</summary>
+        void SwapDmnCustomDialingRule(int customID, int chgSeq);
+
+        /// <summary>Moves the rule to position pos (1 to the number of rules).</summary>
+        void MoveDmnCustomDialingRule(int customID, int pos);
+
+        /// <summary>Adds the rules of the text (the format ExportDmnCustomDialingRule writes: a line
+        /// "dial string;r;replace with" or "dial string;a;append", then ";1" or ";0" for active or not)
+        /// after the domain's rules; a wrong line imports nothing.</summary>
+        void ImportDmnCustomDialingRule(long domainID, string dialRules);
+
+        byte[] ExportDmnCustomDialingRule(long domainID);
+
+        byte[] ExportAgentCustomDialingRule(int agentID);
+
+        void DeleteIBRouteList(List<int> ibRouteIDs);
+
+        /// <summary>Sends one e-mail through the domain's relay settings (EMAIL_SEND_SERVER);
+        /// priorityID is a System.Net.Mail.MailPriority value.</summary>
+        void TestSendEmail(long domainID, string sender, string mailTo, string mailCc, string mailBcc, int priorityID, string subject, string body);
     }
 }

@@ -26,5 +26,13 @@ namespace FXC3.BP.IF.Retr
 
         /// <summary>xFolderID, xFolderName, xDescription, xDocCount, xCrDate.</summary>
         DataTable GetDmnDocFolderDt(long domainID);
+        /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,
+        /// xDialString, xReplaceWith, xAppendWith, xIsActive.</summary>
+        DataTable GetDomainCustomDialRuleDt(long domainID);
+        /// <summary>The inbound routes to users and groups of the domain and its sub-domains:
+        /// xIBRouteID, xPriority, xRouteByString, xDestTypeID, xDestExprID, xDestExpr (the user's or
+        /// group's name), xIsActive, xIsRestrict, xValidDay, xValidBeginTime, xValidEndTime; search
+        /// filters on the routing string and the destination's name.</summary>
+        DataTable GetIBRouteDtByDomain(long domainID, string search);
     }
 }

@@ -22,5 +22,11 @@ namespace FXC3.BP.IF.Retr
         Document GetDocument(long documentID);
 
         Template GetTemplate(long templateID);
+
+        /// <summary>Every setting of the kind for the domain, with the value in force there (its own,
+        /// else the nearest ancestor's, else the default) and whether it inherits (IsSet).</summary>
+        List<DomainConfig> GetDomainConfigList(DomainConfigType domainConfigType, long dmnID);
+
+        string GetUserName(long userID);
     }
 }
