@@ -112,5 +112,119 @@ namespace Portal.Tests
                 Assert.StartsWith("The e-mail could not be sent", Notice(c));
             }
         }
+
+        /// <summary>The domain's custom rules in order: "dial string>replace|append|active" joined by ",".</summary>
+        private static string Rules(long domain)
+        {
+            return PortalClient.Query(@"SELECT string_agg(xDialString || '>' || COALESCE(xReplaceWith, '') || '|' || COALESCE(xAppendWith, '') || '|' || xIsActive,
+                                        ',' ORDER BY xSeq) FROM dbo.fxtb_Domains_CustomRules WHERE xDomainID = $1", domain);
+        }
+
+        private static void AddRule(PortalClient c, string dial, string kind, string digits)
+        {
+            c.Post("tlbMenu2", "3", F("tlbMenu2$ctl00$txtDialStr", dial, "tlbMenu2$ctl01$ddlDialStr", kind, "tlbMenu2$ctl02$txtDialStr2", digits));
+        }
+
+        [Fact]
+        public void CustomDialingRulesAreAddedActivatedSwappedMovedAndDeleted()
+        {
+            using (var c = Start("DomainSettingForm.aspx"))
+            {
+                var frame = new Uri(c.Url, Regex.Match(c.Html, "<iframe[^>]*src=\"([^\"]+)\"").Groups[1].Value).ToString();
+                long dmn = NewDomain(c, 1, "Dial" + Run);
+                // The fax settings form opens the rules of the domain picked in its tree.
+                c.Get(frame);
+                var open = Regex.Match(c.Html, "'(Admin/DmnSetting/RawFaxCustomRules\\.aspx\\?did=)'").Groups[1].Value;
+                Assert.NotEqual("", open);
+                c.Get(open + dmn);
+                AddRule(c, "9011", "r", "011");
+                AddRule(c, "555", "a", "#");
+                AddRule(c, "", "r", "1");
+                Assert.Equal("Enter the dial string.", Notice(c));
+                AddRule(c, "0", "r", "+44");
+                Assert.Equal("9011>011||true,555>|#|true,0>+44||true", Rules(dmn));
+
+                // Untick the first rule's Active box (its check box posts back).
+                c.Post("grdCustomDR$ctl02$chkActive", "", F("grdCustomDR$ctl02$chkActive", null));
+                c.Post("grdCustomDR", "Cmd|Swap|1|-1");
+                Assert.Equal("555>|#|true,9011>011||false,0>+44||true", Rules(dmn));
+                var last = PortalClient.Query("SELECT xCustomID FROM dbo.fxtb_Domains_CustomRules WHERE xDomainID = $1 AND xSeq = 3", dmn);
+                c.Post("", "", F("hfCustomID", last, "txtMoveRule", "1", "btnMoveRule", "Move"));
+                Assert.Equal("0>+44||true,555>|#|true,9011>011||false", Rules(dmn));
+                c.Post("", "", F("hfCustomID", last, "txtMoveRule", "4", "btnMoveRule", "Move"));
+                Assert.Equal("Enter a position between 1 and 3.", Notice(c));
+
+                c.Post("tlbMenu2", "4", F("grdCustomDR$sel", "1"));
+                Assert.Equal("Custom Dialing Rule(s) is removed.", Notice(c));
+                Assert.Equal("0>+44||true,9011>011||false", Rules(dmn));
+                Assert.Equal("1,2", PortalClient.Query("SELECT string_agg(xSeq::text, ',' ORDER BY xSeq) FROM dbo.fxtb_Domains_CustomRules WHERE xDomainID = $1", dmn));
+
+                c.Post("tlbMenu", "0", F("tlbMenu$ctl00$chkInhrtDmnRls", "on"));
+                Assert.Equal("1|false", Setting(dmn, "FAX.SEND.RAW.DIAL.RULE.INHERIT"));
+            }
+        }
+
+        [Fact]
+        public void CustomDialingRulesAreExportedAndImportedAsText()
+        {
+            using (var c = Start("DomainSettingForm.aspx"))
+            {
+                long from = NewDomain(c, 1, "DialFrom" + Run), to = NewDomain(c, 1, "DialTo" + Run);
+                c.Get("Admin/DmnSetting/RawFaxCustomRules.aspx?did=" + from);
+                AddRule(c, "9011", "r", "011");
+                AddRule(c, "555", "a", "#");
+                c.Post("grdCustomDR$ctl03$chkActive", "", F("grdCustomDR$ctl03$chkActive", null));
+                var text = c.Get("Admin/DmnSetting/aImportDR.aspx?did=" + from);
+                Assert.Equal("9011;r;011;1\r\n555;a;#;0\r\n", text);
+                Assert.Equal(text, c.Get("Common/Dialog/ExportCustomDialingRule.aspx?did=" + from));
+
+                c.Get("Admin/DmnSetting/aImportDmnCustomRules.aspx?did=" + to);
+                c.Post("tlbMenu", "0", F("txtDialRule", text + "77;x;1\r\n"));
+                Assert.Equal("Line 3 is not a dialing rule (dial string;r|a;digits[;1|0]): 77;x;1", Notice(c));
+                Assert.Equal("", Rules(to));
+                c.Post("tlbMenu", "0", F("txtDialRule", text + "77;a;1\r\n"));
+                Assert.Contains("closeWin(", c.Html);
+                Assert.Equal("9011>011||true,555>|#|false,77>|1|true", Rules(to));
+            }
+        }
+
+        [Fact]
+        public void InboundRoutesOfTheAdministratorsDomainsAreListedSearchedAndDeleted()
+        {
+            using (var c = new PortalClient())
+            {
+                // A domain administrator of a sub-domain sees the routes to its users and groups only.
+                c.SignIn("admin", "admin");
+                long own = NewDomain(c, 1, "Route" + Run), other = NewDomain(c, 1, "Other" + Run);
+                PortalClient.Sql(@"INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword, xRoleID) VALUES
+                                   ($1, $3, crypt('pw', gen_salt('bf')), 2), ($1, $4, 'x', 4), ($2, $5, 'x', 4)",
+                                 own, other, "ra" + Run, "rb" + Run, "rc" + Run);
+                PortalClient.Sql("INSERT INTO dbo.fxtb_UserGroups (xDomainID, xUserGrpName) VALUES ($1, $2)", own, "Sales" + Run);
+                PortalClient.Sql(@"INSERT INTO dbo.fxtb_IBRoutes (xPriority, xRouteByString, xDestTypeID, xDestExprID)
+                                   SELECT 1, '100' || $2, 11, xUserID::text FROM dbo.fxtb_Users WHERE xUserName = $3
+                                   UNION ALL SELECT 2, '200' || $2, 12, xUserGrpID::text FROM dbo.fxtb_UserGroups WHERE xUserGrpName = $4
+                                   UNION ALL SELECT 3, '300' || $2, 11, xUserID::text FROM dbo.fxtb_Users WHERE xUserName = $1",
+                                 "rc" + Run, Run, "rb" + Run, "Sales" + Run);
+            }
+            using (var c = new PortalClient())
+            {
+                c.SignIn("ra" + Run, "pw");
+                c.Get("Admin/Default.aspx");
+                c.Get("Admin/" + Regex.Match(c.Html, "href=\"(DmnSetting/aInboundRoute\\.aspx)\"").Groups[1].Value);
+                Assert.NotNull(Row(c, "grdIBRoute", "100" + Run));
+                Assert.Equal("1", Row(c, "grdIBRoute", "200" + Run));
+                Assert.Contains(">Group<", c.Html);
+                Assert.Null(Row(c, "grdIBRoute", "300" + Run));
+
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", "Sales"));
+                Assert.Null(Row(c, "grdIBRoute", "100" + Run));
+                Assert.Equal("0", Row(c, "grdIBRoute", "200" + Run));
+
+                c.Post("tlbMenu", "2", F("grdIBRoute$sel", "0"));
+                Assert.Equal("Inbound routing rule is deleted.", Notice(c));
+                Assert.Equal("100" + Run + ",300" + Run, PortalClient.Query(
+                    "SELECT string_agg(xRouteByString, ',' ORDER BY xRouteByString) FROM dbo.fxtb_IBRoutes WHERE xRouteByString LIKE '%' || $1", Run));
+            }
+        }
     }
 }
