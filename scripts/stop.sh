@@ -2,6 +2,10 @@
 # Stops the web server that scripts/start.sh started (the database keeps running).
 run=$(cd "$(dirname "$0")/.." && pwd)/.run
 [ -f "$run/nginx.pid" ] && nginx -p "$run" -c "$run/nginx.conf" -s stop
-[ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null
+if [ -f "$run/fastcgi.pid" ]; then
+  pid=$(cat "$run/fastcgi.pid"); kill "$pid" 2>/dev/null
+  # Wait until it has let go of its port, so that a start right after finds the port free.
+  for i in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+fi
 rm -f "$run/fastcgi.pid"
 exit 0
