@@ -80,5 +80,18 @@ namespace FXC3
         public const int DialRulePosition = 3009004;
         public const int EmailServerRequired = 3009005;
         public const int EmailSendFailed = 3009006;
+        // Blacklists and tracking keys
+        public const int BlackListPubNotFound = 3010001;
+        public const int TrackLabelRequired = 3010002;
+        public const int TrackLabelExists = 3010003;
+        public const int TrackLengthInvalid = 3010004;
+        public const int TrackFormatRequired = 3010005;
+        public const int TrackCfgNotFound = 3010006;
+        public const int DictNameRequired = 3010007;
+        public const int DictExists = 3010008;
+        public const int DictNotFound = 3010009;
+        public const int EntryNameRequired = 3010010;
+        public const int EntryIncrementInvalid = 3010011;
+        public const int DirectoryReadFailed = 3010012;
     }
 }

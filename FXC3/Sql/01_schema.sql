@@ -245,3 +245,70 @@ CREATE TABLE dbo.fxtb_IBRoutes (
     xValidEndTime   varchar(5) NOT NULL DEFAULT '',
     xCrDate         timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
+
+-- Blacklist publications (lists of numbers not to be dialled; their entries xDialString in xSeq
+-- order) and the users subscribed to them. A domain counts as subscribed when all its users are.
+CREATE TABLE dbo.fxtb_BlackListPubs (
+    xBLpID       bigserial PRIMARY KEY,
+    xBLpName     varchar(128) NOT NULL,
+    xDescription varchar(512) NOT NULL DEFAULT '',
+    xCreator     varchar(128) NOT NULL DEFAULT '',
+    xMsgTypeID   int NOT NULL DEFAULT 2,
+    xIsActive    boolean NOT NULL DEFAULT true,
+    xCrDate      timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+CREATE UNIQUE INDEX fxix_BlackListPubs_Name ON dbo.fxtb_BlackListPubs (lower(xBLpName));
+
+CREATE TABLE dbo.fxtb_BlackListPubs_Entries (
+    xBLeID      serial PRIMARY KEY,
+    xBLpID      bigint NOT NULL REFERENCES dbo.fxtb_BlackListPubs (xBLpID) ON DELETE CASCADE,
+    xSeq        int NOT NULL,
+    xDialString varchar(64) NOT NULL,
+    xIsActive   boolean NOT NULL DEFAULT true
+);
+
+CREATE TABLE dbo.fxtb_BlackListSubs (
+    xBLsID  bigserial PRIMARY KEY,
+    xBLpID  bigint NOT NULL REFERENCES dbo.fxtb_BlackListPubs (xBLpID) ON DELETE CASCADE,
+    xUserID bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    UNIQUE (xBLpID, xUserID)
+);
+
+-- Tracking keys: the fields a sender fills in for a message (label, format 1-8: free text,
+-- alphabetic, alphanumeric, numeric, integer, decimal, custom mask, regular expression), and the
+-- dictionaries of values they may offer (entries: 1 a value, 2 an auto number).
+CREATE TABLE dbo.fxtb_TrackDicts (
+    xDictID       serial PRIMARY KEY,
+    xDomainID     bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xDictName     varchar(128) NOT NULL,
+    xUserID       bigint,
+    xVisibilityID int NOT NULL DEFAULT 1,
+    xIsActive     boolean NOT NULL DEFAULT true,
+    xCrDate       timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+CREATE UNIQUE INDEX fxix_TrackDicts_Name ON dbo.fxtb_TrackDicts (xDomainID, lower(xDictName));
+
+CREATE TABLE dbo.fxtb_TrackDicts_Values (
+    xDictValueID     serial PRIMARY KEY,
+    xDictID          int NOT NULL REFERENCES dbo.fxtb_TrackDicts (xDictID) ON DELETE CASCADE,
+    xEntryName       varchar(128) NOT NULL,
+    xEntryValue      varchar(256) NOT NULL DEFAULT '',
+    xEntryTypeID     int NOT NULL DEFAULT 1,
+    xEntryAutoNumber int NOT NULL DEFAULT 0,
+    xIncrementBy     int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE dbo.fxtb_TrackCfgs (
+    xTrackCfgID   serial PRIMARY KEY,
+    xDomainID     bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xDisplayLabel varchar(128) NOT NULL,
+    xDataFormat   int NOT NULL DEFAULT 1,
+    xMinLen       int NOT NULL DEFAULT 0,
+    xMaxLen       int NOT NULL DEFAULT 255,
+    xIsRequired   boolean NOT NULL DEFAULT false,
+    xIsActive     boolean NOT NULL DEFAULT true,
+    xCustomFormat varchar(256) NOT NULL DEFAULT '',
+    xDictID       int REFERENCES dbo.fxtb_TrackDicts (xDictID) ON DELETE SET NULL,
+    xCrDate       timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+CREATE UNIQUE INDEX fxix_TrackCfgs_Label ON dbo.fxtb_TrackCfgs (xDomainID, lower(xDisplayLabel));

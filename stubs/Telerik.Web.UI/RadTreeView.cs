@@ -11,7 +11,12 @@
 //   expand    : __EVENTARGUMENT=expand|<node value>       (NodeExpand, for ExpandMode=ServerSideCallBack)
 //   rename    : __EVENTARGUMENT=edit|<node value>|<new text>   (NodeEdit)
 //   menu item : __EVENTARGUMENT=menu|<node value>|<menu item value>   (ContextMenuItemClick)
-//   check     : __EVENTARGUMENT=check|<node value>        (NodeCheck; toggles Checked)
+//   check     : __EVENTARGUMENT=check|<node value>        (NodeCheck; toggles Checked). With CheckBoxes
+//               the shim posts this when a node's checkbox is clicked, after raising OnClientNodeChecked.
+//   category  : form field <tree UniqueID>$cat = "<node value>=<category>;<node value>=<category>;..."
+//               (sent on every post, empty unless changed) sets those nodes' Category when the post data
+//               loads (before the events); split at ';', then at the last '='. The client shim's
+//               node.set_category(v) writes it; the server then keeps the category in ViewState.
 // A node reference may also be "#0:2:1" (child indexes from the root).
 using System;
 using System.Collections.Generic;
@@ -469,6 +474,16 @@ namespace Telerik.Web.UI
 
         bool IPostBackDataHandler.LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
         {
+            var cats = postCollection[UniqueID + "$cat"];
+            if (!string.IsNullOrEmpty(cats))
+            {
+                foreach (var pair in cats.Split(';'))
+                {
+                    int eq = pair.LastIndexOf('=');
+                    var catNode = eq > 0 ? FindNode(pair.Substring(0, eq)) : null;
+                    if (catNode != null) catNode.Category = pair.Substring(eq + 1);
+                }
+            }
             var posted = postCollection[UniqueID];
             if (posted == null) return false;
             var current = SelectedNode;
@@ -577,6 +592,7 @@ namespace Telerik.Web.UI
             Shim.AddClientAttr(writer, "onclicked", OnClientNodeClicked);
             Shim.AddClientAttr(writer, "onmenuclicking", OnClientContextMenuItemClicking);
             Shim.AddClientAttr(writer, "onediting", OnClientNodeEditing);
+            Shim.AddClientAttr(writer, "onchecked", OnClientNodeChecked);
             if (_menus.Count > 0) writer.AddAttribute("data-menu", _menus[0].ClientID);
         }
 
@@ -586,6 +602,12 @@ namespace Telerik.Web.UI
             writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
             writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_sel");
             writer.AddAttribute(HtmlTextWriterAttribute.Value, SelectedValue);
+            writer.RenderBeginTag(HtmlTextWriterTag.Input);
+            writer.RenderEndTag();
+            writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
+            writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID + "$cat");
+            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_cat");
+            writer.AddAttribute(HtmlTextWriterAttribute.Value, string.Empty);
             writer.RenderBeginTag(HtmlTextWriterTag.Input);
             writer.RenderEndTag();
             RenderNodes(writer, Nodes, true);

@@ -28,6 +28,8 @@ namespace FXC3.BL.Data
                     return List("1", "Document", "2", "Cover page", "4", "Image");
                 case RetrieveTypes.DELIVERY_PRIORITY_CONST_LIST:
                     return List("10", "Lowest", "50", "Low", "60", "Normal", "70", "High");
+                case RetrieveTypes.SyncProvider:
+                    return List("AD.LDAP", "Active Directory", "LN.LDAP", "Lotus Notes", "OPEN.LDAP", "OpenLDAP");
                 case RetrieveTypes.EmailPriority:
                     return List("0", "Normal", "1", "Low", "2", "High");
             }
@@ -40,6 +42,7 @@ namespace FXC3.BL.Data
             {
                 case RetrieveTypes.Contact_VisibilityID:
                 case RetrieveTypes.USER_VISIBILITY_LIST:
+                case RetrieveTypes.Visibility:
                     return List("1", "Private", "2", "Public", "3", "Global");
                 case RetrieveTypes.FaxType:
                     var roles = new OrderedDictionary();
@@ -72,6 +75,10 @@ namespace FXC3.BL.Data
                     sql = @"SELECT d.xDocumentID AS ""xID"", d.xDocName AS ""xName"" FROM dbo.fxtb_Documents d
                             JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
                             WHERE f.xDomainID = @dmn AND d.xDocTypeID = 2 ORDER BY lower(d.xDocName)";
+                    break;
+                case RetrieveTypes.DataSourceDict:
+                    sql = @"SELECT xDictID AS ""xID"", xDictName AS ""xName"" FROM dbo.fxtb_TrackDicts
+                            WHERE xDomainID = @dmn AND xIsActive ORDER BY lower(xDictName)";
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a domain list.");

@@ -24,6 +24,12 @@ namespace FXC3.BL.Data
         /// <summary>E-mail priorities (System.Net.Mail.MailPriority values).</summary>
         EmailPriority,
         /// <summary>The user roles the acting user may give: its own and those below it (1 to 4).</summary>
-        FaxType
+        FaxType,
+        /// <summary>Directory-sync providers: AD.LDAP, LN.LDAP, OPEN.LDAP.</summary>
+        SyncProvider,
+        /// <summary>Visibilities of a tracking dictionary (as Contact_VisibilityID).</summary>
+        Visibility,
+        /// <summary>The active tracking dictionaries of a domain (ID, name).</summary>
+        DataSourceDict
     }
 }

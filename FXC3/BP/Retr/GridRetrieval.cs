@@ -124,6 +124,58 @@ namespace FXC3.BP.Retr
                   ORDER BY ""xPriority"", ""xIBRouteID""", P("@dmn", domainID), P("@search", search)));
         }
 
+        public DataTable GetActiveBlackListPubDt(string search)
+        {
+            return Counted(Query(
+                @"SELECT p.xBLpID AS ""xBLpID"", p.xBLpName AS ""xBLpName"", p.xDescription AS ""xDescription"", p.xMsgTypeID AS ""xMsgTypeID"",
+                         p.xCreator AS ""xCreator"", (SELECT count(*) FROM dbo.fxtb_BlackListSubs s JOIN dbo.fxtb_Users u ON u.xUserID = s.xUserID
+                                                      WHERE s.xBLpID = p.xBLpID AND u.xDomainID IN " + ScopeSql + @")::int AS ""xSubsCount""
+                  FROM dbo.fxtb_BlackListPubs p
+                  WHERE p.xIsActive AND (@search = '' OR p.xBLpName ILIKE '%' || @search || '%' OR p.xDescription ILIKE '%' || @search || '%')
+                  ORDER BY lower(p.xBLpName)", P("@search", search)));
+        }
+
+        public DataTable GetUserDtForBLSub(long domainID, long blpID, string search)
+        {
+            CheckDomain(domainID);
+            return Counted(Query(
+                @"SELECT u.xUserID AS ""xUserID"", u.xUserName AS ""xUserName"", u.xDisplayName AS ""xDisplayName"",
+                         s.xBLsID IS NOT NULL AS ""xIsBLSubscriber"", COALESCE(s.xBLsID, 0) AS ""xBLsID""
+                  FROM dbo.fxtb_Users u LEFT JOIN dbo.fxtb_BlackListSubs s ON s.xUserID = u.xUserID AND s.xBLpID = @blp
+                  WHERE u.xDomainID = @dmn AND (@search = '' OR u.xUserName ILIKE '%' || @search || '%' OR u.xDisplayName ILIKE '%' || @search || '%')
+                  ORDER BY lower(u.xUserName)", P("@dmn", domainID), P("@blp", blpID), P("@search", search)));
+        }
+
+        public DataTable GetTrackConfigDt(long domainID)
+        {
+            CheckDomain(domainID);
+            return Counted(Query(
+                @"SELECT c.xTrackCfgID AS ""xTrackCfgID"", c.xDisplayLabel AS ""xDisplayLabel"", c.xDataFormat AS ""xDataFormat"",
+                         c.xMinLen AS ""xMinLen"", c.xMaxLen AS ""xMaxLen"", c.xIsRequired AS ""xIsRequired"", c.xIsActive AS ""xIsActive"",
+                         COALESCE(d.xDictName, '') AS ""xDictName"", c.xCrDate AS ""xCrDate""
+                  FROM dbo.fxtb_TrackCfgs c LEFT JOIN dbo.fxtb_TrackDicts d ON d.xDictID = c.xDictID
+                  WHERE c.xDomainID = @dmn ORDER BY lower(c.xDisplayLabel)", P("@dmn", domainID)));
+        }
+
+        public DataTable GetTrackDictionaryDt(long domainID)
+        {
+            CheckDomain(domainID);
+            return Counted(Query(
+                @"SELECT d.xDictID AS ""xDictID"", d.xDictName AS ""xDictName"", d.xVisibilityID AS ""xVisibilityID"", d.xIsActive AS ""xIsActive"",
+                         (SELECT count(*) FROM dbo.fxtb_TrackDicts_Values v WHERE v.xDictID = d.xDictID)::int AS ""xEntryCount"", d.xCrDate AS ""xCrDate""
+                  FROM dbo.fxtb_TrackDicts d WHERE d.xDomainID = @dmn ORDER BY lower(d.xDictName)", P("@dmn", domainID)));
+        }
+
+        public DataTable GetTrackDictEntryDt(int dictID)
+        {
+            return Counted(Query(
+                @"SELECT xDictValueID AS ""xDictValueID"", xEntryName AS ""xEntryName"", xEntryValue AS ""xEntryValue"", xEntryTypeID AS ""xEntryTypeID"",
+                         xEntryAutoNumber AS ""xEntryAutoNumber"", xIncrementBy AS ""xIncrementBy""
+                  FROM dbo.fxtb_TrackDicts_Values
+                  WHERE xDictID = @dict AND xDictID IN (SELECT xDictID FROM dbo.fxtb_TrackDicts WHERE xDomainID IN " + ScopeSql + @")
+                  ORDER BY lower(xEntryName)", P("@dict", dictID)));
+        }
+
         private DataTable Counted(DataTable dt)
         {
             ItemCount = dt.Rows.Count;

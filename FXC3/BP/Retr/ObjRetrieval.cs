@@ -30,6 +30,55 @@ namespace FXC3.BP.Retr
             return (string)dt.Rows[0][0];
         }
 
+        public List<string> GetDomainListSubsByBLPub(long blpID)
+        {
+            var dt = Query(@"SELECT u.xDomainID FROM dbo.fxtb_Users u
+                             LEFT JOIN dbo.fxtb_BlackListSubs s ON s.xUserID = u.xUserID AND s.xBLpID = @id
+                             WHERE u.xDomainID IN " + ScopeSql + @"
+                             GROUP BY u.xDomainID HAVING count(s.xBLsID) = count(*) ORDER BY u.xDomainID", P("@id", blpID));
+            return dt.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+        }
+
+        public TrackCfg GetTrackConfig(long trackCfgID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_TrackCfgs WHERE xTrackCfgID = @id AND xDomainID IN " + ScopeSql, P("@id", (int)trackCfgID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.TrackCfgNotFound, "The tracking key does not exist.", false);
+            var r = dt.Rows[0];
+            return new TrackCfg
+            {
+                TrackCfgID = (int)r["xTrackCfgID"], DomainID = (long)r["xDomainID"], DisplayLabel = (string)r["xDisplayLabel"],
+                DataFormat = (int)r["xDataFormat"], MinLenSet = (int)r["xMinLen"], MaxLenSet = (int)r["xMaxLen"],
+                IsRequired = (bool)r["xIsRequired"], IsActive = (bool)r["xIsActive"], CustomFormat = (string)r["xCustomFormat"],
+                SetDictID = r["xDictID"] is DBNull ? 0 : (int)r["xDictID"]
+            };
+        }
+
+        public TrackDict GetTrackDictionary(int dictID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_TrackDicts WHERE xDictID = @id AND xDomainID IN " + ScopeSql, P("@id", dictID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DictNotFound, "The dictionary does not exist.", false);
+            var r = dt.Rows[0];
+            return new TrackDict
+            {
+                DictionaryID = (int)r["xDictID"], DomainID = (long)r["xDomainID"], Name = (string)r["xDictName"],
+                UserID = r["xUserID"] is DBNull ? 0 : (long)r["xUserID"], VisibilityID = (int)r["xVisibilityID"], IsActive = (bool)r["xIsActive"]
+            };
+        }
+
+        public TrackDictValue GetTrackDictionaryEntry(int dictValueID)
+        {
+            var dt = Query(@"SELECT * FROM dbo.fxtb_TrackDicts_Values WHERE xDictValueID = @id
+                             AND xDictID IN (SELECT xDictID FROM dbo.fxtb_TrackDicts WHERE xDomainID IN " + ScopeSql + ")", P("@id", dictValueID));
+            if (dt.Rows.Count == 0) return null;
+            var r = dt.Rows[0];
+            return new TrackDictValue
+            {
+                DictValueID = (int)r["xDictValueID"], DictID = (int)r["xDictID"], EntryName = (string)r["xEntryName"],
+                EntryValue = (string)r["xEntryValue"], EntryTypeID = (int)r["xEntryTypeID"],
+                EntryAutoNumber = (int)r["xEntryAutoNumber"], IncrementBy = (int)r["xIncrementBy"]
+            };
+        }
+
         public Domain GetDomain(long domainID)
         {
             var dt = Query(

@@ -24,6 +24,14 @@
       get_text: function () { return a ? a.textContent : ''; },
       set_text: function (t) { if (a) a.textContent = t; },
       get_category: function () { return li.getAttribute('data-cat') || ''; },
+      // Kept in li@data-cat and in the tree's "<UniqueID>$cat" field ("value=category;..."), which the server applies on the next post.
+      set_category: function (c) {
+        c = c == null ? '' : String(c); li.setAttribute('data-cat', c);
+        var f = tree._e.querySelector(':scope > input[name$="$cat"]'); if (!f) return;
+        var v = this.get_value(), r = f.value ? f.value.split(';').filter(function (p) { return p.substring(0, p.lastIndexOf('=')) !== v; }) : [];
+        r.push(v + '=' + c); f.value = r.join(';');
+      },
+      get_checked: function () { var c = li.querySelector(':scope > input.rtChk'); return !!(c && c.checked); },
       get_attributes: function () { var o = JSON.parse(li.getAttribute('data-attrs') || '{}'); return { getAttribute: function (k) { return o[k]; }, get_count: function () { return Object.keys(o).length; } }; },
       get_level: function () { var n = 0, p = li.parentNode; while (p && p !== tree._e) { if (p.tagName === 'LI') n++; p = p.parentNode; } return n; },
       get_parent: function () { var p = li.parentNode && li.parentNode.parentNode; return p && p.tagName === 'LI' ? nodeOf(p, tree) : tree; },
@@ -82,6 +90,15 @@
   }
   d.addEventListener('click', function (ev) {
     var open = d.querySelectorAll('.rtvContextMenu'); open.forEach(function (m) { if (!m.contains(ev.target)) m.style.display = 'none'; });
+    // A node checkbox: OnClientNodeChecked (it may set_category), then the post "check|<value>" keeps the checked state.
+    var cb = ev.target.closest ? ev.target.closest('.RadTreeView input.rtChk') : null;
+    if (cb) {
+      var ce = closest(cb, '[data-rad=tree]'); if (!ce) return;
+      var ct = tree(ce), cn = nodeOf(cb.parentNode, ct);
+      raise(ce, 'onchecked', ct, args({ get_node: function () { return cn; }, get_domEvent: function () { return ev; } }));
+      post(ce.getAttribute('data-uid'), 'check|' + cn.get_value());
+      return;
+    }
     var a = ev.target.closest ? ev.target.closest('.RadTreeView a.rtIn, .RadTreeView span.rtPlus, .RadTreeView span.rtMinus, .rtvContextMenu a') : null;
     if (!a) return;
     var e = closest(a, '[data-rad=tree]'); if (!e) return;

@@ -7,17 +7,11 @@ using FXC3.BP;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.BP.Retr;
-using FXC3.Broadcast;
-using FXC3.DocumentFactory;
 using FXC3.Entity;
-using FXC3.Entity.Retr;
 using Telerik.Web.UI;
 using Telerik.Web.UI.Calendar;
 using System.Data;
 using System.Web;
-using FXC3.BP.Log;
-using WelsaRix = FXC3.Entity.WelsaRix;
-using FaxStatus = FXC3.Entity.Base.FaxStatus;
 
 namespace SelreLio.Admin.DmnSetting
 {

@@ -278,7 +278,7 @@ namespace SelreLio.Admin.DmnSetting
 
                 if (((tvDomain.SelectedNode.Checked) && tvDomain.SelectedNode.Category.Trim().Equals("2")))
                     dr["xSelect"] = true;
-                else if (!tvDomain.SelectedNode.Checked)
+                else if (!tvDomain.SelectedNode.Checked && !string.IsNullOrWhiteSpace(tvDomain.SelectedNode.Category.Trim()))
                     dr["xSelect"] = false;
             }
             return dataSrc;

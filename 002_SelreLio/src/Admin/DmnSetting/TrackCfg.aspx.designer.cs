@@ -1,4 +1,3 @@
-using SelreLio.Common.Utility;
 
 namespace SelreLio.Admin.DmnSetting
 {

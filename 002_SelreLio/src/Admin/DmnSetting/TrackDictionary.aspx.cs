@@ -1,4 +1,3 @@
-using SelreLio.Common.Utility;
 using FXC3.BL.Data;
 using FXC3.BP;
 using FXC3.BP.IF.Dir;

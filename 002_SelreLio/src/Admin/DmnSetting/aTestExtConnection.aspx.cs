@@ -7,9 +7,7 @@ using Telerik.Web.UI;
 using FXC3;
 using FXC3.BL.Data;
 using FXC3.BP;
-using FXC3.BP.Reference;
 using FXC3.BP.IF.Dir;
-using FXC3.Entity.Log;
 
 namespace SelreLio.Admin.DmnSetting
 {

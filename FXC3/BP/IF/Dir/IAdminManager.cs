@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using FXC3.Entity.AD;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Doc;
@@ -83,6 +84,32 @@ namespace FXC3.BP.IF.Dir
 
         /// <summary>Sends one e-mail through the domain's relay settings (EMAIL_SEND_SERVER);
         /// priorityID is a System.Net.Mail.MailPriority value.</summary>
+        /// <summary>Subscribes the users (IDs) to the publication and ends the subscriptions (xBLsID) given.</summary>
+        void BLSubscription(long blpID, List<long> subsList, List<long> unsubsList);
+
+        /// <summary>Creates (no TrackCfgID) or updates a tracking key; returns its ID.</summary>
+        long SaveTrackConfig(TrackCfg cfg);
+
+        void DeleteTrackConfigList(List<long> trackCfgIDs);
+
+        /// <summary>Creates (no DictionaryID) or updates a tracking dictionary; returns its ID.</summary>
+        int SaveTrackDictionary(TrackDict dict);
+
+        /// <summary>Deletes dictionaries with their entries; the keys that offered them offer none.</summary>
+        void DeleteTrackDictionaryList(List<int> dictIDs);
+
+        /// <summary>Creates (no DictValueID) or updates a dictionary entry.</summary>
+        void SaveTrackDictEntry(TrackDictValue entry);
+
+        void DeleteTrackEntryList(List<int> dictValueIDs);
+
+        /// <summary>Whether the account can log on to the directory server (host[:port]) over LDAP.</summary>
+        bool TestSyncAuthentication(string provider, string server, string usrNm, string pwd);
+
+        /// <summary>Reads the users the profile's searches find, with the extra attributes
+        /// (propToRead: names separated by ";"), pageSize entries at a time.</summary>
+        ReadResult ReadDirectorySync(ExtProfile prof, string propToRead, int pageSize);
+
         void TestSendEmail(long domainID, string sender, string mailTo, string mailCc, string mailBcc, int priorityID, string subject, string body);
     }
 }

@@ -34,5 +34,17 @@ namespace FXC3.BP.IF.Retr
         /// group's name), xIsActive, xIsRestrict, xValidDay, xValidBeginTime, xValidEndTime; search
         /// filters on the routing string and the destination's name.</summary>
         DataTable GetIBRouteDtByDomain(long domainID, string search);
+        /// <summary>The active blacklist publications: xBLpID, xBLpName, xDescription, xMsgTypeID,
+        /// xCreator, xSubsCount (subscribers among the acting user's domains); search filters on name and description.</summary>
+        DataTable GetActiveBlackListPubDt(string search);
+        /// <summary>The users of the domain (not of its sub-domains): xUserID, xUserName,
+        /// xDisplayName, xIsBLSubscriber, xBLsID (the subscription, 0 when none); search filters on the names.</summary>
+        DataTable GetUserDtForBLSub(long domainID, long blpID, string search);
+        /// <summary>xTrackCfgID, xDisplayLabel, xDataFormat, xMinLen, xMaxLen, xIsRequired, xIsActive, xDictName, xCrDate.</summary>
+        DataTable GetTrackConfigDt(long domainID);
+        /// <summary>xDictID, xDictName, xVisibilityID, xIsActive, xEntryCount, xCrDate.</summary>
+        DataTable GetTrackDictionaryDt(long domainID);
+        /// <summary>xDictValueID, xEntryName, xEntryValue, xEntryTypeID, xEntryAutoNumber, xIncrementBy.</summary>
+        DataTable GetTrackDictEntryDt(int dictID);
     }
 }

@@ -28,5 +28,15 @@ namespace FXC3.BP.IF.Retr
         List<DomainConfig> GetDomainConfigList(DomainConfigType domainConfigType, long dmnID);
 
         string GetUserName(long userID);
+
+        /// <summary>The IDs of the administrator's domains whose users (one at least) all subscribe to the publication.</summary>
+        List<string> GetDomainListSubsByBLPub(long blpID);
+
+        TrackCfg GetTrackConfig(long trackCfgID);
+
+        TrackDict GetTrackDictionary(int dictID);
+
+        /// <summary>The entry, or null when there is none.</summary>
+        TrackDictValue GetTrackDictionaryEntry(int dictValueID);
     }
 }
