@@ -58,5 +58,98 @@ namespace Portal.Tests
                 Assert.Equal("bla" + Run, Subscribers("Spam" + Run));
             }
         }
+
+        [Fact]
+        public void TrackingDictionariesEntriesAndKeysAreSavedListedAndDeleted()
+        {
+            using (var c = Start("Admin_DmnSetting_TrackDictionaries.aspx"))
+            {
+                long dmn = NewDomain(c, 1, "Track" + Run);
+                c.Get("Admin/DmnSetting/TrackDictionary.aspx?did=" + dmn);
+                c.Post("tlbMenu", "0", F("txtName", ""));
+                Assert.Equal("Enter the dictionary name.", Notice(c));
+                c.Post("tlbMenu", "0", F("txtName", "Regions" + Run, "ddlVisibility", "2"));
+                var dict = c.Fields()["hfDictID"];
+                Assert.Equal(dmn + "|2|true", PortalClient.Query("SELECT xDomainID || '|' || xVisibilityID || '|' || xIsActive FROM dbo.fxtb_TrackDicts WHERE xDictID = $1", int.Parse(dict)));
+
+                c.Get("Admin/DmnSetting/Admin_DmnSetting_TrackEntry.aspx?dictID=" + dict);
+                c.Post("tlbMenu", "0", F("txtEntryNm", "North", "txtEntryVal", "N"));
+                Assert.Contains("CloseWin('Dictionary entry is saved.','ok')", c.Html);
+                c.Get("Admin/DmnSetting/Admin_DmnSetting_TrackEntry.aspx?dictID=" + dict);
+                c.Post("tlbMenu", "0", F("txtEntryNm", "Ticket", "ddlEntryType", "2", "txtAutoNum", "100", "txtIncrementBy", "0"));
+                Assert.Equal("An auto number needs an increment of 1 or more.", Notice(c));
+                c.Post("tlbMenu", "0", F("txtEntryNm", "Ticket", "ddlEntryType", "2", "txtAutoNum", "100", "txtIncrementBy", "5"));
+                Assert.Equal("North|N|1|0|0,Ticket||2|100|5", PortalClient.Query(@"SELECT string_agg(xEntryName || '|' || xEntryValue || '|' || xEntryTypeID || '|' || xEntryAutoNumber || '|' || xIncrementBy,
+                    ',' ORDER BY xEntryName) FROM dbo.fxtb_TrackDicts_Values WHERE xDictID = $1", int.Parse(dict)));
+
+                c.Get("Admin/DmnSetting/TrackDictionary.aspx?id=" + dict);
+                c.Post("tlbMenu", "3", F("grdEntry$sel", Row(c, "grdEntry", "North")));
+                Assert.Null(Row(c, "grdEntry", "North"));
+                Assert.NotNull(Row(c, "grdEntry", "Ticket"));
+
+                // A tracking key offering the dictionary; its checks come first.
+                c.Get("Admin/DmnSetting/TrackCfg.aspx?did=" + dmn);
+                c.Post("tlbMenu", "0", F("txtDispLbl", "Cost centre", "ddlDataFormat", "8", "txtMask", "([A-Z]"));
+                Assert.StartsWith("The regular expression is not valid", Notice(c));
+                c.Post("tlbMenu", "0", F("txtDispLbl", "Cost centre", "ddlDataFormat", "1", "txtMinLength", "10", "txtMaxLength", "5"));
+                Assert.Equal("The maximum length must not be less than the minimum length.", Notice(c));
+                c.Post("tlbMenu", "0", F("txtDispLbl", "Cost centre", "ddlDataFormat", "8", "txtMask", "^[A-Z]{2}[0-9]+$", "txtMinLength", "2", "txtMaxLength", "12",
+                    "ddlIsRequired", "1", "ddlValDict", dict));
+                Assert.Contains("closeWin('1','Track key is saved.','ok')", c.Html);
+                Assert.Equal("8|^[A-Z]{2}[0-9]+$|true|" + dict, PortalClient.Query(
+                    "SELECT xDataFormat || '|' || xCustomFormat || '|' || xIsRequired || '|' || xDictID FROM dbo.fxtb_TrackCfgs WHERE xDomainID = $1", dmn));
+
+                c.Get("Admin/DmnSetting/Admin_DmnSetting_TrackCfgs.aspx");
+                c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
+                Assert.Contains(">Regular Expression<", c.Html);
+                c.Post("tlbMenu", "1", F("grdTrackCfgs$sel", Row(c, "grdTrackCfgs", "Cost centre")));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_TrackCfgs WHERE xDomainID = $1", dmn));
+
+                c.Get("Admin/DmnSetting/Admin_DmnSetting_TrackDictionaries.aspx");
+                c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
+                c.Post("tlbMenu", "1", F("grdTrackDict$sel", Row(c, "grdTrackDict", "Regions" + Run)));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_TrackDicts WHERE xDomainID = $1", dmn));
+            }
+        }
+
+        /// <summary>Runs scripts/ldap.sh (Debian's slapd on 127.0.0.1 with the tests' directory.ldif).</summary>
+        private static void Ldap(string args)
+        {
+            var root = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            using (var p = Process.Start(new ProcessStartInfo("bash", "scripts/ldap.sh " + args) { WorkingDirectory = root, UseShellExecute = false }))
+                p.WaitForExit();
+        }
+
+        [Fact]
+        public void DirectoryLogonIsTestedOverLdapAndTheReadPreviewNeedsAProfile()
+        {
+            Ldap("3891");
+            try
+            {
+                using (var c = new PortalClient())
+                {
+                    c.SignIn("admin", "admin");
+                    c.Get("Admin/DmnSetting/aTestExtConnection.aspx?prov=OPEN.LDAP&server=127.0.0.1:3891");
+                    Assert.Equal("127.0.0.1:3891", c.Fields()["txtServer"]);
+                    c.Post("tlbMenu", "0", F("txtUsrNm", "uid=alice,ou=People,dc=example,dc=test", "txtPwd", "alice-pw"));
+                    Assert.Equal("Authentication success.", Notice(c));
+                    c.Post("tlbMenu", "0", F("txtUsrNm", "uid=alice,ou=People,dc=example,dc=test", "txtPwd", "bob-pw"));
+                    Assert.Equal("Failed to authenticate!", Notice(c));
+                    // An empty password would bind anonymously: it is refused, and the page reports the empty field.
+                    c.Post("tlbMenu", "0", F("txtUsrNm", "uid=alice,ou=People,dc=example,dc=test", "txtPwd", ""));
+                    Assert.Equal("Failed to authenticate!", Notice(c));
+                    Assert.NotEqual("", Reported(c));
+
+                    // No page puts a directory profile in the session: the preview reads nothing.
+                    c.Get("Admin/DmnSetting/aReadDirectorySync.aspx?id=dirsync&data=title|100");
+                    Assert.Null(Notice(c));
+                    Assert.Equal("", c.Fields()["txtTotalUsr"]);
+                }
+            }
+            finally
+            {
+                Ldap("stop 3891");
+            }
+        }
     }
 }
