@@ -93,5 +93,15 @@ namespace FXC3
         public const int EntryNameRequired = 3010010;
         public const int EntryIncrementInvalid = 3010011;
         public const int DirectoryReadFailed = 3010012;
+        // Global settings
+        public const int DocStoreRequired = 3011001;
+        public const int DocStoreExists = 3011002;
+        public const int DocStoreNotFound = 3011003;
+        public const int BlackListNameRequired = 3011004;
+        public const int BlackListExists = 3011005;
+        public const int DialStringMissing = 3011006;
+        public const int ExtDomainInvalid = 3011007;
+        public const int ExtDomainExists = 3011008;
+        public const int EmailMapNotFound = 3011009;
     }
 }

@@ -204,7 +204,19 @@ INSERT INTO dbo.fxtb_Configs (xConfigTypeID, xConfigID, xDefaultValue) VALUES
  (6, 'SEND.CTRL.USER_2.COLOR', 'False'), (6, 'SEND.CTRL.USER_9', 'True'), (6, 'SEND.CTRL.USER_1', 'True'),
  (6, 'SEND.CTRL.USER.ATTACH_1', 'True'), (6, 'SEND.CTRL.USER.ATTACH.MAXBYTES_1', '0'), (6, 'SEND.CTRL.USER_3', 'False'),
  (6, 'SEND.CTRL.USER_4', 'False'), (6, 'SEND.CTRL.USER_5', 'False'), (6, 'SEND.CTRL.USER_6', 'True'),
- (6, 'FORWARD.CTRL.USER.ON', 'True'), (6, 'DOC.CTRL.USER.UPLOAD.ALLOW', 'True'), (6, 'DOC.CTRL.USER.UPLOAD.QUOTA', '0');
+ (6, 'FORWARD.CTRL.USER.ON', 'True'), (6, 'DOC.CTRL.USER.UPLOAD.ALLOW', 'True'), (6, 'DOC.CTRL.USER.UPLOAD.QUOTA', '0'),
+ (1, 'FXC.SERVER', ''), (1, 'FXC.PORT', '80'), (1, 'FXC.HTTP.MODE', 'http'), (1, 'RENDER.OUTPUT.FILE.TYPE', 'TIFF'),
+ (1, 'RENDER.PAGE.TYPE', 'Letter'), (1, 'DOMAIN.OCR.ALLOW', 'False'), (1, 'DOMAIN.OCR.LANGUAGE', 'eng'), (1, 'RENDER.SKIP.BLANK', 'False'),
+ (2, 'DOMAIN.EXCHANGE.INTEGRATION.ENABLE', 'False'), (2, 'DOMAIN.DELEGATION.ALLOW', 'True'),
+ (2, 'SEND.CTRL.DOMAIN.ON', 'True'), (2, 'SEND.CTRL.DOMAIN_2', 'True'), (2, 'SEND.CTRL.DOMAIN_2.INTL', 'True'),
+ (2, 'SEND.CTRL.DOMAIN_2.COLOR', 'False'), (2, 'SEND.CTRL.DOMAIN_9', 'True'), (2, 'SEND.CTRL.DOMAIN_1', 'True'),
+ (2, 'SEND.CTRL.DOMAIN.ATTACH_1', 'True'), (2, 'SEND.CTRL.DOMAIN.ATTACH.MAXBYTES_1', '0'), (2, 'SEND.CTRL.DOMAIN_3', 'False'),
+ (2, 'SEND.CTRL.DOMAIN_4', 'False'), (2, 'SEND.CTRL.DOMAIN_5', 'False'), (2, 'SEND.CTRL.DOMAIN_6', 'True'),
+ (2, 'RECV.CTRL.DOMAIN.FORWARD.ON', 'True'), (2, 'RECV.CTRL.DOMAIN.FORWARD_2', 'True'), (2, 'RECV.CTRL.DOMAIN.FORWARD_9', 'True'),
+ (2, 'RECV.CTRL.DOMAIN.FORWARD_1', 'True'), (2, 'RECV.CTRL.DOMAIN.FORWARD.ATTACH_1', 'True'),
+ (2, 'RECV.CTRL.DOMAIN.FORWARD.ATTACH.MAXBYTES_1', '0'), (2, 'RECV.CTRL.DOMAIN.FORWARD_6', 'True'),
+ (2, 'RECV.CTRL.DOMAIN.FORWARD_3', 'False'), (2, 'RECV.CTRL.DOMAIN.FORWARD_4', 'False'), (2, 'RECV.CTRL.DOMAIN.FORWARD_5', 'False'),
+ (2, 'FORWARD.CTRL.DOMAIN.ON', 'True'), (2, 'DOC.CTRL.DOMAIN.UPLOAD.ALLOW', 'True'), (2, 'DOC.CTRL.DOMAIN.UPLOAD.QUOTA', '0');
 
 -- RAW-fax custom dialing rules of a domain and of a fax agent, applied in xSeq order (1, 2, ...):
 -- a number starting with xDialString gets that part replaced (xReplaceWith) or xAppendWith appended.
@@ -312,3 +324,40 @@ CREATE TABLE dbo.fxtb_TrackCfgs (
     xCrDate       timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
 CREATE UNIQUE INDEX fxix_TrackCfgs_Label ON dbo.fxtb_TrackCfgs (xDomainID, lower(xDisplayLabel));
+
+-- Document stores: where message and document files are kept (a root path, a mask for the
+-- sub-path, an account for a network share, whether files are encrypted). 101-106 are the
+-- system's own stores: they keep their labels and cannot be deleted.
+CREATE TABLE dbo.fxtb_DocStores (
+    xStorageID    serial PRIMARY KEY,
+    xName         varchar(128) NOT NULL,
+    xLabel        varchar(64) NOT NULL,
+    xDescription  varchar(512) NOT NULL DEFAULT '',
+    xAddrRootPath varchar(512) NOT NULL,
+    xAddrMaskPath varchar(256) NOT NULL DEFAULT '',
+    xLoginName    varchar(128) NOT NULL DEFAULT '',
+    xLoginPwd     varchar(512) NOT NULL DEFAULT '',
+    xIsEncrypted  boolean NOT NULL DEFAULT true
+);
+CREATE UNIQUE INDEX fxix_DocStores_Label ON dbo.fxtb_DocStores (lower(xLabel));
+INSERT INTO dbo.fxtb_DocStores (xStorageID, xName, xLabel, xDescription, xAddrRootPath, xAddrMaskPath) VALUES
+ (101, 'Inbound', 'IN', 'Received faxes and messages', 'App_Data/Store/Inbound', 'yyyy/MM/dd'),
+ (102, 'Outbound', 'OUT', 'Sent messages and their pages', 'App_Data/Store/Outbound', 'yyyy/MM/dd'),
+ (103, 'Documents', 'DOC', 'Server documents', 'App_Data/Store/Documents', ''),
+ (104, 'Cover pages', 'CP', 'Cover pages and their images', 'App_Data/Store/CoverPages', ''),
+ (105, 'Archive', 'ARC', 'Archived messages', 'App_Data/Store/Archive', 'yyyy/MM'),
+ (106, 'Temporary', 'TMP', 'Files being rendered', 'App_Data/Store/Temp', '');
+SELECT setval('dbo.fxtb_docstores_xstorageid_seq', 106);
+
+-- E-mail domain mappings: mail to an external domain (xExtDomain) is delivered to the users of a
+-- domain (and of its sub-domains when allowed); unknown senders may be taken as one user.
+CREATE TABLE dbo.fxtb_EmailMaps (
+    xMapID                  serial PRIMARY KEY,
+    xExtDomain              varchar(256) NOT NULL,
+    xDomainID               bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xIsAllowSubDomainSearch boolean NOT NULL DEFAULT true,
+    xIsAllowAnonymousUser   boolean NOT NULL DEFAULT false,
+    xAnonymousUserID        bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xIsActive               boolean NOT NULL DEFAULT true
+);
+CREATE UNIQUE INDEX fxix_EmailMaps_ExtDomain ON dbo.fxtb_EmailMaps (lower(xExtDomain));

@@ -7,6 +7,8 @@
 // without rebinding. With AllowCustomPaging the data source is the current page and
 // VirtualItemCount the total; otherwise the grid pages (and, unless AllowCustomSorting, sorts a
 // DataTable/DataView or list by SortExpressions) itself. Cells of empty values hold "&nbsp;".
+// A GridCheckBoxColumn cell holds a disabled CheckBox and carries its value as the cell attribute
+// "value" ("True"/"False"), read as item["col"].Attributes["value"] (Admin/GlobalSetting/BlackListPubForm).
 //
 // HTTP post format (grid UniqueID e.g. "grdAddrBook"):
 //   row selection: one checkbox per row, name "<grid UniqueID>$sel", value = row index (0-based,
@@ -206,6 +208,8 @@ namespace Telerik.Web.UI
             var v = Data.Eval(row, DataField);
             bool b = v != null && !(v is DBNull) && (v is bool ? (bool)v : Data.ToText(v) == "1" || Data.ToText(v).Equals("true", StringComparison.OrdinalIgnoreCase));
             if (cell.Controls.Count > 0 && cell.Controls[0] is CheckBox) ((CheckBox)cell.Controls[0]).Checked = b;
+            // The value as "True"/"False" for code that reads item["col"].Attributes["value"] (kept in ViewState like the cell text).
+            cell.Attributes["value"] = b.ToString();
         }
     }
 

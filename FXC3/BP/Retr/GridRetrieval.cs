@@ -135,6 +135,33 @@ namespace FXC3.BP.Retr
                   ORDER BY lower(p.xBLpName)", P("@search", search)));
         }
 
+        public DataTable GetBLPublicationDt()
+        {
+            return Counted(Query(
+                @"SELECT p.xBLpID AS ""xBLpID"", p.xBLpName AS ""xBLpName"", p.xDescription AS ""xDescription"", p.xCreator AS ""xCreator"",
+                         p.xMsgTypeID AS ""xMsgTypeID"", p.xIsActive AS ""xIsActive"",
+                         (SELECT count(*) FROM dbo.fxtb_BlackListPubs_Entries e WHERE e.xBLpID = p.xBLpID)::int AS ""xEntryCount"", p.xCrDate AS ""xCrDate""
+                  FROM dbo.fxtb_BlackListPubs p ORDER BY lower(p.xBLpName)"));
+        }
+
+        public DataTable GetDocStoreDt()
+        {
+            return Counted(Query(
+                @"SELECT xStorageID AS ""xStorageID"", xName AS ""xName"", xLabel AS ""xLabel"", xDescription AS ""xDescription"",
+                         xAddrRootPath AS ""xAddrRootPath"", xIsEncrypted AS ""xIsEncrypted"" FROM dbo.fxtb_DocStores ORDER BY xStorageID"));
+        }
+
+        public DataTable GetEmailMapDt()
+        {
+            return Counted(Query(
+                @"SELECT m.xMapID AS ""xMapID"", m.xExtDomain AS ""xExtDomain"", d.xDomainName AS ""xDomainName"",
+                         m.xIsAllowSubDomainSearch AS ""xIsAllowSubDomainSearch"", m.xIsAllowAnonymousUser AS ""xIsAllowAnonymousUser"",
+                         COALESCE(u.xUserName, '') AS ""xAnonymousUser"", m.xIsActive AS ""xIsActive""
+                  FROM dbo.fxtb_EmailMaps m JOIN dbo.fxtb_Domains d ON d.xDomainID = m.xDomainID
+                  LEFT JOIN dbo.fxtb_Users u ON u.xUserID = m.xAnonymousUserID
+                  WHERE m.xDomainID IN " + ScopeSql + " ORDER BY lower(m.xExtDomain)"));
+        }
+
         public DataTable GetUserDtForBLSub(long domainID, long blpID, string search)
         {
             CheckDomain(domainID);

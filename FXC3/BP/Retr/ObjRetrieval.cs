@@ -79,6 +79,59 @@ namespace FXC3.BP.Retr
             };
         }
 
+        public DocStore GetDocStore(int storageID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_DocStores WHERE xStorageID = @id", P("@id", storageID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DocStoreNotFound, "The document store does not exist.", false);
+            var r = dt.Rows[0];
+            var pwd = (string)r["xLoginPwd"];
+            return new DocStore
+            {
+                StorageID = (int)r["xStorageID"], Name = (string)r["xName"], Label = (string)r["xLabel"], Description = (string)r["xDescription"],
+                AddrRootPath = (string)r["xAddrRootPath"], AddrMaskPath = (string)r["xAddrMaskPath"], LoginName = (string)r["xLoginName"],
+                LoginPwd = pwd.Length == 0 ? string.Empty : Secure.InfoSecure.FXCDecrypt(pwd, AdminManager.DocStorePwdSalt),
+                IsEncrypted = (bool)r["xIsEncrypted"]
+            };
+        }
+
+        public BlackListPub GetBLPub(long blPubID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_BlackListPubs WHERE xBLpID = @id", P("@id", blPubID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.BlackListPubNotFound, "The blacklist publication does not exist.", false);
+            var r = dt.Rows[0];
+            return new BlackListPub
+            {
+                BLpID = (long)r["xBLpID"], Name = (string)r["xBLpName"], Description = (string)r["xDescription"], Creator = (string)r["xCreator"],
+                MsgTypeID = (int)r["xMsgTypeID"], IsActive = (bool)r["xIsActive"]
+            };
+        }
+
+        public List<BlackListEntry> GetBLEntryList(long blPubID)
+        {
+            return Query("SELECT * FROM dbo.fxtb_BlackListPubs_Entries WHERE xBLpID = @id ORDER BY xSeq", P("@id", blPubID)).Rows.Cast<DataRow>()
+                .Select(r => new BlackListEntry
+                {
+                    BLeID = (int)r["xBLeID"], BLpID = (int)(long)r["xBLpID"], DialString = (string)r["xDialString"],
+                    IsActive = (bool)r["xIsActive"], Seq = (int)r["xSeq"]
+                }).ToList();
+        }
+
+        public EmailMap GetEmailMap(int mapID)
+        {
+            var dt = Query(@"SELECT m.*, COALESCE(u.xUserName, '') AS ""xAnonymousUser"" FROM dbo.fxtb_EmailMaps m
+                             LEFT JOIN dbo.fxtb_Users u ON u.xUserID = m.xAnonymousUserID
+                             WHERE m.xMapID = @id AND m.xDomainID IN " + ScopeSql, P("@id", mapID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.EmailMapNotFound, "The e-mail mapping does not exist.", false);
+            var r = dt.Rows[0];
+            return new EmailMap
+            {
+                MapID = (int)r["xMapID"], ExtDomain = (string)r["xExtDomain"], DomainID = (long)r["xDomainID"],
+                IsAllowSubDomainSearch = (bool)r["xIsAllowSubDomainSearch"], IsAllowAnonymousUser = (bool)r["xIsAllowAnonymousUser"],
+                AnonymousUserID = r["xAnonymousUserID"] is DBNull ? 0 : (long)r["xAnonymousUserID"], AnonymousUser = (string)r["xAnonymousUser"],
+                IsActive = (bool)r["xIsActive"]
+            };
+        }
+
         public Domain GetDomain(long domainID)
         {
             var dt = Query(

@@ -84,6 +84,23 @@ namespace FXC3.BP.IF.Dir
 
         /// <summary>Sends one e-mail through the domain's relay settings (EMAIL_SEND_SERVER);
         /// priorityID is a System.Net.Mail.MailPriority value.</summary>
+        /// <summary>Creates (no StorageID) or updates a document store; a system store (101-106) keeps its label.</summary>
+        void SaveDocStore(DocStore ds);
+
+        /// <summary>Deletes document stores; the system stores (101-106) stay.</summary>
+        void DeleteDocStoreList(List<int> storageIDs);
+
+        /// <summary>Creates (no BLpID; the acting user is its creator) or updates a publication and
+        /// replaces its numbers with the list, in its order; returns its ID.</summary>
+        long SaveBLPub(BlackListPub pub, List<BlackListEntry> entries);
+
+        void DeleteBLPubList(List<int> blpIDs);
+
+        /// <summary>Creates (no MapID) or updates an e-mail domain mapping; returns its ID.</summary>
+        int SaveEmailMap(EmailMap map);
+
+        void DeleteEmailMapList(List<int> mapIDs);
+
         /// <summary>Subscribes the users (IDs) to the publication and ends the subscriptions (xBLsID) given.</summary>
         void BLSubscription(long blpID, List<long> subsList, List<long> unsubsList);
 

@@ -37,6 +37,13 @@ namespace FXC3.BP.IF.Retr
         /// <summary>The active blacklist publications: xBLpID, xBLpName, xDescription, xMsgTypeID,
         /// xCreator, xSubsCount (subscribers among the acting user's domains); search filters on name and description.</summary>
         DataTable GetActiveBlackListPubDt(string search);
+        /// <summary>All publications: xBLpID, xBLpName, xDescription, xCreator, xMsgTypeID, xIsActive, xEntryCount, xCrDate.</summary>
+        DataTable GetBLPublicationDt();
+        /// <summary>xStorageID, xName, xLabel, xDescription, xAddrRootPath, xIsEncrypted.</summary>
+        DataTable GetDocStoreDt();
+        /// <summary>The mappings to the acting user's domains: xMapID, xExtDomain, xDomainName,
+        /// xIsAllowSubDomainSearch, xIsAllowAnonymousUser, xAnonymousUser, xIsActive.</summary>
+        DataTable GetEmailMapDt();
         /// <summary>The users of the domain (not of its sub-domains): xUserID, xUserName,
         /// xDisplayName, xIsBLSubscriber, xBLsID (the subscription, 0 when none); search filters on the names.</summary>
         DataTable GetUserDtForBLSub(long domainID, long blpID, string search);

@@ -36,6 +36,15 @@ namespace FXC3.BP.IF.Retr
 
         TrackDict GetTrackDictionary(int dictID);
 
+        DocStore GetDocStore(int storageID);
+
+        BlackListPub GetBLPub(long blPubID);
+
+        /// <summary>The publication's numbers in order.</summary>
+        List<BlackListEntry> GetBLEntryList(long blPubID);
+
+        EmailMap GetEmailMap(int mapID);
+
         /// <summary>The entry, or null when there is none.</summary>
         TrackDictValue GetTrackDictionaryEntry(int dictValueID);
     }
