@@ -40,7 +40,7 @@ namespace Portal.Tests
         {
             using (var c = Start("Admin_GlobalSetting_DomainPermissions.aspx"))
             {
-                long dmn = NewDomain(c, 1, "Perm" + Run);
+                long dmn = NewDomain(c, 1, "DmnPerm" + Run);
                 c.Get("Admin/GlobalSetting/Admin_GlobalSetting_DomainPermissions.aspx");
                 c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
                 c.Post("tlbMenu", "0", F("ddlSendFaxIntl", "False", "chkSendFaxIntl", null, "ddlDocQuota", "10485760", "chkDocQuota", null));
@@ -119,7 +119,7 @@ namespace Portal.Tests
         {
             using (var c = Start("admin_globalsetting_emailmappingform.aspx"))
             {
-                long dmn = NewDomain(c, 1, "Mail" + Run);
+                long dmn = NewDomain(c, 1, "MapDmn" + Run);
                 PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES ($1, $2, 'x')", dmn, "anon" + Run);
                 var anon = PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "anon" + Run);
                 c.Get("Admin/GlobalSetting/EmailMappingSetting.aspx");

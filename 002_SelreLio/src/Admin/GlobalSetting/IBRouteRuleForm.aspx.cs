@@ -12,20 +12,11 @@ using Telerik.Web.UI;
 
 using FXC3;
 using FXC3.BP;
-using FXC3.BP.IF;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
-using FXC3.BP.Data;
 using FXC3.BL.Data;
 using FXC3.Entity;
 using FXC3.Entity.Fax;
-using FXC3.Entity.DataSec;
-using FXC3.Entity.DataSec.AccController;
-using FXC3.DL;
-using FXC3.BP.Converter.DataContract;
-using FXC3.DL.SysConst;
-using FXC3.Common;
-using FXC3.Exception;
 
 namespace SelreLio.Admin.GlobalSetting
 {

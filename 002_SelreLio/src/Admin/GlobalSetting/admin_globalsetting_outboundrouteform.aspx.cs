@@ -4,9 +4,7 @@ using System.Web.UI.WebControls;
 using FXC3.BP.IF.Retr;
 using FXC3.BP.IF.Dir;
 using FXC3.BP;
-using FXC3.Exception;
 using Telerik.Web.UI;
-using BaseFXDataIO = FXC3.BP.IF.BaseFXDataIO;
 
 
 namespace SelreLio.Admin.GlobalSetting

@@ -4,11 +4,8 @@ using System.Web.UI.WebControls;
 using System.Data;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
-using FXC3.Exception;
 using Telerik.Web.UI;
 using FXC3.BP;
-using FXC3.Common;
-using BaseFXDataIO = FXC3.BP.IF.BaseFXDataIO;
 
 namespace SelreLio.Admin.GlobalSetting
 {
