@@ -103,5 +103,15 @@ namespace FXC3
         public const int ExtDomainInvalid = 3011007;
         public const int ExtDomainExists = 3011008;
         public const int EmailMapNotFound = 3011009;
+        // Routing rules and printers
+        public const int RouteConditionRequired = 3012001;
+        public const int RouteDaysRequired = 3012002;
+        public const int RouteDestinationRequired = 3012003;
+        public const int RouteNotFound = 3012004;
+        public const int RouteTargetRequired = 3012005;
+        public const int PrinterRequired = 3012006;
+        public const int PrinterExists = 3012007;
+        public const int PrinterNotFound = 3012008;
+        public const int PrintFailed = 3012009;
     }
 }

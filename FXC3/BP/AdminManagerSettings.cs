@@ -161,10 +161,7 @@ namespace FXC3.BP
         #region Inbound routes
         public void DeleteIBRouteList(List<int> ibRouteIDs)
         {
-            Execute(@"DELETE FROM dbo.fxtb_IBRoutes r WHERE r.xIBRouteID = ANY(@ids)
-                        AND (SELECT COALESCE(u.xDomainID, g.xDomainID) FROM (SELECT 1) one
-                             LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
-                             LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID) IN " + ScopeSql,
+            Execute("DELETE FROM dbo.fxtb_IBRoutes r WHERE r.xIBRouteID = ANY(@ids) AND " + RouteDestDomainSql + " IN " + ScopeSql,
                 P("@ids", Ids(ibRouteIDs)));
         }
         #endregion

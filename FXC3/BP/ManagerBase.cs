@@ -115,6 +115,19 @@ namespace FXC3.BP
             return list;
         }
 
+        /// <summary>A route's condition in readable form: each $$TOKEN$$ as [its name].</summary>
+        protected static string RouteExpr(string routeByString)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(routeByString ?? string.Empty, @"\$\$[A-Z0-9_.]+\$\$",
+                m => "[" + (BL.Data.DataRetrieval.RouteConditions[m.Value] ?? m.Value) + "]");
+        }
+
+        /// <summary>The ID of the domain a route's destination (11 user, 12 group) belongs to.</summary>
+        protected const string RouteDestDomainSql =
+            @"(SELECT COALESCE(u.xDomainID, g.xDomainID) FROM (SELECT 1) one
+               LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
+               LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID)";
+
         /// <summary>Raises DomainNotFound or DomainAccessDenied unless the acting user may act on the domain.</summary>
         protected void CheckDomain(long domainID)
         {

@@ -242,7 +242,7 @@ CREATE TABLE dbo.fxtb_FaxAgents_CustomRules (
 
 -- Inbound routing rules: a received fax whose routing string matches xRouteByString goes to a
 -- user (xDestTypeID 11) or a user group (12), xDestExprID being its ID; xIsRestrict limits the rule
--- to the days (xValidDay, 1 = Sunday ... 7) and the "HH:mm" times given.
+-- to the days (xValidDay: 0 = Sunday ... 6, separated by commas) and the "HH:mm" times given.
 CREATE TABLE dbo.fxtb_IBRoutes (
     xIBRouteID      serial PRIMARY KEY,
     xPriority       int NOT NULL DEFAULT 0,
@@ -361,3 +361,111 @@ CREATE TABLE dbo.fxtb_EmailMaps (
     xIsActive               boolean NOT NULL DEFAULT true
 );
 CREATE UNIQUE INDEX fxix_EmailMaps_ExtDomain ON dbo.fxtb_EmailMaps (lower(xExtDomain));
+
+-- Fax agents (the fax servers' services), their ports (channels) and port groups.
+CREATE TABLE dbo.fxtb_FaxAgents (
+    xAgentID          serial PRIMARY KEY,
+    xServerName       varchar(128) NOT NULL,
+    xServerLabel      varchar(128) NOT NULL DEFAULT '',
+    xServerIP         varchar(128) NOT NULL DEFAULT '127.0.0.1',
+    xServicePath      varchar(256) NOT NULL DEFAULT '',
+    xConfigurationPath varchar(256) NOT NULL DEFAULT '',
+    xFaxDriverType    varchar(64) NOT NULL DEFAULT '',
+    xCountryCode      varchar(8) NOT NULL DEFAULT '',
+    xAreaCode         varchar(8) NOT NULL DEFAULT '',
+    xNumOfPorts       int NOT NULL DEFAULT 0,
+    xIsActive         boolean NOT NULL DEFAULT true,
+    xIsFaxPoolingOn   boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE dbo.fxtb_FaxChannels (
+    xChannelID      serial PRIMARY KEY,
+    xAgentID        int NOT NULL REFERENCES dbo.fxtb_FaxAgents (xAgentID) ON DELETE CASCADE,
+    xPortNo         int NOT NULL,
+    xModuleNo       varchar(16) NOT NULL DEFAULT '',
+    xEnabled        boolean NOT NULL DEFAULT true,
+    xSendEnabled    boolean NOT NULL DEFAULT true,
+    xReceiveEnabled boolean NOT NULL DEFAULT true,
+    UNIQUE (xAgentID, xPortNo)
+);
+
+CREATE TABLE dbo.fxtb_FaxChannelGroups (
+    xChannelGrpID   serial PRIMARY KEY,
+    xAgentID        int NOT NULL REFERENCES dbo.fxtb_FaxAgents (xAgentID) ON DELETE CASCADE,
+    xChannelGrpName varchar(128) NOT NULL,
+    xChannelGrpDesc varchar(512) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE dbo.fxtb_FaxChannelGroups_Members (
+    xChannelGrpID int NOT NULL REFERENCES dbo.fxtb_FaxChannelGroups (xChannelGrpID) ON DELETE CASCADE,
+    xChannelID    int NOT NULL REFERENCES dbo.fxtb_FaxChannels (xChannelID) ON DELETE CASCADE,
+    PRIMARY KEY (xChannelGrpID, xChannelID)
+);
+
+-- Outbound routing rules: a message whose routing string matches goes out through a fax agent
+-- (xServerType 1: xAgentID, by one port or a port group, xPortAssignMethod PORT/GROUP and xPortID,
+-- 9999 any port) or a remote fax server (2: xServerIP and its accounts); then the alternative
+-- attempts in xSeq order. Days and times as for the inbound rules.
+CREATE TABLE dbo.fxtb_OBRoutes (
+    xOBRouteID              serial PRIMARY KEY,
+    xPriority               int NOT NULL DEFAULT 100,
+    xRouteByString          varchar(512) NOT NULL DEFAULT '',
+    xServerType             int NOT NULL DEFAULT 1,
+    xAgentID                int REFERENCES dbo.fxtb_FaxAgents (xAgentID) ON DELETE SET NULL,
+    xPortAssignMethod       varchar(16) NOT NULL DEFAULT '',
+    xPortID                 int NOT NULL DEFAULT 9999,
+    xServerIP               varchar(128) NOT NULL DEFAULT '',
+    xRemoteUsername1        varchar(128) NOT NULL DEFAULT '',
+    xRemotePassword1        varchar(512) NOT NULL DEFAULT '',
+    xRemoteUsername2        varchar(128) NOT NULL DEFAULT '',
+    xRemotePassword2        varchar(512) NOT NULL DEFAULT '',
+    xIsActive               boolean NOT NULL DEFAULT true,
+    xIsRestrict             boolean NOT NULL DEFAULT false,
+    xValidDay               varchar(16) NOT NULL DEFAULT '',
+    xValidBeginTime         varchar(5) NOT NULL DEFAULT '',
+    xValidEndTime           varchar(5) NOT NULL DEFAULT '',
+    xOverridePriorityEnable boolean NOT NULL DEFAULT false,
+    xOverridePriority       int NOT NULL DEFAULT 0,
+    xCrDate                 timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+
+CREATE TABLE dbo.fxtb_OBRoutes_Attempts (
+    xAttemptID        serial PRIMARY KEY,
+    xOBRouteID        int NOT NULL REFERENCES dbo.fxtb_OBRoutes (xOBRouteID) ON DELETE CASCADE,
+    xSeq              int NOT NULL,
+    xServerType       int NOT NULL DEFAULT 1,
+    xAgentID          int REFERENCES dbo.fxtb_FaxAgents (xAgentID) ON DELETE SET NULL,
+    xPortAssignMethod varchar(16) NOT NULL DEFAULT '',
+    xPortID           int NOT NULL DEFAULT 9999,
+    xServerIP         varchar(128) NOT NULL DEFAULT '',
+    xRemoteUsername1  varchar(128) NOT NULL DEFAULT '',
+    xRemotePassword1  varchar(512) NOT NULL DEFAULT '',
+    xRemoteUsername2  varchar(128) NOT NULL DEFAULT '',
+    xRemotePassword2  varchar(512) NOT NULL DEFAULT '',
+    xIsActive         boolean NOT NULL DEFAULT true
+);
+
+-- Network printers of a domain: \\xServerName\xName, page layout and banner page, the network
+-- account (password encrypted).
+CREATE TABLE dbo.fxtb_Printers (
+    xPrinterID        serial PRIMARY KEY,
+    xDomainID         bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xLabel            varchar(128) NOT NULL,
+    xDescription      varchar(512) NOT NULL DEFAULT '',
+    xName             varchar(128) NOT NULL,
+    xServerName       varchar(128) NOT NULL,
+    xPageSize         varchar(32) NOT NULL DEFAULT 'Custom',
+    xFontName         varchar(64) NOT NULL DEFAULT 'Arial',
+    xFontSize         int NOT NULL DEFAULT 10,
+    xFontWeight       int NOT NULL DEFAULT 700,
+    xHorizontalMargin varchar(16) NOT NULL DEFAULT '0.20',
+    xVerticalMargin   varchar(16) NOT NULL DEFAULT '0.20',
+    xNetworkDomain    varchar(128) NOT NULL DEFAULT '',
+    xNetworkUserName  varchar(128) NOT NULL DEFAULT '',
+    xNetworkUserPwd   varchar(512) NOT NULL DEFAULT '',
+    xAllowBannerPage  boolean NOT NULL DEFAULT true,
+    xBannerPageValue  text NOT NULL DEFAULT '',
+    xVisibilityID     int NOT NULL DEFAULT 1,
+    xIsActive         boolean NOT NULL DEFAULT true
+);
+CREATE UNIQUE INDEX fxix_Printers_Label ON dbo.fxtb_Printers (xDomainID, lower(xLabel));

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using System.Collections.Specialized;
 using System.Data;
 using FXC3.DL.DC;
@@ -17,10 +19,41 @@ namespace FXC3.BL.Data
             return GetGeneralDataSources(userID, retrieveTypes, null);
         }
 
+        public static List<IDictionary> GetGeneralDataSources(long userID, List<RetrieveTypes> retrieveTypes, object filter)
+        {
+            return retrieveTypes.Select(t => GetGeneralDataSources(userID, t, filter)).ToList();
+        }
+
+        /// <summary>The conditions routes test, by key, with their names.</summary>
+        internal static readonly IDictionary RouteConditions = List(
+            "$$MESSAGE.XSACT.BARCODE$$", "Barcode", "$$MESSAGE.EXCH_UM_RECIPIENT$$", "Exchange UM recipient",
+            "$$MESSAGE.XSACT.XMIT.PORT_NO$$", "Port", "$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$", "Routing digits",
+            "$$MESSAGE.XSACT.XMIT.CALLER_ID$$", "Caller ID", "$$MESSAGE.XSACT.XMIT.REMOTE_CSID$$", "Remote CSID",
+            "$$MESSAGE.XSACT.XMIT.SERVER_NAME$$", "Server name", "$$MESSAGE.XSACT.OCR_CONTENT$$", "OCR content",
+            "$$USER.DOMAIN_ID$$", "Domain", "$$USER.USERID$$", "User", "$$MESSAGE.XSACT_PAGE_COUNT$$", "Page count");
+
         public static IDictionary GetGeneralDataSources(long userID, RetrieveTypes retrieveTypes, object filter)
         {
             switch (retrieveTypes)
             {
+                case RetrieveTypes.DestinationTypes:
+                    return List("11", "User", "12", "Group");
+                case RetrieveTypes.RouteTypes:
+                    return List(RouteConditions.Keys.Cast<string>().Take(8).SelectMany(k => new[] { k, (string)RouteConditions[k] }).ToArray());
+                case RetrieveTypes.SRRuleStrTypes:
+                    return List("$$USER.DOMAIN_ID$$", "Domain", "$$USER.USERID$$", "User", "$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$", "Routing digits",
+                        "$$MESSAGE.XSACT_PAGE_COUNT$$ =", "Page count =", "$$MESSAGE.XSACT_PAGE_COUNT$$ >", "Page count >",
+                        "$$MESSAGE.XSACT_PAGE_COUNT$$ <", "Page count <");
+                case RetrieveTypes.SRRulePrioList:
+                    return GetGeneralDataSources(userID, RetrieveTypes.DELIVERY_PRIORITY_CONST_LIST, filter);
+                case RetrieveTypes.SRRuleRouteServerTypes:
+                case RetrieveTypes.FaxServerTypeAll:
+                    return List("1", "Fax agent", "2", "Fax server");
+                case RetrieveTypes.ActiveFaxAgentList:
+                case RetrieveTypes.FaxAgentAll:
+                    return Rows(@"SELECT xAgentID AS ""xID"", CASE WHEN xServerLabel = '' THEN xServerName ELSE xServerLabel END AS ""xName""
+                                  FROM dbo.fxtb_FaxAgents WHERE xIsActive OR @all ORDER BY xAgentID",
+                        new InputDataParameter("@all", retrieveTypes == RetrieveTypes.FaxAgentAll, DbType.Boolean));
                 case RetrieveTypes.Contact_Extenal_Connection_Type:
                     return List("1", "OLE DB", "2", "ODBC", "3", "Exchange 2003", "4", "Exchange 2007",
                         "5", "Exchange 2007 SP1", "6", "Exchange 2010", "7", "Exchange 2010 SP1");
@@ -43,6 +76,7 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.Contact_VisibilityID:
                 case RetrieveTypes.USER_VISIBILITY_LIST:
                 case RetrieveTypes.Visibility:
+                case RetrieveTypes.WcfDMS:
                     return List("1", "Private", "2", "Public", "3", "Global");
                 case RetrieveTypes.FaxType:
                     var roles = new OrderedDictionary();
@@ -84,6 +118,39 @@ namespace FXC3.BL.Data
                     throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a domain list.");
             }
             var p = new DataParameterCollection { new InputDataParameter("@dmn", domainID, DbType.Int64) };
+            var result = new OrderedDictionary();
+            foreach (DataRow r in DbUtil.ExecuteQuery(sql, p, new DbConnectionString(true)).Rows)
+                result.Add(r["xID"].ToString(), r["xName"].ToString());
+            return result;
+        }
+
+        public static IDictionary GetAgentDataSources(long userID, RetrieveTypes retrieveTypes, int agentID)
+        {
+            var agent = new InputDataParameter("@agent", agentID, DbType.Int32);
+            switch (retrieveTypes)
+            {
+                case RetrieveTypes.PortGroupList:
+                case RetrieveTypes.PortGroupTextId:
+                    return Rows(@"SELECT xChannelGrpID AS ""xID"", xChannelGrpName AS ""xName"" FROM dbo.fxtb_FaxChannelGroups
+                                  WHERE xAgentID = @agent ORDER BY lower(xChannelGrpName)", agent);
+                case RetrieveTypes.FaxPorts:
+                case RetrieveTypes.CbxPortNumberAll:
+                    return Rows(@"SELECT xChannelID AS ""xID"", 'Port ' || xPortNo AS ""xName"" FROM dbo.fxtb_FaxChannels
+                                  WHERE xAgentID = @agent ORDER BY xPortNo", agent);
+            }
+            throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not an agent list.");
+        }
+
+        public static List<IDictionary> GetAgentDataSources(long userID, List<RetrieveTypes> paramList, int agentID)
+        {
+            return paramList.Select(t => GetAgentDataSources(userID, t, agentID)).ToList();
+        }
+
+        /// <summary>The (xID, xName) rows of a query, in their order.</summary>
+        private static IDictionary Rows(string sql, params InputDataParameter[] parameters)
+        {
+            var p = new DataParameterCollection();
+            p.AddRange(parameters);
             var result = new OrderedDictionary();
             foreach (DataRow r in DbUtil.ExecuteQuery(sql, p, new DbConnectionString(true)).Rows)
                 result.Add(r["xID"].ToString(), r["xName"].ToString());

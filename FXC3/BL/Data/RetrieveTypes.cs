@@ -30,6 +30,32 @@ namespace FXC3.BL.Data
         /// <summary>Visibilities of a tracking dictionary (as Contact_VisibilityID).</summary>
         Visibility,
         /// <summary>The active tracking dictionaries of a domain (ID, name).</summary>
-        DataSourceDict
+        DataSourceDict,
+        /// <summary>Where an inbound route delivers: 11 a user, 12 a group.</summary>
+        DestinationTypes,
+        /// <summary>The conditions of an inbound route ($$TOKEN$$ keys).</summary>
+        RouteTypes,
+        /// <summary>The conditions of an outbound route ($$TOKEN$$ keys, page count with its operator).</summary>
+        SRRuleStrTypes,
+        /// <summary>Message priorities an outbound route may set: 10, 50, 60, 70.</summary>
+        SRRulePrioList,
+        /// <summary>Where an outbound route sends: 1 a fax agent, 2 a fax server.</summary>
+        SRRuleRouteServerTypes,
+        /// <summary>As SRRuleRouteServerTypes, for an alternative attempt.</summary>
+        FaxServerTypeAll,
+        /// <summary>The active fax agents (ID, label).</summary>
+        ActiveFaxAgentList,
+        /// <summary>All fax agents (ID, label).</summary>
+        FaxAgentAll,
+        /// <summary>The port groups of an agent (ID, name).</summary>
+        PortGroupList,
+        /// <summary>As PortGroupList.</summary>
+        PortGroupTextId,
+        /// <summary>The ports of an agent (channel ID, "Port n").</summary>
+        FaxPorts,
+        /// <summary>As FaxPorts.</summary>
+        CbxPortNumberAll,
+        /// <summary>Visibilities of a network printer (as Contact_VisibilityID).</summary>
+        WcfDMS
     }
 }

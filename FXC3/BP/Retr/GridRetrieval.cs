@@ -135,6 +135,52 @@ namespace FXC3.BP.Retr
                   ORDER BY lower(p.xBLpName)", P("@search", search)));
         }
 
+        public DataTable GetIBRouteDt(string search)
+        {
+            var own = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]);
+            return GetIBRouteDtByDomain(own, search);
+        }
+
+        /// <summary>The target of an outbound rule or attempt (alias r): agent name and port or group name.</summary>
+        private const string RouteTargetSql =
+            @"COALESCE(CASE WHEN a.xServerLabel = '' THEN a.xServerName ELSE a.xServerLabel END, '') AS ""xAgentName"", r.xServerIP AS ""xServerIP"",
+              CASE WHEN r.xServerType <> 1 THEN '' WHEN r.xPortID = 9999 THEN '*'
+                   WHEN upper(r.xPortAssignMethod) = 'PORT' THEN (SELECT 'Port ' || c.xPortNo FROM dbo.fxtb_FaxChannels c WHERE c.xChannelID = r.xPortID)
+                   ELSE (SELECT g.xChannelGrpName FROM dbo.fxtb_FaxChannelGroups g WHERE g.xChannelGrpID = r.xPortID) END AS ""xPortName"",
+              r.xServerType AS ""xServerType"", r.xIsActive AS ""xIsActive""";
+
+        public DataTable GetOBRouteDt(string search)
+        {
+            var dt = Query(@"SELECT r.xOBRouteID AS ""xOBRouteID"", r.xPriority AS ""xPriority"", r.xRouteByString AS ""xRouteByString"", " + RouteTargetSql + @",
+                                    (SELECT count(*) FROM dbo.fxtb_OBRoutes_Attempts t WHERE t.xOBRouteID = r.xOBRouteID)::int AS ""xAttemptCount""
+                             FROM dbo.fxtb_OBRoutes r LEFT JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = r.xAgentID
+                             ORDER BY r.xPriority, r.xOBRouteID");
+            foreach (DataRow row in dt.Rows) row["xRouteByString"] = RouteExpr((string)row["xRouteByString"]);
+            // The search matches the readable condition, so it is applied here.
+            foreach (var row in dt.Rows.Cast<DataRow>().Where(row => !string.IsNullOrEmpty(search)
+                && ((string)row["xRouteByString"] + " " + row["xAgentName"] + " " + row["xServerIP"]).IndexOf(search, StringComparison.OrdinalIgnoreCase) < 0).ToList())
+                dt.Rows.Remove(row);
+            return Counted(dt);
+        }
+
+        public DataTable GetOBRouteAttemptDt(int obRouteID)
+        {
+            return Counted(Query(
+                @"SELECT r.xAttemptID AS ""xAttemptID"", r.xSeq AS ""xSeq"", " + RouteTargetSql + @",
+                         COALESCE(lag(r.xAttemptID) OVER w, 0) AS ""xPrevAttemptID"", COALESCE(lead(r.xAttemptID) OVER w, 0) AS ""xNextAttemptID""
+                  FROM dbo.fxtb_OBRoutes_Attempts r LEFT JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = r.xAgentID
+                  WHERE r.xOBRouteID = @id WINDOW w AS (ORDER BY r.xSeq) ORDER BY r.xSeq", P("@id", obRouteID)));
+        }
+
+        public DataTable GetPrinterDt()
+        {
+            return Counted(Query(
+                @"SELECT p.xPrinterID AS ""xPrinterID"", p.xLabel AS ""xLabel"", p.xName AS ""xName"", p.xServerName AS ""xServerName"",
+                         d.xDomainName AS ""xDomainName"", p.xVisibilityID AS ""xVisibilityID"", p.xIsActive AS ""xIsActive""
+                  FROM dbo.fxtb_Printers p JOIN dbo.fxtb_Domains d ON d.xDomainID = p.xDomainID
+                  WHERE p.xDomainID IN " + ScopeSql + " ORDER BY lower(p.xLabel)"));
+        }
+
         public DataTable GetBLPublicationDt()
         {
             return Counted(Query(

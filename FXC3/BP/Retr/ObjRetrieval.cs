@@ -8,6 +8,7 @@ using FXC3.DL.DC;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Doc;
+using FXC3.Entity.Fax;
 
 namespace FXC3.BP.Retr
 {
@@ -128,6 +129,79 @@ namespace FXC3.BP.Retr
                 MapID = (int)r["xMapID"], ExtDomain = (string)r["xExtDomain"], DomainID = (long)r["xDomainID"],
                 IsAllowSubDomainSearch = (bool)r["xIsAllowSubDomainSearch"], IsAllowAnonymousUser = (bool)r["xIsAllowAnonymousUser"],
                 AnonymousUserID = r["xAnonymousUserID"] is DBNull ? 0 : (long)r["xAnonymousUserID"], AnonymousUser = (string)r["xAnonymousUser"],
+                IsActive = (bool)r["xIsActive"]
+            };
+        }
+
+        public IBRoute GetIBRoute(int ibRouteID)
+        {
+            var dt = Query(@"SELECT r.*, COALESCE(u.xUserName, g.xUserGrpName, '') AS ""xDestExpr"" FROM dbo.fxtb_IBRoutes r
+                             LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
+                             LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID
+                             WHERE r.xIBRouteID = @id AND " + RouteDestDomainSql + " IN " + ScopeSql, P("@id", ibRouteID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.RouteNotFound, "The routing rule does not exist.", false);
+            var r = dt.Rows[0];
+            return new IBRoute
+            {
+                IBRouteID = (int)r["xIBRouteID"], Priority = (int)r["xPriority"], DestTypeID = (int)r["xDestTypeID"],
+                DestExprID = (string)r["xDestExprID"], DestExpr = (string)r["xDestExpr"], RouteByString = (string)r["xRouteByString"],
+                RouteByStringExpr = RouteExpr((string)r["xRouteByString"]), IsActive = (bool)r["xIsActive"], IsRestrict = (bool)r["xIsRestrict"],
+                AllowLoopBack = (bool)r["xAllowLoopBack"], ValidDay = (string)r["xValidDay"], ValidBeginTime = (string)r["xValidBeginTime"],
+                ValidEndTime = (string)r["xValidEndTime"]
+            };
+        }
+
+        public OBRoute GetOBRoute(int obRouteID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_OBRoutes WHERE xOBRouteID = @id", P("@id", obRouteID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.RouteNotFound, "The routing rule does not exist.", false);
+            var r = dt.Rows[0];
+            return new OBRoute
+            {
+                OBRouteID = (int)r["xOBRouteID"], Priority = (int)r["xPriority"], RouteByString = (string)r["xRouteByString"],
+                RouteByStringExpr = RouteExpr((string)r["xRouteByString"]), ServerType = (int)r["xServerType"],
+                AgentID = r["xAgentID"] is DBNull ? 0 : (int)r["xAgentID"], PortAssignMethod = (string)r["xPortAssignMethod"], PortID = (int)r["xPortID"],
+                ServerIP = (string)r["xServerIP"], RemoteUsername1 = (string)r["xRemoteUsername1"], RemotePassword1 = RoutePwd(r["xRemotePassword1"]),
+                RemoteUsername2 = (string)r["xRemoteUsername2"], RemotePassword2 = RoutePwd(r["xRemotePassword2"]), IsActive = (bool)r["xIsActive"],
+                IsRestrict = (bool)r["xIsRestrict"], ValidDay = (string)r["xValidDay"], ValidBeginTime = (string)r["xValidBeginTime"],
+                ValidEndTime = (string)r["xValidEndTime"], OverridePriorityEnable = (bool)r["xOverridePriorityEnable"], OverridePriority = (int)r["xOverridePriority"]
+            };
+        }
+
+        public OBRouteAttempt GetOBRouteAttempt(int attemptID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_OBRoutes_Attempts WHERE xAttemptID = @id", P("@id", attemptID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.RouteNotFound, "The alternative route does not exist.", false);
+            var r = dt.Rows[0];
+            return new OBRouteAttempt
+            {
+                AttemptID = (int)r["xAttemptID"], OBRouteID = (int)r["xOBRouteID"], ServerType = (int)r["xServerType"],
+                AgentID = r["xAgentID"] is DBNull ? 0 : (int)r["xAgentID"], PortAssignMethod = (string)r["xPortAssignMethod"], PortID = (int)r["xPortID"],
+                ServerIP = (string)r["xServerIP"], RemoteUsername1 = (string)r["xRemoteUsername1"], RemotePassword1 = RoutePwd(r["xRemotePassword1"]),
+                RemoteUsername2 = (string)r["xRemoteUsername2"], RemotePassword2 = RoutePwd(r["xRemotePassword2"]), IsActive = (bool)r["xIsActive"]
+            };
+        }
+
+        private static string RoutePwd(object stored)
+        {
+            var s = (string)stored;
+            return s.Length == 0 ? string.Empty : Secure.InfoSecure.FXCDecrypt(s, AdminManager.RoutePwdSalt);
+        }
+
+        public Printer GetPrinter(int printerID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_Printers WHERE xPrinterID = @id AND xDomainID IN " + ScopeSql, P("@id", printerID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.PrinterNotFound, "The printer does not exist.", false);
+            var r = dt.Rows[0];
+            var pwd = (string)r["xNetworkUserPwd"];
+            return new Printer
+            {
+                PrinterID = (int)r["xPrinterID"], DomainID = (long)r["xDomainID"], Label = (string)r["xLabel"], Description = (string)r["xDescription"],
+                Name = (string)r["xName"], ServerName = (string)r["xServerName"], PageSize = (string)r["xPageSize"], FontName = (string)r["xFontName"],
+                FontSize = (int)r["xFontSize"], FontWeight = (int)r["xFontWeight"], HorizontalMargin = (string)r["xHorizontalMargin"],
+                VerticalMargin = (string)r["xVerticalMargin"], NetworkDomain = (string)r["xNetworkDomain"], NetworkUserName = (string)r["xNetworkUserName"],
+                NetworkUserPwd = pwd.Length == 0 ? string.Empty : Secure.InfoSecure.FXCDecrypt(pwd, AdminManager.PrinterPwdSalt),
+                AllowBannerPage = (bool)r["xAllowBannerPage"], BannerPageValue = (string)r["xBannerPageValue"], VisibilityID = (int)r["xVisibilityID"],
                 IsActive = (bool)r["xIsActive"]
             };
         }

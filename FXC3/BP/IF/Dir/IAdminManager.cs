@@ -101,6 +101,30 @@ namespace FXC3.BP.IF.Dir
 
         void DeleteEmailMapList(List<int> mapIDs);
 
+        /// <summary>Creates (no IBRouteID) or updates an inbound rule to a user or group of the administrator's domains.</summary>
+        void SaveIBRoute(IBRoute ib);
+
+        /// <summary>Creates (no OBRouteID) or updates an outbound rule.</summary>
+        void SaveOBRoute(OBRoute ob);
+
+        void DeleteOBRouteList(List<int> obRouteIDs);
+
+        /// <summary>Creates (no AttemptID: after the rule's others) or updates an alternative attempt.</summary>
+        void SaveOBRouteAttempt(OBRouteAttempt attempt);
+
+        void DeleteOBRouteAttemptList(List<int> attemptIDs);
+
+        /// <summary>Two attempts of the same rule trade places.</summary>
+        void SwapOBRouteAttempt(int attemptID1, int attemptID2);
+
+        /// <summary>Creates (no PrinterID) or updates a network printer of a domain.</summary>
+        void SavePrinter(Printer printer);
+
+        void DeletePrinterList(List<int> printerIDs);
+
+        /// <summary>Prints a test page on the printer (\\ServerName\Name); FXCException when it cannot.</summary>
+        void TestPrinting(Printer printer);
+
         /// <summary>Subscribes the users (IDs) to the publication and ends the subscriptions (xBLsID) given.</summary>
         void BLSubscription(long blpID, List<long> subsList, List<long> unsubsList);
 

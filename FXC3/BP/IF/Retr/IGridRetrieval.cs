@@ -37,6 +37,17 @@ namespace FXC3.BP.IF.Retr
         /// <summary>The active blacklist publications: xBLpID, xBLpName, xDescription, xMsgTypeID,
         /// xCreator, xSubsCount (subscribers among the acting user's domains); search filters on name and description.</summary>
         DataTable GetActiveBlackListPubDt(string search);
+        /// <summary>The inbound routes of the acting user's domains (the columns of GetIBRouteDtByDomain).</summary>
+        DataTable GetIBRouteDt(string search);
+        /// <summary>xOBRouteID, xPriority, xRouteByString (readable), xServerType, xAgentName, xServerIP,
+        /// xPortName, xIsActive, xAttemptCount; search filters on the condition and the server.</summary>
+        DataTable GetOBRouteDt(string search);
+        /// <summary>The rule's attempts in order: xAttemptID, xSeq, xServerType, xAgentName, xServerIP,
+        /// xPortName, xIsActive, xPrevAttemptID, xNextAttemptID (0: none).</summary>
+        DataTable GetOBRouteAttemptDt(int obRouteID);
+        /// <summary>The printers of the acting user's domains: xPrinterID, xLabel, xName, xServerName,
+        /// xDomainName, xVisibilityID, xIsActive.</summary>
+        DataTable GetPrinterDt();
         /// <summary>All publications: xBLpID, xBLpName, xDescription, xCreator, xMsgTypeID, xIsActive, xEntryCount, xCrDate.</summary>
         DataTable GetBLPublicationDt();
         /// <summary>xStorageID, xName, xLabel, xDescription, xAddrRootPath, xIsEncrypted.</summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Doc;
+using FXC3.Entity.Fax;
 
 namespace FXC3.BP.IF.Retr
 {
@@ -44,6 +45,14 @@ namespace FXC3.BP.IF.Retr
         List<BlackListEntry> GetBLEntryList(long blPubID);
 
         EmailMap GetEmailMap(int mapID);
+
+        IBRoute GetIBRoute(int ibRouteID);
+
+        OBRoute GetOBRoute(int obRouteID);
+
+        OBRouteAttempt GetOBRouteAttempt(int attemptID);
+
+        Printer GetPrinter(int printerID);
 
         /// <summary>The entry, or null when there is none.</summary>
         TrackDictValue GetTrackDictionaryEntry(int dictValueID);

@@ -1,0 +1,61 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+using static Portal.Tests.DomainManagementTests;
+
+namespace Portal.Tests
+{
+    /// <summary>
+    /// The administrator's routing rules and network printers (Admin/GlobalSetting), run from the
+    /// start page as DomainManagementTests runs domain management.
+    /// </summary>
+    public class RoutingTests
+    {
+        [Fact]
+        public void InboundRulesAreSavedEditedSearchedAndDeleted()
+        {
+            using (var c = Start("admin_globalsetting_inboundrouteform.aspx"))
+            {
+                long dmn = NewDomain(c, 1, "IbRoute" + Run);
+                PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES ($1, $2, 'x')", dmn, "ibu" + Run);
+                var user = PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "ibu" + Run);
+
+                c.Get("Admin/GlobalSetting/IBRouteRuleForm.aspx");
+                c.Post("", "", F("ddlCondition1", "$$MESSAGE.XSACT.XMIT.CALLER_ID$$", "txtCondition1", "5550" + Run, "ddlCondOp", "AND",
+                    "ddlCondition2", "$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$", "txtCondition2", "42", "btnCondition", "Set"));
+                Assert.Equal("[Caller ID] = '5550" + Run + "' And [Routing digits] = '42'", c.Fields()["txtRouteStr"]);
+                c.Post("tlbMenu", "0");
+                Assert.Equal("Choose the user or group the faxes go to.", Notice(c));
+                c.Post("tlbMenu", "0", F("hfFwdAddrID", user, "ddlRouteTime", "1"));
+                Assert.Equal("Choose at least one day for the rule.", Notice(c));
+                // The destination id is what the (missing) picker would put in the hidden field.
+                c.Post("tlbMenu", "0", F("hfFwdAddrID", user, "txtPriority", "20", "ddlRouteTime", "1", "chkMon", "on", "chkWed", "on",
+                    "tpStartTime", "08:00", "tpEndTime", "17:30"));
+                Assert.Contains("closeWin('Inbound Routing Rule is saved.','ok')", c.Html);
+                var id = PortalClient.Query("SELECT xIBRouteID FROM dbo.fxtb_IBRoutes WHERE xRouteByString LIKE $1", "%5550" + Run + "%");
+                Assert.Equal("$$MESSAGE.XSACT.XMIT.CALLER_ID$$ = 5550" + Run + " AND $$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 42|20|11|" + user + "|1,3|08:00|17:30",
+                    PortalClient.Query(@"SELECT xRouteByString || '|' || xPriority || '|' || xDestTypeID || '|' || xDestExprID || '|' || xValidDay || '|' ||
+                        xValidBeginTime || '|' || xValidEndTime FROM dbo.fxtb_IBRoutes WHERE xIBRouteID = $1", int.Parse(id)));
+
+                // Opened again: the stored rule, readable; saved with another priority.
+                c.Get("Admin/GlobalSetting/IBRouteRuleForm.aspx?id=" + id);
+                var f = c.Fields();
+                Assert.Equal(new[] { "ibu" + Run, "[Caller ID] = 5550" + Run + " AND [Routing digits] = 42", "on", "08:00" },
+                    new[] { f["txtFwdAddr"], f["txtRouteStr"], f["chkWed"], f["tpStartTime"] });
+                c.Post("tlbMenu", "0", F("txtPriority", "30"));
+                Assert.Equal("30", PortalClient.Query("SELECT xPriority FROM dbo.fxtb_IBRoutes WHERE xIBRouteID = $1", int.Parse(id)));
+
+                c.Get("Admin/GlobalSetting/admin_globalsetting_inboundrouteform.aspx");
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", "5550" + Run));
+                var row = Row(c, "grdIBRoute", "ibu" + Run);
+                Assert.Equal("0", row);
+                Assert.Contains(">User<", c.Html);
+                c.Post("tlbMenu", "2", F("grdIBRoute$sel", row));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_IBRoutes WHERE xIBRouteID = $1", int.Parse(id)));
+            }
+        }
+    }
+}
