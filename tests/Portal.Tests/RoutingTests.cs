@@ -57,5 +57,53 @@ namespace Portal.Tests
                 Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_IBRoutes WHERE xIBRouteID = $1", int.Parse(id)));
             }
         }
+
+        [Fact]
+        public async Task NetworkPrintersAreSavedAndPrintATestPage()
+        {
+            using (var c = Start("admin_globalsetting_printersettingform.aspx"))
+            {
+                // The printer \\127.0.0.1\<port> is a raw printer on that port (the print spooler stand-in).
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                var port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+                var received = Task.Run(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    using (var ms = new System.IO.MemoryStream())
+                    {
+                        client.GetStream().CopyTo(ms);
+                        return Encoding.GetEncoding(28591).GetString(ms.ToArray());
+                    }
+                });
+
+                c.Get("Admin/GlobalSetting/PrinterSetting.aspx");
+                c.Post("tlbMenu", "0", F("txtPrinterLbl", "", "txtServerNm", "127.0.0.1", "txtPrinterNm", port));
+                Assert.Equal("Enter the printer's label, server and name.", Notice(c));
+                c.Post("tlbMenu", "1", F("txtPrinterLbl", "Front desk " + Run, "txtServerNm", "127.0.0.1", "txtPrinterNm", port, "ddlPaperSize", "A4",
+                    "txtConnUsrNm", "printer", "txtConnPwd", "pw"));
+                Assert.Equal("Test Print is successful.", Notice(c));
+                Assert.Same(received, await Task.WhenAny(received, Task.Delay(10000)));
+                listener.Stop();
+                Assert.StartsWith("\x1b" + "E", await received);
+
+                c.Post("tlbMenu", "0", F("txtPrinterLbl", "Front desk " + Run, "txtServerNm", "127.0.0.1", "txtPrinterNm", port, "ddlPaperSize", "A4",
+                    "txtConnUsrNm", "printer", "txtConnPwd", "pw"));
+                Assert.Contains("closeWin('Network printer is saved.','ok')", c.Html);
+                var id = PortalClient.Query("SELECT xPrinterID FROM dbo.fxtb_Printers WHERE xLabel = $1", "Front desk " + Run);
+                c.Get("Admin/GlobalSetting/PrinterSetting.aspx?id=" + id);
+                c.Post("tlbMenu", "0", F("txtDesc", "Lobby", "txtConnPwd", ""));
+                Assert.Equal("Lobby|A4|printer|true", PortalClient.Query(
+                    "SELECT xDescription || '|' || xPageSize || '|' || xNetworkUserName || '|' || (xNetworkUserPwd <> '') FROM dbo.fxtb_Printers WHERE xPrinterID = $1", int.Parse(id)));
+
+                // No printer listens there any more: the test print reports it.
+                c.Post("tlbMenu", "1");
+                Assert.Equal("The test page could not be printed on \\\\127.0.0.1\\" + port + ".", Notice(c));
+
+                c.Get("Admin/GlobalSetting/admin_globalsetting_printersettingform.aspx");
+                c.Post("tlbMenu", "1", F("grdPrinter$sel", Row(c, "grdPrinter", "Front desk " + Run)));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_Printers WHERE xPrinterID = $1", int.Parse(id)));
+            }
+        }
     }
 }
