@@ -105,5 +105,61 @@ namespace Portal.Tests
                 Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_Printers WHERE xPrinterID = $1", int.Parse(id)));
             }
         }
+
+        /// <summary>The rule's attempts in order: "seq:type:agent or server:port", joined by ",".</summary>
+        private static string Attempts(string route)
+        {
+            return PortalClient.Query(@"SELECT string_agg(xSeq || ':' || xServerType || ':' || COALESCE(xAgentID::text, xServerIP) || ':' || xPortID, ',' ORDER BY xSeq)
+                                        FROM dbo.fxtb_OBRoutes_Attempts WHERE xOBRouteID = $1", int.Parse(route));
+        }
+
+        [Fact]
+        public void OutboundRulesAndTheirAlternativeRoutesAreSavedReorderedAndDeleted()
+        {
+            using (var c = Start("admin_globalsetting_outboundrouteform.aspx"))
+            {
+                PortalClient.Sql("INSERT INTO dbo.fxtb_FaxAgents (xServerName, xServerLabel) VALUES ($1, $2)", "agent" + Run, "Agent " + Run);
+                var agent = PortalClient.Query("SELECT xAgentID FROM dbo.fxtb_FaxAgents WHERE xServerName = $1", "agent" + Run);
+                PortalClient.Sql(@"INSERT INTO dbo.fxtb_FaxChannels (xAgentID, xPortNo) VALUES ($1, 1), ($1, 2);
+                                   INSERT INTO dbo.fxtb_FaxChannelGroups (xAgentID, xChannelGrpName) VALUES ($1, 'Sales lines')".Replace("$1", agent));
+                var group = PortalClient.Query("SELECT xChannelGrpID FROM dbo.fxtb_FaxChannelGroups WHERE xAgentID = $1", int.Parse(agent));
+                var port2 = PortalClient.Query("SELECT xChannelID FROM dbo.fxtb_FaxChannels WHERE xAgentID = $1 AND xPortNo = 2", int.Parse(agent));
+
+                c.Get("Admin/GlobalSetting/OBRouteRuleForm.aspx");
+                c.Post("ddlFaxAgent", "", F("ddlFaxAgent", agent));
+                c.Post("tlbMenu", "0");
+                Assert.Equal("Set the routing condition.", Notice(c));
+                c.Post("", "", F("ddlCondition1", "$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$", "txtCondition", "77" + Run, "ddlCondition2", "", "btnSet", "Set"));
+                Assert.Equal("[Routing digits] = '77" + Run + "'", c.Fields()["txtRouteStr"]);
+                c.Post("tlbMenu", "0", F("ddlRouteType", "2", "txtFaxServer", ""));
+                Assert.Equal("Enter the fax server's address.", Notice(c));
+                c.Post("tlbMenu", "0", F("ddlRouteType", "1", "ddlAssignMethod", "GROUP", "ddlGroup", group, "txtPriority", "40", "ddlOvrMsgPrio", "1", "ddlMsgPriority", "70"));
+                Assert.Contains("closeWin('Outbound Routing Rule is saved.','ok')", c.Html);
+                var route = PortalClient.Query("SELECT xOBRouteID FROM dbo.fxtb_OBRoutes WHERE xRouteByString = $1", "$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 77" + Run);
+                Assert.Equal("1|" + agent + "|GROUP|" + group + "|40|true|70", PortalClient.Query(@"SELECT xServerType || '|' || xAgentID || '|' || xPortAssignMethod || '|' ||
+                    xPortID || '|' || xPriority || '|' || xOverridePriorityEnable || '|' || xOverridePriority FROM dbo.fxtb_OBRoutes WHERE xOBRouteID = $1", int.Parse(route)));
+
+                // Two alternative routes: a port of the agent, then a remote fax server; reordered and one deleted.
+                c.Get("Admin/GlobalSetting/aOBRRAttemptForm.aspx?obid=" + route);
+                c.Post("ddlFaxAgent", "", F("ddlFaxAgent", agent));
+                c.Post("tlbMenu", "0", F("ddlAssignMethod", "PORT", "ddlPortNum", port2));
+                c.Get("Admin/GlobalSetting/aOBRRAttemptForm.aspx?obid=" + route);
+                c.Post("tlbMenu", "0", F("ddlServerType", "2", "txtFaxServer", "fax2.example.test", "txtRmtUsrNm", "relay", "txtRmtUsrPwd", "pw"));
+                Assert.Contains("closeWin('Alternative network routing is saved.','ok')", c.Html);
+                Assert.Equal("1:1:" + agent + ":" + port2 + ",2:2:fax2.example.test:9999", Attempts(route));
+                c.Get("Admin/GlobalSetting/OBRRAttempt.aspx?id=" + route);
+                c.Post("grdOBRRAttempt$ctl02$lbtnDown", "");
+                Assert.Equal("1:2:fax2.example.test:9999,2:1:" + agent + ":" + port2, Attempts(route));
+                c.Post("tlbMenu", "1", F("grdOBRRAttempt$sel", "0"));
+                Assert.Equal("1:1:" + agent + ":" + port2, Attempts(route));
+
+                c.Get("Admin/GlobalSetting/admin_globalsetting_outboundrouteform.aspx");
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", "77" + Run));
+                var row = Row(c, "grdOBRoute", "[Routing digits] = 77" + Run);
+                Assert.Equal("0", row);
+                c.Post("tlbMenu", "2", F("grdOBRoute$sel", row));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_OBRoutes WHERE xOBRouteID = $1", int.Parse(route)));
+            }
+        }
     }
 }

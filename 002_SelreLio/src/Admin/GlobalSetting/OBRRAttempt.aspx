@@ -7,7 +7,7 @@
     <title>Alternative routes</title>
 </head>
 <body>
-    <form id="frmOBAttmpt" runat="server">
+    <form id="frmOBRAttmpt" runat="server">
         <telerik:RadScriptManager ID="ScriptManager" runat="server" />
         <telerik:RadStyleSheetManager ID="StyleSheetManager" runat="server" />
         <telerik:RadScriptBlock ID="sb" runat="server">

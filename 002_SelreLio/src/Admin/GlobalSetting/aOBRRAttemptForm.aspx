@@ -25,12 +25,16 @@
                 function show(id, on) {
                     document.getElementById(id).style.display = on ? '' : 'none';
                 }
-                // A validator of a hidden field is switched off (and its mark hidden); switching it on does not validate yet.
+                // A validator of a hidden field is switched off and its mark hidden; switching it on does not validate yet.
+                // (enabled/isvalid are read by ASP.NET's validation script, _enabled/_isvalid by Mono's.)
                 function setVal(id, on) {
                     var v = document.getElementById(id);
-                    if (!v || typeof ValidatorEnable != 'function') return;
-                    v.enabled = on;
-                    if (!on) ValidatorEnable(v, false);
+                    if (!v) return;
+                    v.enabled = v._enabled = on;
+                    if (!on) {
+                        v.isvalid = v._isvalid = true;
+                        v.style.display = 'none';
+                    }
                 }
                 // Shows the fields of the chosen server type (1 fax agent, 2 fax server) and port assignment.
                 function setFields() {
