@@ -113,5 +113,8 @@ namespace FXC3
         public const int PrinterExists = 3012007;
         public const int PrinterNotFound = 3012008;
         public const int PrintFailed = 3012009;
+        // The user's own settings
+        public const int PasswordWrong = 3013001;
+        public const int PasswordRequired = 3013002;
     }
 }

@@ -15,5 +15,26 @@ namespace FXC3.BP
         {
             SaveAddrBook(addrBook);
         }
+
+        public void SaveNewPassword(string currentPassword, string newPassword)
+        {
+            CheckNewPassword(newPassword);
+            if (Execute(@"UPDATE dbo.fxtb_Users SET xPassword = crypt(@new, gen_salt('bf'))
+                          WHERE xUserID = @uid AND xPassword = crypt(@current, xPassword)", P("@current", currentPassword), P("@new", newPassword)) == 0)
+                throw new FXCException(ErrorCodes.PasswordWrong, "The current password is not right.", true);
+        }
+
+        public void ResetPassword(string newPassword)
+        {
+            CheckNewPassword(newPassword);
+            Execute(@"UPDATE dbo.fxtb_Users SET xPassword = crypt(@new, gen_salt('bf')) WHERE xUserID = @uid;
+                      DELETE FROM dbo.fxtb_Users_PwdResets WHERE xUserID = @uid", P("@new", newPassword));
+        }
+
+        private static void CheckNewPassword(string newPassword)
+        {
+            if (string.IsNullOrEmpty(newPassword))
+                throw new FXCException(ErrorCodes.PasswordRequired, "Enter the new password.", true);
+        }
     }
 }

@@ -469,3 +469,11 @@ CREATE TABLE dbo.fxtb_Printers (
     xIsActive         boolean NOT NULL DEFAULT true
 );
 CREATE UNIQUE INDEX fxix_Printers_Label ON dbo.fxtb_Printers (xDomainID, lower(xLabel));
+
+-- Password-reset links: the token a link carries (reset.aspx?d=) and when it was made; a token is
+-- good for the hours the portal sets (rpExpired) and is spent when the password is reset.
+CREATE TABLE dbo.fxtb_Users_PwdResets (
+    xToken  varchar(128) PRIMARY KEY,
+    xUserID bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    xCrDate timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);

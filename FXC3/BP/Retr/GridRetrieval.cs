@@ -135,6 +135,21 @@ namespace FXC3.BP.Retr
                   ORDER BY lower(p.xBLpName)", P("@search", search)));
         }
 
+        public DataTable GetUserRouteSetting()
+        {
+            var dt = Query(
+                @"SELECT r.xIBRouteID AS ""xIBRouteID"", r.xPriority AS ""xPriority"", r.xRouteByString AS ""xRouteByString"",
+                         r.xDestTypeID AS ""xDestTypeID"", COALESCE(u.xUserName, g.xUserGrpName, '') AS ""xDestExpr"", r.xIsActive AS ""xIsActive"",
+                         r.xIsRestrict AS ""xIsRestrict"", r.xValidDay AS ""xValidDay"", r.xValidBeginTime AS ""xValidBeginTime"", r.xValidEndTime AS ""xValidEndTime""
+                  FROM dbo.fxtb_IBRoutes r
+                  LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
+                  LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID
+                  WHERE u.xUserID = @uid OR g.xUserGrpID IN (SELECT xUserGrpID FROM dbo.fxtb_UserGroups_Members WHERE xUserID = @uid)
+                  ORDER BY r.xPriority, r.xIBRouteID");
+            foreach (DataRow row in dt.Rows) row["xRouteByString"] = RouteExpr((string)row["xRouteByString"]);
+            return Counted(dt);
+        }
+
         public DataTable GetIBRouteDt(string search)
         {
             var own = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]);

@@ -24,6 +24,14 @@ namespace FXC3.BP.Retr
             return DomainConfigs(domainConfigType, dmnID);
         }
 
+        public long CheckResetExpiry(string token, int hours)
+        {
+            var dt = Query(@"SELECT xUserID FROM dbo.fxtb_Users_PwdResets
+                             WHERE xToken = @token AND xCrDate > (now() AT TIME ZONE 'UTC') - make_interval(hours => @hours)",
+                P("@token", token), P("@hours", hours));
+            return dt.Rows.Count == 0 ? 0 : Convert.ToInt64(dt.Rows[0][0]);
+        }
+
         public string GetUserName(long userID)
         {
             var dt = Query("SELECT xUserName FROM dbo.fxtb_Users WHERE xUserID = @id", P("@id", userID));

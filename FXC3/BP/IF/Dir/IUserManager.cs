@@ -7,5 +7,11 @@ namespace FXC3.BP.IF.Dir
     {
         /// <summary>Saves a domain address book (of the user's domain or its sub-domains).</summary>
         void EditDomainAddrBook(AddrBook addrBook);
+
+        /// <summary>Changes the user's password; the current one must be given right.</summary>
+        void SaveNewPassword(string currentPassword, string newPassword);
+
+        /// <summary>Sets the user's new password from a password-reset link, and spends the user's reset links.</summary>
+        void ResetPassword(string newPassword);
     }
 }

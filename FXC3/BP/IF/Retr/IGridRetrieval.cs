@@ -39,6 +39,10 @@ namespace FXC3.BP.IF.Retr
         DataTable GetActiveBlackListPubDt(string search);
         /// <summary>The inbound routes of the acting user's domains (the columns of GetIBRouteDtByDomain).</summary>
         DataTable GetIBRouteDt(string search);
+        /// <summary>The inbound routes that deliver to the acting user, itself or through one of its
+        /// groups: xIBRouteID, xPriority, xRouteByString (readable), xDestTypeID, xDestExpr, xIsActive,
+        /// xIsRestrict, xValidDay, xValidBeginTime, xValidEndTime.</summary>
+        DataTable GetUserRouteSetting();
         /// <summary>xOBRouteID, xPriority, xRouteByString (readable), xServerType, xAgentName, xServerIP,
         /// xPortName, xIsActive, xAttemptCount; search filters on the condition and the server.</summary>
         DataTable GetOBRouteDt(string search);

@@ -30,6 +30,10 @@ namespace FXC3.BP.IF.Retr
 
         string GetUserName(long userID);
 
+        /// <summary>The user a password-reset token belongs to while it is younger than the hours
+        /// given, else 0.</summary>
+        long CheckResetExpiry(string token, int hours);
+
         /// <summary>The IDs of the administrator's domains whose users (one at least) all subscribe to the publication.</summary>
         List<string> GetDomainListSubsByBLPub(long blpID);
 

@@ -1,0 +1,4 @@
+public partial class reset
+{
+    protected global::System.Web.UI.WebControls.Panel pnlData;
+}

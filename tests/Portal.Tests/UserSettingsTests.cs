@@ -1,0 +1,90 @@
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+using static Portal.Tests.DomainManagementTests;
+
+namespace Portal.Tests
+{
+    /// <summary>A user's own settings, from the user start page, and the password-reset link.</summary>
+    public class UserSettingsTests
+    {
+        /// <summary>A standard user of the root domain, signed in, on the page its start page links.</summary>
+        private static PortalClient StartAsUser(string user, string page)
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, crypt('pw1', gen_salt('bf')))", user);
+            var c = new PortalClient();
+            c.SignIn(user, "pw1");
+            var link = Regex.Match(c.Html, "href=\"([^\"]*" + Regex.Escape(page) + "[^\"]*)\"");
+            Assert.True(link.Success, page + " is not linked from the start page");
+            c.Get("User/" + HttpUtility.HtmlDecode(link.Groups[1].Value));
+            return c;
+        }
+
+        [Fact]
+        public void UserChangesThePasswordWithTheCurrentOne()
+        {
+            using (var c = StartAsUser("pwu" + Run, "User_Settings_ManagePassword.aspx"))
+            {
+                c.Post("tlbMenu", "0", F("txtCurrentPwd", "nope", "txtNewPwd", "pw2", "txtConfirmNewPwd", "pw2"));
+                Assert.Equal("The current password is not right.", Notice(c));
+                c.Post("tlbMenu", "0", F("txtCurrentPwd", "pw1", "txtNewPwd", "pw2", "txtConfirmNewPwd", "pw2"));
+                Assert.Equal("Password updated successfully.", Notice(c));
+            }
+            using (var c = new PortalClient())
+            {
+                c.SignIn("pwu" + Run, "pw2");
+                Assert.EndsWith("/User/Default.aspx", c.Url.AbsolutePath);
+            }
+        }
+
+        [Fact]
+        public void UserSeesTheInboundRoutesToItselfAndItsGroups()
+        {
+            using (var c = StartAsUser("rtu" + Run, "User_Setting_uRouteSetting.aspx"))
+            {
+                var user = PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "rtu" + Run);
+                PortalClient.Sql("INSERT INTO dbo.fxtb_UserGroups (xDomainID, xUserGrpName) VALUES (1, $1)", "Desk" + Run);
+                var grp = PortalClient.Query("SELECT xUserGrpID FROM dbo.fxtb_UserGroups WHERE xUserGrpName = $1", "Desk" + Run);
+                PortalClient.Sql("INSERT INTO dbo.fxtb_UserGroups_Members (xUserGrpID, xUserID) VALUES ($1, $2)", long.Parse(grp), long.Parse(user));
+                PortalClient.Sql(@"INSERT INTO dbo.fxtb_IBRoutes (xPriority, xRouteByString, xDestTypeID, xDestExprID) VALUES
+                                   (1, '$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 31' || $3, 11, $1), (2, '$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 32' || $3, 12, $2),
+                                   (3, '$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 33' || $3, 11, '1')", user, grp, Run);
+                c.Get(c.Url.PathAndQuery.TrimStart('/'));
+                Assert.Contains(">[Routing digits] = 31" + Run + "<", c.Html);
+                Assert.Contains(">[Routing digits] = 32" + Run + "<", c.Html);
+                Assert.DoesNotContain("= 33" + Run, c.Html);
+            }
+        }
+
+        [Fact]
+        public void PasswordResetLinkSetsANewPasswordOnceAndExpires()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, crypt('old', gen_salt('bf')))", "rsu" + Run);
+            var user = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "rsu" + Run));
+            // A link made now, and one older than the 24 hours of rpExpired.
+            PortalClient.Sql(@"INSERT INTO dbo.fxtb_Users_PwdResets (xToken, xUserID, xCrDate) VALUES
+                               ($1, $3, now() AT TIME ZONE 'UTC'), ($2, $3, (now() AT TIME ZONE 'UTC') - interval '25 hours')", "t" + Run, "old" + Run, user);
+            using (var c = new PortalClient())
+            {
+                c.Get("reset.aspx?d=old" + Run);
+                Assert.Contains("Reset password has expired!", c.Html);
+
+                c.Get("reset.aspx?d=t" + Run);
+                var button = Regex.Match(c.Html, "name=\"([^\"]*btnReset)\"").Groups[1].Value;
+                var field = Regex.Match(c.Html, "name=\"([^\"]*txtNewPwd)\"").Groups[1].Value;
+                var confirm = Regex.Match(c.Html, "name=\"([^\"]*txtConfirmPwd)\"").Groups[1].Value;
+                c.Post("", "", F(field, "new1", confirm, "new2", button, "Reset password"));
+                Assert.Contains("The two passwords differ.", c.Html);
+                c.Post("", "", F(field, "new1", confirm, "new1", button, "Reset password"));
+                Assert.Contains("Your password is reset.", c.Html);
+                c.Get("reset.aspx?d=t" + Run);
+                Assert.Contains("Reset password has expired!", c.Html);
+            }
+            using (var c = new PortalClient())
+            {
+                c.SignIn("rsu" + Run, "new1");
+                Assert.EndsWith("/User/Default.aspx", c.Url.AbsolutePath);
+            }
+        }
+    }
+}
