@@ -12,12 +12,12 @@ namespace Portal.Tests
     public class DomainSettingsTests
     {
         /// <summary>Posts a click on a node of the domain tree that sits in the ddlDomain combo.</summary>
-        private static void PickDomain(PortalClient c, long domain)
+        internal static void PickDomain(PortalClient c, long domain)
         {
             c.Post("ddlDomain$i0$tvDomain", "click|" + domain);
         }
 
-        private static string Setting(long domain, string configID)
+        internal static string Setting(long domain, string configID)
         {
             return PortalClient.Query("SELECT xConfigValue || '|' || xIsSet FROM dbo.fxtb_Domains_Configs WHERE xDomainID = $1 AND xConfigID = $2", domain, configID);
         }
@@ -223,7 +223,8 @@ namespace Portal.Tests
                 c.Post("tlbMenu", "2", F("grdIBRoute$sel", "0"));
                 Assert.Equal("Inbound routing rule is deleted.", Notice(c));
                 Assert.Equal("100" + Run + ",300" + Run, PortalClient.Query(
-                    "SELECT string_agg(xRouteByString, ',' ORDER BY xRouteByString) FROM dbo.fxtb_IBRoutes WHERE xRouteByString LIKE '%' || $1", Run));
+                    "SELECT string_agg(xRouteByString, ',' ORDER BY xRouteByString) FROM dbo.fxtb_IBRoutes WHERE xRouteByString IN ($1, $2, $3)",
+                    "100" + Run, "200" + Run, "300" + Run));
             }
         }
     }

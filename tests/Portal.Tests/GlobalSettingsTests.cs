@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 using static Portal.Tests.DomainManagementTests;
+using static Portal.Tests.DomainSettingsTests;
 
 namespace Portal.Tests
 {
@@ -10,11 +11,6 @@ namespace Portal.Tests
     /// </summary>
     public class GlobalSettingsTests
     {
-        private static string Setting(long domain, string configID)
-        {
-            return PortalClient.Query("SELECT xConfigValue || '|' || xIsSet FROM dbo.fxtb_Domains_Configs WHERE xDomainID = $1 AND xConfigID = $2", domain, configID);
-        }
-
         [Fact]
         public void ServerSettingsAreSavedForADomainAndAppliedToAll()
         {
@@ -22,7 +18,7 @@ namespace Portal.Tests
             {
                 long dmn = NewDomain(c, 1, "Srv" + Run);
                 c.Get("Admin/GlobalSetting/Admin_GlobalSetting_ServerSettingForm.aspx");
-                c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
+                PickDomain(c, dmn);
                 c.Post("tlbMenu", "1", F("txtServer", "fax" + Run + ".example.test", "chkServer", null, "ddlOutputFile", "PDF", "chkOutputFile", null,
                     "ddlPageType", "A4", "chkPageType", null));
                 Assert.Equal("Setting is updated.", Notice(c));
@@ -42,11 +38,11 @@ namespace Portal.Tests
             {
                 long dmn = NewDomain(c, 1, "DmnPerm" + Run);
                 c.Get("Admin/GlobalSetting/Admin_GlobalSetting_DomainPermissions.aspx");
-                c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
+                PickDomain(c, dmn);
                 c.Post("tlbMenu", "0", F("ddlSendFaxIntl", "False", "chkSendFaxIntl", null, "ddlDocQuota", "10485760", "chkDocQuota", null));
                 Assert.Equal("Setting is updated.", Notice(c));
                 c.Get("Admin/GlobalSetting/Admin_GlobalSetting_DomainPermissions.aspx");
-                c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
+                PickDomain(c, dmn);
                 var f = c.Fields();
                 Assert.Equal(new[] { "False", "10485760", "True" }, new[] { f["ddlSendFaxIntl"], f["ddlDocQuota"], f["ddlSendFax"] });
                 Assert.Equal("False|false", Setting(dmn, "SEND.CTRL.DOMAIN_2.INTL"));

@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Portal.Tests.DomainManagementTests;
+using static Portal.Tests.DomainSettingsTests;
 
 namespace Portal.Tests
 {
@@ -100,13 +101,13 @@ namespace Portal.Tests
                     "SELECT xDataFormat || '|' || xCustomFormat || '|' || xIsRequired || '|' || xDictID FROM dbo.fxtb_TrackCfgs WHERE xDomainID = $1", dmn));
 
                 c.Get("Admin/DmnSetting/Admin_DmnSetting_TrackCfgs.aspx");
-                c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
+                PickDomain(c, dmn);
                 Assert.Contains(">Regular Expression<", c.Html);
                 c.Post("tlbMenu", "1", F("grdTrackCfgs$sel", Row(c, "grdTrackCfgs", "Cost centre")));
                 Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_TrackCfgs WHERE xDomainID = $1", dmn));
 
                 c.Get("Admin/DmnSetting/Admin_DmnSetting_TrackDictionaries.aspx");
-                c.Post("ddlDomain$i0$tvDomain", "click|" + dmn);
+                PickDomain(c, dmn);
                 c.Post("tlbMenu", "1", F("grdTrackDict$sel", Row(c, "grdTrackDict", "Regions" + Run)));
                 Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_TrackDicts WHERE xDomainID = $1", dmn));
             }
