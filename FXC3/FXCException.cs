@@ -116,5 +116,8 @@ namespace FXC3
         // The user's own settings
         public const int PasswordWrong = 3013001;
         public const int PasswordRequired = 3013002;
+        public const int DelgNameRequired = 3013003;
+        public const int DelgExists = 3013004;
+        public const int DelgNotFound = 3013005;
     }
 }

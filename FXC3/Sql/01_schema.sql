@@ -477,3 +477,33 @@ CREATE TABLE dbo.fxtb_Users_PwdResets (
     xUserID bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
     xCrDate timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
+
+-- Delegation: a user (the delegator) gives other users (delegatees) a profile of what they may do
+-- with the delegator's messages; a delegatee is in at most one profile of a delegator.
+CREATE TABLE dbo.fxtb_DelgProfiles (
+    xProfileID           serial PRIMARY KEY,
+    xUserID              bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    xProfileName         varchar(128) NOT NULL,
+    xDescription         varchar(512) NOT NULL DEFAULT '',
+    xAllowSend           int NOT NULL DEFAULT 0,
+    xAllowMoveToTrash    boolean NOT NULL DEFAULT false,
+    xAllowForwardToUser  boolean NOT NULL DEFAULT false,
+    xAllowForwardToFax   boolean NOT NULL DEFAULT false,
+    xAllowPrint          boolean NOT NULL DEFAULT false,
+    xAllowResendMessage  boolean NOT NULL DEFAULT false,
+    xAllowRetryFailed    boolean NOT NULL DEFAULT false,
+    xAllowAssign         boolean NOT NULL DEFAULT false,
+    xAllowDelete         boolean NOT NULL DEFAULT false,
+    xAllowApproval       boolean NOT NULL DEFAULT false,
+    xAllowTracking       boolean NOT NULL DEFAULT false,
+    xAllowPersonalFolder int NOT NULL DEFAULT 0,
+    xCrDate              timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+CREATE UNIQUE INDEX fxix_DelgProfiles_Name ON dbo.fxtb_DelgProfiles (xUserID, lower(xProfileName));
+
+CREATE TABLE dbo.fxtb_DelgProfiles_Delegatees (
+    xAssignID  bigserial PRIMARY KEY,
+    xProfileID int NOT NULL REFERENCES dbo.fxtb_DelgProfiles (xProfileID) ON DELETE CASCADE,
+    xUserID    bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    UNIQUE (xProfileID, xUserID)
+);

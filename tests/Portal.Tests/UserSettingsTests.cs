@@ -86,5 +86,48 @@ namespace Portal.Tests
                 Assert.EndsWith("/User/Default.aspx", c.Url.AbsolutePath);
             }
         }
+
+        [Fact]
+        public void DelegationProfilesGetDelegateesOnceEach()
+        {
+            using (var c = StartAsUser("dgu" + Run, "User_Settings_Delegation.aspx"))
+            {
+                PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x'), (1, $2, 'x')", "dga" + Run, "dgb" + Run);
+                c.Get("Common/Dialog/DelegationProfile.aspx");
+                c.Post("tlbMenu", "0", F("txtName", ""));
+                Assert.Equal("Enter the profile name.", Notice(c));
+                c.Post("tlbMenu", "0", F("txtName", "Assistants", "ddlSend", "1", "ddlPrint", "1", "ddlPF", "2"));
+                var profile = c.Fields()["hfProfileID"];
+                Assert.Equal("1|true|false|2", PortalClient.Query(@"SELECT xAllowSend || '|' || xAllowPrint || '|' || xAllowDelete || '|' || xAllowPersonalFolder
+                    FROM dbo.fxtb_DelgProfiles WHERE xProfileID = $1", int.Parse(profile)));
+
+                // Two delegatees, picked in the root domain; the delegator itself is not offered.
+                c.Get("Common/Dialog/Delegatee.aspx?id=" + profile);
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", Run));
+                Assert.Null(Row(c, "grdUsr", "dgu" + Run));
+                c.Post("tlbMenu", "0", F("grdUsr$sel", Row(c, "grdUsr", "dga" + Run)));
+                c.Get("Common/Dialog/Delegatee.aspx?id=" + profile);
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", Run));
+                c.Post("tlbMenu", "0", F("grdUsr$sel", Row(c, "grdUsr", "dgb" + Run)));
+                c.Get("Common/Dialog/DelegationProfile.aspx?id=" + profile);
+                // Listed by user name: dga first; its Remove posts the row's command.
+                Assert.Contains(">dga" + Run + "<", c.Html);
+                c.Post("grdDelegatee", "Cmd|del|0|");
+                Assert.DoesNotContain(">dga" + Run + "<", c.Html);
+                Assert.Contains(">dgb" + Run + "<", c.Html);
+
+                // A second profile is not offered the user the first one has.
+                c.Get("Common/Dialog/DelegationProfile.aspx");
+                c.Post("tlbMenu", "0", F("txtName", "Readers"));
+                c.Get("Common/Dialog/Delegatee.aspx?id=" + PortalClient.Query("SELECT xProfileID FROM dbo.fxtb_DelgProfiles WHERE xProfileName = 'Readers' AND xUserID = (SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1)", "dgu" + Run));
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", Run));
+                Assert.Null(Row(c, "grdUsr", "dgb" + Run));
+                Assert.NotNull(Row(c, "grdUsr", "dga" + Run));
+
+                c.Get("User/Setting/User_Settings_Delegation.aspx");
+                c.Post("tlbMenu", "1", F("grdDelg$sel", Row(c, "grdDelg", "Assistants")));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_DelgProfiles WHERE xProfileID = $1", int.Parse(profile)));
+            }
+        }
     }
 }

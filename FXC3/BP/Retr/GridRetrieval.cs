@@ -150,6 +150,44 @@ namespace FXC3.BP.Retr
             return Counted(dt);
         }
 
+        public DataTable GetUserDelgProfileDt()
+        {
+            return Counted(Query(
+                @"SELECT p.xProfileID AS ""xProfileID"", p.xProfileName AS ""xProfileName"", p.xDescription AS ""xDescription"", p.xAllowSend AS ""xSend"",
+                         p.xAllowMoveToTrash AS ""xMoveToTrash"", p.xAllowForwardToUser AS ""xForwardToUser"", p.xAllowForwardToFax AS ""xForwardToFax"",
+                         p.xAllowPrint AS ""xPrint"", p.xAllowResendMessage AS ""xResendMsg"", p.xAllowRetryFailed AS ""xRetryFailed"",
+                         p.xAllowAssign AS ""xAssign"", p.xAllowDelete AS ""xDelete"", p.xAllowApproval AS ""xApproval"", p.xAllowTracking AS ""xTracking"",
+                         p.xAllowPersonalFolder AS ""xPersonalFolder"",
+                         (SELECT count(*) FROM dbo.fxtb_DelgProfiles_Delegatees d WHERE d.xProfileID = p.xProfileID)::int AS ""xDelegateeCount""
+                  FROM dbo.fxtb_DelgProfiles p WHERE p.xUserID = @uid ORDER BY lower(p.xProfileName)"));
+        }
+
+        public DataTable GetDelegateeDt(int profileID)
+        {
+            return Counted(Query(
+                @"SELECT d.xAssignID AS ""xAssignID"", u.xUserID AS ""xUserID"", u.xUserName AS ""xUserName"", u.xDisplayName AS ""xDisplayName"",
+                         m.xDomainName AS ""xDomainName""
+                  FROM dbo.fxtb_DelgProfiles_Delegatees d JOIN dbo.fxtb_DelgProfiles p ON p.xProfileID = d.xProfileID
+                  JOIN dbo.fxtb_Users u ON u.xUserID = d.xUserID JOIN dbo.fxtb_Domains m ON m.xDomainID = u.xDomainID
+                  WHERE d.xProfileID = @id AND p.xUserID = @uid ORDER BY lower(u.xUserName)", P("@id", profileID)));
+        }
+
+        public DataTable GetUnassignedDelegateeDt(long domainID, string search)
+        {
+            return GetUnassignedDelegateeDt(_userID, domainID, search);
+        }
+
+        public DataTable GetUnassignedDelegateeDt(long delegatorID, long domainID, string search)
+        {
+            return Counted(Query(
+                @"SELECT u.xUserID AS ""xUserID"", u.xUserName AS ""xUserName"", u.xDisplayName AS ""xDisplayName"" FROM dbo.fxtb_Users u
+                  WHERE u.xDomainID = @dmn AND u.xIsActive AND u.xUserID <> @owner
+                    AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_DelgProfiles_Delegatees d JOIN dbo.fxtb_DelgProfiles p ON p.xProfileID = d.xProfileID
+                                    WHERE p.xUserID = @owner AND d.xUserID = u.xUserID)
+                    AND (@search = '' OR u.xUserName ILIKE '%' || @search || '%' OR u.xDisplayName ILIKE '%' || @search || '%')
+                  ORDER BY lower(u.xUserName)", P("@owner", delegatorID), P("@dmn", domainID), P("@search", search)));
+        }
+
         public DataTable GetIBRouteDt(string search)
         {
             var own = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]);

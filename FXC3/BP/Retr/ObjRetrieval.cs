@@ -32,6 +32,24 @@ namespace FXC3.BP.Retr
             return dt.Rows.Count == 0 ? 0 : Convert.ToInt64(dt.Rows[0][0]);
         }
 
+        public DelgProfile GetDelgProfile(int profileID)
+        {
+            var dt = Query(@"SELECT p.*, u.xUserName FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_Users u ON u.xUserID = p.xUserID
+                             WHERE p.xProfileID = @id AND (p.xUserID = @uid OR ((SELECT a.xRoleID FROM dbo.fxtb_Users a WHERE a.xUserID = @uid) <= 2
+                                                                               AND u.xDomainID IN " + ScopeSql + "))", P("@id", profileID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DelgNotFound, "The delegation profile does not exist.", false);
+            var r = dt.Rows[0];
+            return new DelgProfile
+            {
+                ProfileID = (int)r["xProfileID"], UserID = (long)r["xUserID"], DelegatorName = (string)r["xUserName"], Name = (string)r["xProfileName"],
+                Desc = (string)r["xDescription"], AllowSend = (int)r["xAllowSend"], AllowMoveToTrash = (bool)r["xAllowMoveToTrash"],
+                AllowForwardToUser = (bool)r["xAllowForwardToUser"], AllowForwardToFax = (bool)r["xAllowForwardToFax"], AllowPrint = (bool)r["xAllowPrint"],
+                AllowResendMessage = (bool)r["xAllowResendMessage"], AllowRetryFailed = (bool)r["xAllowRetryFailed"], AllowAssign = (bool)r["xAllowAssign"],
+                AllowDelete = (bool)r["xAllowDelete"], AllowApproval = (bool)r["xAllowApproval"], AllowTracking = (bool)r["xAllowTracking"],
+                AllowPersonalFolder = (int)r["xAllowPersonalFolder"]
+            };
+        }
+
         public string GetUserName(long userID)
         {
             var dt = Query("SELECT xUserName FROM dbo.fxtb_Users WHERE xUserID = @id", P("@id", userID));

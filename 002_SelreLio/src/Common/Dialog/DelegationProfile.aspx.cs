@@ -317,7 +317,7 @@ namespace SelreLio.Common.Dialog
                 // English text is used when the resource entry is missing.
                 result = (GetLocalResourceObject("ResultSaved") == null) ? "Delegation profile saved successfully." : GetLocalResourceObject("ResultSaved").ToString();
 
-                // Save keeps the window open and refreshes both this grid and the opener's grid.
+                // Save keeps the window open and refreshes this grid and, for a popup, the opener's grid.
                 // SaveClose hands the result to closeWin instead.
                 if (saveType == (int)FXC3TlbAction.Save)
                 {
@@ -325,7 +325,7 @@ namespace SelreLio.Common.Dialog
                     ajxManager.ResponseScripts.Add(string.Format("rebindGrd('{0}','ok')", result));
 
                     // rebind grid in parent win
-                    ajxManager.ResponseScripts.Add(string.Format("window.opener.rebindGrdDelg('{0}','ok')", result));
+                    ajxManager.ResponseScripts.Add(string.Format("if (window.opener) window.opener.rebindGrdDelg('{0}','ok')", result));
                 }
                 else
                 {

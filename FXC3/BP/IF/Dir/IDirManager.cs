@@ -20,5 +20,15 @@ namespace FXC3.BP.IF.Dir
         /// <summary>The rows the external source gives: its query, run with @UserName = usrNm,
         /// keeping the rows where some column contains filter (when one is given).</summary>
         DataTable ReadExtSource(AddrBook addrBook, string usrNm, string filter);
+
+        /// <summary>Creates (no ProfileID; of entity.UserID) or updates a delegation profile; returns its ID.</summary>
+        int SaveDelgProfile(DelgProfile entity);
+
+        /// <summary>Makes the users delegatees of the delegator's profile (a user is in at most one
+        /// profile of a delegator, and never its own delegatee).</summary>
+        void AssignDelegateeList(int profileID, long delegatorID, List<long> userIDs);
+
+        /// <summary>Removes one delegatee (xAssignID) from its profile.</summary>
+        void UnassignDelegatee(long assignID);
     }
 }

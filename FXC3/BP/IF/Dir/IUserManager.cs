@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using FXC3.Entity.Dir;
 
 namespace FXC3.BP.IF.Dir
@@ -13,5 +14,7 @@ namespace FXC3.BP.IF.Dir
 
         /// <summary>Sets the user's new password from a password-reset link, and spends the user's reset links.</summary>
         void ResetPassword(string newPassword);
+
+        void DeleteDelgProfileList(List<int> profileIDs);
     }
 }

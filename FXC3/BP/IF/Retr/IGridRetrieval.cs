@@ -43,6 +43,17 @@ namespace FXC3.BP.IF.Retr
         /// groups: xIBRouteID, xPriority, xRouteByString (readable), xDestTypeID, xDestExpr, xIsActive,
         /// xIsRestrict, xValidDay, xValidBeginTime, xValidEndTime.</summary>
         DataTable GetUserRouteSetting();
+        /// <summary>The acting user's delegation profiles: xProfileID, xProfileName, xDescription, xSend,
+        /// xMoveToTrash, xForwardToUser, xForwardToFax, xPrint, xResendMsg, xRetryFailed, xAssign, xDelete,
+        /// xApproval, xTracking, xPersonalFolder, xDelegateeCount.</summary>
+        DataTable GetUserDelgProfileDt();
+        /// <summary>The delegatees of a profile of the acting user: xAssignID, xUserID, xUserName, xDisplayName, xDomainName.</summary>
+        DataTable GetDelegateeDt(int profileID);
+        /// <summary>The active users of the domain who are not the acting user and in none of its
+        /// profiles: xUserID, xUserName, xDisplayName; search filters on the names.</summary>
+        DataTable GetUnassignedDelegateeDt(long domainID, string search);
+        /// <summary>As GetUnassignedDelegateeDt, for the delegator given.</summary>
+        DataTable GetUnassignedDelegateeDt(long delegatorID, long domainID, string search);
         /// <summary>xOBRouteID, xPriority, xRouteByString (readable), xServerType, xAgentName, xServerIP,
         /// xPortName, xIsActive, xAttemptCount; search filters on the condition and the server.</summary>
         DataTable GetOBRouteDt(string search);

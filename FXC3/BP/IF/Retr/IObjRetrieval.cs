@@ -34,6 +34,9 @@ namespace FXC3.BP.IF.Retr
         /// given, else 0.</summary>
         long CheckResetExpiry(string token, int hours);
 
+        /// <summary>A delegation profile of the acting user (or, for an administrator, of a user of its domains).</summary>
+        DelgProfile GetDelgProfile(int profileID);
+
         /// <summary>The IDs of the administrator's domains whose users (one at least) all subscribe to the publication.</summary>
         List<string> GetDomainListSubsByBLPub(long blpID);
 
