@@ -119,5 +119,7 @@ namespace FXC3
         public const int DelgNameRequired = 3013003;
         public const int DelgExists = 3013004;
         public const int DelgNotFound = 3013005;
+        // The page formats this one's text with the preferred kind of address.
+        public const int PreferredAddressMissing = 2013015;
     }
 }

@@ -37,6 +37,10 @@ CREATE TABLE dbo.fxtb_Users (
     xAllowDelg              boolean NOT NULL DEFAULT false,
     xDefaultPageSize        int NOT NULL DEFAULT 25,
     xDefaultRefreshInterval int NOT NULL DEFAULT 300,
+    xFirstName              varchar(128) NOT NULL DEFAULT '',
+    xMiddleName             varchar(128) NOT NULL DEFAULT '',
+    xLastName               varchar(128) NOT NULL DEFAULT '',
+    xPreferAddressTypeID    int NOT NULL DEFAULT 2,
     xLastLoginDate          timestamp,
     xLastLoginIP            varchar(64),
     xCrDate                 timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
@@ -506,4 +510,18 @@ CREATE TABLE dbo.fxtb_DelgProfiles_Delegatees (
     xProfileID int NOT NULL REFERENCES dbo.fxtb_DelgProfiles (xProfileID) ON DELETE CASCADE,
     xUserID    bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
     UNIQUE (xProfileID, xUserID)
+);
+
+-- A user's own addresses (its contact card), kinds as for contacts (xAddressTypeID); one primary
+-- address of a kind; xNOR / xNOS: notify this address on receiving / on sending.
+CREATE TABLE dbo.fxtb_Users_Addresses (
+    xAddressID        bigserial PRIMARY KEY,
+    xUserID           bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    xAddressTypeID    int NOT NULL,
+    xDisplayAddress   varchar(512) NOT NULL DEFAULT '',
+    xCanonicalAddress varchar(512) NOT NULL DEFAULT '',
+    xIsPrimary        boolean NOT NULL DEFAULT false,
+    xNOR              boolean NOT NULL DEFAULT false,
+    xNOS              boolean NOT NULL DEFAULT false,
+    xSeq              int NOT NULL DEFAULT 0
 );

@@ -129,5 +129,47 @@ namespace Portal.Tests
                 Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_DelgProfiles WHERE xProfileID = $1", int.Parse(profile)));
             }
         }
+
+        /// <summary>Adds an address with AddressDialog ("Add and close") and hands it to the profile
+        /// page as the dialog's callback does (addrWinCallBack: an AjaxRequest "addr" + data).</summary>
+        private static void AddAddress(PortalClient c, PortalClient dialog, params string[] fields)
+        {
+            dialog.Get("Common/Dialog/AddressDialog.aspx?pat=2");
+            dialog.Post("tlbMenu", "2", F(fields));
+            var back = Regex.Match(dialog.Html, @"addrWinCallBack\('([^']*)', '([^']*)'\)");
+            Assert.True(back.Success, Notice(dialog));
+            c.Post("ajxManager", "addr" + back.Groups[1].Value + "&&" + back.Groups[2].Value);
+        }
+
+        [Fact]
+        public void UserProfileKeepsNamesAndAddressesOfThePreferredKind()
+        {
+            using (var c = StartAsUser("pfu" + Run, "UserProfile.aspx"))
+            using (var dialog = new PortalClient())
+            {
+                // The dialog runs in a window of its own beside the profile page.
+                dialog.SignIn("pfu" + Run, "pw1");
+                var profile = c.Url.PathAndQuery.TrimStart('/');
+                c.Post("tlbMenu", "0", F("txtDispNm", "Pat Fox", "ddlPrefAddrType", "2"));
+                Assert.Equal("There is no Fax address for the preferred kind of address.", Notice(c));
+
+                AddAddress(c, dialog, "ddlAddrType", "2", "txtTelco", "+1 (555) 010-0100", "chkRecvNoti", "on");
+                AddAddress(c, dialog, "ddlAddrType", "1", "txtAddr", "pat@example.test", "ddlFormat", "PDF");
+                Assert.Contains(">+1 (555) 010-0100<", c.Html);
+                c.Post("tlbMenu", "0", F("txtDispNm", "Pat Fox", "txtFirstNm", "Pat", "txtLastNm", "Fox", "ddlPrefAddrType", "2"));
+                Assert.Equal("Profile is saved", Notice(c));
+                Assert.Equal("Pat Fox|Pat|Fox|2|2:+15550100100:true:1,1:pat@example.test;fmt=PDF:false:2", PortalClient.Query(
+                    @"SELECT u.xDisplayName || '|' || u.xFirstName || '|' || u.xLastName || '|' || u.xPreferAddressTypeID || '|' ||
+                             (SELECT string_agg(a.xAddressTypeID || ':' || a.xCanonicalAddress || ':' || a.xNOR || ':' || a.xSeq, ',' ORDER BY a.xSeq)
+                              FROM dbo.fxtb_Users_Addresses a WHERE a.xUserID = u.xUserID)
+                      FROM dbo.fxtb_Users u WHERE u.xUserName = $1", "pfu" + Run));
+
+                // The fax number removed: the preferred kind has no address left.
+                c.Get(profile);
+                c.Post("grdAddr", "Cmd|del|0|");
+                c.Post("tlbMenu", "0");
+                Assert.Equal("There is no Fax address for the preferred kind of address.", Notice(c));
+            }
+        }
     }
 }

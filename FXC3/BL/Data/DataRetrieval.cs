@@ -69,10 +69,22 @@ namespace FXC3.BL.Data
             throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a general list.");
         }
 
+        public static List<IDictionary> GetUserDataSources(long userID, List<RetrieveTypes> retrieveTypes)
+        {
+            return retrieveTypes.Select(t => GetUserDataSources(userID, t)).ToList();
+        }
+
         public static IDictionary GetUserDataSources(long userID, RetrieveTypes retrieveTypes)
         {
             switch (retrieveTypes)
             {
+                case RetrieveTypes.Contact:
+                case RetrieveTypes.ADDR_TYPE_LST:
+                    return List("1", "E-mail", "2", "Fax", "3", "HTTP", "4", "FTP", "5", "File", "6", "Printer", "7", "Mobile", "9", "RAW fax", "10", "Phone");
+                case RetrieveTypes.PRINTER_SHARE_LST:
+                    return Rows(@"SELECT '\\' || p.xServerName || '\' || p.xName AS ""xID"", p.xLabel AS ""xName"" FROM dbo.fxtb_Printers p
+                                  JOIN dbo.fxtb_Users u ON u.xDomainID = p.xDomainID WHERE u.xUserID = @uid AND p.xIsActive ORDER BY lower(p.xLabel)",
+                        new InputDataParameter("@uid", userID, DbType.Int64));
                 case RetrieveTypes.Contact_VisibilityID:
                 case RetrieveTypes.USER_VISIBILITY_LIST:
                 case RetrieveTypes.Visibility:

@@ -56,6 +56,12 @@ namespace FXC3.BL.Data
         /// <summary>As FaxPorts.</summary>
         CbxPortNumberAll,
         /// <summary>Visibilities of a network printer (as Contact_VisibilityID).</summary>
-        WcfDMS
+        WcfDMS,
+        /// <summary>The kinds of address a user may prefer (1 e-mail, 2 fax, ...).</summary>
+        Contact,
+        /// <summary>The kinds of address an address may be.</summary>
+        ADDR_TYPE_LST,
+        /// <summary>The active network printers of the user's domain (\\server\name, label).</summary>
+        PRINTER_SHARE_LST
     }
 }

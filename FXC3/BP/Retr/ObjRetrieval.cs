@@ -32,6 +32,32 @@ namespace FXC3.BP.Retr
             return dt.Rows.Count == 0 ? 0 : Convert.ToInt64(dt.Rows[0][0]);
         }
 
+        public Contact GetUserContact()
+        {
+            var r = Query("SELECT * FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0];
+            return new Contact
+            {
+                DisplayName = (string)r["xDisplayName"], FirstName = (string)r["xFirstName"], MiddleName = (string)r["xMiddleName"],
+                LastName = (string)r["xLastName"], PreferAddressTypeID = (int)r["xPreferAddressTypeID"],
+                AddressList = Query("SELECT * FROM dbo.fxtb_Users_Addresses WHERE xUserID = @uid ORDER BY xSeq").Rows.Cast<DataRow>()
+                    .Select(a => new ContactAddress
+                    {
+                        AddressID = (long)a["xAddressID"], AddressTypeID = (int)a["xAddressTypeID"], DisplayAddress = (string)a["xDisplayAddress"],
+                        CanonicalAddress = (string)a["xCanonicalAddress"], IsPrimary = (bool)a["xIsPrimary"], NOR = (bool)a["xNOR"],
+                        NOS = (bool)a["xNOS"], Sequence = (int)a["xSeq"]
+                    }).ToList()
+            };
+        }
+
+        public string GetUserTelco()
+        {
+            var cfg = DomainConfigs(DomainConfigType.FaxSetting, Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]))
+                .ToDictionary(c => c.ConfigID, c => c.ConfigValue);
+            var country = cfg["TELCO.DIAL.RULES.COUNTRY.CODE"];
+            var area = cfg["TELCO.DIAL.RULES.AREA.CODE"];
+            return (country.Length > 0 ? "+" + country + " " : string.Empty) + (area.Length > 0 ? "(" + area + ") " : string.Empty);
+        }
+
         public DelgProfile GetDelgProfile(int profileID)
         {
             var dt = Query(@"SELECT p.*, u.xUserName FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_Users u ON u.xUserID = p.xUserID

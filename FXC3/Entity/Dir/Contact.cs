@@ -3,22 +3,34 @@ using System.Collections.Generic;
 
 namespace FXC3.Entity.Dir
 {
-    /// <summary>A contact: its names and its addresses.</summary>
+    /// <summary>A contact: its names, the kind of address preferred and its addresses.</summary>
     [Serializable]
     public class Contact
     {
+        public long ContactID { get; set; }
         public string DisplayName { get; set; }
         public string FirstName { get; set; }
+        public string MiddleName { get; set; }
         public string LastName { get; set; }
         public string CompName { get; set; }
+        public int PreferAddressTypeID { get; set; }
         public List<ContactAddress> AddressList { get; set; }
     }
 
-    /// <summary>One address of a contact (AddressTypeID: 1 e-mail, 2 fax, 10 telephone, ...).</summary>
+    /// <summary>One address of a contact (AddressTypeID: see Entity.Enum.AddressTypes); NOR and NOS:
+    /// notify on receiving and on sending; IsRemoved: to be deleted when the contact is saved.</summary>
     [Serializable]
     public class ContactAddress
     {
+        public long AddressID { get; set; }
+        public long ContactID { get; set; }
         public int AddressTypeID { get; set; }
         public string DisplayAddress { get; set; }
+        public string CanonicalAddress { get; set; }
+        public bool IsPrimary { get; set; }
+        public bool IsRemoved { get; set; }
+        public bool NOR { get; set; }
+        public bool NOS { get; set; }
+        public int Sequence { get; set; }
     }
 }

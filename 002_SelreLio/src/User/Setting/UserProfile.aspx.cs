@@ -16,7 +16,6 @@ using FXC3.BP;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.Entity.Dir;
-using FXC3.Entity.Security;
 
 namespace SelreLio.User.Setting
 {

@@ -16,5 +16,9 @@ namespace FXC3.BP.IF.Dir
         void ResetPassword(string newPassword);
 
         void DeleteDelgProfileList(List<int> profileIDs);
+
+        /// <summary>Saves the user's contact card: its names and preferred kind of address, and its
+        /// addresses (those marked IsRemoved are dropped); the preferred kind must have an address.</summary>
+        void SaveUser(Contact contact, List<ContactAddress> addressList);
     }
 }

@@ -34,6 +34,13 @@ namespace FXC3.BP.IF.Retr
         /// given, else 0.</summary>
         long CheckResetExpiry(string token, int hours);
 
+        /// <summary>The acting user's contact card: names, preferred kind of address, addresses in order.</summary>
+        Contact GetUserContact();
+
+        /// <summary>How a new telephone number of the acting user starts: "+country (area) " from
+        /// its domain's dialing rules.</summary>
+        string GetUserTelco();
+
         /// <summary>A delegation profile of the acting user (or, for an administrator, of a user of its domains).</summary>
         DelgProfile GetDelgProfile(int profileID);
 
