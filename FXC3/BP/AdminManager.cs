@@ -192,43 +192,6 @@ namespace FXC3.BP
                 P("@dmn", domainID), P("@ids", Ids(folderIDs)));
         }
 
-        public void SaveDocument(Document doc)
-        {
-            if (string.IsNullOrWhiteSpace(doc.DocName))
-                throw new FXCException(ErrorCodes.DocNameRequired, "Enter the document name.", true);
-            // The folder must be one of the acting user's domains (on insert: of the given domain).
-            var folder = Query("SELECT xDomainID FROM dbo.fxtb_DocFolders WHERE xFolderID = @fid AND xDomainID IN " + ScopeSql,
-                P("@fid", doc.FolderID));
-            if (folder.Rows.Count == 0 || (doc.DocumentID <= 0 && Convert.ToInt64(folder.Rows[0][0]) != doc.DomainID))
-                throw new FXCException(ErrorCodes.DocFolderNotFound, "The document folder does not exist in this domain.", true);
-
-            string exists = string.Format("A document named \"{0}\" already exists in this folder.", doc.DocName.Trim());
-            bool hasFile = doc.FileBytes != null && doc.FileBytes.Length > 0;
-            var values = new[]
-            {
-                P("@id", doc.DocumentID), P("@fid", doc.FolderID), P("@name", doc.DocName.Trim()), P("@type", doc.DocTypeID),
-                P("@desc", doc.Desc), P("@ext", doc.DocFileExt), P("@bytes", hasFile ? doc.FileBytes : null),
-                new InputDataParameter("@content", doc.Content, DbType.String)
-            };
-            if (doc.DocumentID <= 0)
-            {
-                if (!hasFile && doc.Content == null)
-                    throw new FXCException(ErrorCodes.DocFileRequired, "No file is uploaded.", true);
-                ExecuteUnique(ErrorCodes.ERR_OBJ_EXISTS, exists,
-                    @"INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDescription, xDocFileExt, xFileBytes, xContent)
-                      VALUES (@fid, @name, @type, @desc, @ext, @bytes, @content)", values);
-                return;
-            }
-            // A new file or content replaces the stored one; without either, the stored one stays.
-            int n = ExecuteUnique(ErrorCodes.ERR_OBJ_EXISTS, exists,
-                @"UPDATE dbo.fxtb_Documents d SET xFolderID = @fid, xDocName = @name, xDocTypeID = @type, xDescription = @desc,
-                      xDocFileExt = CASE WHEN @bytes IS NOT NULL OR @content IS NOT NULL THEN @ext ELSE d.xDocFileExt END,
-                      xFileBytes = COALESCE(@bytes, d.xFileBytes), xContent = COALESCE(@content, d.xContent),
-                      xModDate = now() AT TIME ZONE 'UTC'
-                  FROM dbo.fxtb_DocFolders f
-                  WHERE f.xFolderID = d.xFolderID AND d.xDocumentID = @id AND f.xDomainID IN " + ScopeSql, values);
-            if (n == 0) throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
-        }
         #endregion
 
         #region Delivery templates

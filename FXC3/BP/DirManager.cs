@@ -4,6 +4,7 @@ using System.Data;
 using FXC3.BP.IF.Dir;
 using FXC3.DL.DC;
 using FXC3.Entity.Dir;
+using FXC3.Entity.Doc;
 using FXC3.Secure;
 using Npgsql;
 
@@ -21,6 +22,50 @@ namespace FXC3.BP
 
         protected DirManager(long userID, string ipAddress, DbConnectionString conn) : base(userID, ipAddress, conn) { }
 
+        /// <summary>Whether documents saved here belong to the acting user (a user's own documents)
+        /// rather than to their domain (an administrator's).</summary>
+        protected virtual bool OwnsDocuments { get { return false; } }
+
+        public void SaveDocument(Document doc)
+        {
+            if (string.IsNullOrWhiteSpace(doc.DocName))
+                throw new FXCException(ErrorCodes.DocNameRequired, "Enter the document name.", true);
+            // The folder must be one of the acting user's domains (on insert: of the given domain, or
+            // of the user's own domain for a user's document).
+            var folder = Query("SELECT xDomainID FROM dbo.fxtb_DocFolders WHERE xFolderID = @fid AND xDomainID IN " + ScopeSql,
+                P("@fid", doc.FolderID));
+            long domain = OwnsDocuments ? Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]) : doc.DomainID;
+            if (folder.Rows.Count == 0 || (doc.DocumentID <= 0 && Convert.ToInt64(folder.Rows[0][0]) != domain))
+                throw new FXCException(ErrorCodes.DocFolderNotFound, "The document folder does not exist in this domain.", true);
+
+            string exists = string.Format("A document named \"{0}\" already exists in this folder.", doc.DocName.Trim());
+            bool hasFile = doc.FileBytes != null && doc.FileBytes.Length > 0;
+            var values = new[]
+            {
+                P("@id", doc.DocumentID), P("@fid", doc.FolderID), P("@name", doc.DocName.Trim()), P("@type", doc.DocTypeID),
+                P("@desc", doc.Desc), P("@ext", doc.DocFileExt), P("@bytes", hasFile ? doc.FileBytes : null),
+                new InputDataParameter("@content", doc.Content, DbType.String), P("@own", OwnsDocuments), P("@vis", doc.VisibilityID > 0 ? doc.VisibilityID : 2)
+            };
+            if (doc.DocumentID <= 0)
+            {
+                if (!hasFile && doc.Content == null)
+                    throw new FXCException(ErrorCodes.DocFileRequired, "No file is uploaded.", true);
+                ExecuteUnique(ErrorCodes.ERR_OBJ_EXISTS, exists,
+                    @"INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDescription, xDocFileExt, xFileBytes, xContent, xUserID, xVisibilityID)
+                      VALUES (@fid, @name, @type, @desc, @ext, @bytes, @content, CASE WHEN @own THEN @uid END, @vis)", values);
+                return;
+            }
+            // A new file or content replaces the stored one; without either, the stored one stays.
+            int n = ExecuteUnique(ErrorCodes.ERR_OBJ_EXISTS, exists,
+                @"UPDATE dbo.fxtb_Documents d SET xFolderID = @fid, xDocName = @name, xDocTypeID = @type, xDescription = @desc,
+                      xDocFileExt = CASE WHEN @bytes IS NOT NULL OR @content IS NOT NULL THEN @ext ELSE d.xDocFileExt END,
+                      xFileBytes = COALESCE(@bytes, d.xFileBytes), xContent = COALESCE(@content, d.xContent),
+                      xModDate = now() AT TIME ZONE 'UTC', xVisibilityID = CASE WHEN @own THEN @vis ELSE d.xVisibilityID END
+                  FROM dbo.fxtb_DocFolders f
+                  WHERE f.xFolderID = d.xFolderID AND d.xDocumentID = @id AND f.xDomainID IN " + ScopeSql + @"
+                    AND (NOT @own OR d.xUserID = @uid)", values);
+            if (n == 0) throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
+        }
         public void DeleteContactList(List<long> list)
         {
             Execute(@"DELETE FROM dbo.fxtb_Contacts c USING dbo.fxtb_AddrBooks b

@@ -12,7 +12,7 @@ namespace FXC3.BP
     /// in the acting user's domain or below it (fxtb_Domains_Joints holds each domain with itself
     /// and with each of its ancestors).
     /// </summary>
-    internal abstract class ManagerBase
+    public abstract class ManagerBase
     {
         /// <summary>The IDs of the acting user's domain and of all its sub-domains (@uid).</summary>
         protected const string ScopeSql =

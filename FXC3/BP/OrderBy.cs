@@ -5,6 +5,9 @@ namespace FXC3.BP
     {
         None = 0,
         ASC = 1,
-        DESC = 2
+        DESC = 2,
+        Ascending = ASC,
+        Decending = DESC,
+        NONE = None
     }
 }

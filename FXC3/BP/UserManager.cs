@@ -18,6 +18,22 @@ namespace FXC3.BP
             SaveAddrBook(addrBook);
         }
 
+        protected override bool OwnsDocuments { get { return true; } }
+
+        public void DeleteDocList(List<long> documentIDs)
+        {
+            Execute("DELETE FROM dbo.fxtb_Documents WHERE xDocumentID = ANY(@ids) AND xUserID = @uid", P("@ids", Ids(documentIDs)));
+        }
+
+        public void MoveDocList(List<long> documentIDs, int folderID)
+        {
+            if (Query(@"SELECT 1 FROM dbo.fxtb_DocFolders f JOIN dbo.fxtb_Users u ON u.xDomainID = f.xDomainID
+                        WHERE f.xFolderID = @fid AND u.xUserID = @uid", P("@fid", folderID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.DocFolderNotFound, "The document folder does not exist in this domain.", true);
+            ExecuteUnique(ErrorCodes.ERR_OBJ_EXISTS, "A document of the same name is already in that folder.",
+                "UPDATE dbo.fxtb_Documents SET xFolderID = @fid WHERE xDocumentID = ANY(@ids) AND xUserID = @uid", P("@fid", folderID), P("@ids", Ids(documentIDs)));
+        }
+
         public void SaveNewPassword(string currentPassword, string newPassword)
         {
             CheckNewPassword(newPassword);

@@ -141,6 +141,8 @@ CREATE TABLE dbo.fxtb_Documents (
     xDocFileExt  varchar(16) NOT NULL DEFAULT '',
     xFileBytes   bytea,
     xContent     text,
+    xUserID      bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xVisibilityID int NOT NULL DEFAULT 2,
     xCrDate      timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC'),
     xModDate     timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );

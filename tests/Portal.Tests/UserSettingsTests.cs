@@ -171,5 +171,48 @@ namespace Portal.Tests
                 Assert.Equal("There is no Fax address for the preferred kind of address.", Notice(c));
             }
         }
+
+        [Fact]
+        public void UserDocumentsAreUploadedSharedMovedAndDeleted()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1), (1, $2)", "Forms" + Run, "Letters" + Run);
+            var letters = PortalClient.Query("SELECT xFolderID FROM dbo.fxtb_DocFolders WHERE xFolderName = $1", "Letters" + Run);
+            using (var c = StartAsUser("dcu" + Run, "folder=Forms" + Run))
+            {
+                var folder = Regex.Match(c.Url.Query, @"id=(\d+)").Groups[1].Value;
+                c.Get("User/Documents/UploadDocument.aspx?fid=" + folder);
+                c.PostFile("tlbMenu", "0", F("txtName", "Order form", "ddlType", "1", "ddlFolder", folder, "ddlVisibility", "2"), "upUplFl", "order.pdf", new byte[] { 37, 80, 68, 70 });
+                Assert.Contains("closeWin(", c.Html);
+                c.Get("User/Documents/UploadDocument.aspx?fid=" + folder);
+                c.Post("tlbMenu", "0", F("txtName", "No file", "ddlType", "1", "ddlFolder", folder));
+                Assert.Equal("No file is uploaded.", Notice(c));
+                Assert.Equal("Order form|.pdf|2|dcu" + Run, PortalClient.Query(@"SELECT d.xDocName || '|' || d.xDocFileExt || '|' || d.xVisibilityID || '|' || u.xUserName
+                    FROM dbo.fxtb_Documents d JOIN dbo.fxtb_Users u ON u.xUserID = d.xUserID WHERE d.xFolderID = $1", int.Parse(folder)));
+
+                c.Get("User/Documents/udoc.aspx?id=" + folder + "&folder=Forms&cat=1");
+                var row = Row(c, "grdDoc", "Order form");
+                Assert.Equal("0", row);
+                // Moved to the other folder (the Move drop-down's buttons post "5:<n>").
+                var move = Regex.Matches(c.Html, "data-idx=\"5:(\\d+)\"[^>]*>\\s*<span class=\"rtbText\">Letters" + Run);
+                Assert.Equal(1, move.Count);
+                c.Post("tlbMenu", "5:" + move[0].Groups[1].Value, F("grdDoc$sel", row));
+                Assert.Equal(letters, PortalClient.Query("SELECT xFolderID FROM dbo.fxtb_Documents WHERE xDocName = 'Order form' AND xFolderID IN ($1, $2)", int.Parse(folder), int.Parse(letters)));
+            }
+            // Another user of the domain sees the public document among the shared ones, and cannot delete it.
+            using (var c = StartAsUser("dcv" + Run, "id=0"))
+            {
+                Assert.Contains(">Order form<", c.Html);
+                Assert.Contains(">dcu" + Run + "<", c.Html);
+                c.Get("User/Documents/udoc.aspx?id=" + letters + "&folder=Letters&cat=1");
+                Assert.Null(Row(c, "grdDoc", "Order form"));
+            }
+            using (var c = new PortalClient())
+            {
+                c.SignIn("dcu" + Run, "pw1");
+                c.Get("User/Documents/udoc.aspx?id=" + letters + "&folder=Letters&cat=1");
+                c.Post("tlbMenu", "3", F("grdDoc$sel", Row(c, "grdDoc", "Order form")));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_Documents WHERE xDocName = 'Order form' AND xFolderID = $1", int.Parse(letters)));
+            }
+        }
     }
 }

@@ -6,17 +6,11 @@ using System.Data;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using GARTEVIO3.BL;
-using GARTEVIO3.BL.Data;
-using GARTEVIO3.BL.UT;
-using GARTEVIO3.BP;
-using GARTEVIO3.BP.IF.Dir;
-using GARTEVIO3.BP.IF.Retr;
-using GARTEVIO3.Entity;
-using GARTEVIO3.Entity.Dir;
-using GARTEVIO3.Log;
-using GARTEVIO3.Secure;
-using GARTEVIO3.Broadcast;
+using FXC3.BL.Data;
+using FXC3.BP;
+using FXC3.BP.IF.Dir;
+using FXC3.BP.IF.Retr;
+using FXC3.Entity.Dir;
 using SelreLio.Common.UserControl;
 using Telerik.Web.UI;
 using log4net;
@@ -102,7 +96,7 @@ namespace SelreLio.Outlook
                         // Only data sources the user can write to are offered as move targets.
                         // CommandName "7" marks these buttons for tlbMenu_ButtonClick, and each
                         // button's Value holds the target key.
-                        IDictionary dataSources = GARTEVIO3.BL.Data.DataRetrieval.GetUserDataSources(this.authUser.UserID, RetrieveTypes.WriteOnlyDatasources);
+                        IDictionary dataSources = FXC3.BL.Data.DataRetrieval.GetUserDataSources(this.authUser.UserID, RetrieveTypes.WriteOnlyDatasources);
 
                         foreach (DictionaryEntry de in dataSources)
                         {
@@ -142,7 +136,7 @@ namespace SelreLio.Outlook
                     }
                 }
             }
-            catch (GARTEVIO3.GARTEVIOException fex)
+            catch (FXC3.FXCException fex)
             {
                 HandleException(fex, this.labeling);
             }
@@ -178,7 +172,7 @@ namespace SelreLio.Outlook
 
                 grdDoc.Rebind();
             }
-            catch (GARTEVIO3.GARTEVIOException fex)
+            catch (FXC3.FXCException fex)
             {
                 HandleException(fex, this.labeling);
             }
@@ -200,7 +194,7 @@ namespace SelreLio.Outlook
 
                 grdDoc.Rebind();
             }
-            catch (GARTEVIO3.GARTEVIOException fex)
+            catch (FXC3.FXCException fex)
             {
                 HandleException(fex, this.labeling);
             }
@@ -286,7 +280,7 @@ namespace SelreLio.Outlook
                     grdDoc.CurrentPageIndex = 0;
                 }//if
             }
-            catch (GARTEVIO3.GARTEVIOException fex)
+            catch (FXC3.FXCException fex)
             {
                 HandleException(fex, this.labeling);
             }

@@ -18,7 +18,7 @@ namespace SelreLio.Outlook
         protected global::Telerik.Web.UI.RadToolBarButton tlbbtnRefresh;
         protected global::Telerik.Web.UI.RadToolBarButton tlbbtnSearch;
         protected global::System.Web.UI.WebControls.ValidationSummary vs;
-        protected GARTEVIOLabel labeling;
+        protected FXCLabel labeling;
         protected global::SelreLio.Common.UserControl.FXGrid grdDoc;
         protected global::Telerik.Web.UI.RadAjaxManager ajxManager;
         protected global::Telerik.Web.UI.RadWindowManager winMgr;

@@ -81,6 +81,12 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.Contact:
                 case RetrieveTypes.ADDR_TYPE_LST:
                     return List("1", "E-mail", "2", "Fax", "3", "HTTP", "4", "FTP", "5", "File", "6", "Printer", "7", "Mobile", "9", "RAW fax", "10", "Phone");
+                case RetrieveTypes.DocFolderListForUser:
+                case RetrieveTypes.DocFolder:
+                case RetrieveTypes.WriteOnlyDatasources:
+                    return Rows(@"SELECT f.xFolderID AS ""xID"", f.xFolderName AS ""xName"" FROM dbo.fxtb_DocFolders f
+                                  JOIN dbo.fxtb_Users u ON u.xDomainID = f.xDomainID WHERE u.xUserID = @uid ORDER BY lower(f.xFolderName)",
+                        new InputDataParameter("@uid", userID, DbType.Int64));
                 case RetrieveTypes.PRINTER_SHARE_LST:
                     return Rows(@"SELECT '\\' || p.xServerName || '\' || p.xName AS ""xID"", p.xLabel AS ""xName"" FROM dbo.fxtb_Printers p
                                   JOIN dbo.fxtb_Users u ON u.xDomainID = p.xDomainID WHERE u.xUserID = @uid AND p.xIsActive ORDER BY lower(p.xLabel)",

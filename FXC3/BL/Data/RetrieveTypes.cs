@@ -62,6 +62,12 @@ namespace FXC3.BL.Data
         /// <summary>The kinds of address an address may be.</summary>
         ADDR_TYPE_LST,
         /// <summary>The active network printers of the user's domain (\\server\name, label).</summary>
-        PRINTER_SHARE_LST
+        PRINTER_SHARE_LST,
+        /// <summary>The document folders of the user's domain (ID, name) a user's document may go to.</summary>
+        DocFolderListForUser,
+        /// <summary>As DocFolderListForUser.</summary>
+        DocFolder,
+        /// <summary>As DocFolderListForUser.</summary>
+        WriteOnlyDatasources
     }
 }

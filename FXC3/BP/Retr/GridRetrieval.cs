@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using FXC3.BP.IF.Retr;
@@ -148,6 +149,50 @@ namespace FXC3.BP.Retr
                   ORDER BY r.xPriority, r.xIBRouteID");
             foreach (DataRow row in dt.Rows) row["xRouteByString"] = RouteExpr((string)row["xRouteByString"]);
             return Counted(dt);
+        }
+
+        private static readonly string[] DocSortColumns =
+            { "xDocumentID", "xDocName", "xDocTypeID", "xDescription", "xDocFileExt", "xVisibilityID", "xOwnBy", "xCrDate", "xModDate" };
+
+        public DataTable GetDocumentDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, int folderID, string search)
+        {
+            return DocumentPage(@"d.xFolderID = @fid AND f.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid)
+                                  AND (d.xUserID IS NULL OR d.xUserID = @uid)", pageNumber, pageSize, orderByField, orderBySort, search, P("@fid", folderID));
+        }
+
+        public DataTable GetSharedDocumentDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, string search)
+        {
+            return DocumentPage(@"d.xUserID <> @uid AND (d.xVisibilityID = 3 OR (d.xVisibilityID = 2
+                                  AND f.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid)))", pageNumber, pageSize, orderByField, orderBySort, search);
+        }
+
+        private DataTable DocumentPage(string where, int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, string search,
+            params DL.DC.InputDataParameter[] parameters)
+        {
+            string column = DocSortColumns.FirstOrDefault(c => string.Equals(c, (orderByField ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase));
+            string order = column == null || orderBySort == OrderBy.None
+                ? @"lower(""xDocName""), ""xDocumentID"""
+                : string.Format(@"""{0}"" {1}, ""xDocumentID""", column, orderBySort == OrderBy.DESC ? "DESC" : "ASC");
+            if (pageSize <= 0) pageSize = 25;
+            if (pageNumber <= 0) pageNumber = 1;
+            var p = new List<DL.DC.InputDataParameter>(parameters)
+            {
+                P("@search", (search ?? string.Empty).Trim()), P("@like", "%" + (search ?? string.Empty).Trim() + "%"), P("@size", pageSize),
+                P("@skip", (pageNumber - 1) * pageSize)
+            };
+            var dt = Query(
+                @"SELECT * FROM (
+                    SELECT d.xDocumentID AS ""xDocumentID"", d.xDocName AS ""xDocName"", d.xDocTypeID AS ""xDocTypeID"", d.xDescription AS ""xDescription"",
+                           d.xDocFileExt AS ""xDocFileExt"", d.xVisibilityID AS ""xVisibilityID"", COALESCE(u.xUserName, '') AS ""xOwnBy"",
+                           d.xCrDate AS ""xCrDate"", d.xModDate AS ""xModDate"", count(*) OVER () AS ""xTotal""
+                    FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
+                    LEFT JOIN dbo.fxtb_Users u ON u.xUserID = d.xUserID
+                    WHERE " + where + @" AND (@search = '' OR d.xDocName ILIKE @like OR d.xDescription ILIKE @like)
+                  ) q ORDER BY " + order + " LIMIT @size OFFSET @skip", p.ToArray());
+            ItemCount = dt.Rows.Count > 0 ? Convert.ToInt32(dt.Rows[0]["xTotal"])
+                : pageNumber > 1 ? DocumentPage(where, 1, int.MaxValue / 2, null, OrderBy.None, search, parameters).Rows.Count : 0;
+            dt.Columns.Remove("xTotal");
+            return dt;
         }
 
         public DataTable GetUserDelgProfileDt()

@@ -13,7 +13,7 @@ using FXC3.Entity.Fax;
 namespace FXC3.BP.Retr
 {
     /// <summary>Reads single objects (see IObjRetrieval).</summary>
-    internal class ObjRetrieval : ManagerBase, IObjRetrieval
+    public class ObjRetrieval : ManagerBase, IObjRetrieval
     {
         public ObjRetrieval(long userID) : this(userID, null) { }
 
@@ -56,6 +56,14 @@ namespace FXC3.BP.Retr
             var country = cfg["TELCO.DIAL.RULES.COUNTRY.CODE"];
             var area = cfg["TELCO.DIAL.RULES.AREA.CODE"];
             return (country.Length > 0 ? "+" + country + " " : string.Empty) + (area.Length > 0 ? "(" + area + ") " : string.Empty);
+        }
+
+        public bool AllowToUploadDoc()
+        {
+            long domain = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]);
+            return DomainConfigs(DomainConfigType.DomainSetting, domain).Concat(DomainConfigs(DomainConfigType.UserPermission, domain))
+                .Where(c => c.ConfigID == "DOC.CTRL.DOMAIN.UPLOAD.ALLOW" || c.ConfigID == "DOC.CTRL.USER.UPLOAD.ALLOW")
+                .All(c => c.ConfigValue.Equals("True", StringComparison.OrdinalIgnoreCase));
         }
 
         public DelgProfile GetDelgProfile(int profileID)
@@ -374,6 +382,7 @@ namespace FXC3.BP.Retr
                 DocTypeID = Convert.ToInt32(r["xDocTypeID"]),
                 Desc = r["xDescription"].ToString(),
                 DocFileExt = r["xDocFileExt"].ToString(),
+                VisibilityID = Convert.ToInt32(r["xVisibilityID"]),
                 FileBytes = r["xFileBytes"] == DBNull.Value ? null : (byte[])r["xFileBytes"],
                 // Base64, as the cover page editor holds it (SaveDocument takes it decoded).
                 Content = r["xContent"] == DBNull.Value ? null : Convert.ToBase64String(Encoding.UTF8.GetBytes(r["xContent"].ToString()))

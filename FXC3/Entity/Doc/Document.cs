@@ -16,5 +16,7 @@ namespace FXC3.Entity.Doc
         public string DocFileExt { get; set; }
         public byte[] FileBytes { get; set; }
         public string Content { get; set; }
+        /// <summary>Who sees a user's document: 1 private, 2 public (its domain), 3 global.</summary>
+        public int VisibilityID { get; set; }
     }
 }

@@ -8,12 +8,10 @@ using FXC3.BP;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.Entity.Doc;
-using FXC3.Entity.Abe;
 using FXC3.BL.Data;
 using FXC3.BL.UT.Val;
 using FXC3.BP.Retr;
 using System.IO;
-using SelreLio.Common.Support;
 using SelreLio.Common.UserControl;
 using Telerik.Web.UI;
 

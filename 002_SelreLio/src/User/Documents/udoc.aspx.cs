@@ -3,18 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 
-using SelreLio.App_Code;
 using SelreLio.Common;
 using SelreLio.Common.UserControl;
 
 using FXC3;
 using FXC3.BL.Data;
 using FXC3.BP;
-using FXC3.BP.Data;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
-using FXC3.BP.Manager.Dir;
-using FXC3.BP.Retrieval;
 using FXC3.Entity;
 
 using Telerik.Web.UI;

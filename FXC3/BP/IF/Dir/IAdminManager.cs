@@ -45,9 +45,6 @@ namespace FXC3.BP.IF.Dir
 
         void MoveDocFolderList(List<int> folderIDs, long domainID);
 
-        /// <summary>Creates (no DocumentID; DomainID and FolderID given) or updates a domain
-        /// document; the file bytes or cover-page content are stored in the database.</summary>
-        void SaveDocument(Document doc);
 
         /// <summary>Creates (no TemplateID) or updates a delivery template with its components;
         /// returns its ID.</summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using FXC3.Entity.Dir;
+using FXC3.Entity.Doc;
 
 namespace FXC3.BP.IF.Dir
 {
@@ -20,6 +21,11 @@ namespace FXC3.BP.IF.Dir
         /// <summary>The rows the external source gives: its query, run with @UserName = usrNm,
         /// keeping the rows where some column contains filter (when one is given).</summary>
         DataTable ReadExtSource(AddrBook addrBook, string usrNm, string filter);
+
+        /// <summary>Creates (no DocumentID: FolderID given; DomainID for an administrator's domain
+        /// document, a user's own document goes to its domain) or updates a document; the file bytes or
+        /// cover-page content are stored in the database.</summary>
+        void SaveDocument(Document doc);
 
         /// <summary>Creates (no ProfileID; of entity.UserID) or updates a delegation profile; returns its ID.</summary>
         int SaveDelgProfile(DelgProfile entity);

@@ -17,6 +17,12 @@ namespace FXC3.BP.IF.Dir
 
         void DeleteDelgProfileList(List<int> profileIDs);
 
+        /// <summary>Deletes the user's own documents among those given.</summary>
+        void DeleteDocList(List<long> documentIDs);
+
+        /// <summary>Moves the user's own documents among those given to a folder of its domain.</summary>
+        void MoveDocList(List<long> documentIDs, int folderID);
+
         /// <summary>Saves the user's contact card: its names and preferred kind of address, and its
         /// addresses (those marked IsRemoved are dropped); the preferred kind must have an address.</summary>
         void SaveUser(Contact contact, List<ContactAddress> addressList);

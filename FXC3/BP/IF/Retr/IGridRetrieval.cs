@@ -47,6 +47,13 @@ namespace FXC3.BP.IF.Retr
         /// xMoveToTrash, xForwardToUser, xForwardToFax, xPrint, xResendMsg, xRetryFailed, xAssign, xDelete,
         /// xApproval, xTracking, xPersonalFolder, xDelegateeCount.</summary>
         DataTable GetUserDelgProfileDt();
+        /// <summary>One page of the documents of a folder of the user's domain that the user sees (its own
+        /// and the domain's): xDocumentID, xDocName, xDocTypeID, xDescription, xDocFileExt, xVisibilityID,
+        /// xOwnBy, xCrDate, xModDate; orderByField one of those columns; search filters on name and description.</summary>
+        DataTable GetDocumentDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, int folderID, string search);
+        /// <summary>One page of the documents other users share: public ones of the user's domain and global
+        /// ones of any (columns as GetDocumentDt).</summary>
+        DataTable GetSharedDocumentDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, string search);
         /// <summary>The delegatees of a profile of the acting user: xAssignID, xUserID, xUserName, xDisplayName, xDomainName.</summary>
         DataTable GetDelegateeDt(int profileID);
         /// <summary>The active users of the domain who are not the acting user and in none of its

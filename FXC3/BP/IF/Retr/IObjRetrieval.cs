@@ -41,6 +41,9 @@ namespace FXC3.BP.IF.Retr
         /// its domain's dialing rules.</summary>
         string GetUserTelco();
 
+        /// <summary>Whether the acting user may upload documents: its domain and its user permissions allow it.</summary>
+        bool AllowToUploadDoc();
+
         /// <summary>A delegation profile of the acting user (or, for an administrator, of a user of its domains).</summary>
         DelgProfile GetDelgProfile(int profileID);
 
