@@ -12,11 +12,13 @@ using Telerik.Web.UI;
 
 using FXC3;
 using FXC3.BP;
+using FXC3.BP.IF;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.BL.Data;
 using FXC3.Entity;
 using FXC3.Entity.Fax;
+using FXC3.DL;
 
 namespace SelreLio.Admin.GlobalSetting
 {
