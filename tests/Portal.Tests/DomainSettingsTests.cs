@@ -68,14 +68,14 @@ namespace Portal.Tests
                 // The roles offered are the administrator's own and those below it.
                 Assert.Equal(4, Regex.Matches(Regex.Match(c.Html, "<select[^>]*name=\"ddlDefaultUserPriv\".*?</select>", RegexOptions.Singleline).Value, "<option").Count);
                 PickDomain(c, dmn);
-                c.Post("tlbMenu", "0", F("ddlAutoLogon", "True", "chkAutoLogon", null, "ddlDocQuota", "5242880", "chkDocQuota", null, "ddlDefaultUserPriv", "3", "chkDefaultUserPriv", null));
+                c.Post("tlbMenu", "0", F("ddlAutoLogon", "1", "chkAutoLogon", null, "ddlDocQuota", "5242880", "chkDocQuota", null, "ddlDefaultUserPriv", "3", "chkDefaultUserPriv", null));
                 Assert.Equal("Setting is updated.", Notice(c));
-                Assert.Equal(new[] { "True|false", "5242880|false", "3|false" },
+                Assert.Equal(new[] { "1|false", "5242880|false", "3|false" },
                     new[] { Setting(dmn, "USER.AUTO.LOGON"), Setting(dmn, "DOC.CTRL.USER.UPLOAD.QUOTA"), Setting(dmn, "USER.OPTION.SET") });
                 c.Get("Admin/DmnSetting/Admin_DmnSetting_UserPermissionForm.aspx");
                 PickDomain(c, dmn);
                 var f = c.Fields();
-                Assert.Equal(new[] { "True", "5242880", "3" }, new[] { f["ddlAutoLogon"], f["ddlDocQuota"], f["ddlDefaultUserPriv"] });
+                Assert.Equal(new[] { "1", "5242880", "3" }, new[] { f["ddlAutoLogon"], f["ddlDocQuota"], f["ddlDefaultUserPriv"] });
             }
         }
 

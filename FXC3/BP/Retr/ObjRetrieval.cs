@@ -63,7 +63,7 @@ namespace FXC3.BP.Retr
             long domain = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]);
             return DomainConfigs(DomainConfigType.DomainSetting, domain).Concat(DomainConfigs(DomainConfigType.UserPermission, domain))
                 .Where(c => c.ConfigID == "DOC.CTRL.DOMAIN.UPLOAD.ALLOW" || c.ConfigID == "DOC.CTRL.USER.UPLOAD.ALLOW")
-                .All(c => c.ConfigValue.Equals("True", StringComparison.OrdinalIgnoreCase));
+                .All(c => c.ConfigValue == "1" || c.ConfigValue.Equals("True", StringComparison.OrdinalIgnoreCase));
         }
 
         public DelgProfile GetDelgProfile(int profileID)
