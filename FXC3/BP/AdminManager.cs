@@ -95,12 +95,6 @@ namespace FXC3.BP
             Execute("DELETE FROM dbo.fxtb_Domains WHERE xDomainID = @id", P("@id", domainID));
         }
 
-        private long OwnDomainID()
-        {
-            var dt = Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid");
-            return dt.Rows.Count == 0 ? 0 : Convert.ToInt64(dt.Rows[0][0]);
-        }
-
         private bool IsRoot(long domainID)
         {
             var dt = Query("SELECT xParentDomainID IS NULL FROM dbo.fxtb_Domains WHERE xDomainID = @id", P("@id", domainID));

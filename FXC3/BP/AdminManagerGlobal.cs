@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Doc;
-using FXC3.Secure;
 
 namespace FXC3.BP
 {
@@ -20,7 +19,7 @@ namespace FXC3.BP
             const string exists = "A document store with this label already exists.";
             var p = new[] { P("@id", ds.StorageID), P("@name", ds.Name.Trim()), P("@label", ds.Label.Trim()), P("@desc", ds.Description),
                             P("@root", ds.AddrRootPath.Trim()), P("@mask", ds.AddrMaskPath), P("@login", ds.LoginName),
-                            P("@pwd", string.IsNullOrEmpty(ds.LoginPwd) ? string.Empty : InfoSecure.FXCEncrypt(ds.LoginPwd, DocStorePwdSalt)),
+                            P("@pwd", EncryptPwd(ds.LoginPwd, DocStorePwdSalt)),
                             P("@enc", ds.IsEncrypted) };
             if (ds.StorageID > 0)
             {

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.IO;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Fax;
-using FXC3.Secure;
 using WelsaRix.FaxServer.Imaging;
 
 namespace FXC3.BP
@@ -138,9 +137,9 @@ namespace FXC3.BP
         private static DL.DC.InputDataParameter[] RouteTarget(int serverType, int agentID, string method, int portID, string ip,
             string user1, string pwd1, string user2, string pwd2)
         {
-            Func<string, string> enc = s => string.IsNullOrEmpty(s) ? string.Empty : InfoSecure.FXCEncrypt(s, RoutePwdSalt);
             return new[] { P("@stype", serverType), P("@agent", serverType == 1 ? agentID : 0), P("@method", method), P("@port", portID),
-                           P("@ip", ip), P("@user1", user1), P("@pwd1", enc(pwd1)), P("@user2", user2), P("@pwd2", enc(pwd2)) };
+                           P("@ip", ip), P("@user1", user1), P("@pwd1", EncryptPwd(pwd1, RoutePwdSalt)), P("@user2", user2),
+                           P("@pwd2", EncryptPwd(pwd2, RoutePwdSalt)) };
         }
         #endregion
 
@@ -155,7 +154,7 @@ namespace FXC3.BP
                             P("@font", printer.FontName), P("@size", printer.FontSize), P("@weight", printer.FontWeight),
                             P("@hm", printer.HorizontalMargin), P("@vm", printer.VerticalMargin), P("@ndmn", printer.NetworkDomain),
                             P("@nuser", printer.NetworkUserName),
-                            P("@npwd", string.IsNullOrEmpty(printer.NetworkUserPwd) ? string.Empty : InfoSecure.FXCEncrypt(printer.NetworkUserPwd, PrinterPwdSalt)),
+                            P("@npwd", EncryptPwd(printer.NetworkUserPwd, PrinterPwdSalt)),
                             P("@banner", printer.AllowBannerPage), P("@bannerText", printer.BannerPageValue), P("@vis", printer.VisibilityID),
                             P("@active", printer.IsActive) };
             const string exists = "A printer with this label already exists in the domain.";

@@ -5,7 +5,6 @@ using FXC3.BP.IF.Dir;
 using FXC3.DL.DC;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Doc;
-using FXC3.Secure;
 using Npgsql;
 
 namespace FXC3.BP
@@ -34,7 +33,7 @@ namespace FXC3.BP
             // of the user's own domain for a user's document).
             var folder = Query("SELECT xDomainID FROM dbo.fxtb_DocFolders WHERE xFolderID = @fid AND xDomainID IN " + ScopeSql,
                 P("@fid", doc.FolderID));
-            long domain = OwnsDocuments ? Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]) : doc.DomainID;
+            long domain = OwnsDocuments ? OwnDomainID() : doc.DomainID;
             if (folder.Rows.Count == 0 || (doc.DocumentID <= 0 && Convert.ToInt64(folder.Rows[0][0]) != domain))
                 throw new FXCException(ErrorCodes.DocFolderNotFound, "The document folder does not exist in this domain.", true);
 
@@ -149,7 +148,7 @@ namespace FXC3.BP
                 P("@vis", ab.VisibilityID), P("@ext", ab.IsAddrBookExt), P("@type", ab.IsAddrBookExt ? ab.ConnectionType : 0),
                 P("@cs", ab.ConnectionString), P("@qry", ab.QueryExpression), P("@svr", ab.ServerAddress),
                 P("@fba", ab.FBAEnabled), P("@ldmn", ab.LoginDomain), P("@luid", ab.LoginUserID),
-                P("@lpwd", string.IsNullOrEmpty(ab.LoginPassword) ? string.Empty : InfoSecure.FXCEncrypt(ab.LoginPassword, AddrBookPwdSalt)),
+                P("@lpwd", EncryptPwd(ab.LoginPassword, AddrBookPwdSalt)),
                 P("@pab", ab.PublicAddressBook), P("@id", ab.AddrBookID)
             };
             const string exists = "An address book with this name already exists in the domain.";
@@ -176,10 +175,9 @@ namespace FXC3.BP
         /// <summary>The stored login password of an external address book, in clear.</summary>
         internal static string DecryptAddrBookPwd(string stored)
         {
-            if (string.IsNullOrEmpty(stored)) return string.Empty;
             try
             {
-                return InfoSecure.FXCDecrypt(stored, AddrBookPwdSalt);
+                return DecryptPwd(stored, AddrBookPwdSalt);
             }
             catch (Exception ex) when (ex is FormatException || ex is System.Security.Cryptography.CryptographicException)
             {

@@ -10,11 +10,6 @@ namespace FXC3.BP
     /// </summary>
     internal abstract partial class DirManager
     {
-        /// <summary>Delegators the acting user may act for (@uid's own ID, or users of its domains for an administrator).</summary>
-        private const string DelegatorScopeSql =
-            @"(SELECT u.xUserID FROM dbo.fxtb_Users u WHERE u.xUserID = @uid
-               OR ((SELECT a.xRoleID FROM dbo.fxtb_Users a WHERE a.xUserID = @uid) <= 2 AND u.xDomainID IN " + ScopeSql + "))";
-
         public int SaveDelgProfile(DelgProfile entity)
         {
             if (string.IsNullOrWhiteSpace(entity.Name))

@@ -19,6 +19,11 @@ namespace FXC3.BP
             @"(SELECT j.xJntChildDomainID FROM dbo.fxtb_Domains_Joints j
                JOIN dbo.fxtb_Users u ON u.xDomainID = j.xJntParentDomainID WHERE u.xUserID = @uid)";
 
+        /// <summary>Delegators the acting user may act for (@uid's own ID, or users of its domains for an administrator).</summary>
+        protected const string DelegatorScopeSql =
+            @"(SELECT u.xUserID FROM dbo.fxtb_Users u WHERE u.xUserID = @uid
+               OR ((SELECT a.xRoleID FROM dbo.fxtb_Users a WHERE a.xUserID = @uid) <= 2 AND u.xDomainID IN " + ScopeSql + "))";
+
         protected readonly long _userID;
         protected readonly string _ipAddress;
         protected readonly DbConnectionString _conn;
@@ -84,6 +89,12 @@ namespace FXC3.BP
         protected static long[] Ids(List<long> list) { return list == null ? new long[0] : list.ToArray(); }
         protected static int[] Ids(List<int> list) { return list == null ? new int[0] : list.ToArray(); }
 
+        /// <summary>A password as stored: empty stays empty, else encrypted with the salt of its kind.</summary>
+        protected static string EncryptPwd(string pwd, string salt) { return string.IsNullOrEmpty(pwd) ? string.Empty : Secure.InfoSecure.FXCEncrypt(pwd, salt); }
+
+        /// <summary>A stored password in clear: empty stays empty.</summary>
+        protected static string DecryptPwd(string stored, string salt) { return string.IsNullOrEmpty(stored) ? string.Empty : Secure.InfoSecure.FXCDecrypt(stored, salt); }
+
         /// <summary>
         /// The domain's settings of one kind: the value in force is that of the nearest domain, from
         /// the domain itself up to the root, that holds its own value (a row not marked inherited),
@@ -122,11 +133,20 @@ namespace FXC3.BP
                 m => "[" + (BL.Data.DataRetrieval.RouteConditions[m.Value] ?? m.Value) + "]");
         }
 
+        /// <summary>Joins a route's (alias r) destination: u the user (type 11), g the group (type 12).</summary>
+        protected const string RouteDestJoinSql =
+            @" LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
+               LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID ";
+
         /// <summary>The ID of the domain a route's destination (11 user, 12 group) belongs to.</summary>
-        protected const string RouteDestDomainSql =
-            @"(SELECT COALESCE(u.xDomainID, g.xDomainID) FROM (SELECT 1) one
-               LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
-               LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID)";
+        protected const string RouteDestDomainSql = "(SELECT COALESCE(u.xDomainID, g.xDomainID) FROM (SELECT 1) one" + RouteDestJoinSql + ")";
+
+        /// <summary>The acting user's own domain (0 when the user has no row).</summary>
+        protected long OwnDomainID()
+        {
+            var dt = Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid");
+            return dt.Rows.Count == 0 ? 0 : Convert.ToInt64(dt.Rows[0][0]);
+        }
 
         /// <summary>Raises DomainNotFound or DomainAccessDenied unless the acting user may act on the domain.</summary>
         protected void CheckDomain(long domainID)

@@ -97,14 +97,10 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.WcfDMS:
                     return List("1", "Private", "2", "Public", "3", "Global");
                 case RetrieveTypes.FaxType:
-                    var roles = new OrderedDictionary();
-                    var p = new DataParameterCollection { new InputDataParameter("@uid", userID, DbType.Int64) };
-                    foreach (DataRow r in DbUtil.ExecuteQuery(@"SELECT g AS ""xID"", CASE g WHEN 1 THEN 'System administrator' WHEN 2 THEN 'Domain administrator'
-                                                                 WHEN 3 THEN 'Super user' ELSE 'Standard user' END AS ""xName""
-                                                                 FROM dbo.fxtb_Users u, generate_series(u.xRoleID, 4) g WHERE u.xUserID = @uid ORDER BY g",
-                                                                 p, new DbConnectionString(true)).Rows)
-                        roles.Add(r["xID"].ToString(), r["xName"].ToString());
-                    return roles;
+                    return Rows(@"SELECT g AS ""xID"", CASE g WHEN 1 THEN 'System administrator' WHEN 2 THEN 'Domain administrator'
+                                  WHEN 3 THEN 'Super user' ELSE 'Standard user' END AS ""xName""
+                                  FROM dbo.fxtb_Users u, generate_series(u.xRoleID, 4) g WHERE u.xUserID = @uid ORDER BY g",
+                        new InputDataParameter("@uid", userID, DbType.Int64));
             }
             throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a user list.");
         }
@@ -135,11 +131,7 @@ namespace FXC3.BL.Data
                 default:
                     throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a domain list.");
             }
-            var p = new DataParameterCollection { new InputDataParameter("@dmn", domainID, DbType.Int64) };
-            var result = new OrderedDictionary();
-            foreach (DataRow r in DbUtil.ExecuteQuery(sql, p, new DbConnectionString(true)).Rows)
-                result.Add(r["xID"].ToString(), r["xName"].ToString());
-            return result;
+            return Rows(sql, new InputDataParameter("@dmn", domainID, DbType.Int64));
         }
 
         public static IDictionary GetAgentDataSources(long userID, RetrieveTypes retrieveTypes, int agentID)

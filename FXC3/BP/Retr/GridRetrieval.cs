@@ -117,9 +117,7 @@ namespace FXC3.BP.Retr
                          COALESCE(u.xUserName, g.xUserGrpName, '') AS ""xDestExpr"", COALESCE(u.xDomainID, g.xDomainID) AS dmn,
                          r.xIsActive AS ""xIsActive"", r.xIsRestrict AS ""xIsRestrict"", r.xValidDay AS ""xValidDay"",
                          r.xValidBeginTime AS ""xValidBeginTime"", r.xValidEndTime AS ""xValidEndTime""
-                  FROM dbo.fxtb_IBRoutes r
-                  LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
-                  LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID) x
+                  FROM dbo.fxtb_IBRoutes r" + RouteDestJoinSql + @") x
                   WHERE dmn IN (SELECT xJntChildDomainID FROM dbo.fxtb_Domains_Joints WHERE xJntParentDomainID = @dmn)
                     AND (@search = '' OR ""xRouteByString"" ILIKE '%' || @search || '%' OR ""xDestExpr"" ILIKE '%' || @search || '%')
                   ORDER BY ""xPriority"", ""xIBRouteID""", P("@dmn", domainID), P("@search", search)));
@@ -142,9 +140,7 @@ namespace FXC3.BP.Retr
                 @"SELECT r.xIBRouteID AS ""xIBRouteID"", r.xPriority AS ""xPriority"", r.xRouteByString AS ""xRouteByString"",
                          r.xDestTypeID AS ""xDestTypeID"", COALESCE(u.xUserName, g.xUserGrpName, '') AS ""xDestExpr"", r.xIsActive AS ""xIsActive"",
                          r.xIsRestrict AS ""xIsRestrict"", r.xValidDay AS ""xValidDay"", r.xValidBeginTime AS ""xValidBeginTime"", r.xValidEndTime AS ""xValidEndTime""
-                  FROM dbo.fxtb_IBRoutes r
-                  LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
-                  LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID
+                  FROM dbo.fxtb_IBRoutes r" + RouteDestJoinSql + @"
                   WHERE u.xUserID = @uid OR g.xUserGrpID IN (SELECT xUserGrpID FROM dbo.fxtb_UserGroups_Members WHERE xUserID = @uid)
                   ORDER BY r.xPriority, r.xIBRouteID");
             foreach (DataRow row in dt.Rows) row["xRouteByString"] = RouteExpr((string)row["xRouteByString"]);
@@ -235,8 +231,7 @@ namespace FXC3.BP.Retr
 
         public DataTable GetIBRouteDt(string search)
         {
-            var own = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]);
-            return GetIBRouteDtByDomain(own, search);
+            return GetIBRouteDtByDomain(OwnDomainID(), search);
         }
 
         /// <summary>The target of an outbound rule or attempt (alias r): agent name and port or group name.</summary>

@@ -51,7 +51,7 @@ namespace FXC3.BP.Retr
 
         public string GetUserTelco()
         {
-            var cfg = DomainConfigs(DomainConfigType.FaxSetting, Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]))
+            var cfg = DomainConfigs(DomainConfigType.FaxSetting, OwnDomainID())
                 .ToDictionary(c => c.ConfigID, c => c.ConfigValue);
             var country = cfg["TELCO.DIAL.RULES.COUNTRY.CODE"];
             var area = cfg["TELCO.DIAL.RULES.AREA.CODE"];
@@ -60,7 +60,7 @@ namespace FXC3.BP.Retr
 
         public bool AllowToUploadDoc()
         {
-            long domain = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]);
+            long domain = OwnDomainID();
             return DomainConfigs(DomainConfigType.DomainSetting, domain).Concat(DomainConfigs(DomainConfigType.UserPermission, domain))
                 .Where(c => c.ConfigID == "DOC.CTRL.DOMAIN.UPLOAD.ALLOW" || c.ConfigID == "DOC.CTRL.USER.UPLOAD.ALLOW")
                 .All(c => c.ConfigValue == "1" || c.ConfigValue.Equals("True", StringComparison.OrdinalIgnoreCase));
@@ -69,8 +69,7 @@ namespace FXC3.BP.Retr
         public DelgProfile GetDelgProfile(int profileID)
         {
             var dt = Query(@"SELECT p.*, u.xUserName FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_Users u ON u.xUserID = p.xUserID
-                             WHERE p.xProfileID = @id AND (p.xUserID = @uid OR ((SELECT a.xRoleID FROM dbo.fxtb_Users a WHERE a.xUserID = @uid) <= 2
-                                                                               AND u.xDomainID IN " + ScopeSql + "))", P("@id", profileID));
+                             WHERE p.xProfileID = @id AND p.xUserID IN " + DelegatorScopeSql, P("@id", profileID));
             if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DelgNotFound, "The delegation profile does not exist.", false);
             var r = dt.Rows[0];
             return new DelgProfile
@@ -145,12 +144,11 @@ namespace FXC3.BP.Retr
             var dt = Query("SELECT * FROM dbo.fxtb_DocStores WHERE xStorageID = @id", P("@id", storageID));
             if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DocStoreNotFound, "The document store does not exist.", false);
             var r = dt.Rows[0];
-            var pwd = (string)r["xLoginPwd"];
             return new DocStore
             {
                 StorageID = (int)r["xStorageID"], Name = (string)r["xName"], Label = (string)r["xLabel"], Description = (string)r["xDescription"],
                 AddrRootPath = (string)r["xAddrRootPath"], AddrMaskPath = (string)r["xAddrMaskPath"], LoginName = (string)r["xLoginName"],
-                LoginPwd = pwd.Length == 0 ? string.Empty : Secure.InfoSecure.FXCDecrypt(pwd, AdminManager.DocStorePwdSalt),
+                LoginPwd = DecryptPwd((string)r["xLoginPwd"], AdminManager.DocStorePwdSalt),
                 IsEncrypted = (bool)r["xIsEncrypted"]
             };
         }
@@ -195,10 +193,8 @@ namespace FXC3.BP.Retr
 
         public IBRoute GetIBRoute(int ibRouteID)
         {
-            var dt = Query(@"SELECT r.*, COALESCE(u.xUserName, g.xUserGrpName, '') AS ""xDestExpr"" FROM dbo.fxtb_IBRoutes r
-                             LEFT JOIN dbo.fxtb_Users u ON r.xDestTypeID = 11 AND u.xUserID::text = r.xDestExprID
-                             LEFT JOIN dbo.fxtb_UserGroups g ON r.xDestTypeID = 12 AND g.xUserGrpID::text = r.xDestExprID
-                             WHERE r.xIBRouteID = @id AND " + RouteDestDomainSql + " IN " + ScopeSql, P("@id", ibRouteID));
+            var dt = Query(@"SELECT r.*, COALESCE(u.xUserName, g.xUserGrpName, '') AS ""xDestExpr"" FROM dbo.fxtb_IBRoutes r" + RouteDestJoinSql +
+                           "WHERE r.xIBRouteID = @id AND COALESCE(u.xDomainID, g.xDomainID) IN " + ScopeSql, P("@id", ibRouteID));
             if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.RouteNotFound, "The routing rule does not exist.", false);
             var r = dt.Rows[0];
             return new IBRoute
@@ -242,25 +238,20 @@ namespace FXC3.BP.Retr
             };
         }
 
-        private static string RoutePwd(object stored)
-        {
-            var s = (string)stored;
-            return s.Length == 0 ? string.Empty : Secure.InfoSecure.FXCDecrypt(s, AdminManager.RoutePwdSalt);
-        }
+        private static string RoutePwd(object stored) { return DecryptPwd((string)stored, AdminManager.RoutePwdSalt); }
 
         public Printer GetPrinter(int printerID)
         {
             var dt = Query("SELECT * FROM dbo.fxtb_Printers WHERE xPrinterID = @id AND xDomainID IN " + ScopeSql, P("@id", printerID));
             if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.PrinterNotFound, "The printer does not exist.", false);
             var r = dt.Rows[0];
-            var pwd = (string)r["xNetworkUserPwd"];
             return new Printer
             {
                 PrinterID = (int)r["xPrinterID"], DomainID = (long)r["xDomainID"], Label = (string)r["xLabel"], Description = (string)r["xDescription"],
                 Name = (string)r["xName"], ServerName = (string)r["xServerName"], PageSize = (string)r["xPageSize"], FontName = (string)r["xFontName"],
                 FontSize = (int)r["xFontSize"], FontWeight = (int)r["xFontWeight"], HorizontalMargin = (string)r["xHorizontalMargin"],
                 VerticalMargin = (string)r["xVerticalMargin"], NetworkDomain = (string)r["xNetworkDomain"], NetworkUserName = (string)r["xNetworkUserName"],
-                NetworkUserPwd = pwd.Length == 0 ? string.Empty : Secure.InfoSecure.FXCDecrypt(pwd, AdminManager.PrinterPwdSalt),
+                NetworkUserPwd = DecryptPwd((string)r["xNetworkUserPwd"], AdminManager.PrinterPwdSalt),
                 AllowBannerPage = (bool)r["xAllowBannerPage"], BannerPageValue = (string)r["xBannerPageValue"], VisibilityID = (int)r["xVisibilityID"],
                 IsActive = (bool)r["xIsActive"]
             };
