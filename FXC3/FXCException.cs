@@ -55,6 +55,9 @@ namespace FXC3
         public const int ExtSourceNotSupported = 3002005;
         public const int ExtSourceFailed = 3002006;
         public const int ContactMoveInvalid = 3002007;
+        public const int ContactNameRequired = 3002008;
+        public const int ContactNotFound = 3002009;
+        public const int ContactAddressRequired = 3002010;
 
         // User groups
         public const int GroupNameRequired = 3003001;

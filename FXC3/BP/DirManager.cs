@@ -65,22 +65,25 @@ namespace FXC3.BP
                     AND (NOT @own OR d.xUserID = @uid)", values);
             if (n == 0) throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
         }
+        /// <summary>The address books whose contacts the acting user (@uid) changes: for an
+        /// administrator, the internal domain books of its domains.</summary>
+        protected virtual string WritableBooksSql
+        {
+            get { return "(SELECT xAddrBookID FROM dbo.fxtb_AddrBooks WHERE xUserID IS NULL AND NOT xIsAddrBookExt AND xDomainID IN " + ScopeSql + ")"; }
+        }
+
         public void DeleteContactList(List<long> list)
         {
-            Execute(@"DELETE FROM dbo.fxtb_Contacts c USING dbo.fxtb_AddrBooks b
-                      WHERE b.xAddrBookID = c.xAddrBookID AND c.xContactID = ANY(@ids)
-                        AND b.xDomainID IN " + ScopeSql, P("@ids", Ids(list)));
+            Execute("DELETE FROM dbo.fxtb_Contacts WHERE xContactID = ANY(@ids) AND xAddrBookID IN " + WritableBooksSql, P("@ids", Ids(list)));
         }
 
         public void MoveContactList(List<long> list, int addrBookID)
         {
-            var dt = Query(@"SELECT 1 FROM dbo.fxtb_AddrBooks WHERE xAddrBookID = @ab AND NOT xIsAddrBookExt
-                               AND xDomainID IN " + ScopeSql, P("@ab", addrBookID));
-            if (dt.Rows.Count == 0)
-                throw new FXCException(ErrorCodes.ContactMoveInvalid, "Contacts can only be moved to an internal address book of your domains.", true);
-            Execute(@"UPDATE dbo.fxtb_Contacts c SET xAddrBookID = @ab FROM dbo.fxtb_AddrBooks b
-                      WHERE b.xAddrBookID = c.xAddrBookID AND c.xContactID = ANY(@ids)
-                        AND b.xDomainID IN " + ScopeSql, P("@ab", addrBookID), P("@ids", Ids(list)));
+            string books = WritableBooksSql;
+            if (Query("SELECT 1 WHERE @ab IN " + books, P("@ab", addrBookID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.ContactMoveInvalid, "Contacts can only be moved to an internal address book you may change.", true);
+            Execute("UPDATE dbo.fxtb_Contacts SET xAddrBookID = @ab WHERE xContactID = ANY(@ids) AND xAddrBookID IN " + books,
+                P("@ab", addrBookID), P("@ids", Ids(list)));
         }
 
         public bool TestExtConnection(AddrBook addrBook, out string errMsg)
@@ -167,7 +170,7 @@ namespace FXC3.BP
                       xVisibilityID = @vis, xIsAddrBookExt = @ext, xAddrBookConnTypeID = @type, xConnectionString = @cs,
                       xQueryExpression = @qry, xServerAddress = @svr, xFBAEnabled = @fba, xLoginDomain = @ldmn,
                       xLoginUserID = @luid, xLoginPassword = @lpwd, xPublicAddressBook = @pab
-                  WHERE xAddrBookID = @id AND xDomainID IN " + ScopeSql, values);
+                  WHERE xAddrBookID = @id AND xUserID IS NULL AND xDomainID IN " + ScopeSql, values);
             if (n == 0) throw new FXCException(ErrorCodes.AddrBookNotFound, "The address book does not exist.", false);
             return ab.AddrBookID;
         }

@@ -141,6 +141,20 @@ namespace FXC3.BP
         /// <summary>The ID of the domain a route's destination (11 user, 12 group) belongs to.</summary>
         protected const string RouteDestDomainSql = "(SELECT COALESCE(u.xDomainID, g.xDomainID) FROM (SELECT 1) one" + RouteDestJoinSql + ")";
 
+        /// <summary>The address books the acting user (@uid) sees: its own, the domain books of its
+        /// domains and the global ones.</summary>
+        protected const string VisibleBooksSql =
+            @"(SELECT xAddrBookID FROM dbo.fxtb_AddrBooks WHERE xUserID = @uid
+               OR (xUserID IS NULL AND (xDomainID IN " + ScopeSql + " OR xVisibilityID = 3)))";
+
+        /// <summary>The value in force of a setting (fxtb_Configs) for the acting user's domain.</summary>
+        protected string ConfigValue(string configID)
+        {
+            var type = Query("SELECT xConfigTypeID FROM dbo.fxtb_Configs WHERE xConfigID = @id", P("@id", configID));
+            if (type.Rows.Count == 0) throw new ArgumentException("No such setting: " + configID, "configID");
+            return DomainConfigs((DomainConfigType)Convert.ToInt32(type.Rows[0][0]), OwnDomainID()).Find(c => c.ConfigID == configID).ConfigValue;
+        }
+
         /// <summary>The acting user's own domain (0 when the user has no row).</summary>
         protected long OwnDomainID()
         {

@@ -6,4 +6,10 @@ namespace FXC3.BP
         Refresh = 3,
         Delete = 8
     }
+
+    /// <summary>The CommandName that marks a toolbar button as a move target (its Value the target).</summary>
+    public enum RadToolBarFXCMethodType
+    {
+        Move = 7
+    }
 }

@@ -69,10 +69,12 @@ CREATE TABLE dbo.fxtb_UserGroups_Members (
 -- Domain address books. Internal ones (xAddrBookConnTypeID 0) hold contacts; external ones
 -- read a source: 1 OLE DB, 2 ODBC (xConnectionString, xQueryExpression), 3-7 Exchange
 -- (xServerAddress, xFBAEnabled, login fields, xPublicAddressBook). xLoginPassword is encrypted.
--- xVisibilityID: 1 private, 2 public, 3 global, 4 disabled.
+-- xVisibilityID: 1 private, 2 public, 3 global, 4 disabled. A book with xUserID is that user's
+-- personal address book (internal); the others are the domain's.
 CREATE TABLE dbo.fxtb_AddrBooks (
     xAddrBookID         serial PRIMARY KEY,
     xDomainID           bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xUserID             bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
     xAddrBookName       varchar(128) NOT NULL,
     xDescription        varchar(512) NOT NULL DEFAULT '',
     xVisibilityID       int NOT NULL DEFAULT 1,
@@ -88,9 +90,11 @@ CREATE TABLE dbo.fxtb_AddrBooks (
     xPublicAddressBook  varchar(256) NOT NULL DEFAULT '',
     xCrDate             timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
-CREATE UNIQUE INDEX fxix_AddrBooks_Name ON dbo.fxtb_AddrBooks (xDomainID, lower(xAddrBookName));
+CREATE UNIQUE INDEX fxix_AddrBooks_Name ON dbo.fxtb_AddrBooks (xDomainID, COALESCE(xUserID, 0), lower(xAddrBookName));
 
--- Contacts of an internal address book (xContactTypeID 1 contact, 2 contact group) and their
+-- Contacts of an internal address book (xContactTypeID 1 contact, 2 contact group; xIsGrpViewOnly: a
+-- contact made for a group, shown only in it; xVisibilityID of a personal book's contact: 2 or 3
+-- shares it with the domain's users) and their
 -- addresses (xAddressTypeID: 1 e-mail, 2 fax, 3 http, 4 ftp, 5 file, 6 printer, 9 raw fax).
 CREATE TABLE dbo.fxtb_Contacts (
     xContactID           bigserial PRIMARY KEY,
@@ -106,6 +110,7 @@ CREATE TABLE dbo.fxtb_Contacts (
     xPreferAddressTypeID int NOT NULL DEFAULT 2,
     xIsRRFOn             boolean NOT NULL DEFAULT false,
     xIsRRSOn             boolean NOT NULL DEFAULT false,
+    xIsGrpViewOnly       boolean NOT NULL DEFAULT false,
     xCrDate              timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
 CREATE INDEX fxix_Contacts_AddrBook ON dbo.fxtb_Contacts (xAddrBookID);
@@ -120,6 +125,14 @@ CREATE TABLE dbo.fxtb_Contacts_Addresses (
     xSeq              int NOT NULL DEFAULT 0
 );
 CREATE INDEX fxix_Contacts_Addresses_Contact ON dbo.fxtb_Contacts_Addresses (xContactID);
+
+-- The members of a contact group: an address of a contact, in order.
+CREATE TABLE dbo.fxtb_Contacts_GrpMembers (
+    xGroupID   bigint NOT NULL REFERENCES dbo.fxtb_Contacts (xContactID) ON DELETE CASCADE,
+    xAddressID bigint NOT NULL REFERENCES dbo.fxtb_Contacts_Addresses (xAddressID) ON DELETE CASCADE,
+    xSeq       int NOT NULL DEFAULT 0,
+    PRIMARY KEY (xGroupID, xAddressID)
+);
 
 -- Document folders of a domain and their documents (xDocTypeID 1 document, 2 cover page,
 -- 4 image): an uploaded file's bytes in xFileBytes, a cover page's HTML in xContent.

@@ -9,7 +9,7 @@ namespace Portal.Tests
     public class UserSettingsTests
     {
         /// <summary>A standard user of the root domain, signed in, on the page its start page links.</summary>
-        private static PortalClient StartAsUser(string user, string page)
+        internal static PortalClient StartAsUser(string user, string page)
         {
             PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, crypt('pw1', gen_salt('bf')))", user);
             var c = new PortalClient();
@@ -199,7 +199,7 @@ namespace Portal.Tests
                 Assert.Equal(letters, PortalClient.Query("SELECT xFolderID FROM dbo.fxtb_Documents WHERE xDocName = 'Order form' AND xFolderID IN ($1, $2)", int.Parse(folder), int.Parse(letters)));
             }
             // Another user of the domain sees the public document among the shared ones, and cannot delete it.
-            using (var c = StartAsUser("dcv" + Run, "id=0"))
+            using (var c = StartAsUser("dcv" + Run, "id=0&amp;folder="))
             {
                 Assert.Contains(">Order form<", c.Html);
                 Assert.Contains(">dcu" + Run + "<", c.Html);

@@ -13,7 +13,7 @@
             <li><a href="Messages/fSendMessage.aspx">Send a message</a></li>
             <li><a href="Messages/SendBroadcast.aspx">Send a broadcast</a></li>
             <li><a href="Search/search.aspx">Search</a></li>
-            <li><a href="AddrBook/uaddrbook.aspx">Address book</a></li>
+            <asp:PlaceHolder ID="phBooks" runat="server" />
             <asp:PlaceHolder ID="phDocs" runat="server" />
             <li><a href="Setting/UserProfile.aspx">Profile</a></li>
             <li><a href="Setting/User_Settings_ManagePassword.aspx">Change password</a></li>

@@ -65,6 +65,8 @@ namespace FXC3.BL.Data
                     return List("AD.LDAP", "Active Directory", "LN.LDAP", "Lotus Notes", "OPEN.LDAP", "OpenLDAP");
                 case RetrieveTypes.EmailPriority:
                     return List("0", "Normal", "1", "Low", "2", "High");
+                case RetrieveTypes.Contact_AddrTypeList_User:
+                    return List("2", "Fax", "1", "E-mail", "3", "HTTP", "4", "FTP", "5", "File", "6", "Printer", "9", "RAW fax");
             }
             throw new ArgumentOutOfRangeException("retrieveTypes", retrieveTypes, "Not a general list.");
         }
@@ -80,6 +82,7 @@ namespace FXC3.BL.Data
             {
                 case RetrieveTypes.Contact:
                 case RetrieveTypes.ADDR_TYPE_LST:
+                case RetrieveTypes.ADDRESS_TYPE:
                     return List("1", "E-mail", "2", "Fax", "3", "HTTP", "4", "FTP", "5", "File", "6", "Printer", "7", "Mobile", "9", "RAW fax", "10", "Phone");
                 case RetrieveTypes.DocFolderListForUser:
                 case RetrieveTypes.DocFolder:
@@ -87,11 +90,21 @@ namespace FXC3.BL.Data
                     return Rows(@"SELECT f.xFolderID AS ""xID"", f.xFolderName AS ""xName"" FROM dbo.fxtb_DocFolders f
                                   JOIN dbo.fxtb_Users u ON u.xDomainID = f.xDomainID WHERE u.xUserID = @uid ORDER BY lower(f.xFolderName)",
                         new InputDataParameter("@uid", userID, DbType.Int64));
+                case RetrieveTypes.AddrBook:
+                case RetrieveTypes.ContactCategory:
+                case RetrieveTypes.USR_COMMON_USER20_ADDRBOOK:
+                case RetrieveTypes.Contact_AddrBookList_User:
+                    return Rows(@"SELECT xAddrBookID AS ""xID"", xAddrBookName AS ""xName"" FROM dbo.fxtb_AddrBooks
+                                  WHERE xUserID = @uid ORDER BY lower(xAddrBookName)", new InputDataParameter("@uid", userID, DbType.Int64));
                 case RetrieveTypes.PRINTER_SHARE_LST:
+                case RetrieveTypes.USR_COMMON_USER20_NETPRINTER_LIST:
+                case RetrieveTypes.Contact_PrinterList:
                     return Rows(@"SELECT '\\' || p.xServerName || '\' || p.xName AS ""xID"", p.xLabel AS ""xName"" FROM dbo.fxtb_Printers p
                                   JOIN dbo.fxtb_Users u ON u.xDomainID = p.xDomainID WHERE u.xUserID = @uid AND p.xIsActive ORDER BY lower(p.xLabel)",
                         new InputDataParameter("@uid", userID, DbType.Int64));
                 case RetrieveTypes.Contact_VisibilityID:
+                case RetrieveTypes.ADDRESS_VISIBILITY:
+                case RetrieveTypes.Contact_VisibilityList_User:
                 case RetrieveTypes.USER_VISIBILITY_LIST:
                 case RetrieveTypes.Visibility:
                 case RetrieveTypes.WcfDMS:
@@ -111,8 +124,11 @@ namespace FXC3.BL.Data
             switch (retrieveTypes)
             {
                 case RetrieveTypes.Domain_Address_Book:
+                case RetrieveTypes.DOM_MYPERSONAL_ADDRBOOK:
+                case RetrieveTypes.Contact_AddrBookList_Admin:
+                case RetrieveTypes.IntDomAddrBk:
                     sql = @"SELECT xAddrBookID AS ""xID"", xAddrBookName AS ""xName"" FROM dbo.fxtb_AddrBooks
-                            WHERE xDomainID = @dmn AND NOT xIsAddrBookExt ORDER BY lower(xAddrBookName)";
+                            WHERE xDomainID = @dmn AND NOT xIsAddrBookExt AND xUserID IS NULL ORDER BY lower(xAddrBookName)";
                     break;
                 case RetrieveTypes.DomainStructure:
                     sql = @"SELECT xFolderID AS ""xID"", xFolderName AS ""xName"" FROM dbo.fxtb_DocFolders

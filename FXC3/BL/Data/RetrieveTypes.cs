@@ -68,6 +68,32 @@ namespace FXC3.BL.Data
         /// <summary>As DocFolderListForUser.</summary>
         DocFolder,
         /// <summary>As DocFolderListForUser.</summary>
-        WriteOnlyDatasources
+        WriteOnlyDatasources,
+        /// <summary>The user's personal address books (ID, name).</summary>
+        AddrBook,
+        /// <summary>As AddrBook.</summary>
+        ContactCategory,
+        /// <summary>As AddrBook.</summary>
+        USR_COMMON_USER20_ADDRBOOK,
+        /// <summary>As AddrBook.</summary>
+        Contact_AddrBookList_User,
+        /// <summary>As Domain_Address_Book.</summary>
+        DOM_MYPERSONAL_ADDRBOOK,
+        /// <summary>As Domain_Address_Book.</summary>
+        Contact_AddrBookList_Admin,
+        /// <summary>As Domain_Address_Book.</summary>
+        IntDomAddrBk,
+        /// <summary>Visibilities of a contact (as Contact_VisibilityID).</summary>
+        ADDRESS_VISIBILITY,
+        /// <summary>As ADDRESS_VISIBILITY.</summary>
+        Contact_VisibilityList_User,
+        /// <summary>As ADDR_TYPE_LST.</summary>
+        ADDRESS_TYPE,
+        /// <summary>The kinds of address a contact-group member is reached at (FXCoreEX.BL values).</summary>
+        Contact_AddrTypeList_User,
+        /// <summary>As PRINTER_SHARE_LST.</summary>
+        USR_COMMON_USER20_NETPRINTER_LIST,
+        /// <summary>As PRINTER_SHARE_LST.</summary>
+        Contact_PrinterList
     }
 }

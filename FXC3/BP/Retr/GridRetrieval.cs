@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using FXC3.BP.IF.Retr;
 using FXC3.DL.DC;
+using FXC3.Entity.Dir;
 
 namespace FXC3.BP.Retr
 {
@@ -29,7 +30,7 @@ namespace FXC3.BP.Retr
                          b.xAddrBookConnTypeID AS ""xAddrBookConnTypeID"",
                          (SELECT count(*) FROM dbo.fxtb_Contacts c WHERE c.xAddrBookID = b.xAddrBookID)::int AS ""xContactCount"",
                          b.xCrDate AS ""xCrDate""
-                  FROM dbo.fxtb_AddrBooks b WHERE b.xDomainID = @dmn ORDER BY lower(b.xAddrBookName)", P("@dmn", domainID)));
+                  FROM dbo.fxtb_AddrBooks b WHERE b.xDomainID = @dmn AND b.xUserID IS NULL ORDER BY lower(b.xAddrBookName)", P("@dmn", domainID)));
         }
 
         public DataTable GetUserGroupDt(long domainID, string search)
@@ -44,6 +45,28 @@ namespace FXC3.BP.Retr
         }
 
         public DataTable GetAddrBookContactDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, int addrBookID, string search)
+        {
+            return ContactPage("c.xAddrBookID = @ab AND c.xAddrBookID IN " + VisibleBooksSql, pageNumber, pageSize, orderByField, orderBySort, search, P("@ab", addrBookID));
+        }
+
+        /// <summary>The contacts that the other users of the acting user's domain share from their own books.</summary>
+        public DataTable GetSharedContactDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, string search)
+        {
+            return ContactPage(@"b.xUserID <> @uid AND c.xVisibilityID IN (2, 3)
+                                 AND o.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid)",
+                pageNumber, pageSize, orderByField, orderBySort, search);
+        }
+
+        /// <summary>The contacts of a domain's internal address book the acting user sees.</summary>
+        public DataTable GetIntDmnABContactDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, int addrBookID, string search)
+        {
+            return ContactPage("c.xAddrBookID = @ab AND b.xUserID IS NULL AND c.xAddrBookID IN " + VisibleBooksSql,
+                pageNumber, pageSize, orderByField, orderBySort, search, P("@ab", addrBookID));
+        }
+
+        /// <summary>A page of the contacts (not those made only for a group) that match where (c the
+        /// contact, b its book, o the book's owner) and the search, sorted; ItemCount: all that match.</summary>
+        private DataTable ContactPage(string where, int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, string search, params InputDataParameter[] parameters)
         {
             // The sort column is one of the known columns (the name goes into the SQL quoted);
             // anything else sorts by display name.
@@ -60,20 +83,22 @@ namespace FXC3.BP.Retr
                            c.xDisplayName AS ""xDisplayName"", c.xFirstName AS ""xFirstName"", c.xMiddleName AS ""xMiddleName"",
                            c.xLastName AS ""xLastName"", c.xCompanyName AS ""xCompanyName"", c.xDescription AS ""xDescription"",
                            c.xVisibilityID AS ""xVisibilityID"", COALESCE(a.xAddressTypeID, c.xPreferAddressTypeID) AS ""xAddressTypeID"",
-                           COALESCE(a.xDisplayAddress, '') AS ""xAddress"", c.xCrDate AS ""xCrDate"",
+                           COALESCE(a.xDisplayAddress, '') AS ""xAddress"", COALESCE(a.xDisplayAddress, '') AS ""xPreferAddress"",
+                           COALESCE(o.xUserName, '') AS ""xOwnerUserName"", c.xCrDate AS ""xCrDate"",
                            count(*) OVER () AS ""xTotal""
-                    FROM dbo.fxtb_Contacts c
+                    FROM dbo.fxtb_Contacts c JOIN dbo.fxtb_AddrBooks b ON b.xAddrBookID = c.xAddrBookID
+                    LEFT JOIN dbo.fxtb_Users o ON o.xUserID = b.xUserID
                     LEFT JOIN LATERAL (SELECT ad.xAddressTypeID, ad.xDisplayAddress FROM dbo.fxtb_Contacts_Addresses ad
                                        WHERE ad.xContactID = c.xContactID
                                        ORDER BY (ad.xAddressTypeID = c.xPreferAddressTypeID) DESC, ad.xIsPrimary DESC, ad.xSeq
                                        LIMIT 1) a ON true
-                    WHERE c.xAddrBookID = @ab
+                    WHERE " + where + @" AND NOT c.xIsGrpViewOnly
                       AND (@search = '' OR c.xDisplayName ILIKE @like OR c.xFirstName ILIKE @like OR c.xLastName ILIKE @like
                            OR c.xCompanyName ILIKE @like
                            OR EXISTS (SELECT 1 FROM dbo.fxtb_Contacts_Addresses s WHERE s.xContactID = c.xContactID AND (s.xDisplayAddress ILIKE @like OR s.xCanonicalAddress ILIKE @like)))
                   ) q ORDER BY " + order + " LIMIT @size OFFSET @skip",
-                P("@ab", addrBookID), P("@search", (search ?? string.Empty).Trim()), P("@like", "%" + (search ?? string.Empty).Trim() + "%"),
-                P("@size", pageSize), P("@skip", (pageNumber - 1) * pageSize));
+                parameters.Concat(new[] { P("@search", (search ?? string.Empty).Trim()), P("@like", "%" + (search ?? string.Empty).Trim() + "%"),
+                P("@size", pageSize), P("@skip", (pageNumber - 1) * pageSize) }).ToArray());
 
             if (dt.Rows.Count > 0)
             {
@@ -82,12 +107,55 @@ namespace FXC3.BP.Retr
             else if (pageNumber > 1)
             {
                 // Past the last page: count the rows so the page can go back to the first one.
-                var all = GetAddrBookContactDt(1, int.MaxValue / 2, null, OrderBy.None, addrBookID, search);
-                ItemCount = all.Rows.Count;
+                ItemCount = ContactPage(where, 1, int.MaxValue / 2, null, OrderBy.None, search, parameters).Rows.Count;
             }
             else ItemCount = 0;
             dt.Columns.Remove("xTotal");
             return dt;
+        }
+
+        /// <summary>The contacts an external address book of a domain reads from its source, with the
+        /// grid's columns that the source's query does not name left empty.</summary>
+        public DataTable GetExtDmnABContactDt(int addrBookID, string filter)
+        {
+            var book = ExtBook(addrBookID);
+            var dt = new UserManager(_userID, null, _conn).ReadExtSource(book,
+                Query("SELECT xUserName FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0].ToString(), filter);
+            foreach (var col in new[] { "xDisplayName", "xCompanyName", "xAddress", "xAddressTypeID", "xNotifyAddress", "xSeq" })
+                if (!dt.Columns.Contains(col)) dt.Columns.Add(col, col == "xSeq" ? typeof(int) : typeof(string));
+            for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["xSeq"] = i;
+            return dt;
+        }
+
+        /// <summary>An Exchange address book's contacts (its source is read as any external book's).</summary>
+        public DataTable GetExchContactsDt(string addrBookID)
+        {
+            return GetExtDmnABContactDt(Convert.ToInt32(addrBookID), string.Empty);
+        }
+
+        private AddrBook ExtBook(int addrBookID)
+        {
+            if (Query("SELECT 1 FROM dbo.fxtb_AddrBooks WHERE xAddrBookID = @ab AND xIsAddrBookExt AND xAddrBookID IN " + VisibleBooksSql,
+                    P("@ab", addrBookID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.AddrBookNotFound, "The address book does not exist.", false);
+            return new ObjRetrieval(_userID, _conn).GetDomainAddrBook(addrBookID);
+        }
+
+        /// <summary>The members of a contact group: each an address of a contact, in order, with the
+        /// contact's other e-mail addresses as its notification addresses ("address##||...").</summary>
+        public DataTable GetGroupContactDt(long grpID)
+        {
+            return Counted(Query(
+                @"SELECT a.xAddressID AS ""xAddressID"", c.xContactID AS ""xContactID"", c.xIsRRSOn AS ""xIsRRSOn"", c.xIsRRFOn AS ""xIsRRFOn"",
+                         c.xDisplayName AS ""xDisplayName"", c.xCompanyName AS ""xCompanyName"", a.xDisplayAddress AS ""xDisplayAddress"",
+                         a.xAddressTypeID AS ""xAddressTypeID"", m.xSeq AS ""xSeq"",
+                         COALESCE((SELECT string_agg(n.xDisplayAddress || '##', '||' ORDER BY n.xSeq) FROM dbo.fxtb_Contacts_Addresses n
+                                   WHERE n.xContactID = c.xContactID AND n.xAddressTypeID = 1 AND n.xAddressID <> a.xAddressID), '') AS ""xNotifyAddr""
+                  FROM dbo.fxtb_Contacts_GrpMembers m
+                  JOIN dbo.fxtb_Contacts g ON g.xContactID = m.xGroupID
+                  JOIN dbo.fxtb_Contacts_Addresses a ON a.xAddressID = m.xAddressID
+                  JOIN dbo.fxtb_Contacts c ON c.xContactID = a.xContactID
+                  WHERE m.xGroupID = @grp AND g.xAddrBookID IN " + VisibleBooksSql + " ORDER BY m.xSeq", P("@grp", grpID)));
         }
 
         public DataTable GetDmnDocFolderDt(long domainID)

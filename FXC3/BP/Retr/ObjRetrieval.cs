@@ -288,6 +288,41 @@ namespace FXC3.BP.Retr
             };
         }
 
+        public string GetConfigValue(long userID, string configID)
+        {
+            return ConfigValue(configID);
+        }
+
+        /// <summary>The highest role (lowest number) that may no longer edit the domain's address books:
+        /// a user edits them when its role number is at most this (USER.ADDRBOOK.EDIT.PRIV).</summary>
+        public int GetABEditMinReqUserRole()
+        {
+            return Convert.ToInt32(ConfigValue("USER.ADDRBOOK.EDIT.PRIV"));
+        }
+
+        /// <summary>A contact or contact group of a book the acting user sees, with its addresses.</summary>
+        public Contact GetContact(long contactID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_Contacts WHERE xContactID = @id AND xAddrBookID IN " + VisibleBooksSql, P("@id", contactID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.ContactNotFound, "The contact does not exist.", false);
+            var r = dt.Rows[0];
+            return new Contact
+            {
+                ContactID = contactID, AddrBookID = (int)r["xAddrBookID"], ContactTypeID = (int)r["xContactTypeID"],
+                DisplayName = (string)r["xDisplayName"], FirstName = (string)r["xFirstName"], MiddleName = (string)r["xMiddleName"],
+                LastName = (string)r["xLastName"], CompName = (string)r["xCompanyName"], Desc = (string)r["xDescription"],
+                VisibilityID = (int)r["xVisibilityID"], PreferAddressTypeID = (int)r["xPreferAddressTypeID"], IsRRFOn = (bool)r["xIsRRFOn"],
+                IsRRSOn = (bool)r["xIsRRSOn"], IsContactGrpViewOnly = (bool)r["xIsGrpViewOnly"],
+                AddressList = Query("SELECT * FROM dbo.fxtb_Contacts_Addresses WHERE xContactID = @id ORDER BY xSeq", P("@id", contactID)).Rows.Cast<DataRow>()
+                    .Select(a => new ContactAddress
+                    {
+                        AddressID = (long)a["xAddressID"], ContactID = contactID, AddressTypeID = (int)a["xAddressTypeID"],
+                        DisplayAddress = (string)a["xDisplayAddress"], CanonicalAddress = (string)a["xCanonicalAddress"],
+                        IsPrimary = (bool)a["xIsPrimary"], NOR = true, NOS = true, Sequence = (int)a["xSeq"]
+                    }).ToList()
+            };
+        }
+
         public AddrBook GetDomainAddrBook(int addrBookID)
         {
             var dt = Query("SELECT * FROM dbo.fxtb_AddrBooks WHERE xAddrBookID = @id", P("@id", addrBookID));

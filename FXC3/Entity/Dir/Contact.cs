@@ -3,11 +3,21 @@ using System.Collections.Generic;
 
 namespace FXC3.Entity.Dir
 {
-    /// <summary>A contact: its names, the kind of address preferred and its addresses.</summary>
+    /// <summary>A contact: its names, the kind of address preferred and its addresses; in an address
+    /// book (AddrBookID), a single contact or a group (ContactTypeID, see BL.Data.ContactType).
+    /// IsRRFOn / IsRRSOn: notify the contact when a fax to it fails / succeeds; IsContactGrpViewOnly:
+    /// made for a group, shown only in it.</summary>
     [Serializable]
     public class Contact
     {
         public long ContactID { get; set; }
+        public int AddrBookID { get; set; }
+        public int ContactTypeID { get; set; }
+        public int VisibilityID { get; set; }
+        public string Desc { get; set; }
+        public bool IsRRFOn { get; set; }
+        public bool IsRRSOn { get; set; }
+        public bool IsContactGrpViewOnly { get; set; }
         public string DisplayName { get; set; }
         public string FirstName { get; set; }
         public string MiddleName { get; set; }

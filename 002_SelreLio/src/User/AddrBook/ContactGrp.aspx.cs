@@ -16,17 +16,13 @@ using Telerik.Web.UI;
 using FXC3;
 using FXC3.DL;
 using FXC3.Log;
-using FXC3.Img;
 using FXC3.Secure;
 
-using FXC3.BL.Img;
 using FXC3.BL.UT;
 using FXC3.BL.UT.Val;
 using FXC3.Entity.Dir;
-using FXC3.BL.UT.Config;
 using FXC3.BL.UT.Parser;
 using FXC3.BL.Data;
-using FXC3.BL.FXConfig;
 using FXC3.BP;
 using FXCoreEX.BL;
 using FXC3.BP.IF.Retr;

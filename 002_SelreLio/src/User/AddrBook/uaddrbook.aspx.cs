@@ -15,7 +15,6 @@ using FXC3.BP;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.BP.Retr;
-using SelreLio.Common.Support;
 using SelreLio.Common.UserControl;
 using System.Linq.Expressions;
 using Telerik.Web.UI;

@@ -26,5 +26,11 @@ namespace FXC3.BP.IF.Dir
         /// <summary>Saves the user's contact card: its names and preferred kind of address, and its
         /// addresses (those marked IsRemoved are dropped); the preferred kind must have an address.</summary>
         void SaveUser(Contact contact, List<ContactAddress> addressList);
+
+        long SaveContact(Contact c, List<ContactAddress> l);
+
+        ContactAddress SaveGenericContact(Contact ct, List<ContactAddress> addrList);
+
+        void SaveContactGrp(Contact cnt, List<ContactAddress> p1);
     }
 }

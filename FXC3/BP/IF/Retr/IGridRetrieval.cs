@@ -25,6 +25,11 @@ namespace FXC3.BP.IF.Retr
         DataTable GetAddrBookContactDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search);
 
         /// <summary>xFolderID, xFolderName, xDescription, xDocCount, xCrDate.</summary>
+        DataTable GetSharedContactDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, string search);
+        DataTable GetIntDmnABContactDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search);
+        DataTable GetExtDmnABContactDt(int addrBookID, string filter);
+        DataTable GetExchContactsDt(string addrBookID);
+        DataTable GetGroupContactDt(long grpID);
         DataTable GetDmnDocFolderDt(long domainID);
         /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,
         /// xDialString, xReplaceWith, xAppendWith, xIsActive.</summary>

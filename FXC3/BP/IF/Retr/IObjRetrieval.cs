@@ -13,6 +13,12 @@ namespace FXC3.BP.IF.Retr
 
         AddrBook GetDomainAddrBook(int addrBookID);
 
+        string GetConfigValue(long userID, string configID);
+
+        int GetABEditMinReqUserRole();
+
+        Contact GetContact(long contactID);
+
         /// <summary>The group with all its members (active or not) in GroupEntryList.</summary>
         User GetUserGroup(long groupID);
 
