@@ -18,10 +18,17 @@ namespace Portal.Tests
         public const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=fxc3;Username=fxc3;Password=fxc3";
 
         private readonly HttpClient _http;
+        private readonly CookieContainer _cookies;
 
-        public PortalClient()
+        public PortalClient() : this(new CookieContainer()) { }
+
+        /// <summary>A second window of the same browser (the same session): a dialog beside its page.</summary>
+        public PortalClient(PortalClient window) : this(window._cookies) { }
+
+        private PortalClient(CookieContainer cookies)
         {
-            _http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(BaseUrl) };
+            _cookies = cookies;
+            _http = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = new Uri(BaseUrl) };
             // Named as Chromium names itself, so that the pages render their client-side validation for it.
             _http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0.0.0 Safari/537.36");
         }

@@ -214,5 +214,32 @@ namespace Portal.Tests
                 Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_Documents WHERE xDocName = 'Order form' AND xFolderID = $1", int.Parse(letters)));
             }
         }
+
+        [Fact]
+        public void CoverPageIsWrittenInTheEditorAndSavedAsADocument()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1)", "Covers" + Run);
+            using (var c = StartAsUser("cpu" + Run, "folder=Covers" + Run))
+            using (var editor = new PortalClient(c))
+            {
+                var folder = Regex.Match(c.Url.Query, @"id=(\d+)").Groups[1].Value;
+                c.Get("User/Documents/UploadDocument.aspx?fid=" + folder);
+                c.Post("tlbMenu", "v:1", F("txtName", "Fax cover", "ddlType", "2", "ddlFolder", folder));
+                Assert.Equal("No file is uploaded!", Notice(c));
+                // "Publish" keeps the page in the session and closes the editor; the document is then saved.
+                editor.Get("Common/Dialog/CoverPageEditor.aspx");
+                editor.Post("tlbMenu", "v:1", F("editor", "<p>To: $$RECIPIENT$$</p>"));
+                Assert.Contains("window.close();", editor.Html);
+                c.Post("tlbMenu", "v:1", F("txtName", "Fax cover", "ddlType", "2", "ddlFolder", folder));
+                Assert.Contains("closeWin(", c.Html);
+                var doc = PortalClient.Query("SELECT xDocumentID FROM dbo.fxtb_Documents WHERE xDocName = 'Fax cover' AND xFolderID = $1", int.Parse(folder));
+                Assert.Equal("<html><head></head><body><p>To: $$RECIPIENT$$</p></body></html>|.html",
+                    PortalClient.Query("SELECT xContent || '|' || xDocFileExt FROM dbo.fxtb_Documents WHERE xDocumentID = $1", long.Parse(doc)));
+                // Reset reloads the stored page.
+                editor.Get("Common/Dialog/CoverPageEditor.aspx?id=" + doc);
+                editor.Post("tlbMenu", "v:3", F("editor", "changed"));
+                Assert.Contains("&lt;p&gt;To: $$RECIPIENT$$&lt;/p&gt;", editor.Html);
+            }
+        }
     }
 }

@@ -393,6 +393,13 @@ namespace FXC3.BP.Retr
             }).ToList();
         }
 
+        /// <summary>The HTML of a cover page (a document's content; GetDocument gives it Base64-encoded).</summary>
+        public string GetCoverPageContent(long docID)
+        {
+            var content = GetDocument(docID).Content;
+            return content == null ? string.Empty : Encoding.UTF8.GetString(Convert.FromBase64String(content));
+        }
+
         public Document GetDocument(long documentID)
         {
             var dt = Query(@"SELECT d.*, f.xDomainID FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID

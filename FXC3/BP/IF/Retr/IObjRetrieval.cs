@@ -28,6 +28,8 @@ namespace FXC3.BP.IF.Retr
 
         Document GetDocument(long documentID);
 
+        string GetCoverPageContent(long docID);
+
         Template GetTemplate(long templateID);
 
         /// <summary>Every setting of the kind for the domain, with the value in force there (its own,
