@@ -122,6 +122,10 @@ namespace FXC3
         public const int DelgNameRequired = 3013003;
         public const int DelgExists = 3013004;
         public const int DelgNotFound = 3013005;
+        // Messages
+        public const int MessageNotFound = 3014001;
+        public const int RecipientRequired = 3014002;
+        public const int ScheduleInvalid = 3014003;
         // The page formats this one's text with the preferred kind of address.
         public const int PreferredAddressMissing = 2013015;
     }

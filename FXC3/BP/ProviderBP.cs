@@ -33,6 +33,12 @@ namespace FXC3.BP
             return new ObjRetrieval(userID, null);
         }
 
+        /// <summary>As CreateObjRetrieval(userID), on the given connection string (fromConnStr true).</summary>
+        public static IObjRetrieval CreateObjRetrieval(long userID, bool fromConnStr, string connStr)
+        {
+            return new ObjRetrieval(userID, fromConnStr ? new DbConnectionString(connStr) : null);
+        }
+
         public static IGridRetrieval CreateGridRetrieval(long userID)
         {
             return new GridRetrieval(userID, null);

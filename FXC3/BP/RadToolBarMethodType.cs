@@ -12,4 +12,12 @@ namespace FXC3.BP
     {
         Move = 7
     }
+
+    /// <summary>The command names of the send page's grid buttons.</summary>
+    public enum Gencode
+    {
+        DELETE = 8,
+        ARROW_UP = 9,
+        ARROW_DOWN = 10
+    }
 }

@@ -228,7 +228,7 @@ INSERT INTO dbo.fxtb_Configs (xConfigTypeID, xConfigID, xDefaultValue) VALUES
  (6, 'FORWARD.CTRL.USER.ON', '1'), (6, 'DOC.CTRL.USER.UPLOAD.ALLOW', '1'), (6, 'DOC.CTRL.USER.UPLOAD.QUOTA', '0'),
  (1, 'FXC.SERVER', ''), (1, 'FXC.PORT', '80'), (1, 'FXC.HTTP.MODE', 'http'), (1, 'RENDER.OUTPUT.FILE.TYPE', 'TIFF'),
  (1, 'RENDER.PAGE.TYPE', 'Letter'), (1, 'DOMAIN.OCR.ALLOW', 'False'), (1, 'DOMAIN.OCR.LANGUAGE', 'eng'), (1, 'RENDER.SKIP.BLANK', 'False'),
- (2, 'DOMAIN.EXCHANGE.INTEGRATION.ENABLE', 'False'), (2, 'DOMAIN.DELEGATION.ALLOW', 'True'),
+ (2, 'COMPANY.NAME', ''), (2, 'DOMAIN.EXCHANGE.INTEGRATION.ENABLE', 'False'), (2, 'DOMAIN.DELEGATION.ALLOW', 'True'),
  (2, 'SEND.CTRL.DOMAIN.ON', 'True'), (2, 'SEND.CTRL.DOMAIN_2', 'True'), (2, 'SEND.CTRL.DOMAIN_2.INTL', 'True'),
  (2, 'SEND.CTRL.DOMAIN_2.COLOR', 'False'), (2, 'SEND.CTRL.DOMAIN_9', 'True'), (2, 'SEND.CTRL.DOMAIN_1', 'True'),
  (2, 'SEND.CTRL.DOMAIN.ATTACH_1', 'True'), (2, 'SEND.CTRL.DOMAIN.ATTACH.MAXBYTES_1', '0'), (2, 'SEND.CTRL.DOMAIN_3', 'False'),
@@ -542,3 +542,130 @@ CREATE TABLE dbo.fxtb_Users_Addresses (
     xNOS              boolean NOT NULL DEFAULT false,
     xSeq              int NOT NULL DEFAULT 0
 );
+
+-- Messages. xMsgTypeID 1 outbound, 2 inbound; xUserID the owner (the delegator of a message sent
+-- on its behalf), xSentByUserID who sent it; xStatusID as the portal's message statuses (0
+-- completed, 1 failed, 5 in queue, 6 in schedule, 15 cancelled, 19 on hold, ...); xSendTypeID as
+-- Entity.Msg.SendType. xMessageNo is the number the user sees.
+CREATE TABLE dbo.fxtb_Messages (
+    xMessageID         bigserial PRIMARY KEY,
+    xMessageNo         varchar(32) NOT NULL DEFAULT '',
+    xMsgTypeID         int NOT NULL DEFAULT 1,
+    xUserID            bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xSentByUserID      bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xDomainID          bigint NOT NULL REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xSendTypeID        int NOT NULL DEFAULT 0,
+    xSourceMessageID   bigint,
+    xSenderName        varchar(256) NOT NULL DEFAULT '',
+    xSenderCompName    varchar(256) NOT NULL DEFAULT '',
+    xSubject           varchar(512) NOT NULL DEFAULT '',
+    xNotes             text NOT NULL DEFAULT '',
+    xPriority          int NOT NULL DEFAULT 60,
+    xBillingCode       varchar(128) NOT NULL DEFAULT '',
+    xNotifySendFailed  boolean NOT NULL DEFAULT false,
+    xNotifySendSuccess boolean NOT NULL DEFAULT false,
+    xNotifySendBatch   boolean NOT NULL DEFAULT false,
+    xHoldPreview       boolean NOT NULL DEFAULT false,
+    xScheduleDate      timestamp,
+    xStatusID          int NOT NULL DEFAULT 5,
+    xCrDate            timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+CREATE INDEX fxix_Messages_User ON dbo.fxtb_Messages (xUserID);
+
+-- A message's recipients in order: an address of a kind (xAddressTypeID; 11 an internal user,
+-- xUserID), from an address book (xContactID, xAddressID) or typed; xNotifyAddress: where the
+-- outcome for this recipient is reported (IsRRFOn failed, IsRRSOn sent).
+CREATE TABLE dbo.fxtb_Messages_Recipients (
+    xRecipientID      bigserial PRIMARY KEY,
+    xMessageID        bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xSeq              int NOT NULL DEFAULT 0,
+    xName             varchar(256) NOT NULL DEFAULT '',
+    xCompanyName      varchar(256) NOT NULL DEFAULT '',
+    xAddressTypeID    int NOT NULL,
+    xDisplayAddress   varchar(512) NOT NULL DEFAULT '',
+    xCanonicalAddress varchar(512) NOT NULL DEFAULT '',
+    xUserID           bigint,
+    xContactID        bigint,
+    xAddressID        bigint,
+    xIsRRFOn          boolean NOT NULL DEFAULT false,
+    xIsRRSOn          boolean NOT NULL DEFAULT false,
+    xNotifyAddress    varchar(512) NOT NULL DEFAULT ''
+);
+
+-- A message's documents in order (xDocTypeID as Entity.Msg.DocTypes): a server document
+-- (xDocumentID) or an uploaded file (xFileBytes); xFaxImage the fax TIFF of its pages.
+CREATE TABLE dbo.fxtb_Messages_Documents (
+    xMsgDocID   bigserial PRIMARY KEY,
+    xMessageID  bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xSeq        int NOT NULL DEFAULT 0,
+    xDocumentID bigint,
+    xDocName    varchar(256) NOT NULL DEFAULT '',
+    xDocTypeID  int NOT NULL DEFAULT 0,
+    xIsMerge    boolean NOT NULL DEFAULT false,
+    xFileBytes  bytea,
+    xFaxImage   bytea,
+    xPageCount  int NOT NULL DEFAULT 0
+);
+
+-- One transaction a recipient, and its transmissions (attempts at an address): the base row in
+-- fxtb_Messages_Transmits_All (xBaseAddrTypeID the kind of address), the fax details in
+-- fxtb_Messages_Transmits_2, an internal user's in fxtb_Messages_Transmits_11.
+CREATE TABLE dbo.fxtb_Messages_Transacts (
+    xMsgTransactID bigserial PRIMARY KEY,
+    xMessageID     bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xRecipientID   bigint REFERENCES dbo.fxtb_Messages_Recipients (xRecipientID) ON DELETE CASCADE,
+    xStatusID      int NOT NULL DEFAULT 5,
+    xCrDate        timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+
+CREATE TABLE dbo.fxtb_Messages_Transmits_All (
+    xMsgTransmitID  bigserial PRIMARY KEY,
+    xMessageID      bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xMsgTransactID  bigint NOT NULL REFERENCES dbo.fxtb_Messages_Transacts (xMsgTransactID) ON DELETE CASCADE,
+    xBaseAddrTypeID int NOT NULL,
+    xStatusID       int NOT NULL DEFAULT 5,
+    xCrDate         timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+
+CREATE TABLE dbo.fxtb_Messages_Transmits_2 (
+    xMsgTransmitID bigint PRIMARY KEY REFERENCES dbo.fxtb_Messages_Transmits_All (xMsgTransmitID) ON DELETE CASCADE,
+    xMsgTransactID bigint NOT NULL REFERENCES dbo.fxtb_Messages_Transacts (xMsgTransactID) ON DELETE CASCADE,
+    xFaxNumber     varchar(128) NOT NULL DEFAULT '',
+    xPageCountSent int NOT NULL DEFAULT 0,
+    xAttempts      int NOT NULL DEFAULT 0,
+    xStartDate     timestamp,
+    xCompleteDate  timestamp,
+    xAgentID       int,
+    xPortNo        int,
+    xErrorMsg      varchar(512) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE dbo.fxtb_Messages_Transmits_11 (
+    xMsgTransmitID bigint PRIMARY KEY REFERENCES dbo.fxtb_Messages_Transmits_All (xMsgTransmitID) ON DELETE CASCADE,
+    xMsgTransactID bigint NOT NULL REFERENCES dbo.fxtb_Messages_Transacts (xMsgTransactID) ON DELETE CASCADE,
+    xUserID        bigint,
+    xPageCountSent int NOT NULL DEFAULT 0,
+    xCompleteDate  timestamp
+);
+
+-- A message's tracking keys (a recipient's when xRecipientID is set).
+CREATE TABLE dbo.fxtb_Messages_TrackRecs (
+    xTrackRecID  bigserial PRIMARY KEY,
+    xMessageID   bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xRecipientID bigint REFERENCES dbo.fxtb_Messages_Recipients (xRecipientID) ON DELETE CASCADE,
+    xTrackCfgID  bigint NOT NULL,
+    xDictValueID bigint,
+    xTrackValue  varchar(512) NOT NULL DEFAULT ''
+);
+
+-- Mailboxes: a message in a user's folder (xFolderID as Entity.SystemFolder: 1 inbox, 2 outbox,
+-- 3 sent, 4 failed, 5 cancelled, 6 hold, 7 trash, 8 approval, 9 unrouted, 10 spam).
+CREATE TABLE dbo.fxtb_Users_Messages (
+    xUserMsgID bigserial PRIMARY KEY,
+    xUserID    bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    xMessageID bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xFolderID  int NOT NULL,
+    xIsRead    boolean NOT NULL DEFAULT false,
+    xCrDate    timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+CREATE INDEX fxix_Users_Messages_User ON dbo.fxtb_Users_Messages (xUserID, xFolderID);

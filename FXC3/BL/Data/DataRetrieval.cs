@@ -65,6 +65,9 @@ namespace FXC3.BL.Data
                     return List("AD.LDAP", "Active Directory", "LN.LDAP", "Lotus Notes", "OPEN.LDAP", "OpenLDAP");
                 case RetrieveTypes.EmailPriority:
                     return List("0", "Normal", "1", "Low", "2", "High");
+                case RetrieveTypes.DictVals_BySetID:
+                    return Rows(@"SELECT xDictValueID AS ""xID"", xEntryName AS ""xName"" FROM dbo.fxtb_TrackDicts_Values
+                                  WHERE xDictID = @dict ORDER BY lower(xEntryName)", new InputDataParameter("@dict", Convert.ToInt32(filter), DbType.Int32));
                 case RetrieveTypes.Contact_AddrTypeList_User:
                     return List("2", "Fax", "1", "E-mail", "3", "HTTP", "4", "FTP", "5", "File", "6", "Printer", "9", "RAW fax");
             }
@@ -91,11 +94,21 @@ namespace FXC3.BL.Data
                                   JOIN dbo.fxtb_Users u ON u.xDomainID = f.xDomainID WHERE u.xUserID = @uid ORDER BY lower(f.xFolderName)",
                         new InputDataParameter("@uid", userID, DbType.Int64));
                 case RetrieveTypes.AddrBook:
+                case RetrieveTypes.C_USERADDRBK_ALL:
+                case RetrieveTypes.C_ADDRESSBOOK_LIST:
                 case RetrieveTypes.ContactCategory:
                 case RetrieveTypes.USR_COMMON_USER20_ADDRBOOK:
                 case RetrieveTypes.Contact_AddrBookList_User:
                     return Rows(@"SELECT xAddrBookID AS ""xID"", xAddrBookName AS ""xName"" FROM dbo.fxtb_AddrBooks
                                   WHERE xUserID = @uid ORDER BY lower(xAddrBookName)", new InputDataParameter("@uid", userID, DbType.Int64));
+                case RetrieveTypes.C_InternalFax_ALL:
+                    return Rows(@"SELECT o.xUserID AS ""xID"", o.xUserName AS ""xName"" FROM dbo.fxtb_Users o JOIN dbo.fxtb_Users u ON u.xDomainID = o.xDomainID
+                                  WHERE u.xUserID = @uid AND o.xIsActive ORDER BY lower(o.xUserName)", new InputDataParameter("@uid", userID, DbType.Int64));
+                case RetrieveTypes.C_BILLINGCODE_ALL:
+                    // No billing codes are kept: the code is typed.
+                    return List();
+                case RetrieveTypes.C_DOCTYPE_WEB:
+                    return GetGeneralDataSources(userID, RetrieveTypes.DocType);
                 case RetrieveTypes.PRINTER_SHARE_LST:
                 case RetrieveTypes.USR_COMMON_USER20_NETPRINTER_LIST:
                 case RetrieveTypes.Contact_PrinterList:

@@ -94,6 +94,18 @@ namespace FXC3.BL.Data
         /// <summary>As PRINTER_SHARE_LST.</summary>
         USR_COMMON_USER20_NETPRINTER_LIST,
         /// <summary>As PRINTER_SHARE_LST.</summary>
-        Contact_PrinterList
+        Contact_PrinterList,
+        /// <summary>As AddrBook: the books a typed recipient may be added to.</summary>
+        C_ADDRESSBOOK_LIST,
+        /// <summary>As AddrBook.</summary>
+        C_USERADDRBK_ALL,
+        /// <summary>The active users of the user's domain (ID, user name).</summary>
+        C_InternalFax_ALL,
+        /// <summary>Billing codes: none are kept (empty).</summary>
+        C_BILLINGCODE_ALL,
+        /// <summary>As DocType.</summary>
+        C_DOCTYPE_WEB,
+        /// <summary>The entries of a tracking dictionary (filter: its ID): entry ID, name.</summary>
+        DictVals_BySetID
     }
 }

@@ -13,7 +13,7 @@ using FXC3.Entity.Fax;
 namespace FXC3.BP.Retr
 {
     /// <summary>Reads single objects (see IObjRetrieval).</summary>
-    public class ObjRetrieval : ManagerBase, IObjRetrieval
+    public partial class ObjRetrieval : ManagerBase, IObjRetrieval
     {
         public ObjRetrieval(long userID) : this(userID, null) { }
 
@@ -413,6 +413,7 @@ namespace FXC3.BP.Retr
                 FolderID = Convert.ToInt32(r["xFolderID"]),
                 DocName = r["xDocName"].ToString(),
                 DocTypeID = Convert.ToInt32(r["xDocTypeID"]),
+                IsMerge = Convert.ToInt32(r["xDocTypeID"]) == 2,
                 Desc = r["xDescription"].ToString(),
                 DocFileExt = r["xDocFileExt"].ToString(),
                 VisibilityID = Convert.ToInt32(r["xVisibilityID"]),

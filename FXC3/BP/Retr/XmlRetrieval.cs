@@ -6,6 +6,7 @@ using System.Text;
 using System.Xml;
 using FXC3.BP.IF.Retr;
 using FXC3.DL.DC;
+using FXC3.Entity.Uti;
 
 namespace FXC3.BP.Retr
 {
@@ -21,6 +22,85 @@ namespace FXC3.BP.Retr
         {
             _domainID = domainID;
             _conn = conn ?? new DbConnectionString(true);
+        }
+
+        /// <summary>Whether GetDocFolders leaves out the folders' documents (the page loads them when a folder opens).</summary>
+        public bool SetChildLoadOnDemand { get; set; }
+
+        /// <summary>
+        /// The document tree of a user (this retrieval made with the user's ID): a root node
+        /// (category FOLDER_SYSTEM) over the document folders of the user's domain (FOLDER), each with
+        /// the documents the user sees (DOCUMENT, with the attributes DocTypeID and IsMerge).
+        /// </summary>
+        public string GetDocFolders()
+        {
+            var sb = new StringBuilder();
+            using (var w = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                w.WriteStartElement("Tree");
+                w.WriteStartElement("Node");
+                w.WriteAttributeString("Text", "Documents");
+                w.WriteAttributeString("Value", "0");
+                w.WriteAttributeString("Category", ((int)Entity.Doc.DocCategory.FOLDER_SYSTEM).ToString());
+                w.WriteAttributeString("Expanded", "True");
+                foreach (var folder in GetDomainDocFolderList())
+                {
+                    WriteTvNode(w, folder, false);
+                    if (SetChildLoadOnDemand) w.WriteAttributeString("ExpandMode", "ServerSideCallBack");
+                    else foreach (var doc in GetDocumentList(Convert.ToInt32(folder.Value))) { WriteTvNode(w, doc, false); w.WriteEndElement(); }
+                    w.WriteEndElement();
+                }
+                w.WriteEndElement();
+                w.WriteEndElement();
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>The document folders of the user's domain (category FOLDER).</summary>
+        public List<TvNode> GetDomainDocFolderList()
+        {
+            return DbUtil.ExecuteQuery(@"SELECT f.xFolderID, f.xFolderName FROM dbo.fxtb_DocFolders f JOIN dbo.fxtb_Users u ON u.xDomainID = f.xDomainID
+                                         WHERE u.xUserID = @user ORDER BY lower(f.xFolderName)", UserParam(), _conn)
+                .Rows.Cast<DataRow>().Select(r => new TvNode
+                {
+                    Name = r["xFolderName"].ToString(), Value = r["xFolderID"].ToString(), Category = ((int)Entity.Doc.DocCategory.FOLDER).ToString()
+                }).ToList();
+        }
+
+        /// <summary>The documents of a folder of the user's domain that the user sees: the domain's, its
+        /// own and those others share (category DOCUMENT; attributes DocTypeID and IsMerge, a cover page merged).</summary>
+        public List<TvNode> GetDocumentList(int folderID)
+        {
+            var p = UserParam();
+            p.Add(new InputDataParameter("@fid", folderID, DbType.Int32));
+            return DbUtil.ExecuteQuery(@"SELECT d.xDocumentID, d.xDocName, d.xDocTypeID FROM dbo.fxtb_Documents d
+                                         JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID JOIN dbo.fxtb_Users u ON u.xDomainID = f.xDomainID
+                                         WHERE u.xUserID = @user AND d.xFolderID = @fid
+                                           AND (d.xUserID IS NULL OR d.xUserID = @user OR d.xVisibilityID IN (2, 3))
+                                         ORDER BY lower(d.xDocName)", p, _conn)
+                .Rows.Cast<DataRow>().Select(r =>
+                {
+                    var n = new TvNode { Name = r["xDocName"].ToString(), Value = r["xDocumentID"].ToString(), Category = ((int)Entity.Doc.DocCategory.DOCUMENT).ToString() };
+                    n.Attributes.Add("DocTypeID", r["xDocTypeID"].ToString());
+                    n.Attributes.Add("IsMerge", (Convert.ToInt32(r["xDocTypeID"]) == 2).ToString());
+                    return n;
+                }).ToList();
+        }
+
+        private DataParameterCollection UserParam()
+        {
+            return new DataParameterCollection { new InputDataParameter("@user", _domainID, DbType.Int64) };
+        }
+
+        /// <summary>Opens a node element for a tree node (the caller closes it).</summary>
+        private static void WriteTvNode(XmlWriter w, TvNode n, bool expanded)
+        {
+            w.WriteStartElement("Node");
+            w.WriteAttributeString("Text", n.Name);
+            w.WriteAttributeString("Value", n.Value);
+            w.WriteAttributeString("Category", n.Category);
+            if (expanded) w.WriteAttributeString("Expanded", "True");
+            foreach (string key in n.Attributes) w.WriteAttributeString(key, n.Attributes[key]);
         }
 
         public string GetDomainList()

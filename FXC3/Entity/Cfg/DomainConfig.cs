@@ -9,4 +9,11 @@ namespace FXC3.Entity.Cfg
         public string ConfigValue { get; set; }
         public bool IsSet { get; set; }
     }
+
+    /// <summary>A setting in force for a user (its domain's value).</summary>
+    public class UserConfig
+    {
+        public string ConfigID { get; set; }
+        public string ConfigValue { get; set; }
+    }
 }

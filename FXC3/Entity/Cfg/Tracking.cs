@@ -1,13 +1,11 @@
 namespace FXC3.Entity.Cfg
 {
-    /// <summary>A tracking key of a domain: DataFormat 1 free text, 2 alphabetic, 3 alphanumeric,
+    /// <summary>A tracking key of a domain (with its value on a message, as a TrackRec): DataFormat 1 free text, 2 alphabetic, 3 alphanumeric,
     /// 4 numeric, 5 integer, 6 decimal, 7 custom mask, 8 regular expression (CustomFormat for 7 and 8);
     /// SetDictID the dictionary it offers values from (0: none).</summary>
-    public class TrackCfg
+    public class TrackCfg : Msg.TrackRec
     {
-        public int TrackCfgID { get; set; }
         public long DomainID { get; set; }
-        public string DisplayLabel { get; set; }
         public int DataFormat { get; set; }
         public int MinLenSet { get; set; }
         public int MaxLenSet { get; set; }

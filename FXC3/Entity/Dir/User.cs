@@ -20,4 +20,15 @@ namespace FXC3.Entity.Dir
         public bool IsUserActive { get; set; }
         public List<User> GroupEntryList { get; set; }
     }
+
+    /// <summary>A user of the portal as a recipient: UserType 1 a user, 2 a user group.</summary>
+    [System.Serializable]
+    public class InternalUser
+    {
+        public long UserID { get; set; }
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+        public string CompanyName { get; set; }
+        public int UserType { get; set; }
+    }
 }

@@ -18,5 +18,16 @@ namespace FXC3.Entity.Doc
         public string Content { get; set; }
         /// <summary>Who sees a user's document: 1 private, 2 public (its domain), 3 global.</summary>
         public int VisibilityID { get; set; }
+        /// <summary>A cover page whose tokens are filled in for each recipient.</summary>
+        public bool IsMerge { get; set; }
+    }
+
+    /// <summary>The kinds of node in the send page's document tree: the domain's folders
+    /// (FOLDER_SYSTEM), a folder, a document.</summary>
+    public enum DocCategory
+    {
+        FOLDER_SYSTEM = 0,
+        FOLDER = 1,
+        DOCUMENT = 2
     }
 }

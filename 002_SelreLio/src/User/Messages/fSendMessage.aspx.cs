@@ -5,7 +5,6 @@ using System.Text;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using WelsaRix.Web.Common.UserControl;
-using WelsaRix.Web.Common.WebLogic;
 using SelreLio.Common.UserControl;
 using FXC3;
 using FXC3.BL.Data;

@@ -32,5 +32,12 @@ namespace FXC3.BP.IF.Dir
         ContactAddress SaveGenericContact(Contact ct, List<ContactAddress> addrList);
 
         void SaveContactGrp(Contact cnt, List<ContactAddress> p1);
+
+        long DelegatorID { get; set; }
+
+        int DelgProfileID { get; set; }
+
+        Entity.Msg.OBMsgCreated SendWebMessage(Entity.Msg.OBMessage msg, List<Entity.Msg.OBDocument> docList, List<Entity.Msg.OBRecipient> recpList,
+            List<Entity.Msg.TrackRec> trackList, Entity.Msg.SendType sendType);
     }
 }

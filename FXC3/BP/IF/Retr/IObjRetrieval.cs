@@ -3,6 +3,7 @@ using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Doc;
 using FXC3.Entity.Fax;
+using FXC3.Entity.Msg;
 
 namespace FXC3.BP.IF.Retr
 {
@@ -29,6 +30,14 @@ namespace FXC3.BP.IF.Retr
         Document GetDocument(long documentID);
 
         string GetCoverPageContent(long docID);
+
+        List<UserConfig> GetSendMsgSetting(long delegatorID);
+
+        List<InternalUser> GetInternalUserList(string userIDs);
+
+        RFMessage GetRFMessage(long userMsgID, bool resend, long delegatorID);
+
+        List<TrackRec> GetTrackRecList(long searchID);
 
         Template GetTemplate(long templateID);
 

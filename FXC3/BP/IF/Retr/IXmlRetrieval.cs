@@ -8,5 +8,13 @@ namespace FXC3.BP.IF.Retr
         /// Value="domain ID" ToolTip="description" Expanded="True"/&gt;, children by name.
         /// </summary>
         string GetDomainList();
+
+        bool SetChildLoadOnDemand { get; set; }
+
+        string GetDocFolders();
+
+        System.Collections.Generic.List<Entity.Uti.TvNode> GetDomainDocFolderList();
+
+        System.Collections.Generic.List<Entity.Uti.TvNode> GetDocumentList(int folderID);
     }
 }

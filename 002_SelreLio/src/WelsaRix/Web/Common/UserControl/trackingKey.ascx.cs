@@ -11,15 +11,9 @@ using FXC3.Entity.Msg;
 using FXC3.BP.IF.Retr;
 using FXC3.BP;
 using Telerik.Web.UI;
-using FXC3.BP.IF.Data.Rights;
 using FXC3.Entity.Enum;
-using FXC3.Entity.Data;
 using System.Drawing;
 using FXC3.BL.Data;
-using FXC3.BL.IF.Data.Rights;
-using DocFactory.EntityList;
-using DocFactory.EntityList.Docs;
-using FXC3.Entity.Enum.Common;
 
 namespace WelsaRix.Web.Common.UserControl
 {

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using FXC3.Entity.Cfg;
+using FXC3.Entity.Dir;
+using FXC3.Entity.Msg;
+
+namespace FXC3.BP.Retr
+{
+    /// <summary>What the send pages read: the sender's settings, internal users, a message to send
+    /// again and tracking keys.</summary>
+    public partial class ObjRetrieval
+    {
+        /// <summary>The settings in force for the sender: the acting user, or the delegator it sends for.</summary>
+        public List<UserConfig> GetSendMsgSetting(long delegatorID)
+        {
+            long sender = delegatorID > 0 ? delegatorID : _userID;
+            var dmn = Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @id AND xUserID IN " + DelegatorScopeSql, P("@id", sender));
+            if (dmn.Rows.Count == 0) throw new FXCException(ErrorCodes.DelgNotFound, "You may not send for this user.", true);
+            long domain = Convert.ToInt64(dmn.Rows[0][0]);
+            return Enum.GetValues(typeof(DomainConfigType)).Cast<DomainConfigType>()
+                .SelectMany(t => DomainConfigs(t, domain))
+                .Select(c => new UserConfig { ConfigID = c.ConfigID, ConfigValue = c.ConfigValue }).ToList();
+        }
+
+        /// <summary>The users of the acting user's domains among the given IDs ("1,2,3").</summary>
+        public List<InternalUser> GetInternalUserList(string userIDs)
+        {
+            var ids = (userIDs ?? string.Empty).Split(',').Select(s => s.Trim()).Where(s => s.Length > 0)
+                .Select(s => { long v; return long.TryParse(s, out v) ? v : 0; }).Where(v => v > 0).ToArray();
+            return Query(@"SELECT xUserID, xUserName, xDisplayName FROM dbo.fxtb_Users
+                           WHERE xUserID = ANY(@ids) AND xIsActive AND xDomainID IN " + ScopeSql + " ORDER BY lower(xUserName)", P("@ids", ids))
+                .Rows.Cast<DataRow>().Select(r => new InternalUser
+                {
+                    UserID = (long)r["xUserID"], Name = (string)r["xUserName"],
+                    DisplayName = ((string)r["xDisplayName"]).Length > 0 ? (string)r["xDisplayName"] : (string)r["xUserName"],
+                    CompanyName = string.Empty, UserType = 1
+                }).ToList();
+        }
+
+        /// <summary>A message of the mailbox of the acting user (or of the delegator it acts for), to
+        /// send again (resend: with its recipients), reply to or forward (RecvForward: a received one).</summary>
+        public RFMessage GetRFMessage(long userMsgID, bool resend, long delegatorID)
+        {
+            var dt = Query(@"SELECT m.* FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Messages m ON m.xMessageID = um.xMessageID
+                             WHERE um.xUserMsgID = @umid AND um.xUserID = @owner AND um.xUserID IN " + DelegatorScopeSql,
+                P("@umid", userMsgID), P("@owner", delegatorID > 0 ? delegatorID : _userID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", false);
+            var m = dt.Rows[0];
+            long id = (long)m["xMessageID"];
+            var rf = new RFMessage
+            {
+                MessageID = id,
+                RecvForward = (int)m["xMsgTypeID"] == 2,
+                Message = new OBMessage
+                {
+                    SenderName = (string)m["xSenderName"], SenderCompName = (string)m["xSenderCompName"], Subject = (string)m["xSubject"],
+                    Notes = (string)m["xNotes"], Priority = (int)m["xPriority"], BillingCode = (string)m["xBillingCode"],
+                    NotifySendFailed = (bool)m["xNotifySendFailed"], NotifySendSuccess = (bool)m["xNotifySendSuccess"],
+                    NotifySendBatch = (bool)m["xNotifySendBatch"], HoldPreview = (bool)m["xHoldPreview"], SourceMessageID = id
+                }
+            };
+            if (resend)
+                rf.RecipientList = Query("SELECT * FROM dbo.fxtb_Messages_Recipients WHERE xMessageID = @id ORDER BY xSeq", P("@id", id))
+                    .Rows.Cast<DataRow>().Select(r => new OBRecipient
+                    {
+                        Seq = (int)r["xSeq"], Name = (string)r["xName"], CompanyName = (string)r["xCompanyName"], AddressType = (int)r["xAddressTypeID"],
+                        DisplayAddr = (string)r["xDisplayAddress"], CanonicalAddr = (string)r["xCanonicalAddress"],
+                        UserID = r["xUserID"] is DBNull ? 0 : (long)r["xUserID"], ContactID = r["xContactID"] is DBNull ? 0 : (long)r["xContactID"],
+                        AddressID = r["xAddressID"] is DBNull ? 0 : (long)r["xAddressID"], IsRRFOn = (bool)r["xIsRRFOn"], IsRRSOn = (bool)r["xIsRRSOn"],
+                        ContactTypeID = (int)BL.Data.ContactType.SINGLE, ExtAddrBookID = string.Empty,
+                        NotifyList = BL.UT.Val.DataManipulate.GetNotifyAddrList((string)r["xNotifyAddress"])
+                    }).ToList();
+            rf.DocumentList = Query("SELECT * FROM dbo.fxtb_Messages_Documents WHERE xMessageID = @id ORDER BY xSeq", P("@id", id))
+                .Rows.Cast<DataRow>().Select((r, i) => new OBDocument
+                {
+                    Sequence = i + 1, DocumentID = r["xDocumentID"] is DBNull ? 0 : (long)r["xDocumentID"], FileName = (string)r["xDocName"],
+                    DocType = (DocTypes)(int)r["xDocTypeID"], IsMerge = (bool)r["xIsMerge"],
+                    FileBytes = r["xDocumentID"] is DBNull ? (r["xFileBytes"] as byte[] ?? r["xFaxImage"] as byte[]) : null
+                }).ToList();
+            return rf;
+        }
+
+        /// <summary>
+        /// Tracking keys, each a TrackCfg: with searchID 0 the active keys of the acting user's domain
+        /// to fill in; else the keys stored on that message of the acting user, with their values.
+        /// </summary>
+        public List<TrackRec> GetTrackRecList(long searchID)
+        {
+            var dt = searchID <= 0
+                ? Query(@"SELECT c.*, 0::bigint AS xTrackRecID, '' AS xTrackValue, NULL::bigint AS xDictValueID FROM dbo.fxtb_TrackCfgs c
+                          WHERE c.xIsActive AND c.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid) ORDER BY c.xTrackCfgID")
+                : Query(@"SELECT c.*, t.xTrackRecID, t.xTrackValue, t.xDictValueID FROM dbo.fxtb_Messages_TrackRecs t
+                          JOIN dbo.fxtb_TrackCfgs c ON c.xTrackCfgID = t.xTrackCfgID JOIN dbo.fxtb_Messages m ON m.xMessageID = t.xMessageID
+                          WHERE t.xMessageID = @mid AND (m.xUserID = @uid OR m.xSentByUserID = @uid) ORDER BY t.xTrackRecID", P("@mid", searchID));
+            return dt.Rows.Cast<DataRow>().Select(r => (TrackRec)new TrackCfg
+            {
+                TrackCfgID = (int)r["xTrackCfgID"], DomainID = (long)r["xDomainID"], DisplayLabel = (string)r["xDisplayLabel"],
+                DataFormat = (int)r["xDataFormat"], MinLenSet = (int)r["xMinLen"], MaxLenSet = (int)r["xMaxLen"],
+                IsRequired = (bool)r["xIsRequired"], IsActive = (bool)r["xIsActive"], CustomFormat = (string)r["xCustomFormat"],
+                SetDictID = r["xDictID"] is DBNull ? 0 : (int)r["xDictID"], TrackRecID = (long)r["xTrackRecID"],
+                TrackValue = (string)r["xTrackValue"], DictValueID = r["xDictValueID"] is DBNull ? 0 : (long)r["xDictValueID"]
+            }).ToList();
+        }
+    }
+}

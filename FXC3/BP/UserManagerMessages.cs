@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FXC3.Entity;
+using FXC3.Entity.Msg;
+using WelsaRix.FaxServer.Imaging;
+
+namespace FXC3.BP
+{
+    /// <summary>Sending messages: a message is stored with its recipients (one transaction each,
+    /// with a transmission to its address), documents and tracking keys, and put in its owner's
+    /// Outbox (Hold when it waits for a preview); the fax agent then delivers the fax transmissions.
+    /// An internal user receives the message in its Inbox at once.</summary>
+    internal partial class UserManager
+    {
+        /// <summary>The user the acting user sends for (0: itself), under its delegation profile.</summary>
+        public long DelegatorID { get; set; }
+        public int DelgProfileID { get; set; }
+
+        private static readonly string[] ImageExtensions = { ".tif", ".tiff", ".png", ".jpg", ".jpeg", ".bmp", ".gif" };
+
+        public OBMsgCreated SendWebMessage(OBMessage msg, List<OBDocument> docList, List<OBRecipient> recpList, List<TrackRec> trackList, SendType sendType)
+        {
+            if (recpList == null || recpList.Count == 0)
+                throw new FXCException(ErrorCodes.RecipientRequired, "Add at least one recipient.", true);
+            long owner = _userID;
+            if (DelegatorID > 0)
+            {
+                if (Query(@"SELECT 1 FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID
+                            WHERE p.xProfileID = @pro AND p.xUserID = @delg AND d.xUserID = @uid AND p.xAllowSend > 0",
+                        P("@pro", DelgProfileID), P("@delg", DelegatorID)).Rows.Count == 0)
+                    throw new FXCException(ErrorCodes.DelgNotFound, "You may not send on behalf of this user.", true);
+                owner = DelegatorID;
+            }
+            DateTime schedule = DateTime.MinValue;
+            bool scheduled = !string.IsNullOrWhiteSpace(msg.ScheduleDate);
+            if (scheduled && !DateTime.TryParse(msg.ScheduleDate, out schedule))
+                throw new FXCException(ErrorCodes.ScheduleInvalid, "The schedule date is not valid.", true);
+
+            var m = Query(@"INSERT INTO dbo.fxtb_Messages (xMsgTypeID, xUserID, xSentByUserID, xDomainID, xSendTypeID, xSourceMessageID, xSenderName,
+                                xSenderCompName, xSubject, xNotes, xPriority, xBillingCode, xNotifySendFailed, xNotifySendSuccess, xNotifySendBatch,
+                                xHoldPreview, xScheduleDate, xStatusID)
+                            SELECT 1, u.xUserID, @uid, u.xDomainID, @type, NULLIF(@src, 0), @sender, @comp, @subject, @notes, @prio, @billing,
+                                   @nfail, @nsuccess, @nbatch, @hold, CASE WHEN @scheduled THEN @schedule END, @status
+                            FROM dbo.fxtb_Users u WHERE u.xUserID = @owner RETURNING xMessageID",
+                P("@owner", owner), P("@type", (int)sendType), P("@src", msg.SourceMessageID), P("@sender", msg.SenderName), P("@comp", msg.SenderCompName),
+                P("@subject", msg.Subject), P("@notes", msg.Notes), P("@prio", msg.Priority > 0 ? msg.Priority : (int)MsgPriority.NORMAL),
+                P("@billing", msg.BillingCode), P("@nfail", msg.NotifySendFailed), P("@nsuccess", msg.NotifySendSuccess), P("@nbatch", msg.NotifySendBatch),
+                P("@hold", msg.HoldPreview), P("@scheduled", scheduled), new DL.DC.InputDataParameter("@schedule", schedule, System.Data.DbType.DateTime),
+                P("@status", msg.HoldPreview ? 19 : scheduled ? 6 : 5));
+            long id = Convert.ToInt64(m.Rows[0][0]);
+            var created = new OBMsgCreated { MessageID = id, MessageNo = id.ToString("D8") };
+            Execute("UPDATE dbo.fxtb_Messages SET xMessageNo = @no WHERE xMessageID = @id", P("@no", created.MessageNo), P("@id", id));
+
+            int seq = 0;
+            foreach (var doc in (docList ?? new List<OBDocument>()).OrderBy(d => d.Sequence))
+                SaveMsgDocument(id, ++seq, doc);
+            seq = 0;
+            foreach (var r in recpList)
+                SaveRecipient(id, ++seq, r);
+            foreach (var t in (trackList ?? new List<TrackRec>()).Where(t => !string.IsNullOrWhiteSpace(t.TrackValue)))
+            {
+                // A key that offers a dictionary posts the entry's ID; the entry's value is stored beside it.
+                Execute(@"INSERT INTO dbo.fxtb_Messages_TrackRecs (xMessageID, xTrackCfgID, xDictValueID, xTrackValue)
+                          SELECT @id, c.xTrackCfgID, v.xDictValueID, COALESCE(v.xEntryValue, @value) FROM dbo.fxtb_TrackCfgs c
+                          LEFT JOIN dbo.fxtb_TrackDicts_Values v ON v.xDictID = c.xDictID AND v.xDictValueID::text = @value
+                          WHERE c.xTrackCfgID = @cfg", P("@id", id), P("@cfg", t.TrackCfgID), P("@value", t.TrackValue.Trim()));
+            }
+            Execute("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID, xIsRead) VALUES (@owner, @id, @folder, true)",
+                P("@owner", owner), P("@id", id), P("@folder", (int)(msg.HoldPreview ? SystemFolder.Hold : SystemFolder.Outbox)));
+            return created;
+        }
+
+        /// <summary>Stores a document of the message: a server document the user sees, or an uploaded
+        /// file, an image file also as a fax TIFF (001's imaging).</summary>
+        private void SaveMsgDocument(long messageID, int seq, OBDocument doc)
+        {
+            var values = new[] { P("@id", messageID), P("@seq", seq), P("@doc", doc.DocumentID), P("@name", doc.FileName), P("@type", (int)doc.DocType), P("@merge", doc.IsMerge) };
+            if (doc.DocumentID > 0)
+            {
+                if (Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocumentID, xDocName, xDocTypeID, xIsMerge, xFileBytes)
+                              SELECT @id, @seq, d.xDocumentID, d.xDocName, d.xDocTypeID, @merge, COALESCE(d.xFileBytes, convert_to(d.xContent, 'UTF8'))
+                              FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
+                              WHERE d.xDocumentID = @doc AND f.xDomainID IN " + ScopeSql + @"
+                                AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3))", values) == 0)
+                    throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
+                return;
+            }
+            byte[] fax = null;
+            int pages = 0;
+            if (doc.FileBytes != null && ImageExtensions.Contains(Path.GetExtension(doc.FileName ?? string.Empty).ToLowerInvariant()))
+            {
+                var input = Path.GetTempFileName();
+                var output = Path.ChangeExtension(input, ".fax.tif");
+                try
+                {
+                    File.WriteAllBytes(input, doc.FileBytes);
+                    pages = FaxDocumentServer.ConvertImageFile(input, output);
+                    if (pages > 0) fax = File.ReadAllBytes(output);
+                }
+                finally
+                {
+                    File.Delete(input);
+                    File.Delete(output);
+                }
+            }
+            Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocName, xDocTypeID, xIsMerge, xFileBytes, xFaxImage, xPageCount)
+                      VALUES (@id, @seq, @name, @type, @merge, @bytes, @fax, @pages)",
+                values.Concat(new[] { P("@bytes", doc.FileBytes), P("@fax", fax), P("@pages", pages) }).ToArray());
+        }
+
+        /// <summary>Stores a recipient with a transaction and a transmission for each address it
+        /// stands for (each member's address for a contact group).</summary>
+        private void SaveRecipient(long messageID, int seq, OBRecipient r)
+        {
+            var recp = Query(@"INSERT INTO dbo.fxtb_Messages_Recipients (xMessageID, xSeq, xName, xCompanyName, xAddressTypeID, xDisplayAddress,
+                                   xCanonicalAddress, xUserID, xContactID, xAddressID, xIsRRFOn, xIsRRSOn, xNotifyAddress)
+                               VALUES (@id, @seq, @name, @comp, @type, @display, @canonical, NULLIF(@user, 0), NULLIF(@contact, 0), NULLIF(@address, 0),
+                                   @rrf, @rrs, @notify) RETURNING xRecipientID",
+                P("@id", messageID), P("@seq", seq), P("@name", r.Name), P("@comp", r.CompanyName), P("@type", r.AddressType),
+                P("@display", r.DisplayAddr), P("@canonical", r.CanonicalAddr), P("@user", r.UserID), P("@contact", r.ContactID),
+                P("@address", r.AddressID), P("@rrf", r.IsRRFOn), P("@rrs", r.IsRRSOn),
+                P("@notify", string.Join("||", (r.NotifyList ?? new List<OBNotify>()).Select(n => n.CanonicalAddress))));
+            long recipient = Convert.ToInt64(recp.Rows[0][0]);
+            var targets = new List<Tuple<int, string>>();
+            if (r.ContactTypeID == (int)BL.Data.ContactType.GROUP && r.ContactID > 0)
+                foreach (System.Data.DataRow a in Query(@"SELECT a.xAddressTypeID, a.xCanonicalAddress FROM dbo.fxtb_Contacts_GrpMembers m
+                                                         JOIN dbo.fxtb_Contacts_Addresses a ON a.xAddressID = m.xAddressID
+                                                         JOIN dbo.fxtb_Contacts g ON g.xContactID = m.xGroupID
+                                                         WHERE m.xGroupID = @grp AND g.xAddrBookID IN " + VisibleBooksSql + " ORDER BY m.xSeq",
+                                                         P("@grp", r.ContactID)).Rows)
+                    targets.Add(Tuple.Create((int)a["xAddressTypeID"], (string)a["xCanonicalAddress"]));
+            else targets.Add(Tuple.Create(r.AddressType, r.CanonicalAddr));
+
+            foreach (var t in targets)
+            {
+                bool internalUser = t.Item1 == (int)AddrTypes.INTERNAL;
+                long target = 0;
+                if (internalUser && (!long.TryParse(t.Item2, out target)
+                        || Query("SELECT 1 FROM dbo.fxtb_Users WHERE xUserID = @user AND xDomainID IN " + ScopeSql, P("@user", target)).Rows.Count == 0))
+                    throw new FXCException(ErrorCodes.UserNotFound, "The user does not exist.", false);
+                // An internal user has it at once (status 0, completed); other addresses wait in the queue (5).
+                var values = new[] { P("@id", messageID), P("@recp", recipient), P("@type", t.Item1), P("@address", t.Item2), P("@user", target), P("@status", internalUser ? 0 : 5) };
+                var transmit = Query(@"WITH x AS (INSERT INTO dbo.fxtb_Messages_Transacts (xMessageID, xRecipientID, xStatusID) VALUES (@id, @recp, @status) RETURNING xMsgTransactID)
+                                       INSERT INTO dbo.fxtb_Messages_Transmits_All (xMessageID, xMsgTransactID, xBaseAddrTypeID, xStatusID)
+                                       SELECT @id, x.xMsgTransactID, @type, @status FROM x RETURNING xMsgTransmitID, xMsgTransactID", values);
+                var more = values.Concat(new[] { P("@xmit", Convert.ToInt64(transmit.Rows[0][0])), P("@xact", Convert.ToInt64(transmit.Rows[0][1])) }).ToArray();
+                if (internalUser)
+                    Execute(@"INSERT INTO dbo.fxtb_Messages_Transmits_11 (xMsgTransmitID, xMsgTransactID, xUserID, xCompleteDate)
+                              VALUES (@xmit, @xact, @user, now() AT TIME ZONE 'UTC');
+                              INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) VALUES (@user, @id, 1)", more);
+                else if (t.Item1 == (int)Entity.Enum.AddressTypes.Fax || t.Item1 == (int)Entity.Enum.AddressTypes.RawFax)
+                    Execute("INSERT INTO dbo.fxtb_Messages_Transmits_2 (xMsgTransmitID, xMsgTransactID, xFaxNumber) VALUES (@xmit, @xact, @address)", more);
+            }
+        }
+    }
+}
