@@ -24,6 +24,13 @@ namespace FXC3.BP
             @"(SELECT u.xUserID FROM dbo.fxtb_Users u WHERE u.xUserID = @uid
                OR ((SELECT a.xRoleID FROM dbo.fxtb_Users a WHERE a.xUserID = @uid) <= 2 AND u.xDomainID IN " + ScopeSql + "))";
 
+        /// <summary>The users the acting user (@uid) reads and sends for: those of DelegatorScopeSql and
+        /// those who made it a delegatee of one of their profiles.</summary>
+        protected const string ActsForSql =
+            "(SELECT xUserID FROM dbo.fxtb_Users WHERE xUserID IN " + DelegatorScopeSql + @"
+              UNION SELECT p.xUserID FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID
+              WHERE d.xUserID = @uid)";
+
         protected readonly long _userID;
         protected readonly string _ipAddress;
         protected readonly DbConnectionString _conn;

@@ -9,6 +9,9 @@ namespace FXC3.BP
         Ascending = ASC,
         Decending = DESC,
         NONE = None,
-        NON = None
+        NON = None,
+        Asc = ASC,
+        Desc = DESC,
+        UnOrderBy = None
     }
 }

@@ -120,7 +120,7 @@ namespace FXC3.BP
                                    @rrf, @rrs, @notify) RETURNING xRecipientID",
                 P("@id", messageID), P("@seq", seq), P("@name", r.Name), P("@comp", r.CompanyName), P("@type", r.AddressType),
                 P("@display", r.DisplayAddr), P("@canonical", r.CanonicalAddr), P("@user", r.UserID), P("@contact", r.ContactID),
-                P("@address", r.AddressID), P("@rrf", r.IsRRFOn), P("@rrs", r.IsRRSOn),
+                P("@address", Math.Max(r.AddressID, 0)), P("@rrf", r.IsRRFOn), P("@rrs", r.IsRRSOn),
                 P("@notify", string.Join("||", (r.NotifyList ?? new List<OBNotify>()).Select(n => n.CanonicalAddress))));
             long recipient = Convert.ToInt64(recp.Rows[0][0]);
             var targets = new List<Tuple<int, string>>();

@@ -238,9 +238,16 @@ namespace Telerik.Web.UI
         }
     }
 
+    /// <summary>Its cells hold a CheckBox (the page may add attributes such as onclick); the grid
+    /// renders it as the row's selection box.</summary>
     public class GridClientSelectColumn : GridColumn
     {
         public override string SortExpression { get { return null; } set { } }
+
+        public override void InitializeCell(TableCell cell, int columnIndex, GridItem inItem)
+        {
+            if (inItem is GridDataItem || inItem is GridHeaderItem) cell.Controls.Add(new CheckBox());
+        }
     }
 
     public class GridRowIndicatorColumn : GridColumn { }
@@ -1371,7 +1378,7 @@ namespace Telerik.Web.UI
                         if (AllowMultiRowSelection)
                         {
                             writer.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
-                            writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "RadShim.gridSelectAll(this)");
+                            writer.AddAttribute(HtmlTextWriterAttribute.Onclick, OnClick(header, c) ?? "RadShim.gridSelectAll(this)");
                             writer.RenderBeginTag(HtmlTextWriterTag.Input);
                             writer.RenderEndTag();
                         }
@@ -1438,6 +1445,8 @@ namespace Telerik.Web.UI
                     if (col is GridClientSelectColumn)
                     {
                         writer.RenderBeginTag(HtmlTextWriterTag.Td);
+                        var click = OnClick(item, c);
+                        if (click != null) writer.AddAttribute(HtmlTextWriterAttribute.Onclick, click);
                         RenderCheckbox(writer, selName, item);
                         writer.RenderEndTag();
                         continue;
@@ -1486,6 +1495,13 @@ namespace Telerik.Web.UI
             writer.Write(text);
             writer.RenderEndTag();
             writer.Write(" ");
+        }
+
+        /// <summary>The onclick a page gave the select column's CheckBox in the item's cell.</summary>
+        private static string OnClick(GridItem item, int column)
+        {
+            var box = item != null && column < item.Cells.Count && item.Cells[column].Controls.Count > 0 ? item.Cells[column].Controls[0] as CheckBox : null;
+            return box == null ? null : box.Attributes["onclick"];
         }
 
         private void RenderCheckbox(HtmlTextWriter writer, string name, GridDataItem item)

@@ -306,7 +306,12 @@ namespace Telerik.Web.UI
 
         public RadTreeNode FindNodeByValue(string value)
         {
-            foreach (var n in GetAllNodes()) if (n.Value == value) return n;
+            return FindNodeByValue(value, false);
+        }
+
+        public RadTreeNode FindNodeByValue(string value, bool ignoreCase)
+        {
+            foreach (var n in GetAllNodes()) if (string.Equals(n.Value, value, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal)) return n;
             return null;
         }
 

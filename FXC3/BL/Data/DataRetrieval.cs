@@ -86,6 +86,8 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.Contact:
                 case RetrieveTypes.ADDR_TYPE_LST:
                 case RetrieveTypes.ADDRESS_TYPE:
+                case RetrieveTypes.Prod:
+                case RetrieveTypes.Exch:
                     return List("1", "E-mail", "2", "Fax", "3", "HTTP", "4", "FTP", "5", "File", "6", "Printer", "7", "Mobile", "9", "RAW fax", "10", "Phone");
                 case RetrieveTypes.DocFolderListForUser:
                 case RetrieveTypes.DocFolder:

@@ -106,6 +106,10 @@ namespace FXC3.BL.Data
         /// <summary>As DocType.</summary>
         C_DOCTYPE_WEB,
         /// <summary>The entries of a tracking dictionary (filter: its ID): entry ID, name.</summary>
-        DictVals_BySetID
+        DictVals_BySetID,
+        /// <summary>As ADDR_TYPE_LST: the kinds of address the recipient picker filters by.</summary>
+        Prod,
+        /// <summary>As Prod.</summary>
+        Exch
     }
 }

@@ -127,6 +127,75 @@ namespace FXC3.BP.Retr
             return dt;
         }
 
+        /// <summary>As GetExtDmnABContactDt, the rows of one kind of address only (addrTypeID 0: all).</summary>
+        public DataTable GetExtDmnABContactDt(int addrBookID, string filter, int addrTypeID)
+        {
+            var dt = GetExtDmnABContactDt(addrBookID, filter);
+            foreach (var col in new[] { "xCanonicalAddress", "xDisplayAddress", "xIsRRSOn", "xIsRRFOn", "xContactID", "xAddressID", "xContactTypeID", "xSelectableContact" })
+                if (!dt.Columns.Contains(col)) dt.Columns.Add(col, typeof(string));
+            foreach (DataRow r in dt.Rows)
+            {
+                if (r["xAddressTypeID"].ToString().Length == 0) r["xAddressTypeID"] = ((int)Entity.Enum.AddressTypes.Fax).ToString();
+                if (r["xCanonicalAddress"].ToString().Length == 0) r["xCanonicalAddress"] = r["xAddress"];
+                if (r["xDisplayAddress"].ToString().Length == 0) r["xDisplayAddress"] = r["xAddress"];
+            }
+            if (addrTypeID <= 0) return dt;
+            var result = dt.Clone();
+            foreach (DataRow r in dt.Rows) if (r["xAddressTypeID"].ToString() == addrTypeID.ToString()) result.ImportRow(r);
+            return result;
+        }
+
+        public DataTable GetExchContactsDt(string addrBookID, int addrTypeID)
+        {
+            return GetExtDmnABContactDt(Convert.ToInt32(addrBookID), string.Empty, addrTypeID);
+        }
+
+        /// <summary>A page of the addresses of a book's contacts (one row an address; a contact group
+        /// one row, its xAddressID the group's ID negated), of one kind (addrTypeID 0: all), sorted.</summary>
+        public DataTable GetMsgContactAddrDt(int pageNumber, int pageSize, string orderByField, OrderBy orderBySort, int addrBookID, string search, int addrTypeID)
+        {
+            var dt = ContactAddrRows("c.xAddrBookID = @ab AND c.xAddrBookID IN " + VisibleBooksSql, addrTypeID, search, P("@ab", addrBookID));
+            ItemCount = dt.Rows.Count;
+            string column = ContactSortColumns.Concat(new[] { "xSelectableContact", "xDisplayAddress" })
+                .FirstOrDefault(c => string.Equals(c, (orderByField ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase));
+            var rows = dt.Select(string.Empty, column == null || orderBySort == OrderBy.None ? string.Empty : column + (orderBySort == OrderBy.DESC ? " DESC" : " ASC"));
+            var page = dt.Clone();
+            if (pageSize <= 0) pageSize = 25;
+            foreach (var r in rows.Skip((Math.Max(pageNumber, 1) - 1) * pageSize).Take(pageSize)) page.ImportRow(r);
+            return page;
+        }
+
+        /// <summary>The addresses of the contacts others of the user's domain share (as GetMsgContactAddrDt, all rows).</summary>
+        public DataTable GetSharedContactAddrDt(int addrTypeID)
+        {
+            return ContactAddrRows(@"c.xAddrBookID IN (SELECT b.xAddrBookID FROM dbo.fxtb_AddrBooks b JOIN dbo.fxtb_Users o ON o.xUserID = b.xUserID
+                                      WHERE b.xUserID <> @uid AND o.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid))
+                                     AND c.xVisibilityID IN (2, 3)", addrTypeID, string.Empty);
+        }
+
+        /// <summary>Rows of contacts' addresses (c the contact) for the recipient picker, by name.</summary>
+        private DataTable ContactAddrRows(string where, int addrTypeID, string search, params InputDataParameter[] parameters)
+        {
+            return Query(
+                @"SELECT * FROM (
+                    SELECT a.xAddressID AS ""xAddressID"", c.xContactID AS ""xContactID"", c.xContactTypeID AS ""xContactTypeID"",
+                           c.xDisplayName AS ""xDisplayName"", c.xCompanyName AS ""xCompanyName"", a.xAddressTypeID AS ""xAddressTypeID"",
+                           a.xCanonicalAddress AS ""xCanonicalAddress"", a.xDisplayAddress AS ""xDisplayAddress"", c.xIsRRSOn AS ""xIsRRSOn"",
+                           c.xIsRRFOn AS ""xIsRRFOn"",
+                           COALESCE((SELECT string_agg(n.xDisplayAddress || '##', '||' ORDER BY n.xSeq) FROM dbo.fxtb_Contacts_Addresses n
+                                     WHERE n.xContactID = c.xContactID AND n.xAddressTypeID = 1 AND n.xAddressID <> a.xAddressID), '') AS ""xNotifyAddress"",
+                           c.xDisplayName || ' <' || a.xDisplayAddress || '>' AS ""xSelectableContact"", a.xDisplayAddress AS ""xAddress"", 0 AS ""xSeq""
+                    FROM dbo.fxtb_Contacts c JOIN dbo.fxtb_Contacts_Addresses a ON a.xContactID = c.xContactID
+                    WHERE " + where + @" AND NOT c.xIsGrpViewOnly AND (@type = 0 OR a.xAddressTypeID = @type)
+                    UNION ALL
+                    SELECT -c.xContactID, c.xContactID, c.xContactTypeID, c.xDisplayName, c.xCompanyName, 0, '', '', c.xIsRRSOn, c.xIsRRFOn, '',
+                           c.xDisplayName, '', 0
+                    FROM dbo.fxtb_Contacts c WHERE " + where + @" AND c.xContactTypeID = 2 AND @type = 0
+                  ) q WHERE @search = '' OR q.""xDisplayName"" ILIKE @like OR q.""xCompanyName"" ILIKE @like OR q.""xDisplayAddress"" ILIKE @like
+                  ORDER BY lower(q.""xDisplayName""), q.""xAddressID""",
+                parameters.Concat(new[] { P("@type", addrTypeID), P("@search", (search ?? string.Empty).Trim()), P("@like", "%" + (search ?? string.Empty).Trim() + "%") }).ToArray());
+        }
+
         /// <summary>An Exchange address book's contacts (its source is read as any external book's).</summary>
         public DataTable GetExchContactsDt(string addrBookID)
         {

@@ -69,7 +69,8 @@ namespace FXC3.BP.Retr
         public DelgProfile GetDelgProfile(int profileID)
         {
             var dt = Query(@"SELECT p.*, u.xUserName FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_Users u ON u.xUserID = p.xUserID
-                             WHERE p.xProfileID = @id AND p.xUserID IN " + DelegatorScopeSql, P("@id", profileID));
+                             WHERE p.xProfileID = @id AND (p.xUserID IN " + DelegatorScopeSql + @"
+                                OR EXISTS (SELECT 1 FROM dbo.fxtb_DelgProfiles_Delegatees d WHERE d.xProfileID = p.xProfileID AND d.xUserID = @uid))", P("@id", profileID));
             if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DelgNotFound, "The delegation profile does not exist.", false);
             var r = dt.Rows[0];
             return new DelgProfile

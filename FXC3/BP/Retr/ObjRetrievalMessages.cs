@@ -16,7 +16,7 @@ namespace FXC3.BP.Retr
         public List<UserConfig> GetSendMsgSetting(long delegatorID)
         {
             long sender = delegatorID > 0 ? delegatorID : _userID;
-            var dmn = Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @id AND xUserID IN " + DelegatorScopeSql, P("@id", sender));
+            var dmn = Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @id AND xUserID IN " + ActsForSql, P("@id", sender));
             if (dmn.Rows.Count == 0) throw new FXCException(ErrorCodes.DelgNotFound, "You may not send for this user.", true);
             long domain = Convert.ToInt64(dmn.Rows[0][0]);
             return Enum.GetValues(typeof(DomainConfigType)).Cast<DomainConfigType>()
@@ -44,7 +44,7 @@ namespace FXC3.BP.Retr
         public RFMessage GetRFMessage(long userMsgID, bool resend, long delegatorID)
         {
             var dt = Query(@"SELECT m.* FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Messages m ON m.xMessageID = um.xMessageID
-                             WHERE um.xUserMsgID = @umid AND um.xUserID = @owner AND um.xUserID IN " + DelegatorScopeSql,
+                             WHERE um.xUserMsgID = @umid AND um.xUserID = @owner AND um.xUserID IN " + ActsForSql,
                 P("@umid", userMsgID), P("@owner", delegatorID > 0 ? delegatorID : _userID));
             if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", false);
             var m = dt.Rows[0];

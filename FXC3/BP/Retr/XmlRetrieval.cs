@@ -87,6 +87,61 @@ namespace FXC3.BP.Retr
                 }).ToList();
         }
 
+        /// <summary>
+        /// The recipient picker's tree of address books for a user (this retrieval made with the
+        /// user's ID): its own books (category 0, the first selected), the contacts others share (1),
+        /// the domain's books (2, loaded on demand) and the Exchange books (5, loaded on demand).
+        /// </summary>
+        public string GetAddrBooks()
+        {
+            var books = DbUtil.ExecuteQuery(@"SELECT xAddrBookID, xAddrBookName FROM dbo.fxtb_AddrBooks WHERE xUserID = @user
+                                              ORDER BY lower(xAddrBookName)", UserParam(), _conn).Rows.Cast<DataRow>()
+                .Select(r => new TvNode { Name = r["xAddrBookName"].ToString(), Value = r["xAddrBookID"].ToString(), Category = "0" }).ToList();
+            books.Add(new TvNode { Name = "Shared contacts", Value = "0", Category = "1" });
+            var sb = new StringBuilder();
+            using (var w = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                w.WriteStartElement("Tree");
+                foreach (var n in books)
+                {
+                    WriteTvNode(w, n, false);
+                    if (n == books[0]) w.WriteAttributeString("Selected", "True");
+                    w.WriteEndElement();
+                }
+                foreach (var n in new[] { new TvNode { Name = "Domain address books", Value = "-2", Category = "2" }, new TvNode { Name = "Exchange", Value = "-5", Category = "5" } })
+                {
+                    WriteTvNode(w, n, false);
+                    w.WriteAttributeString("ExpandMode", "ServerSideCallBack");
+                    w.WriteEndElement();
+                }
+                w.WriteEndElement();
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>The public and global books of the user's domain and the global books of other
+        /// domains, but Exchange ones: an internal book category 4, an external one 3.</summary>
+        public List<TvNode> GetDomainAddrBook()
+        {
+            return SharedBooks("b.xAddrBookConnTypeID < 3", "CASE WHEN b.xIsAddrBookExt THEN '3' ELSE '4' END");
+        }
+
+        /// <summary>As GetDomainAddrBook, the Exchange books (category 5).</summary>
+        public List<TvNode> GetExchAddrBook()
+        {
+            return SharedBooks("b.xAddrBookConnTypeID >= 3", "'5'");
+        }
+
+        private List<TvNode> SharedBooks(string where, string category)
+        {
+            return DbUtil.ExecuteQuery(@"SELECT b.xAddrBookID, b.xAddrBookName, " + category + @" AS cat FROM dbo.fxtb_AddrBooks b
+                                         JOIN dbo.fxtb_Users u ON u.xUserID = @user
+                                         WHERE b.xUserID IS NULL AND " + where + @"
+                                           AND ((b.xDomainID = u.xDomainID AND b.xVisibilityID IN (2, 3)) OR b.xVisibilityID = 3)
+                                         ORDER BY lower(b.xAddrBookName)", UserParam(), _conn)
+                .Rows.Cast<DataRow>().Select(r => new TvNode { Name = r["xAddrBookName"].ToString(), Value = r["xAddrBookID"].ToString(), Category = r["cat"].ToString() }).ToList();
+        }
+
         private DataParameterCollection UserParam()
         {
             return new DataParameterCollection { new InputDataParameter("@user", _domainID, DbType.Int64) };

@@ -10,8 +10,6 @@ using System.ServiceModel;
 using System.Collections;
 using FXC3.Entity;
 using System.Collections.Generic;
-using FXC3.BL.UT.LdapProvider;
-using FXC3.Entity.EN;
 using System.Text;
 
 using FXC3.BP;
@@ -22,7 +20,6 @@ using FXC3.Entity.Msg;
 
 
 using FXC3.BL.Data;
-using FXC3.DL.Data;
 
 
 namespace SelreLio.User.Messages

@@ -30,6 +30,10 @@ namespace FXC3.BP.IF.Retr
         DataTable GetExtDmnABContactDt(int addrBookID, string filter);
         DataTable GetExchContactsDt(string addrBookID);
         DataTable GetGroupContactDt(long grpID);
+        DataTable GetExtDmnABContactDt(int addrBookID, string filter, int addrTypeID);
+        DataTable GetExchContactsDt(string addrBookID, int addrTypeID);
+        DataTable GetMsgContactAddrDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search, int addrTypeID);
+        DataTable GetSharedContactAddrDt(int addrTypeID);
         DataTable GetDmnDocFolderDt(long domainID);
         /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,
         /// xDialString, xReplaceWith, xAppendWith, xIsActive.</summary>

@@ -16,5 +16,11 @@ namespace FXC3.BP.IF.Retr
         System.Collections.Generic.List<Entity.Uti.TvNode> GetDomainDocFolderList();
 
         System.Collections.Generic.List<Entity.Uti.TvNode> GetDocumentList(int folderID);
+
+        string GetAddrBooks();
+
+        System.Collections.Generic.List<Entity.Uti.TvNode> GetDomainAddrBook();
+
+        System.Collections.Generic.List<Entity.Uti.TvNode> GetExchAddrBook();
     }
 }

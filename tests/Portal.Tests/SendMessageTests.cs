@@ -1,0 +1,99 @@
+using System.Drawing;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+using static Portal.Tests.DomainManagementTests;
+using static Portal.Tests.UserSettingsTests;
+
+namespace Portal.Tests
+{
+    /// <summary>Sending a message from the user start page (User/Messages/fSendMessage); its dialogs
+    /// (the recipient picker, the attach dialog) are fetched beside it in the same session and hand
+    /// back what their scripts hand back (the picker's returnData, the attach dialog's close).</summary>
+    public class SendMessageTests
+    {
+        private static byte[] Png()
+        {
+            using (var bmp = new Bitmap(300, 200))
+            using (var ms = new MemoryStream())
+            {
+                using (var g = Graphics.FromImage(bmp)) { g.Clear(Color.White); g.DrawString("Page", SystemFonts.DefaultFont, Brushes.Black, 10, 10); }
+                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                return ms.ToArray();
+            }
+        }
+
+        [Fact]
+        public void MessageGoesToTypedPickedAndInternalRecipientsWithItsDocuments()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword, xDisplayName) VALUES (1, $1, 'x', 'Rita')", "smr" + Run);
+            PortalClient.Sql("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1)", "Sales" + Run);
+            PortalClient.Sql(@"INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDocFileExt, xFileBytes)
+                               SELECT xFolderID, 'Prices', 1, '.pdf', '\x25504446'::bytea FROM dbo.fxtb_DocFolders WHERE xFolderName = $1", "Sales" + Run);
+            PortalClient.Sql("INSERT INTO dbo.fxtb_TrackCfgs (xDomainID, xDisplayLabel) VALUES (1, $1)", "Case" + Run);
+            using (var c = StartAsUser("sms" + Run, "fSendMessage.aspx"))
+            using (var dialog = new PortalClient(c))
+            {
+                var user = PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "sms" + Run);
+                PortalClient.Sql("INSERT INTO dbo.fxtb_AddrBooks (xDomainID, xUserID, xAddrBookName) VALUES (1, $1, 'Clients')", long.Parse(user));
+                dialog.Get("User/AddrBook/ContactProfile.aspx?abid=" + PortalClient.Query("SELECT xAddrBookID FROM dbo.fxtb_AddrBooks WHERE xUserID = $1", long.Parse(user)));
+                dialog.Post("tlbMenu", "v:0", F("txtDispNm", "Kim", "txtFaxNo", "555 0201", "txtEml", "kim@example.com"));
+
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Quote"));
+                Assert.Equal("Add at least one recipient.", Notice(c));
+
+                c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtCompany", "Acme", "txtFaxNo", "+1 555 0100"));
+                // The picker lists Kim's addresses; her fax number is picked.
+                dialog.Get("User/Messages/SendPageAddrBook.aspx");
+                dialog.Post("tlbMenu", "v:0", F("grdAddrBook$sel", Row(dialog, "grdAddrBook", "Kim &lt;555 0201&gt;")));
+                c.Post("ajxManager", "AC:" + Regex.Match(dialog.Html, "returnData\\(\"([^\"]*)\"\\)").Groups[1].Value);
+                c.Post("ajxManager", "AU:" + PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "smr" + Run) + ",");
+                c.Post("ajxManager", "SD:" + PortalClient.Query("SELECT d.xDocumentID FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f USING (xFolderID) WHERE f.xFolderName = $1", "Sales" + Run) + "|Prices|1|False");
+                dialog.Get("User/Messages/fAttachDoc.aspx");
+                dialog.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page.png", Png());
+                c.Post("ajxManager", "AD:");
+                var key = Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"[^>]*>").Groups[1].Value;
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Quote", key, "C-77"));
+                var no = Regex.Match(Notice(c), @"^Message (\d+) created\.$");
+                Assert.True(no.Success, Notice(c));
+
+                var msg = PortalClient.Query("SELECT xMessageID FROM dbo.fxtb_Messages WHERE xMessageNo = $1", no.Groups[1].Value);
+                long id = long.Parse(msg);
+                Assert.Equal("Ann:2:+15550100,Kim:2:5550201,Rita:11:" + PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "smr" + Run),
+                    PortalClient.Query("SELECT string_agg(xName || ':' || xAddressTypeID || ':' || xCanonicalAddress, ',' ORDER BY xSeq) FROM dbo.fxtb_Messages_Recipients WHERE xMessageID = $1", id));
+                // The picture is kept as a one-page fax TIFF.
+                Assert.Equal("Prices:1:0,page.png:8:1", PortalClient.Query(@"SELECT string_agg(xDocName || ':' || xDocTypeID || ':' || xPageCount, ',' ORDER BY xSeq)
+                    FROM dbo.fxtb_Messages_Documents WHERE xMessageID = $1 AND (xDocumentID IS NOT NULL OR substring(xFaxImage FROM 1 FOR 2) = 'II'::bytea)", id));
+                Assert.Equal("+15550100,5550201", PortalClient.Query("SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", id));
+                Assert.Equal("sms" + Run + ":2,smr" + Run + ":1", PortalClient.Query("SELECT string_agg(u.xUserName || ':' || m.xFolderID, ',' ORDER BY m.xFolderID DESC) FROM dbo.fxtb_Users_Messages m JOIN dbo.fxtb_Users u USING (xUserID) WHERE m.xMessageID = $1", id));
+                Assert.Equal("C-77", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
+            }
+        }
+
+        [Fact]
+        public void OnlyADelegateeSendsOnBehalfOfItsDelegator()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "sdb" + Run);
+            var boss = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "sdb" + Run));
+            PortalClient.Sql("INSERT INTO dbo.fxtb_DelgProfiles (xUserID, xProfileName, xAllowSend) VALUES ($1, 'Senders', 1), ($1, 'Readers', 1)", boss);
+            var senders = PortalClient.Query("SELECT xProfileID FROM dbo.fxtb_DelgProfiles WHERE xUserID = $1 AND xProfileName = 'Senders'", boss);
+            var readers = PortalClient.Query("SELECT xProfileID FROM dbo.fxtb_DelgProfiles WHERE xUserID = $1 AND xProfileName = 'Readers'", boss);
+            using (var c = StartAsUser("sda" + Run, "fSendMessage.aspx"))
+            {
+                PortalClient.Sql("INSERT INTO dbo.fxtb_DelgProfiles_Delegatees (xProfileID, xUserID) SELECT $1, xUserID FROM dbo.fxtb_Users WHERE xUserName = $2", int.Parse(senders), "sda" + Run);
+                c.Get("User/Messages/fSendMessage.aspx?delg=" + boss + "&pro=" + readers);
+                c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "For the boss" + Run));
+                Assert.Equal("You may not send on behalf of this user.", Notice(c));
+
+                c.Get("User/Messages/fSendMessage.aspx?delg=" + boss + "&pro=" + senders);
+                c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "For the boss" + Run));
+                Assert.StartsWith("Message ", Notice(c));
+                Assert.Equal("sdb" + Run + "|sda" + Run + "|2", PortalClient.Query(@"SELECT o.xUserName || '|' || s.xUserName || '|' || um.xFolderID FROM dbo.fxtb_Messages m
+                    JOIN dbo.fxtb_Users o ON o.xUserID = m.xUserID JOIN dbo.fxtb_Users s ON s.xUserID = m.xSentByUserID
+                    JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID WHERE m.xSubject = $1", "For the boss" + Run));
+            }
+        }
+    }
+}
