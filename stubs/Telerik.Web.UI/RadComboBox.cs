@@ -21,6 +21,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml;
@@ -307,7 +308,21 @@ namespace Telerik.Web.UI
         {
             path = path.Replace('\\', '/');
             var file = path.StartsWith("~") || path.StartsWith("/") ? Context.Server.MapPath(path) : path;
+            // Telerik's host (Windows) finds a file whatever the case of its path; so does this.
+            if (!File.Exists(file)) file = FindIgnoringCase(Context.Server.MapPath("~/"), file) ?? file;
             LoadXml(File.ReadAllText(file));
+        }
+
+        private static string FindIgnoringCase(string root, string file)
+        {
+            string found = root.TrimEnd('/');
+            foreach (var part in file.Substring(Math.Min(file.Length, found.Length)).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (!Directory.Exists(found)) return null;
+                found = Directory.EnumerateFileSystemEntries(found).FirstOrDefault(e => string.Equals(Path.GetFileName(e), part, StringComparison.OrdinalIgnoreCase));
+                if (found == null) return null;
+            }
+            return found;
         }
 
         // ---------------- binding ----------------

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using static Portal.Tests.DomainManagementTests;
@@ -93,6 +94,28 @@ namespace Portal.Tests
                 Assert.Equal("sdb" + Run + "|sda" + Run + "|2", PortalClient.Query(@"SELECT o.xUserName || '|' || s.xUserName || '|' || um.xFolderID FROM dbo.fxtb_Messages m
                     JOIN dbo.fxtb_Users o ON o.xUserID = m.xUserID JOIN dbo.fxtb_Users s ON s.xUserID = m.xSentByUserID
                     JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID WHERE m.xSubject = $1", "For the boss" + Run));
+            }
+        }
+
+        [Fact]
+        public void CoverPageEditorOffersTokensOfAGroupAndTheFoldersImages()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1)", "Logos" + Run);
+            var folder = PortalClient.Query("SELECT xFolderID FROM dbo.fxtb_DocFolders WHERE xFolderName = $1", "Logos" + Run);
+            PortalClient.Sql(@"INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDocFileExt, xFileBytes)
+                               VALUES ($1, 'Logo', 4, '.png', '\x89504e47'::bytea), ($1, 'Terms', 1, '.pdf', '\x25504446'::bytea)", int.Parse(folder));
+            using (var c = StartAsUser("cpt" + Run, "fSendMessage.aspx"))
+            {
+                c.Get("Common/Dialog/TokenManager.aspx");
+                c.Post("ddlTokenGrps", "", F("ddlTokenGrps", "XSACT"));
+                Assert.Equal(new[] { "$$XSACT.RECIPIENT.NAME$$", "$$XSACT.RECIPIENT.COMPANY$$", "$$XSACT.RECIPIENT.ADDRESS$$" },
+                    Regex.Matches(Regex.Match(c.Html, "<select[^>]*name=\"ddlTokens\".*?</select>", RegexOptions.Singleline).Value, "value=\"([^\"]*)\"")
+                        .Cast<Match>().Select(m => m.Groups[1].Value).ToArray());
+
+                c.Get("Common/Dialog/ImageManager.aspx");
+                c.Post("tvDocFolder", "expand|" + folder);
+                Assert.Contains(">Logo<", c.Html);
+                Assert.DoesNotContain(">Terms<", c.Html);
             }
         }
     }

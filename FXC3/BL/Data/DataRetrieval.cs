@@ -32,6 +32,21 @@ namespace FXC3.BL.Data
             "$$MESSAGE.XSACT.XMIT.SERVER_NAME$$", "Server name", "$$MESSAGE.XSACT.OCR_CONTENT$$", "OCR content",
             "$$USER.DOMAIN_ID$$", "Domain", "$$USER.USERID$$", "User", "$$MESSAGE.XSACT_PAGE_COUNT$$", "Page count");
 
+        /// <summary>The tokens a cover page may hold (filled in for each recipient when it is
+        /// rendered): group, token, name.</summary>
+        internal static readonly string[][] CoverPageTokens =
+        {
+            new[] { "MESSAGE", "$$MESSAGE.SUBJECT$$", "Subject" }, new[] { "MESSAGE", "$$MESSAGE.NOTES$$", "Notes" },
+            new[] { "MESSAGE", "$$MESSAGE.MESSAGE_NO$$", "Message number" }, new[] { "MESSAGE", "$$MESSAGE.BILLING_CODE$$", "Billing code" },
+            new[] { "MESSAGE", "$$MESSAGE.PAGE_COUNT$$", "Page count" },
+            new[] { "OWNER", "$$OWNER.NAME$$", "Sender name" }, new[] { "OWNER", "$$OWNER.COMPANY$$", "Sender company" },
+            new[] { "USER", "$$USER.USERNAME$$", "User name" }, new[] { "USER", "$$USER.EMAIL$$", "E-mail" },
+            new[] { "XSACT", "$$XSACT.RECIPIENT.NAME$$", "Recipient name" }, new[] { "XSACT", "$$XSACT.RECIPIENT.COMPANY$$", "Recipient company" },
+            new[] { "XSACT", "$$XSACT.RECIPIENT.ADDRESS$$", "Recipient fax number" },
+            new[] { "UTIL", "$$UTIL.DATE$$", "Date" }, new[] { "UTIL", "$$UTIL.TIME$$", "Time" },
+            new[] { "CONFIG", "$$CONFIG.COMPANY.NAME$$", "Company name" }
+        };
+
         public static IDictionary GetGeneralDataSources(long userID, RetrieveTypes retrieveTypes, object filter)
         {
             switch (retrieveTypes)
@@ -65,6 +80,11 @@ namespace FXC3.BL.Data
                     return List("AD.LDAP", "Active Directory", "LN.LDAP", "Lotus Notes", "OPEN.LDAP", "OpenLDAP");
                 case RetrieveTypes.EmailPriority:
                     return List("0", "Normal", "1", "Low", "2", "High");
+                case RetrieveTypes.TokenGroup:
+                    return List(CoverPageTokens.Select(t => t[0]).Distinct().SelectMany(g => new[] { g, g }).ToArray());
+                case RetrieveTypes.Token:
+                    return List(CoverPageTokens.Where(t => string.IsNullOrEmpty(filter as string) || t[0] == (string)filter)
+                        .SelectMany(t => new[] { t[1], t[2] }).ToArray());
                 case RetrieveTypes.DictVals_BySetID:
                     return Rows(@"SELECT xDictValueID AS ""xID"", xEntryName AS ""xName"" FROM dbo.fxtb_TrackDicts_Values
                                   WHERE xDictID = @dict ORDER BY lower(xEntryName)", new InputDataParameter("@dict", Convert.ToInt32(filter), DbType.Int32));

@@ -110,6 +110,10 @@ namespace FXC3.BL.Data
         /// <summary>As ADDR_TYPE_LST: the kinds of address the recipient picker filters by.</summary>
         Prod,
         /// <summary>As Prod.</summary>
-        Exch
+        Exch,
+        /// <summary>The groups of the cover-page tokens (CONFIG, MESSAGE, OWNER, USER, UTIL, XSACT).</summary>
+        TokenGroup,
+        /// <summary>The cover-page tokens ($$GROUP.NAME$$, name), of a group (filter) or all.</summary>
+        Token
     }
 }

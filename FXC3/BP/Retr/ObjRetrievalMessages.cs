@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
+using FXC3.Entity.Doc;
 using FXC3.Entity.Msg;
 
 namespace FXC3.BP.Retr
@@ -22,6 +23,26 @@ namespace FXC3.BP.Retr
             return Enum.GetValues(typeof(DomainConfigType)).Cast<DomainConfigType>()
                 .SelectMany(t => DomainConfigs(t, domain))
                 .Select(c => new UserConfig { ConfigID = c.ConfigID, ConfigValue = c.ConfigValue }).ToList();
+        }
+
+        /// <summary>The images (documents of type 4) of a folder of the user's domain that the user sees.</summary>
+        public List<Document> GetImageListByFolder(int folderID)
+        {
+            return Images("d.xFolderID = @fid", P("@fid", folderID));
+        }
+
+        /// <summary>The images others of the user's domain share.</summary>
+        public List<Document> GetSharedImageList()
+        {
+            return Images("d.xUserID <> @uid AND d.xVisibilityID IN (2, 3)");
+        }
+
+        private List<Document> Images(string where, params DL.DC.InputDataParameter[] parameters)
+        {
+            return Query(@"SELECT d.xDocumentID, d.xDocName, d.xFolderID FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
+                           WHERE d.xDocTypeID = 4 AND f.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid)
+                             AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3)) AND " + where + " ORDER BY lower(d.xDocName)", parameters)
+                .Rows.Cast<DataRow>().Select(r => new Document { DocumentID = (long)r["xDocumentID"], DocName = (string)r["xDocName"], FolderID = (int)r["xFolderID"], DocTypeID = 4 }).ToList();
         }
 
         /// <summary>The users of the acting user's domains among the given IDs ("1,2,3").</summary>

@@ -10,10 +10,7 @@ using Telerik.Web.UI.Upload;
 
 using FXC3.BL.Data;
 using FXC3.BP;
-using FXC3.BP.IF.Admin;
 using FXC3.BP.IF.Retr;
-using FXC3.Entity.Sec;
-using FXC3.Img.Bit;
 
 namespace SelreLio.Common.Dialog
 {

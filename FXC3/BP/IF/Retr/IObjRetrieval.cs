@@ -39,6 +39,10 @@ namespace FXC3.BP.IF.Retr
 
         List<TrackRec> GetTrackRecList(long searchID);
 
+        List<Document> GetImageListByFolder(int folderID);
+
+        List<Document> GetSharedImageList();
+
         Template GetTemplate(long templateID);
 
         /// <summary>Every setting of the kind for the domain, with the value in force there (its own,
