@@ -28,6 +28,12 @@ namespace FXC3.BP
             return new UserManager(userID, ipAddress, null);
         }
 
+        /// <summary>As CreateUserManager(userID, ipAddress), on the given connection string.</summary>
+        public static IUserManager CreateUserManager(long userID, string ipAddress, string connStr)
+        {
+            return new UserManager(userID, ipAddress, new DbConnectionString(connStr));
+        }
+
         public static IObjRetrieval CreateObjRetrieval(long userID)
         {
             return new ObjRetrieval(userID, null);

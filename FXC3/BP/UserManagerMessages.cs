@@ -24,15 +24,7 @@ namespace FXC3.BP
         {
             if (recpList == null || recpList.Count == 0)
                 throw new FXCException(ErrorCodes.RecipientRequired, "Add at least one recipient.", true);
-            long owner = _userID;
-            if (DelegatorID > 0)
-            {
-                if (Query(@"SELECT 1 FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID
-                            WHERE p.xProfileID = @pro AND p.xUserID = @delg AND d.xUserID = @uid AND p.xAllowSend > 0",
-                        P("@pro", DelgProfileID), P("@delg", DelegatorID)).Rows.Count == 0)
-                    throw new FXCException(ErrorCodes.DelgNotFound, "You may not send on behalf of this user.", true);
-                owner = DelegatorID;
-            }
+            long owner = SenderID();
             DateTime schedule = DateTime.MinValue;
             bool scheduled = !string.IsNullOrWhiteSpace(msg.ScheduleDate);
             if (scheduled && !DateTime.TryParse(msg.ScheduleDate, out schedule))
@@ -70,6 +62,34 @@ namespace FXC3.BP
             Execute("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID, xIsRead) VALUES (@owner, @id, @folder, true)",
                 P("@owner", owner), P("@id", id), P("@folder", (int)(msg.HoldPreview ? SystemFolder.Hold : SystemFolder.Outbox)));
             return created;
+        }
+
+        /// <summary>The user the acting user sends for: itself, or the delegator whose profile
+        /// (DelgProfileID) makes it a delegatee that may send.</summary>
+        private long SenderID()
+        {
+            if (DelegatorID <= 0) return _userID;
+            if (Query(@"SELECT 1 FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID
+                        WHERE p.xProfileID = @pro AND p.xUserID = @delg AND d.xUserID = @uid AND p.xAllowSend > 0",
+                    P("@pro", DelgProfileID), P("@delg", DelegatorID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.DelgNotFound, "You may not send on behalf of this user.", true);
+            return DelegatorID;
+        }
+
+        /// <summary>Changes the values of a message's tracking keys (TrackRecID, TrackValue; a key
+        /// with a dictionary takes the entry's ID) on a message the sender owns or sent.</summary>
+        public void SaveMsgTrackRec(long messageID, List<TrackRec> list)
+        {
+            if (Query("SELECT 1 FROM dbo.fxtb_Messages WHERE xMessageID = @id AND (xUserID = @owner OR xSentByUserID = @uid)",
+                    P("@id", messageID), P("@owner", SenderID())).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", false);
+            const string entry = @"(SELECT v.xDictValueID, v.xEntryValue FROM dbo.fxtb_TrackDicts_Values v JOIN dbo.fxtb_TrackCfgs c ON c.xDictID = v.xDictID
+                                    WHERE c.xTrackCfgID = r.xTrackCfgID AND v.xDictValueID::text = @value)";
+            foreach (var t in list ?? new List<TrackRec>())
+                Execute(@"UPDATE dbo.fxtb_Messages_TrackRecs r SET xDictValueID = (SELECT e.xDictValueID FROM " + entry + @" e),
+                              xTrackValue = COALESCE((SELECT e.xEntryValue FROM " + entry + @" e), @value)
+                          WHERE r.xTrackRecID = @rec AND r.xMessageID = @id",
+                    P("@id", messageID), P("@rec", t.TrackRecID), P("@value", (t.TrackValue ?? string.Empty).Trim()));
         }
 
         /// <summary>Stores a document of the message: a server document the user sees, or an uploaded

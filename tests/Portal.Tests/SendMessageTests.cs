@@ -68,6 +68,18 @@ namespace Portal.Tests
                 Assert.Equal("+15550100,5550201", PortalClient.Query("SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", id));
                 Assert.Equal("sms" + Run + ":2,smr" + Run + ":1", PortalClient.Query("SELECT string_agg(u.xUserName || ':' || m.xFolderID, ',' ORDER BY m.xFolderID DESC) FROM dbo.fxtb_Users_Messages m JOIN dbo.fxtb_Users u USING (xUserID) WHERE m.xMessageID = $1", id));
                 Assert.Equal("C-77", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
+
+                // Its tracking key is changed afterwards (uTrackingInfoEdit), by its sender only.
+                c.Get("User/Messages/uTrackingInfoEdit.aspx?type=1&msgid=" + id);
+                c.Post("tlbMenu", "v:0", F(Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value, "D-9"));
+                Assert.Contains("Close('Tracking keys updated'", c.Html);
+                Assert.Equal("D-9", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
+            }
+            using (var other = StartAsUser("smo" + Run, "fSendMessage.aspx"))
+            {
+                other.Get("User/Messages/uTrackingInfoEdit.aspx?type=1&msgid=" + PortalClient.Query("SELECT m.xMessageID FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Users u ON u.xUserID = m.xUserID WHERE u.xUserName = $1", "sms" + Run));
+                other.Post("tlbMenu", "v:0");
+                Assert.Equal("The message does not exist.", Notice(other));
             }
         }
 

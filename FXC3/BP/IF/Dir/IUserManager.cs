@@ -39,5 +39,7 @@ namespace FXC3.BP.IF.Dir
 
         Entity.Msg.OBMsgCreated SendWebMessage(Entity.Msg.OBMessage msg, List<Entity.Msg.OBDocument> docList, List<Entity.Msg.OBRecipient> recpList,
             List<Entity.Msg.TrackRec> trackList, Entity.Msg.SendType sendType);
+
+        void SaveMsgTrackRec(long messageID, List<Entity.Msg.TrackRec> list);
     }
 }
