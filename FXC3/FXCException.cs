@@ -126,6 +126,7 @@ namespace FXC3
         public const int MessageNotFound = 3014001;
         public const int RecipientRequired = 3014002;
         public const int ScheduleInvalid = 3014003;
+        public const int ImportLineInvalid = 3014004;
         // The page formats this one's text with the preferred kind of address.
         public const int PreferredAddressMissing = 2013015;
     }

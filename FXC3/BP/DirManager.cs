@@ -15,7 +15,7 @@ namespace FXC3.BP
     /// PostgreSQL (Npgsql) connection string, and its query expression run read-only; the
     /// Exchange kinds (3 to 7) cannot be reached from this server.
     /// </summary>
-    internal abstract partial class DirManager : ManagerBase, IDirManager
+    public abstract partial class DirManager : ManagerBase, IDirManager
     {
         private const string AddrBookPwdSalt = "fxtb_AddrBooks";
 

@@ -8,7 +8,7 @@ namespace FXC3.BP
     /// Delegation profiles, shared by both managers: a user acts on its own profiles, an
     /// administrator (role 1 or 2) also on those of the users of its domains.
     /// </summary>
-    internal abstract partial class DirManager
+    public abstract partial class DirManager
     {
         public int SaveDelgProfile(DelgProfile entity)
         {

@@ -8,7 +8,7 @@ using FXC3.Entity.Dir;
 namespace FXC3.BP
 {
     /// <summary>A user's changes (see IUserManager).</summary>
-    internal partial class UserManager : DirManager, IUserManager
+    public partial class UserManager : DirManager, IUserManager
     {
         public UserManager(long userID, string ipAddress) : this(userID, ipAddress, null) { }
 

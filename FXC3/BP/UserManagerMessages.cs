@@ -12,7 +12,7 @@ namespace FXC3.BP
     /// with a transmission to its address), documents and tracking keys, and put in its owner's
     /// Outbox (Hold when it waits for a preview); the fax agent then delivers the fax transmissions.
     /// An internal user receives the message in its Inbox at once.</summary>
-    internal partial class UserManager
+    public partial class UserManager
     {
         /// <summary>The user the acting user sends for (0: itself), under its delegation profile.</summary>
         public long DelegatorID { get; set; }
@@ -62,6 +62,19 @@ namespace FXC3.BP
             Execute("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID, xIsRead) VALUES (@owner, @id, @folder, true)",
                 P("@owner", owner), P("@id", id), P("@folder", (int)(msg.HoldPreview ? SystemFolder.Hold : SystemFolder.Outbox)));
             return created;
+        }
+
+        /// <summary>Sends one message to all the recipients, or (oneEach) one message to each of them;
+        /// a recipient's own tracking keys are stored with it.</summary>
+        public void BroadcastMessage(OBMessage msg, List<OBDocument> docLst, List<OBRecipient> recpList, List<TrackRec> trackRecList, bool oneEach)
+        {
+            if (!oneEach)
+            {
+                SendWebMessage(msg, docLst, recpList, trackRecList, SendType.NORMAL);
+                return;
+            }
+            foreach (var r in recpList ?? new List<OBRecipient>())
+                SendWebMessage(msg, docLst, new List<OBRecipient> { r }, trackRecList, SendType.NORMAL);
         }
 
         /// <summary>The user the acting user sends for: itself, or the delegator whose profile
@@ -143,6 +156,9 @@ namespace FXC3.BP
                 P("@address", Math.Max(r.AddressID, 0)), P("@rrf", r.IsRRFOn), P("@rrs", r.IsRRSOn),
                 P("@notify", string.Join("||", (r.NotifyList ?? new List<OBNotify>()).Select(n => n.CanonicalAddress))));
             long recipient = Convert.ToInt64(recp.Rows[0][0]);
+            foreach (var t in (r.TrackRecList ?? new List<TrackRec>()).Where(t => !string.IsNullOrWhiteSpace(t.TrackValue)))
+                Execute(@"INSERT INTO dbo.fxtb_Messages_TrackRecs (xMessageID, xRecipientID, xTrackCfgID, xTrackValue) VALUES (@id, @recp, @cfg, @value)",
+                    P("@id", messageID), P("@recp", recipient), P("@cfg", t.TrackCfgID), P("@value", t.TrackValue.Trim()));
             var targets = new List<Tuple<int, string>>();
             if (r.ContactTypeID == (int)BL.Data.ContactType.GROUP && r.ContactID > 0)
                 foreach (System.Data.DataRow a in Query(@"SELECT a.xAddressTypeID, a.xCanonicalAddress FROM dbo.fxtb_Contacts_GrpMembers m

@@ -58,16 +58,24 @@ namespace Portal.Tests
         /// </summary>
         public string Post(string target, string argument, IDictionary<string, string> fields = null)
         {
-            return Read(_http.PostAsync(Url, new FormUrlEncodedContent(Form(target, argument, fields))).Result);
+            return Read(_http.PostAsync(Url, new FormUrlEncodedContent(Pairs(Form(target, argument, fields)))).Result);
         }
 
         /// <summary>As <see cref="Post(string, string, IDictionary{string, string})"/>, sending a file in the given file field.</summary>
         public string PostFile(string target, string argument, IDictionary<string, string> fields, string fileField, string fileName, byte[] bytes)
         {
             var content = new MultipartFormDataContent();
-            foreach (var f in Form(target, argument, fields)) content.Add(new StringContent(f.Value), f.Key);
+            foreach (var f in Pairs(Form(target, argument, fields))) content.Add(new StringContent(f.Value), f.Key);
             content.Add(new ByteArrayContent(bytes), fileField, fileName);
             return Read(_http.PostAsync(Url, content).Result);
+        }
+
+        /// <summary>The fields as posted: a grid's selection "0,1" as one field a row.</summary>
+        private static IEnumerable<KeyValuePair<string, string>> Pairs(Dictionary<string, string> form)
+        {
+            foreach (var f in form)
+                foreach (var v in f.Key.EndsWith("$sel") ? f.Value.Split(',') : new[] { f.Value })
+                    yield return new KeyValuePair<string, string>(f.Key, v);
         }
 
         private Dictionary<string, string> Form(string target, string argument, IDictionary<string, string> fields)
@@ -103,7 +111,11 @@ namespace Portal.Tests
                         if ((!form.ContainsKey(name) && !a.ContainsKey("multiple")) || oa.ContainsKey("selected")) form[name] = oa.TryGetValue("value", out value) ? value : "";
                     }
                 }
-                else if (type == "checkbox" || type == "radio") { if (a.ContainsKey("checked")) form[name] = a.TryGetValue("value", out value) ? value : "on"; }
+                else if (type == "checkbox" || type == "radio")
+                {
+                    // A grid's selection boxes share their name: the ticked rows are kept as "0,1".
+                    if (a.ContainsKey("checked")) form[name] = (name.EndsWith("$sel") && form.ContainsKey(name) ? form[name] + "," : string.Empty) + (a.TryGetValue("value", out value) ? value : "on");
+                }
                 else if (type != "submit" && type != "button" && type != "image" && type != "file" && type != "reset")
                     form[name] = a.TryGetValue("value", out value) ? value : "";
             }

@@ -130,5 +130,50 @@ namespace Portal.Tests
                 Assert.DoesNotContain(">Terms<", c.Html);
             }
         }
+
+        [Fact]
+        public void BroadcastGoesToABooksContactsOrToAnImportedList()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1)", "Mail" + Run);
+            PortalClient.Sql(@"INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDocFileExt, xFileBytes)
+                               SELECT xFolderID, 'Letter', 1, '.pdf', '\x25504446'::bytea FROM dbo.fxtb_DocFolders WHERE xFolderName = $1", "Mail" + Run);
+            var doc = PortalClient.Query("SELECT d.xDocumentID FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f USING (xFolderID) WHERE f.xFolderName = $1", "Mail" + Run);
+            using (var c = StartAsUser("sbc" + Run, "SendBroadcast.aspx"))
+            using (var dialog = new PortalClient(c))
+            {
+                var user = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "sbc" + Run));
+                var book = PortalClient.Query("INSERT INTO dbo.fxtb_AddrBooks (xDomainID, xUserID, xAddrBookName) VALUES (1, $1, 'Clients') RETURNING xAddrBookID", user);
+                PortalClient.Sql(@"WITH c AS (INSERT INTO dbo.fxtb_Contacts (xAddrBookID, xDisplayName) VALUES ($1, 'Kim'), ($1, 'Lou') RETURNING xContactID, xDisplayName)
+                                   INSERT INTO dbo.fxtb_Contacts_Addresses (xContactID, xAddressTypeID, xDisplayAddress, xCanonicalAddress, xIsPrimary)
+                                   SELECT xContactID, 2, '555 020' || length(xDisplayName), '555020' || length(xDisplayName), true FROM c", int.Parse(book));
+                c.Get("User/Messages/SendBroadcast.aspx");
+
+                // A book's contacts, all picked, one message to each.
+                c.Post("btnRetrieveCntList", "", F("btnRetrieveCntList", "Retrieve", "ddlCnt", book + "|0"));
+                c.Post("tlbMenu", "v:send", F("txtSubj", "Bulk" + Run));
+                Assert.Equal("No document(s) added!", Notice(c));
+                c.Post("btnAddSvrDoc", "", F("btnAddSvrDoc", "Add", "ddlSvrDoc", doc));
+                c.Post("tlbMenu", "v:send", F("txtSubj", "Bulk" + Run, "chkSndMsgToMulCnt", "on"));
+                Assert.Equal("Broadcast message complete.", Notice(c));
+                Assert.Equal("Kim:5550203:Letter,Lou:5550203:Letter", PortalClient.Query(@"SELECT string_agg(r.xName || ':' || r.xCanonicalAddress || ':' || d.xDocName, ',' ORDER BY r.xName)
+                    FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Recipients r USING (xMessageID) JOIN dbo.fxtb_Messages_Documents d USING (xMessageID)
+                    WHERE m.xSubject = $1", "Bulk" + Run));
+
+                // An imported CSV list, in one message; a wrong number in a file is reported with its line.
+                dialog.Get("User/Messages/UIImportCSVBroadcast.aspx");
+                dialog.PostFile("tlbMenu", "v:1", F("ddlFormat", "SEMICOLON"), "upImportfile0", "list.csv",
+                    System.Text.Encoding.UTF8.GetBytes("Name;Company;Fax;Notify\nZed;Acme;+1 555 0300;zed@example.com\nYan;;555 0301;\n"));
+                Assert.Contains("CloseWindow('SEMICOLON')", dialog.Html);
+                c.Post("ajxManager", "ICSVSEMICOLON", F("ddlCnt", "0|6"));
+                c.Post("tlbMenu", "v:send", F("txtSubj", "List" + Run, "chkSndMsgToMulCnt", null));
+                Assert.Equal("Zed:+15550300:zed@example.com,Yan:5550301:", PortalClient.Query(@"SELECT string_agg(r.xName || ':' || r.xCanonicalAddress || ':' || r.xNotifyAddress, ',' ORDER BY r.xSeq)
+                    FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Recipients r USING (xMessageID) WHERE m.xSubject = $1", "List" + Run));
+                dialog.Get("User/Messages/UIImportCSVBroadcast.aspx");
+                dialog.PostFile("tlbMenu", "v:1", F("ddlFormat", "SEMICOLON"), "upImportfile0", "bad.csv", System.Text.Encoding.UTF8.GetBytes("Name;Company;Fax\nBad;;call me\n"));
+                c.Post("ajxManager", "ICSVSEMICOLON", F("ddlCnt", "0|6"));
+                // The page does not catch it: the portal's error page reports it.
+                Assert.Contains("Line 2: Enter a number of digits, spaces, parentheses and dashes", c.Html);
+            }
+        }
     }
 }

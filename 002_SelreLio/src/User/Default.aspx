@@ -5,13 +5,18 @@
     <title>Messages</title>
 </head>
 <body>
+    <script type="text/javascript">
+        // A page opened from here (the broadcast) reports its result when it is done.
+        function rebindGrd(msg, status) { document.getElementById('lblResult').textContent = msg; }
+    </script>
     <form id="form1" runat="server">
         <h1>Messages</h1>
         <p>Signed in as <asp:Label ID="lblUser" runat="server" /> &middot; <a href="../Logout.aspx">Sign out</a></p>
+        <p id="lblResult"></p>
         <ul>
             <li><a href="Messages/uMsg.aspx?id=1">Mailbox</a></li>
             <li><a href="Messages/fSendMessage.aspx">Send a message</a></li>
-            <li><a href="Messages/SendBroadcast.aspx">Send a broadcast</a></li>
+            <li><a href="Messages/SendBroadcast.aspx" onclick="window.open(this.href, 'broadcast'); return false;">Send a broadcast</a></li>
             <li><a href="Search/search.aspx">Search</a></li>
             <asp:PlaceHolder ID="phBooks" runat="server" />
             <asp:PlaceHolder ID="phDocs" runat="server" />

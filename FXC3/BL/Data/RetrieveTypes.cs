@@ -114,6 +114,18 @@ namespace FXC3.BL.Data
         /// <summary>The groups of the cover-page tokens (CONFIG, MESSAGE, OWNER, USER, UTIL, XSACT).</summary>
         TokenGroup,
         /// <summary>The cover-page tokens ($$GROUP.NAME$$, name), of a group (filter) or all.</summary>
-        Token
+        Token,
+        /// <summary>The cover pages of the user's domain the user sees (ID, name).</summary>
+        COVER_PAGE_TEMPLATE,
+        /// <summary>As COVER_PAGE_TEMPLATE.</summary>
+        CoverPage,
+        /// <summary>The documents (type 1) of the user's domain the user sees (ID, name).</summary>
+        FAX_PRINTER,
+        /// <summary>As FAX_PRINTER.</summary>
+        ServerDocument,
+        /// <summary>As DELIVERY_PRIORITY_CONST_LIST.</summary>
+        MSG_PRIORITY,
+        /// <summary>As DELIVERY_PRIORITY_CONST_LIST.</summary>
+        MessagePriority
     }
 }

@@ -173,6 +173,82 @@ namespace FXC3.BP.Retr
                                      AND c.xVisibilityID IN (2, 3)", addrTypeID, string.Empty);
         }
 
+        /// <summary>
+        /// The recipients a broadcast offers from a list ("id|kind", see ObjRetrieval.GetBroadcastAddrBooks):
+        /// the addresses of a book of the user (kind 0) or of its domain (4), an external book's rows
+        /// (FAX_ADDR_BOOK, filter: the text they must hold), or the rows of imported CSV files (id 0,
+        /// kinds of BL.Data.AddBookType; filter: the delimiter, COMMA, SEMICOLON, TAB or the character).
+        /// A CSV file has a header row and then Name, Company, Address (and, but for a phonebook, a
+        /// notification e-mail); a phonebook's further columns are tracking keys of the user's domain by label.
+        /// </summary>
+        public DataTable GetFaxAddrDt(string selectedValue, string filter, List<byte[]> files)
+        {
+            var parts = (selectedValue ?? string.Empty).Split('|');
+            int id = Convert.ToInt32(parts[0]), kind = parts.Length > 1 ? Convert.ToInt32(parts[1]) : 0;
+            DataTable dt;
+            if (id == 0 && (kind == (int)BL.Data.AddBookType.FAX_ADDR_BOOK || kind == (int)BL.Data.AddBookType.EMAIL_ADDR_BOOK
+                || kind == (int)BL.Data.AddBookType.PHONEBOOK_ADDR_BOOK || kind == (int)BL.Data.AddBookType.FAXFORWARD_ADDR_BOOK))
+                return CsvRows(kind, filter, files ?? new List<byte[]>());
+            if (kind == (int)BL.Data.AddBookType.FAX_ADDR_BOOK)
+            {
+                dt = GetExtDmnABContactDt(id, filter, 0);
+                foreach (DataRow r in dt.Rows)
+                    foreach (var col in new[] { "xIsRRSOn", "xIsRRFOn" }) if (r[col].ToString().Length == 0) r[col] = "False";
+            }
+            else dt = ContactAddrRows("c.xAddrBookID = @ab AND c.xAddrBookID IN " + VisibleBooksSql, 0, string.Empty, P("@ab", id));
+            dt.Columns.Add("xNotifyAddr", typeof(string));
+            foreach (DataRow r in dt.Rows) r["xNotifyAddr"] = dt.Columns.Contains("xNotifyAddress") ? r["xNotifyAddress"] : string.Empty;
+            return dt;
+        }
+
+        private DataTable CsvRows(int kind, string delimiter, List<byte[]> files)
+        {
+            char sep = string.IsNullOrEmpty(delimiter) || delimiter.Equals("COMMA", StringComparison.OrdinalIgnoreCase) ? ','
+                : delimiter.Equals("SEMICOLON", StringComparison.OrdinalIgnoreCase) ? ';' : delimiter.Equals("TAB", StringComparison.OrdinalIgnoreCase) ? '\t' : delimiter[0];
+            bool phonebook = kind == (int)BL.Data.AddBookType.PHONEBOOK_ADDR_BOOK, email = kind == (int)BL.Data.AddBookType.EMAIL_ADDR_BOOK;
+            var dt = new DataTable();
+            foreach (var col in phonebook ? new[] { "xSeq", "xDisplayName", "xCompanyName", "xDisplayAddress" }
+                                          : new[] { "xSeq", "xDisplayName", "xCompanyName", "xDisplayAddress", "xCanonicalAddress", "xAddressTypeID", "xNotifyAddress", "xIsRRSOn", "xIsRRFOn" })
+                dt.Columns.Add(col, col == "xSeq" ? typeof(int) : typeof(string));
+            var keys = Query("SELECT xTrackCfgID, xDisplayLabel FROM dbo.fxtb_TrackCfgs WHERE xIsActive AND xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid)")
+                .Rows.Cast<DataRow>().ToDictionary(r => r["xDisplayLabel"].ToString().ToLowerInvariant(), r => r["xTrackCfgID"].ToString());
+            foreach (var file in files)
+            {
+                var lines = System.Text.Encoding.UTF8.GetString(file).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                if (lines.Length == 0) continue;
+                var header = lines[0].Split(sep).Select(h => h.Trim()).ToArray();
+                var trackCols = new Dictionary<int, string>();
+                for (int c = 3; phonebook && c < header.Length; c++)
+                    if (keys.ContainsKey(header[c].ToLowerInvariant()) && !dt.Columns.Contains(header[c]))
+                    {
+                        dt.Columns.Add(header[c], typeof(string)).ExtendedProperties["ConfigID"] = keys[header[c].ToLowerInvariant()];
+                        trackCols[c] = header[c];
+                    }
+                for (int l = 1; l < lines.Length; l++)
+                {
+                    var f = lines[l].Split(sep).Select(v => v.Trim()).ToArray();
+                    if (f.Length < 3) throw new FXCException(ErrorCodes.ImportLineInvalid, string.Format("Line {0} of the file has fewer than 3 fields.", l + 1), true);
+                    BL.UT.Parser.AddrParser a = email ? (BL.UT.Parser.AddrParser)new BL.UT.Parser.EmailParser(f[2], string.Empty) : new BL.UT.Parser.TelcoParser(f[2]);
+                    if (!a.IsValid) throw new FXCException(ErrorCodes.ImportLineInvalid, string.Format("Line {0}: {1}", l + 1, a.ErrorInfo), true);
+                    var row = dt.NewRow();
+                    row["xSeq"] = dt.Rows.Count + 1;
+                    row["xDisplayName"] = f[0];
+                    row["xCompanyName"] = f[1];
+                    row["xDisplayAddress"] = a.DisplayAddr;
+                    if (!phonebook)
+                    {
+                        row["xCanonicalAddress"] = a.CanonicalAddr;
+                        row["xAddressTypeID"] = (email ? (int)Entity.Enum.AddressTypes.Email : (int)Entity.Enum.AddressTypes.Fax).ToString();
+                        row["xNotifyAddress"] = f.Length > 3 ? f[3] : string.Empty;
+                        row["xIsRRSOn"] = row["xIsRRFOn"] = (f.Length > 3 && f[3].Length > 0).ToString();
+                    }
+                    foreach (var t in trackCols) row[t.Value] = t.Key < f.Length ? f[t.Key] : string.Empty;
+                    dt.Rows.Add(row);
+                }
+            }
+            return dt;
+        }
+
         /// <summary>Rows of contacts' addresses (c the contact) for the recipient picker, by name.</summary>
         private DataTable ContactAddrRows(string where, int addrTypeID, string search, params InputDataParameter[] parameters)
         {

@@ -25,6 +25,24 @@ namespace FXC3.BP.Retr
                 .Select(c => new UserConfig { ConfigID = c.ConfigID, ConfigValue = c.ConfigValue }).ToList();
         }
 
+        /// <summary>
+        /// The lists a broadcast takes its recipients from (xName, xValue "id|kind"): CSV files to
+        /// import (id 0, the kinds of BL.Data.AddBookType), the user's books (kind 0), its domain's
+        /// internal books (4) and external books (FAX_ADDR_BOOK) that it sees.
+        /// </summary>
+        public DataTable GetBroadcastAddrBooks()
+        {
+            return Query(@"SELECT * FROM (VALUES ('Fax numbers (CSV file)', '0|' || @fax, 1), ('E-mail addresses (CSV file)', '0|' || @email, 2),
+                                                 ('Phonebook with tracking keys (CSV file)', '0|' || @phonebook, 3)) AS l(""xName"", ""xValue"", o)
+                           UNION ALL
+                           SELECT b.xAddrBookName, b.xAddrBookID || '|' || CASE WHEN b.xUserID IS NOT NULL THEN 0 WHEN b.xIsAddrBookExt THEN 6 ELSE 4 END,
+                                  CASE WHEN b.xUserID IS NOT NULL THEN 4 ELSE 5 END
+                           FROM dbo.fxtb_AddrBooks b JOIN dbo.fxtb_Users u ON u.xUserID = @uid
+                           WHERE b.xAddrBookConnTypeID < 3 AND (b.xUserID = @uid OR (b.xUserID IS NULL AND ((b.xDomainID = u.xDomainID AND b.xVisibilityID IN (2, 3)) OR b.xVisibilityID = 3)))
+                           ORDER BY 3, 1", P("@fax", ((int)BL.Data.AddBookType.FAX_ADDR_BOOK).ToString()),
+                P("@email", ((int)BL.Data.AddBookType.EMAIL_ADDR_BOOK).ToString()), P("@phonebook", ((int)BL.Data.AddBookType.PHONEBOOK_ADDR_BOOK).ToString()));
+        }
+
         /// <summary>The images (documents of type 4) of a folder of the user's domain that the user sees.</summary>
         public List<Document> GetImageListByFolder(int folderID)
         {

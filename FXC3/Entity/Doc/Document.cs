@@ -20,6 +20,9 @@ namespace FXC3.Entity.Doc
         public int VisibilityID { get; set; }
         /// <summary>A cover page whose tokens are filled in for each recipient.</summary>
         public bool IsMerge { get; set; }
+        /// <summary>Where an uploaded file was read from, and its document store (none kept: empty, 0).</summary>
+        public string UploadPath { get; set; } = string.Empty;
+        public long StorageID { get; set; }
     }
 
     /// <summary>The kinds of node in the send page's document tree: the domain's folders

@@ -8,7 +8,6 @@ using FXC3.BP;
 using FXC3.BL.UT.Val;
 using FXC3.Entity.Msg;
 using FXC3.BL.Data;
-using FXC3.BL.UT.DTV;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.Entity.Cfg;

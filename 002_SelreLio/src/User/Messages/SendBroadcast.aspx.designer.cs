@@ -9,7 +9,7 @@ namespace SelreLio.User.Messages
         protected global::Telerik.Web.UI.RadToolBar tlbMenu;
         protected global::Telerik.Web.UI.RadToolBarButton tlbbtnSend;
         protected global::System.Web.UI.WebControls.ValidationSummary vs;
-        protected global::SelreLio.FXCNotification notification;
+        protected global::FXCNotification notification;
         protected global::System.Web.UI.WebControls.Panel pnlData;
         protected global::System.Web.UI.WebControls.Label lblMsgInfo;
         protected global::System.Web.UI.WebControls.Label lblSdrNm;

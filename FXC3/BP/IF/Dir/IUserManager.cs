@@ -41,5 +41,8 @@ namespace FXC3.BP.IF.Dir
             List<Entity.Msg.TrackRec> trackList, Entity.Msg.SendType sendType);
 
         void SaveMsgTrackRec(long messageID, List<Entity.Msg.TrackRec> list);
+
+        void BroadcastMessage(Entity.Msg.OBMessage msg, List<Entity.Msg.OBDocument> docLst, List<Entity.Msg.OBRecipient> recpList,
+            List<Entity.Msg.TrackRec> trackRecList, bool oneEach);
     }
 }

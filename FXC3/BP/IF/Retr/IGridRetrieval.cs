@@ -34,6 +34,7 @@ namespace FXC3.BP.IF.Retr
         DataTable GetExchContactsDt(string addrBookID, int addrTypeID);
         DataTable GetMsgContactAddrDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search, int addrTypeID);
         DataTable GetSharedContactAddrDt(int addrTypeID);
+        DataTable GetFaxAddrDt(string selectedValue, string filter, System.Collections.Generic.List<byte[]> files);
         DataTable GetDmnDocFolderDt(long domainID);
         /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,
         /// xDialString, xReplaceWith, xAppendWith, xIsActive.</summary>

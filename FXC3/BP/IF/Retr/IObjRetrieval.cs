@@ -43,6 +43,8 @@ namespace FXC3.BP.IF.Retr
 
         List<Document> GetSharedImageList();
 
+        System.Data.DataTable GetBroadcastAddrBooks();
+
         Template GetTemplate(long templateID);
 
         /// <summary>Every setting of the kind for the domain, with the value in force there (its own,
