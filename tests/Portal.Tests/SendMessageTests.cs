@@ -74,6 +74,13 @@ namespace Portal.Tests
                 c.Post("tlbMenu", "v:0", F(Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value, "D-9"));
                 Assert.Contains("Close('Tracking keys updated'", c.Html);
                 Assert.Equal("D-9", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
+
+                // Resent from the Outbox entry: its recipients, documents and keys come back.
+                c.Get("User/Messages/fSendMessage.aspx?rf=r&mid=" + id + "&umid=" + PortalClient.Query("SELECT xUserMsgID FROM dbo.fxtb_Users_Messages WHERE xMessageID = $1 AND xFolderID = 2", id));
+                Assert.Equal("RE: Quote|D-9", c.Fields()["txtSubject"] + "|" + c.Fields()[Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value]);
+                c.Post("btnSend", "", F("btnSend", "Send"));
+                Assert.Equal("1|3|2", PortalClient.Query(@"SELECT m.xSendTypeID || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID)
+                    || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = m.xMessageID) FROM dbo.fxtb_Messages m WHERE m.xSourceMessageID = $1", id));
             }
             using (var other = StartAsUser("smo" + Run, "fSendMessage.aspx"))
             {
