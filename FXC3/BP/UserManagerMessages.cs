@@ -39,7 +39,7 @@ namespace FXC3.BP
                 P("@owner", owner), P("@type", (int)sendType), P("@src", msg.SourceMessageID), P("@sender", msg.SenderName), P("@comp", msg.SenderCompName),
                 P("@subject", msg.Subject), P("@notes", msg.Notes), P("@prio", msg.Priority > 0 ? msg.Priority : (int)MsgPriority.NORMAL),
                 P("@billing", msg.BillingCode), P("@nfail", msg.NotifySendFailed), P("@nsuccess", msg.NotifySendSuccess), P("@nbatch", msg.NotifySendBatch),
-                P("@hold", msg.HoldPreview), P("@scheduled", scheduled), new DL.DC.InputDataParameter("@schedule", schedule, System.Data.DbType.DateTime),
+                P("@hold", msg.HoldPreview), P("@scheduled", scheduled), new DL.DC.InputDataParameter("@schedule", schedule, System.Data.DbType.DateTime2),
                 P("@status", msg.HoldPreview ? 19 : scheduled ? 6 : 5));
             long id = Convert.ToInt64(m.Rows[0][0]);
             var created = new OBMsgCreated { MessageID = id, MessageNo = id.ToString("D8") };

@@ -54,7 +54,7 @@ namespace Portal.Tests
                 dialog.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page.png", Png());
                 c.Post("ajxManager", "AD:");
                 var key = Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"[^>]*>").Groups[1].Value;
-                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Quote", key, "C-77"));
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Quote", key, "C-77", "chkDelay", "on", "dtpDelay", "2030-01-05 09:30"));
                 var no = Regex.Match(Notice(c), @"^Message (\d+) created\.$");
                 Assert.True(no.Success, Notice(c));
 
@@ -68,6 +68,7 @@ namespace Portal.Tests
                 Assert.Equal("+15550100,5550201", PortalClient.Query("SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", id));
                 Assert.Equal("sms" + Run + ":2,smr" + Run + ":1", PortalClient.Query("SELECT string_agg(u.xUserName || ':' || m.xFolderID, ',' ORDER BY m.xFolderID DESC) FROM dbo.fxtb_Users_Messages m JOIN dbo.fxtb_Users u USING (xUserID) WHERE m.xMessageID = $1", id));
                 Assert.Equal("C-77", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
+                Assert.Equal("6|2030-01-05 09:30:00", PortalClient.Query("SELECT xStatusID || '|' || xScheduleDate FROM dbo.fxtb_Messages WHERE xMessageID = $1", id));
 
                 // Its tracking key is changed afterwards (uTrackingInfoEdit), by its sender only.
                 c.Get("User/Messages/uTrackingInfoEdit.aspx?type=1&msgid=" + id);
@@ -78,7 +79,7 @@ namespace Portal.Tests
                 // Resent from the Outbox entry: its recipients, documents and keys come back.
                 c.Get("User/Messages/fSendMessage.aspx?rf=r&mid=" + id + "&umid=" + PortalClient.Query("SELECT xUserMsgID FROM dbo.fxtb_Users_Messages WHERE xMessageID = $1 AND xFolderID = 2", id));
                 Assert.Equal("RE: Quote|D-9", c.Fields()["txtSubject"] + "|" + c.Fields()[Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value]);
-                c.Post("btnSend", "", F("btnSend", "Send"));
+                c.Post("btnSend", "", F("btnSend", "Send", "chkDelay", null));
                 Assert.Equal("1|3|2", PortalClient.Query(@"SELECT m.xSendTypeID || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID)
                     || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = m.xMessageID) FROM dbo.fxtb_Messages m WHERE m.xSourceMessageID = $1", id));
             }
@@ -108,9 +109,10 @@ namespace Portal.Tests
 
                 c.Get("User/Messages/fSendMessage.aspx?delg=" + boss + "&pro=" + senders);
                 c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
-                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "For the boss" + Run));
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "For the boss" + Run, "chkHold", "on"));
                 Assert.StartsWith("Message ", Notice(c));
-                Assert.Equal("sdb" + Run + "|sda" + Run + "|2", PortalClient.Query(@"SELECT o.xUserName || '|' || s.xUserName || '|' || um.xFolderID FROM dbo.fxtb_Messages m
+                // Held for a preview: in the delegator's Hold folder.
+                Assert.Equal("sdb" + Run + "|sda" + Run + "|6", PortalClient.Query(@"SELECT o.xUserName || '|' || s.xUserName || '|' || um.xFolderID FROM dbo.fxtb_Messages m
                     JOIN dbo.fxtb_Users o ON o.xUserID = m.xUserID JOIN dbo.fxtb_Users s ON s.xUserID = m.xSentByUserID
                     JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID WHERE m.xSubject = $1", "For the boss" + Run));
             }
