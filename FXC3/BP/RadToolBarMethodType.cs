@@ -20,4 +20,12 @@ namespace FXC3.BP
         ARROW_UP = 9,
         ARROW_DOWN = 10
     }
+
+    /// <summary>The file a message's pages are printed or downloaded as.</summary>
+    public enum DownloadFileType
+    {
+        PDF = 1,
+        TIFF = 2,
+        SingleTiff = 3
+    }
 }

@@ -659,13 +659,27 @@ CREATE TABLE dbo.fxtb_Messages_TrackRecs (
 );
 
 -- Mailboxes: a message in a user's folder (xFolderID as Entity.SystemFolder: 1 inbox, 2 outbox,
--- 3 sent, 4 failed, 5 cancelled, 6 hold, 7 trash, 8 approval, 9 unrouted, 10 spam).
+-- 3 sent, 4 failed, 5 cancelled, 6 hold, 7 trash, 8 approval, 9 unrouted, 10 spam); whether the
+-- user has read, printed, saved or forwarded it.
 CREATE TABLE dbo.fxtb_Users_Messages (
     xUserMsgID bigserial PRIMARY KEY,
     xUserID    bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
     xMessageID bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
     xFolderID  int NOT NULL,
     xIsRead    boolean NOT NULL DEFAULT false,
+    xIsPrinted boolean NOT NULL DEFAULT false,
+    xIsSaved   boolean NOT NULL DEFAULT false,
+    xIsForwarded boolean NOT NULL DEFAULT false,
     xCrDate    timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
 CREATE INDEX fxix_Users_Messages_User ON dbo.fxtb_Users_Messages (xUserID, xFolderID);
+
+-- Requests to approve a message before it is sent (xStatusID 0 pending, 1 approved, 2
+-- disapproved, 3 cancelled), each to an approver.
+CREATE TABLE dbo.fxtb_Messages_Approvals (
+    xApprovalReqID  bigserial PRIMARY KEY,
+    xMessageID      bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xApproverUserID bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    xStatusID       int NOT NULL DEFAULT 0,
+    xCrDate         timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);

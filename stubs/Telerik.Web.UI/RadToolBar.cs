@@ -268,7 +268,12 @@ namespace Telerik.Web.UI
 
         public RadToolBarItem FindItemByValue(string value)
         {
-            foreach (var i in GetAllItems()) if (i.Value == value) return i;
+            return FindItemByValue(value, false);
+        }
+
+        public RadToolBarItem FindItemByValue(string value, bool ignoreCase)
+        {
+            foreach (var i in GetAllItems()) if (string.Equals(i.Value, value, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal)) return i;
             return null;
         }
 

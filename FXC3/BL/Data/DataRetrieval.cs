@@ -138,8 +138,10 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.C_InternalFax_ALL:
                     return Rows(@"SELECT o.xUserID AS ""xID"", o.xUserName AS ""xName"" FROM dbo.fxtb_Users o JOIN dbo.fxtb_Users u ON u.xDomainID = o.xDomainID
                                   WHERE u.xUserID = @uid AND o.xIsActive ORDER BY lower(o.xUserName)", new InputDataParameter("@uid", userID, DbType.Int64));
+                case RetrieveTypes.PersonalFolder:
+                case RetrieveTypes.UserDataSources:
                 case RetrieveTypes.C_BILLINGCODE_ALL:
-                    // No billing codes are kept: the code is typed.
+                    // No billing codes or personal folders are kept: a code is typed.
                     return List();
                 case RetrieveTypes.C_DOCTYPE_WEB:
                     return GetGeneralDataSources(userID, RetrieveTypes.DocType);

@@ -126,6 +126,10 @@ namespace FXC3.BL.Data
         /// <summary>As DELIVERY_PRIORITY_CONST_LIST.</summary>
         MSG_PRIORITY,
         /// <summary>As DELIVERY_PRIORITY_CONST_LIST.</summary>
-        MessagePriority
+        MessagePriority,
+        /// <summary>The user's personal message folders: none are kept (no page makes one).</summary>
+        PersonalFolder,
+        /// <summary>As PersonalFolder.</summary>
+        UserDataSources
     }
 }

@@ -9,7 +9,7 @@ using FXC3.Entity.Dir;
 namespace FXC3.BP.Retr
 {
     /// <summary>Rows for the pages' grids (see IGridRetrieval).</summary>
-    internal class GridRetrieval : ManagerBase, IGridRetrieval
+    internal partial class GridRetrieval : ManagerBase, IGridRetrieval
     {
         /// <summary>Columns a contact grid may sort on (grid SortExpression = column name).</summary>
         private static readonly string[] ContactSortColumns =

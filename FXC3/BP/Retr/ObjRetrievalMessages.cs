@@ -6,6 +6,7 @@ using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Doc;
 using FXC3.Entity.Msg;
+using FXC3.Entity.Uti;
 
 namespace FXC3.BP.Retr
 {
@@ -41,6 +42,45 @@ namespace FXC3.BP.Retr
                            WHERE b.xAddrBookConnTypeID < 3 AND (b.xUserID = @uid OR (b.xUserID IS NULL AND ((b.xDomainID = u.xDomainID AND b.xVisibilityID IN (2, 3)) OR b.xVisibilityID = 3)))
                            ORDER BY 3, 1", P("@fax", ((int)BL.Data.AddBookType.FAX_ADDR_BOOK).ToString()),
                 P("@email", ((int)BL.Data.AddBookType.EMAIL_ADDR_BOOK).ToString()), P("@phonebook", ((int)BL.Data.AddBookType.PHONEBOOK_ADDR_BOOK).ToString()));
+        }
+
+        /// <summary>What the acting user may do with messages: its domain's user permissions and, acting
+        /// for a delegator (delegatorID, delgProID), what the delegation profile allows too.</summary>
+        public UserPreference GetUserPreference(long delegatorID, int delgProID)
+        {
+            Func<string, bool> on = id => ConfigValue(id) == "1" || ConfigValue(id).Equals("True", StringComparison.OrdinalIgnoreCase);
+            var up = new UserPreference
+            {
+                AllowSend = on("SEND.CTRL.USER.ON"), AllowBroadcast = on("USER.BROADCAST.ALLOW"), AllowMoveToTrash = true, AllowDelete = true,
+                AllowDeletePermanent = on("USER.MSG.DELETE.PERMANENT.ALLOW"), AllowForward = true, AllowForwardToUser = true, AllowPrint = true,
+                AllowResend = true, AllowRetry = true, AllowAssign = on("USER.MSG.ASSIGN"), AllowApproval = true, AllowTracking = true,
+                AllowViewMsgHistory = on("USER.MSG.HISTORY.VIEW.ALLOW"), AllowPersonalFolder = Convert.ToInt32(ConfigValue("USER.P.FOLDER.LEVEL.ALLOW")),
+                PrintSaveFormat = "TIFF"
+            };
+            if (delegatorID <= 0) return up;
+            var p = GetDelgProfile(delgProID);
+            if (p.UserID != delegatorID) throw new FXCException(ErrorCodes.DelgNotFound, "The delegation profile does not exist.", false);
+            up.AllowSend &= p.AllowSend > 0; up.AllowBroadcast &= p.AllowSend > 0; up.AllowMoveToTrash = p.AllowMoveToTrash; up.AllowDelete = p.AllowDelete;
+            up.AllowDeletePermanent &= p.AllowDelete; up.AllowForward = p.AllowForwardToFax; up.AllowForwardToUser = p.AllowForwardToUser;
+            up.AllowPrint = p.AllowPrint; up.AllowResend = p.AllowResendMessage; up.AllowRetry = p.AllowRetryFailed; up.AllowAssign &= p.AllowAssign;
+            up.AllowApproval = p.AllowApproval; up.AllowTracking = p.AllowTracking; up.AllowPersonalFolder = Math.Min(up.AllowPersonalFolder, p.AllowPersonalFolder);
+            return up;
+        }
+
+        /// <summary>The unread messages in a folder of the acting user or of the delegator it acts for.</summary>
+        public int GetNewMsgCount(int folderID, long delegatorID)
+        {
+            return Convert.ToInt32(Query(@"SELECT count(*) FROM dbo.fxtb_Users_Messages WHERE xFolderID = @folder AND NOT xIsRead
+                                             AND xUserID = @owner AND xUserID IN " + ActsForSql,
+                P("@folder", folderID), P("@owner", delegatorID > 0 ? delegatorID : _userID)).Rows[0][0]);
+        }
+
+        /// <summary>The active users of a domain of the acting user's (xUserID, xUserName).</summary>
+        public DataTable GetActiveUsrListByDomain(long domainID)
+        {
+            CheckDomain(domainID);
+            return Query(@"SELECT xUserID AS ""xUserID"", xUserName AS ""xUserName"" FROM dbo.fxtb_Users
+                           WHERE xDomainID = @dmn AND xIsActive ORDER BY lower(xUserName)", P("@dmn", domainID));
         }
 
         /// <summary>The images (documents of type 4) of a folder of the user's domain that the user sees.</summary>

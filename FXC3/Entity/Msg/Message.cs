@@ -154,4 +154,12 @@ namespace FXC3.Entity.Msg
         MESSAGE = 2,
         REFAX = 3
     }
+
+    /// <summary>A message in a mailbox: the message and the mailbox entry (fxtb_Users_Messages).</summary>
+    [Serializable]
+    public class Owner
+    {
+        public long MessageID { get; set; }
+        public long UserMsgID { get; set; }
+    }
 }

@@ -42,6 +42,25 @@ namespace FXC3.BP.IF.Dir
 
         void SaveMsgTrackRec(long messageID, List<Entity.Msg.TrackRec> list);
 
+        void MoveMsgListToTrash(List<Entity.Msg.Owner> list);
+        void DeleteMsgList(List<Entity.Msg.Owner> list);
+        void DeleteMsgListPermanently(List<Entity.Msg.Owner> list);
+        void MarkMsgListAsRead(List<Entity.Msg.Owner> list);
+        void MarkMsgListAsUnread(List<Entity.Msg.Owner> list);
+        void MarkMsgAsRead(Entity.Msg.Owner msg);
+        void MoveMsgListToFolder(List<Entity.Msg.Owner> list, int folderID);
+        List<string> CancelMsgList(List<Entity.Msg.Owner> listOwner);
+        void PauseMsgList(List<Entity.Msg.Owner> list);
+        void ResumeMsgList(List<Entity.Msg.Owner> list);
+        void ResendMsgList(List<Entity.Msg.Owner> list);
+        void RetryFailedMsgList(List<Entity.Msg.Owner> list);
+        void RetryMsgFailedNotifyList(List<Entity.Msg.Owner> list);
+        void ApproveMsgList(List<long> approvalReqIDs);
+        void DisapproveMsgList(List<long> approvalReqIDs);
+        byte[] PrintMsgListLocal(List<long> lstMsg, BP.DownloadFileType downType, bool p2);
+        void ForwardMsgListToUser(List<Entity.Msg.Owner> list, List<long> userIDs);
+        void AssignMsgList(List<Entity.Msg.Owner> list, List<long> userIDs);
+
         void BroadcastMessage(Entity.Msg.OBMessage msg, List<Entity.Msg.OBDocument> docLst, List<Entity.Msg.OBRecipient> recpList,
             List<Entity.Msg.TrackRec> trackRecList, bool oneEach);
     }

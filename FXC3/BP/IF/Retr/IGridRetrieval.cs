@@ -35,6 +35,8 @@ namespace FXC3.BP.IF.Retr
         DataTable GetMsgContactAddrDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search, int addrTypeID);
         DataTable GetSharedContactAddrDt(int addrTypeID);
         DataTable GetFaxAddrDt(string selectedValue, string filter, System.Collections.Generic.List<byte[]> files);
+        DataTable GetUserMsgDt(int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort, int folderID, string rtxt);
+        DataTable GetApprovalMsgDt(Entity.Uti.ApprovalFilter appFilter, string rtxt, int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort);
         DataTable GetDmnDocFolderDt(long domainID);
         /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,
         /// xDialString, xReplaceWith, xAppendWith, xIsActive.</summary>

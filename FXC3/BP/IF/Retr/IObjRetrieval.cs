@@ -45,6 +45,12 @@ namespace FXC3.BP.IF.Retr
 
         System.Data.DataTable GetBroadcastAddrBooks();
 
+        Entity.Uti.UserPreference GetUserPreference(long delegatorID, int delgProID);
+
+        int GetNewMsgCount(int folderID, long delegatorID);
+
+        System.Data.DataTable GetActiveUsrListByDomain(long domainID);
+
         Template GetTemplate(long templateID);
 
         /// <summary>Every setting of the kind for the domain, with the value in force there (its own,

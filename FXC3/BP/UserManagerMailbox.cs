@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using FXC3.DL.DC;
+using FXC3.Entity;
+using FXC3.Entity.Msg;
+using WelsaRix.FaxServer.Imaging;
+
+namespace FXC3.BP
+{
+    /// <summary>
+    /// Mailbox actions on the entries (fxtb_Users_Messages) of the acting user, or of the delegator
+    /// it acts for (DelegatorID, DelgProfileID): folders, read marks, and the state of outbound
+    /// messages (statuses as the portal's: 0 completed, 1 failed, 5 in queue, 6 in schedule,
+    /// 7 sending, 10 awaiting approval, 12 disapproved, 15 cancelled, 19 on hold, 23 paused).
+    /// </summary>
+    public partial class UserManager
+    {
+        /// <summary>The folder a message belongs in by its state ("System Assigned").</summary>
+        private const string SystemFolderSql =
+            "CASE WHEN m.xMsgTypeID = 2 THEN 1 WHEN m.xStatusID = 0 THEN 3 WHEN m.xStatusID IN (1, 12) THEN 4 WHEN m.xStatusID = 15 THEN 5 WHEN m.xStatusID = 19 THEN 6 ELSE 2 END";
+
+        /// <summary>The user whose mailbox the acting user works in: itself, or the delegator of a
+        /// profile that has it as a delegatee.</summary>
+        private long MailboxOwnerID()
+        {
+            if (DelegatorID <= 0) return _userID;
+            if (Query(@"SELECT 1 FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID
+                        WHERE p.xProfileID = @pro AND p.xUserID = @delg AND d.xUserID = @uid", P("@pro", DelgProfileID), P("@delg", DelegatorID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.DelgNotFound, "You may not act for this user.", true);
+            return DelegatorID;
+        }
+
+        /// <summary>Runs sql on the owner's given entries: um (its mailbox entries, @ids) joined to m (their messages).</summary>
+        private int OnEntries(List<Owner> list, string sql, params InputDataParameter[] more)
+        {
+            var ids = (list ?? new List<Owner>()).Select(o => o.UserMsgID).ToArray();
+            return Execute(sql, new[] { P("@ids", ids), P("@owner", MailboxOwnerID()) }.Concat(more).ToArray());
+        }
+
+        private const string Entries = " FROM dbo.fxtb_Users_Messages um WHERE um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner";
+
+        /// <summary>Sets the state of the owner's outbound messages among the entries that are in one
+        /// of the given states, with their transactions and transmissions not yet done, and files them.</summary>
+        private void SetState(List<Owner> list, string fromStates, int status, string transmitsFrom)
+        {
+            OnEntries(list, @"WITH m AS (UPDATE dbo.fxtb_Messages m SET xStatusID = @status
+                                          WHERE m.xMessageID IN (SELECT um.xMessageID" + Entries + @") AND m.xMsgTypeID = 1 AND m.xStatusID IN (" + fromStates + @")
+                                          RETURNING m.xMessageID),
+                                   x AS (UPDATE dbo.fxtb_Messages_Transacts t SET xStatusID = @status FROM m
+                                          WHERE t.xMessageID = m.xMessageID AND t.xStatusID IN (" + transmitsFrom + @") RETURNING t.xMsgTransactID)
+                              UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = @status FROM x
+                              WHERE a.xMsgTransactID = x.xMsgTransactID AND a.xStatusID IN (" + transmitsFrom + ")", P("@status", status));
+            OnEntries(list, "UPDATE dbo.fxtb_Users_Messages um SET xFolderID = " + SystemFolderSql + @" FROM dbo.fxtb_Messages m
+                             WHERE m.xMessageID = um.xMessageID AND um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner AND um.xFolderID <> 7");
+        }
+
+        public void MoveMsgListToTrash(List<Owner> list) { MoveMsgListToFolder(list, (int)SystemFolder.Trash); }
+
+        /// <summary>Removes the entries that are in the Trash.</summary>
+        public void DeleteMsgList(List<Owner> list)
+        {
+            OnEntries(list, "DELETE" + Entries + " AND um.xFolderID = 7");
+        }
+
+        /// <summary>Removes the entries, and a message no mailbox holds any more.</summary>
+        public void DeleteMsgListPermanently(List<Owner> list)
+        {
+            OnEntries(list, @"WITH d AS (DELETE" + Entries + @" RETURNING um.xMessageID)
+                              DELETE FROM dbo.fxtb_Messages m USING d WHERE m.xMessageID = d.xMessageID
+                                AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages o WHERE o.xMessageID = m.xMessageID AND o.xUserMsgID <> ALL(@ids))");
+        }
+
+        public void MarkMsgListAsRead(List<Owner> list) { OnEntries(list, "UPDATE dbo.fxtb_Users_Messages um SET xIsRead = true WHERE um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner"); }
+
+        public void MarkMsgListAsUnread(List<Owner> list) { OnEntries(list, "UPDATE dbo.fxtb_Users_Messages um SET xIsRead = false WHERE um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner"); }
+
+        public void MarkMsgAsRead(Owner msg) { MarkMsgListAsRead(new List<Owner> { msg }); }
+
+        /// <summary>Files the entries in a folder; folder 0: the one their messages' state gives.</summary>
+        public void MoveMsgListToFolder(List<Owner> list, int folderID)
+        {
+            if (folderID != 0 && !Enum.IsDefined(typeof(SystemFolder), folderID))
+                throw new FXCException(ErrorCodes.FolderNotFound, "The folder does not exist.", true);
+            OnEntries(list, "UPDATE dbo.fxtb_Users_Messages um SET xFolderID = CASE WHEN @folder = 0 THEN " + SystemFolderSql + @" ELSE @folder END
+                             FROM dbo.fxtb_Messages m WHERE m.xMessageID = um.xMessageID AND um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner", P("@folder", folderID));
+        }
+
+        /// <summary>Cancels the messages not yet sent; returns the transmissions an agent is sending
+        /// ("agent address||job||session||https"), which the agent is asked to stop.</summary>
+        public List<string> CancelMsgList(List<Owner> listOwner)
+        {
+            var ids = (listOwner ?? new List<Owner>()).Select(o => o.UserMsgID).ToArray();
+            var sending = Query(@"SELECT a.xServerIP || '||' || t.xMsgTransmitID || '||' || '' || '||' || 'False' FROM dbo.fxtb_Messages_Transmits_2 t
+                                  JOIN dbo.fxtb_Messages_Transmits_All x ON x.xMsgTransmitID = t.xMsgTransmitID JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = t.xAgentID
+                                  WHERE x.xStatusID = 7 AND x.xMessageID IN (SELECT um.xMessageID" + Entries + ")", P("@ids", ids), P("@owner", MailboxOwnerID()))
+                .Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToList();
+            SetState(listOwner, "5, 6, 7, 10, 19, 23", 15, "5, 6, 7, 19, 23");
+            return sending;
+        }
+
+        public void PauseMsgList(List<Owner> list) { SetState(list, "5, 6", 23, "5, 6"); }
+
+        public void ResumeMsgList(List<Owner> list) { SetState(list, "19, 23", 5, "5, 6, 19, 23"); }
+
+        /// <summary>Sends the messages again to all their recipients.</summary>
+        public void ResendMsgList(List<Owner> list) { SetState(list, "0, 1, 15", 5, "0, 1, 15"); }
+
+        /// <summary>Sends the messages again to the recipients they failed to reach.</summary>
+        public void RetryFailedMsgList(List<Owner> list) { SetState(list, "1", 5, "1"); }
+
+        /// <summary>Notifications are not kept (the notify flags are), so there is none to send again.</summary>
+        public void RetryMsgFailedNotifyList(List<Owner> list) { MailboxOwnerID(); }
+
+        public void ApproveMsgList(List<long> approvalReqIDs) { ReplyApproval(approvalReqIDs, 1, 5); }
+
+        public void DisapproveMsgList(List<long> approvalReqIDs) { ReplyApproval(approvalReqIDs, 2, 12); }
+
+        /// <summary>Answers the owner's pending approval requests and sets their messages' state.</summary>
+        private void ReplyApproval(List<long> approvalReqIDs, int answer, int status)
+        {
+            Execute(@"WITH r AS (UPDATE dbo.fxtb_Messages_Approvals SET xStatusID = @answer
+                                 WHERE xApprovalReqID = ANY(@ids) AND xApproverUserID = @owner AND xStatusID = 0 RETURNING xMessageID)
+                      UPDATE dbo.fxtb_Messages m SET xStatusID = @status FROM r WHERE m.xMessageID = r.xMessageID AND m.xStatusID = 10",
+                P("@ids", (approvalReqIDs ?? new List<long>()).ToArray()), P("@owner", MailboxOwnerID()), P("@answer", answer), P("@status", status));
+        }
+
+        /// <summary>The fax pages of the messages (their documents' fax TIFFs) as one multi-page TIFF;
+        /// the owner's entries are marked printed.</summary>
+        public byte[] PrintMsgListLocal(List<long> lstMsg, DownloadFileType downType, bool p2)
+        {
+            var images = Query(@"SELECT d.xFaxImage FROM dbo.fxtb_Messages_Documents d JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = d.xMessageID
+                                 WHERE d.xMessageID = ANY(@ids) AND um.xUserID = @owner AND d.xFaxImage IS NOT NULL ORDER BY d.xMessageID, d.xSeq",
+                    P("@ids", (lstMsg ?? new List<long>()).ToArray()), P("@owner", MailboxOwnerID()))
+                .Rows.Cast<System.Data.DataRow>().Select(r => (byte[])r[0]).ToList();
+            if (images.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The messages have no fax pages.", true);
+            var files = images.Select(b => { var f = Path.GetTempFileName(); File.WriteAllBytes(f, b); return f; }).ToList();
+            var output = Path.GetTempFileName();
+            try
+            {
+                new FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
+                Execute("UPDATE dbo.fxtb_Users_Messages SET xIsPrinted = true WHERE xMessageID = ANY(@ids) AND xUserID = @owner",
+                    P("@ids", lstMsg.ToArray()), P("@owner", MailboxOwnerID()));
+                return File.ReadAllBytes(output);
+            }
+            finally
+            {
+                foreach (var f in files.Concat(new[] { output })) File.Delete(f);
+            }
+        }
+
+        /// <summary>Puts the messages in the Inbox of users of the owner's domains; marks them forwarded.</summary>
+        public void ForwardMsgListToUser(List<Owner> list, List<long> userIDs)
+        {
+            GiveTo(list, userIDs);
+            OnEntries(list, "UPDATE dbo.fxtb_Users_Messages um SET xIsForwarded = true WHERE um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner");
+        }
+
+        /// <summary>Gives received messages to users of the owner's domains (their Inbox), out of the owner's mailbox.</summary>
+        public void AssignMsgList(List<Owner> list, List<long> userIDs)
+        {
+            GiveTo(list, userIDs);
+            OnEntries(list, "DELETE" + Entries);
+        }
+
+        private void GiveTo(List<Owner> list, List<long> userIDs)
+        {
+            var users = (userIDs ?? new List<long>()).ToArray();
+            if (users.Length == 0) throw new FXCException(ErrorCodes.UserNotFound, "Choose a user.", true);
+            OnEntries(list, @"INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID)
+                              SELECT u.xUserID, um.xMessageID, 1 FROM dbo.fxtb_Users_Messages um CROSS JOIN dbo.fxtb_Users u
+                              WHERE um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner AND u.xUserID = ANY(@users) AND u.xIsActive
+                                AND u.xDomainID IN " + ScopeSql, P("@users", users));
+        }
+    }
+}
