@@ -27,6 +27,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -108,6 +109,7 @@ namespace Telerik.Web.UI
         private TableItemStyle _headerStyle, _itemStyle, _footerStyle;
 
         public GridTableView OwnerTableView { get; internal set; }
+        internal bool AddedInCode;
         public string UniqueName { get; set; }
         public string HeaderText { get; set; }
         public string HeaderTooltip { get; set; }
@@ -361,6 +363,8 @@ namespace Telerik.Web.UI
         protected override void InsertItem(int index, GridColumn item)
         {
             item.OwnerTableView = Owner;
+            // A column a page adds from code (once the grid keeps its state) is kept in ViewState.
+            item.AddedInCode = Owner != null && Owner.OwnerGrid != null && Owner.OwnerGrid.Tracking;
             base.InsertItem(index, item);
         }
 
@@ -1175,8 +1179,13 @@ namespace Telerik.Web.UI
             BuildItems(null, (int)rc);
         }
 
+        internal bool Tracking { get { return IsTrackingViewState; } }
+
         protected override object SaveViewState()
         {
+            // Bound columns added from code: unique name, data field, header text, tooltip, width.
+            ViewState["_added"] = _master.Columns.Where(c => c.AddedInCode && c is GridBoundColumn)
+                .Select(c => new[] { c.UniqueName, ((GridBoundColumn)c).DataField, c.HeaderText, c.HeaderTooltip, c.HeaderStyle.Width.ToString() }).ToArray();
             ViewState["_sort"] = _master.SortExpressions.Save();
             var keys = new object[_keys.Count];
             for (int i = 0; i < keys.Length; i++) keys[i] = _keys[i];
@@ -1192,6 +1201,14 @@ namespace Telerik.Web.UI
             foreach (object[] k in (object[])p.Second) _keys.Add(k);
             var sort = ViewState["_sort"] as string;
             if (sort != null) _master.SortExpressions.Load(sort);
+            foreach (var a in ViewState["_added"] as string[][] ?? new string[0][])
+                if (_master.Columns.FindByUniqueNameSafe(a[0]) == null)
+                {
+                    var c = new GridBoundColumn { UniqueName = a[0], DataField = a[1], SortExpression = a[1], HeaderText = a[2], HeaderTooltip = a[3] };
+                    if (!string.IsNullOrEmpty(a[4])) { c.HeaderStyle.Width = Unit.Parse(a[4], CultureInfo.InvariantCulture); c.ItemStyle.Width = c.HeaderStyle.Width; }
+                    _master.Columns.Add(c);
+                    c.AddedInCode = true;
+                }
         }
 
         bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)

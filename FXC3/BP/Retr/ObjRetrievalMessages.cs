@@ -75,11 +75,11 @@ namespace FXC3.BP.Retr
                 P("@folder", folderID), P("@owner", delegatorID > 0 ? delegatorID : _userID)).Rows[0][0]);
         }
 
-        /// <summary>The active users of a domain of the acting user's (xUserID, xUserName).</summary>
+        /// <summary>The active users of a domain of the acting user's (Name, IDValue "user|domain").</summary>
         public DataTable GetActiveUsrListByDomain(long domainID)
         {
             CheckDomain(domainID);
-            return Query(@"SELECT xUserID AS ""xUserID"", xUserName AS ""xUserName"" FROM dbo.fxtb_Users
+            return Query(@"SELECT xUserName AS ""Name"", xUserID || '|' || xDomainID AS ""IDValue"" FROM dbo.fxtb_Users
                            WHERE xDomainID = @dmn AND xIsActive ORDER BY lower(xUserName)", P("@dmn", domainID));
         }
 

@@ -14,7 +14,8 @@ namespace FXC3.Entity.Dir
         public long UserID { get; set; }
         public string UserName { get; set; }
         public string Name { get; set; }
-        public string IDValue { get; set; }
+        private string _idValue;
+        public string IDValue { get { return _idValue ?? UserID + "|" + DomainID; } set { _idValue = value; } }
         public string Description { get; set; }
         public long DomainID { get; set; }
         public bool IsUserActive { get; set; }

@@ -40,6 +40,13 @@
                     oWnd.show();
                     return false;
                 }
+                // The users of the domains ("AU:id,id,") from the user picker.
+                function openUsers() {
+                    var oWnd = $find('<%= winAddrBook.ClientID %>');
+                    oWnd.setUrl('MessageAction.aspx' + (query('delg') ? '?delg=' + encodeURIComponent(query('delg')) + '&pro=' + encodeURIComponent(query('pro')) : ''));
+                    oWnd.show();
+                    return false;
+                }
                 function winAddrBook_ClientClose(sender, args) {
                     var arg = args.get_argument();
                     if (arg) ajax(/^A[CU]:/.test(arg) ? arg : 'AC:' + arg);
@@ -85,6 +92,7 @@
                             <td>
                                 <telerik:RadButton ID="btnAddRecp" runat="server" Text="Add" OnClick="btnAddRecp_Clicked" CausesValidation="false" meta:resourcekey="btnAddRecpResource1" />
                                 <telerik:RadButton ID="btnAddressBook" runat="server" Text="Address book" AutoPostBack="false" OnClientClick="return openAddrBook();" CausesValidation="false" meta:resourcekey="btnAddressBookResource1" />
+                                <input type="button" value="Users" onclick="return openUsers();" />
                             </td>
                         </tr>
                         <tr>

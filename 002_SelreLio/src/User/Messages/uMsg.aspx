@@ -27,7 +27,7 @@
                 }
                 function openAction(type) {
                     var oWnd = $find('<%= winAction.ClientID %>');
-                    oWnd.setUrl('MessageAction.aspx?type=' + type + '&ids=' + encodeURIComponent(selectedMsgs()) + (delegation() ? '&' + delegation() : ''));
+                    oWnd.setUrl('MessageAction.aspx?at=' + (type == 'assign' ? 1 : 2) + '&ids=' + encodeURIComponent(selectedMsgs()) + (delegation() ? '&' + delegation() : ''));
                     oWnd.show();
                 }
                 function tlbMenu_ClientButtonClicking(sender, args) {

@@ -1,0 +1,84 @@
+using System.Text.RegularExpressions;
+using Xunit;
+using static Portal.Tests.DomainManagementTests;
+using static Portal.Tests.UserSettingsTests;
+
+namespace Portal.Tests
+{
+    /// <summary>A user's mailbox folders (User/Messages/uMsg) from the user start page, with a message sent first.</summary>
+    public class MailboxTests
+    {
+        /// <summary>The toolbar item (index as the toolbar posts it) whose text is given.</summary>
+        private static string Item(PortalClient c, string text)
+        {
+            return Regex.Match(c.Html, "data-idx=\"([\\d:]+)\"[^>]*>\\s*<span class=\"rtbText\">" + Regex.Escape(text) + "<").Groups[1].Value;
+        }
+
+        private static string State(string user)
+        {
+            return PortalClient.Query(@"SELECT string_agg(m.xStatusID || ':' || um.xFolderID || ':' || um.xIsRead, ',' ORDER BY um.xUserMsgID)
+                FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Messages m USING (xMessageID) JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID WHERE u.xUserName = $1", user);
+        }
+
+        [Fact]
+        public void OutboxMessagesArePausedResumedCancelledTrashedAndDeleted()
+        {
+            using (var c = StartAsUser("mbx" + Run, "folder=Outbox"))
+            using (var send = new PortalClient(c))
+            {
+                foreach (var subject in new[] { "First", "Second" })
+                {
+                    send.Get("User/Messages/fSendMessage.aspx");
+                    send.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
+                    send.Post("btnSend", "", F("btnSend", "Send", "txtSubject", subject + Run));
+                }
+                c.Post("tlbMenu$tlbbtnSearch$txtQSearch", "", F("tlbMenu$tlbbtnSearch$txtQSearch", "Second" + Run));
+                var second = Row(c, "grdMsg", "Second" + Run);
+                Assert.Null(Row(c, "grdMsg", "First" + Run));
+                c.Post("tlbMenu", Item(c, "Pause"), F("grdMsg$sel", second));
+                Assert.Equal("5:2:true,23:2:true", State("mbx" + Run));
+                c.Post("tlbMenu", Item(c, "Resume"), F("grdMsg$sel", second));
+                c.Post("tlbMenu", Item(c, "Mark as unread"), F("grdMsg$sel", second));
+                Assert.Equal("5:2:true,5:2:false", State("mbx" + Run));
+                c.Post("tlbMenu$tlbbtnSearch$txtQSearch", "", F("tlbMenu$tlbbtnSearch$txtQSearch", ""));
+                c.Post("tlbMenu", Item(c, "Cancel"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
+                Assert.Equal("15:5:true,5:2:false", State("mbx" + Run));
+
+                c.Get("User/Default.aspx");
+                c.Get("User/" + System.Web.HttpUtility.HtmlDecode(Regex.Match(c.Html, "href=\"(Messages/uMsg.aspx\\?id=5[^\"]*)\"").Groups[1].Value));
+                c.Post("tlbMenu", Item(c, "Move to trash"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
+                c.Get("User/Messages/uMsg.aspx?id=7&folder=Trash");
+                c.Post("tlbMenu", Item(c, "Delete"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
+                Assert.Equal("5:2:false", State("mbx" + Run));
+            }
+        }
+
+        [Fact]
+        public void MessagesAreForwardedToAUserOfTheDomain()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "mbt" + Run);
+            using (var c = StartAsUser("mbf" + Run, "folder=Outbox"))
+            using (var dialog = new PortalClient(c))
+            {
+                dialog.Get("User/Messages/fSendMessage.aspx");
+                dialog.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
+                dialog.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Fwd" + Run));
+                var ids = PortalClient.Query(@"SELECT um.xMessageID || '|' || um.xUserMsgID FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID
+                    WHERE u.xUserName = $1", "mbf" + Run);
+
+                // The mailbox opens MessageAction with the picked messages; the user is moved to the chosen list.
+                dialog.Get("User/Messages/MessageAction.aspx?at=2&ids=" + ids);
+                dialog.Post("tlbMenu", "v:103", F("hfData", ids));
+                Assert.Equal("Choose a user.", Notice(dialog));
+                var options = Regex.Matches(dialog.Html, "<option value=\"(\\d+)\" data-v=\"[^\"]*\">\\s*([^<\\s]+)\\s*</option>");
+                string index = null;
+                foreach (Match o in options) if (o.Groups[2].Value == "mbt" + Run) index = o.Groups[1].Value;
+                dialog.Post("lbxUsrFrom", "transfer|to|" + index, F("hfData", ids));
+                dialog.Post("tlbMenu", "v:103", F("hfData", ids));
+                Assert.Contains("closeWindow('Selected message(s) forwarded to user(s) successfully.','ok')", dialog.Html);
+                Assert.Equal("mbf" + Run + ":2:true,mbt" + Run + ":1:false", PortalClient.Query(@"SELECT string_agg(u.xUserName || ':' || um.xFolderID || ':' || um.xIsForwarded, ',' ORDER BY um.xUserMsgID)
+                    FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID WHERE um.xMessageID = $1", long.Parse(ids.Split('|')[0])));
+            }
+        }
+    }
+}
