@@ -47,7 +47,7 @@ public partial class Viewer : SessionManagementBase
             string[] puName = delegaterID.Split(new char[] { '|' });
             delg = string.Format("&delg={0}&pro={1}", puName[1].Trim(), puName[0].Trim());
           }
-          string url = string.Format("~/user/messages/umessageviewer.aspx?id={0}&umid={1}&folder={2}{3}", newMsgID.ToString(), umID, folderID, string.IsNullOrEmpty(delg) ? "" : delg);
+          string url = string.Format("~/User/Messages/MessageViewer.aspx?id={0}&umid={1}&folder={2}{3}", newMsgID.ToString(), umID, folderID, string.IsNullOrEmpty(delg) ? "" : delg);
           Response.Redirect(url);
         }
         else

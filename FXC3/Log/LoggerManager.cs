@@ -7,6 +7,9 @@ namespace FXC3.Log
 
     public enum ErrorLevel { Critical, Error, Moderate, Warning, Level4, CUSTOM }
 
+    /// <summary>Where an error comes from, as an error code.</summary>
+    public enum ErrorCategory { Communication = 4001 }
+
     /// <summary>Writes errors to the application's log (log4net), tagged with group and level.</summary>
     public static class LoggerManager
     {

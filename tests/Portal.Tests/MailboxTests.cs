@@ -80,5 +80,27 @@ namespace Portal.Tests
                     FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID WHERE um.xMessageID = $1", long.Parse(ids.Split('|')[0])));
             }
         }
+
+        [Fact]
+        public void ApproverApprovesAMessageAndTheDeepLinkOpensItsViewer()
+        {
+            using (var c = StartAsUser("mba" + Run, "folder=Approval"))
+            {
+                var user = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "mba" + Run));
+                var msg = long.Parse(PortalClient.Query(@"INSERT INTO dbo.fxtb_Messages (xUserID, xSentByUserID, xDomainID, xSubject, xStatusID)
+                                                          VALUES ($1, $1, 1, $2, 10) RETURNING xMessageID", user, "Approve" + Run));
+                PortalClient.Sql("INSERT INTO dbo.fxtb_Messages_Approvals (xMessageID, xApproverUserID) VALUES ($1, $2)", msg, user);
+                var entry = PortalClient.Query("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) VALUES ($1, $2, 2) RETURNING xUserMsgID", user, msg);
+                c.Get(c.Url.PathAndQuery.TrimStart('/'));
+                c.Post("tlbMenu", Item(c, "Approve"), F("grdMsg$sel", Row(c, "grdMsg", "Approve" + Run)));
+                Assert.Equal("5|1", PortalClient.Query("SELECT m.xStatusID || '|' || a.xStatusID FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Approvals a USING (xMessageID) WHERE m.xMessageID = $1", msg));
+
+                // Viewer.aspx?msgID= leads to the message viewer of the mailbox entry; another message is refused.
+                c.Get("Viewer.aspx?msgID=" + msg);
+                Assert.Equal("/User/Messages/MessageViewer.aspx?id=" + msg + "&umid=" + entry + "&folder=2", c.Url.PathAndQuery);
+                c.Get("Viewer.aspx?msgID=" + (msg + 100000));
+                Assert.Contains("You are not allowed to view this message.", c.Html);
+            }
+        }
     }
 }

@@ -83,6 +83,35 @@ namespace FXC3.BP.Retr
                            WHERE xDomainID = @dmn AND xIsActive ORDER BY lower(xUserName)", P("@dmn", domainID));
         }
 
+        /// <summary>Whether the message is in the mailbox of the acting user or of a user it acts for.</summary>
+        public bool IsMsgAccessible(long msgID)
+        {
+            return Query("SELECT 1 FROM dbo.fxtb_Users_Messages WHERE xMessageID = @id AND xUserID IN " + ActsForSql, P("@id", msgID)).Rows.Count > 0;
+        }
+
+        /// <summary>The message's entry in the acting user's mailbox, else (withDelegated) in that of a
+        /// user it acts for.</summary>
+        public Owner GetMsgOwner(long msgID, bool withDelegated)
+        {
+            var dt = Query(@"SELECT xUserMsgID, xFolderID FROM dbo.fxtb_Users_Messages WHERE xMessageID = @id
+                               AND (xUserID = @uid OR (@delegated AND xUserID IN " + ActsForSql + @"))
+                             ORDER BY (xUserID = @uid) DESC, xUserMsgID LIMIT 1", P("@id", msgID), P("@delegated", withDelegated));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", false);
+            return new Owner { MessageID = msgID, UserMsgID = (long)dt.Rows[0]["xUserMsgID"], FolderID = (int)dt.Rows[0]["xFolderID"] };
+        }
+
+        /// <summary>"profile|delegator" when the message is only in the mailbox of a delegator of the
+        /// acting user (the first profile that has it as a delegatee), else empty.</summary>
+        public string GetDelegator(long msgID)
+        {
+            var dt = Query(@"SELECT p.xProfileID || '|' || p.xUserID FROM dbo.fxtb_Users_Messages um
+                             JOIN dbo.fxtb_DelgProfiles p ON p.xUserID = um.xUserID
+                             JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID AND d.xUserID = @uid
+                             WHERE um.xMessageID = @id AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages o WHERE o.xMessageID = @id AND o.xUserID = @uid)
+                             ORDER BY p.xProfileID LIMIT 1", P("@id", msgID));
+            return dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString();
+        }
+
         /// <summary>The images (documents of type 4) of a folder of the user's domain that the user sees.</summary>
         public List<Document> GetImageListByFolder(int folderID)
         {

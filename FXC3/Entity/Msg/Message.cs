@@ -155,11 +155,12 @@ namespace FXC3.Entity.Msg
         REFAX = 3
     }
 
-    /// <summary>A message in a mailbox: the message and the mailbox entry (fxtb_Users_Messages).</summary>
+    /// <summary>A message in a mailbox: the message and the mailbox entry (fxtb_Users_Messages), in a folder.</summary>
     [Serializable]
     public class Owner
     {
         public long MessageID { get; set; }
         public long UserMsgID { get; set; }
+        public int FolderID { get; set; }
     }
 }

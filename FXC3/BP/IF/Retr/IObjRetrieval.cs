@@ -51,6 +51,12 @@ namespace FXC3.BP.IF.Retr
 
         System.Data.DataTable GetActiveUsrListByDomain(long domainID);
 
+        bool IsMsgAccessible(long msgID);
+
+        Owner GetMsgOwner(long msgID, bool withDelegated);
+
+        string GetDelegator(long msgID);
+
         Template GetTemplate(long templateID);
 
         /// <summary>Every setting of the kind for the domain, with the value in force there (its own,

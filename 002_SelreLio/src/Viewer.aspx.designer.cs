@@ -1,0 +1,4 @@
+public partial class Viewer
+{
+    protected global::System.Web.UI.WebControls.Label lblError;
+}
