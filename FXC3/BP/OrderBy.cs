@@ -8,6 +8,7 @@ namespace FXC3.BP
         DESC = 2,
         Ascending = ASC,
         Decending = DESC,
+        Descending = DESC,
         NONE = None,
         NON = None,
         Asc = ASC,

@@ -19,7 +19,7 @@ namespace FXC3.BP
     {
         /// <summary>The folder a message belongs in by its state ("System Assigned").</summary>
         private const string SystemFolderSql =
-            "CASE WHEN m.xMsgTypeID = 2 THEN 1 WHEN m.xStatusID = 0 THEN 3 WHEN m.xStatusID IN (1, 12) THEN 4 WHEN m.xStatusID = 15 THEN 5 WHEN m.xStatusID = 19 THEN 6 ELSE 2 END";
+            "CASE WHEN m.xMsgTypeID = 2 THEN 1001 WHEN m.xStatusID = 0 THEN 1003 WHEN m.xStatusID IN (1, 12) THEN 1004 WHEN m.xStatusID = 15 THEN 1005 WHEN m.xStatusID = 19 THEN 1006 ELSE 1002 END";
 
         /// <summary>The user whose mailbox the acting user works in: itself, or the delegator of a
         /// profile that has it as a delegatee.</summary>
@@ -53,7 +53,7 @@ namespace FXC3.BP
                               UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = @status FROM x
                               WHERE a.xMsgTransactID = x.xMsgTransactID AND a.xStatusID IN (" + transmitsFrom + ")", P("@status", status));
             OnEntries(list, "UPDATE dbo.fxtb_Users_Messages um SET xFolderID = " + SystemFolderSql + @" FROM dbo.fxtb_Messages m
-                             WHERE m.xMessageID = um.xMessageID AND um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner AND um.xFolderID <> 7");
+                             WHERE m.xMessageID = um.xMessageID AND um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner AND um.xFolderID <> 1007");
         }
 
         public void MoveMsgListToTrash(List<Owner> list) { MoveMsgListToFolder(list, (int)SystemFolder.Trash); }
@@ -61,7 +61,7 @@ namespace FXC3.BP
         /// <summary>Removes the entries that are in the Trash.</summary>
         public void DeleteMsgList(List<Owner> list)
         {
-            OnEntries(list, "DELETE" + Entries + " AND um.xFolderID = 7");
+            OnEntries(list, "DELETE" + Entries + " AND um.xFolderID = 1007");
         }
 
         /// <summary>Removes the entries, and a message no mailbox holds any more.</summary>
@@ -169,7 +169,7 @@ namespace FXC3.BP
             var users = (userIDs ?? new List<long>()).ToArray();
             if (users.Length == 0) throw new FXCException(ErrorCodes.UserNotFound, "Choose a user.", true);
             OnEntries(list, @"INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID)
-                              SELECT u.xUserID, um.xMessageID, 1 FROM dbo.fxtb_Users_Messages um CROSS JOIN dbo.fxtb_Users u
+                              SELECT u.xUserID, um.xMessageID, 1001 FROM dbo.fxtb_Users_Messages um CROSS JOIN dbo.fxtb_Users u
                               WHERE um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner AND u.xUserID = ANY(@users) AND u.xIsActive
                                 AND u.xDomainID IN " + ScopeSql, P("@users", users));
         }

@@ -185,7 +185,7 @@ namespace FXC3.BP
                 if (internalUser)
                     Execute(@"INSERT INTO dbo.fxtb_Messages_Transmits_11 (xMsgTransmitID, xMsgTransactID, xUserID, xCompleteDate)
                               VALUES (@xmit, @xact, @user, now() AT TIME ZONE 'UTC');
-                              INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) VALUES (@user, @id, 1)", more);
+                              INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) VALUES (@user, @id, 1001)", more);
                 else if (t.Item1 == (int)Entity.Enum.AddressTypes.Fax || t.Item1 == (int)Entity.Enum.AddressTypes.RawFax)
                     Execute("INSERT INTO dbo.fxtb_Messages_Transmits_2 (xMsgTransmitID, xMsgTransactID, xFaxNumber) VALUES (@xmit, @xact, @address)", more);
             }

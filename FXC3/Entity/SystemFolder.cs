@@ -1,17 +1,17 @@
 namespace FXC3.Entity
 {
-    /// <summary>The mailbox folders (fxtb_Users_Messages.xFolderID).</summary>
+    /// <summary>The mailbox folders (fxtb_Users_Messages.xFolderID), numbered as the Outlook mailbox names them.</summary>
     public enum SystemFolder
     {
-        Inbox = 1,
-        Outbox = 2,
-        Sent = 3,
-        Failed = 4,
-        Cancelled = 5,
-        Hold = 6,
-        Trash = 7,
-        Approval = 8,
-        Unrouted = 9,
-        Spam = 10
+        Inbox = 1001,
+        Outbox = 1002,
+        Sent = 1003,
+        Failed = 1004,
+        Cancelled = 1005,
+        Hold = 1006,
+        Trash = 1007,
+        Unrouted = 1008,
+        Approval = 1011,
+        Spam = 1012
     }
 }

@@ -658,8 +658,9 @@ CREATE TABLE dbo.fxtb_Messages_TrackRecs (
     xTrackValue  varchar(512) NOT NULL DEFAULT ''
 );
 
--- Mailboxes: a message in a user's folder (xFolderID as Entity.SystemFolder: 1 inbox, 2 outbox,
--- 3 sent, 4 failed, 5 cancelled, 6 hold, 7 trash, 8 approval, 9 unrouted, 10 spam); whether the
+-- Mailboxes: a message in a user's folder (xFolderID as Entity.SystemFolder: 1001 inbox, 1002
+-- outbox, 1003 sent, 1004 failed, 1005 cancelled, 1006 hold, 1007 trash, 1008 unrouted, 1011
+-- approval, 1012 spam); whether the
 -- user has read, printed, saved or forwarded it.
 CREATE TABLE dbo.fxtb_Users_Messages (
     xUserMsgID bigserial PRIMARY KEY,

@@ -32,24 +32,29 @@ namespace Portal.Tests
                     send.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
                     send.Post("btnSend", "", F("btnSend", "Send", "txtSubject", subject + Run));
                 }
+                // Refreshed every 30 seconds: the timer's tick reads the folder again.
+                c.Post("tlbMenu", Item(c, "30 seconds"));
+                Assert.Contains("\"interval\":30000", c.Html);
+                c.Post("tmRefresh", "");
+                Assert.NotNull(Row(c, "grdMsg", "First" + Run));
                 c.Post("tlbMenu$tlbbtnSearch$txtQSearch", "", F("tlbMenu$tlbbtnSearch$txtQSearch", "Second" + Run));
                 var second = Row(c, "grdMsg", "Second" + Run);
                 Assert.Null(Row(c, "grdMsg", "First" + Run));
                 c.Post("tlbMenu", Item(c, "Pause"), F("grdMsg$sel", second));
-                Assert.Equal("5:2:true,23:2:true", State("mbx" + Run));
+                Assert.Equal("5:1002:true,23:1002:true", State("mbx" + Run));
                 c.Post("tlbMenu", Item(c, "Resume"), F("grdMsg$sel", second));
                 c.Post("tlbMenu", Item(c, "Mark as unread"), F("grdMsg$sel", second));
-                Assert.Equal("5:2:true,5:2:false", State("mbx" + Run));
+                Assert.Equal("5:1002:true,5:1002:false", State("mbx" + Run));
                 c.Post("tlbMenu$tlbbtnSearch$txtQSearch", "", F("tlbMenu$tlbbtnSearch$txtQSearch", ""));
                 c.Post("tlbMenu", Item(c, "Cancel"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
-                Assert.Equal("15:5:true,5:2:false", State("mbx" + Run));
+                Assert.Equal("15:1005:true,5:1002:false", State("mbx" + Run));
 
                 c.Get("User/Default.aspx");
-                c.Get("User/" + System.Web.HttpUtility.HtmlDecode(Regex.Match(c.Html, "href=\"(Messages/uMsg.aspx\\?id=5[^\"]*)\"").Groups[1].Value));
+                c.Get("User/" + System.Web.HttpUtility.HtmlDecode(Regex.Match(c.Html, "href=\"(Messages/uMsg.aspx\\?id=1005[^\"]*)\"").Groups[1].Value));
                 c.Post("tlbMenu", Item(c, "Move to trash"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
-                c.Get("User/Messages/uMsg.aspx?id=7&folder=Trash");
+                c.Get("User/Messages/uMsg.aspx?id=1007&folder=Trash");
                 c.Post("tlbMenu", Item(c, "Delete"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
-                Assert.Equal("5:2:false", State("mbx" + Run));
+                Assert.Equal("5:1002:false", State("mbx" + Run));
             }
         }
 
@@ -76,7 +81,7 @@ namespace Portal.Tests
                 dialog.Post("lbxUsrFrom", "transfer|to|" + index, F("hfData", ids));
                 dialog.Post("tlbMenu", "v:103", F("hfData", ids));
                 Assert.Contains("closeWindow('Selected message(s) forwarded to user(s) successfully.','ok')", dialog.Html);
-                Assert.Equal("mbf" + Run + ":2:true,mbt" + Run + ":1:false", PortalClient.Query(@"SELECT string_agg(u.xUserName || ':' || um.xFolderID || ':' || um.xIsForwarded, ',' ORDER BY um.xUserMsgID)
+                Assert.Equal("mbf" + Run + ":1002:true,mbt" + Run + ":1001:false", PortalClient.Query(@"SELECT string_agg(u.xUserName || ':' || um.xFolderID || ':' || um.xIsForwarded, ',' ORDER BY um.xUserMsgID)
                     FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID WHERE um.xMessageID = $1", long.Parse(ids.Split('|')[0])));
             }
         }
@@ -90,14 +95,14 @@ namespace Portal.Tests
                 var msg = long.Parse(PortalClient.Query(@"INSERT INTO dbo.fxtb_Messages (xUserID, xSentByUserID, xDomainID, xSubject, xStatusID)
                                                           VALUES ($1, $1, 1, $2, 10) RETURNING xMessageID", user, "Approve" + Run));
                 PortalClient.Sql("INSERT INTO dbo.fxtb_Messages_Approvals (xMessageID, xApproverUserID) VALUES ($1, $2)", msg, user);
-                var entry = PortalClient.Query("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) VALUES ($1, $2, 2) RETURNING xUserMsgID", user, msg);
+                var entry = PortalClient.Query("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) VALUES ($1, $2, 1002) RETURNING xUserMsgID", user, msg);
                 c.Get(c.Url.PathAndQuery.TrimStart('/'));
                 c.Post("tlbMenu", Item(c, "Approve"), F("grdMsg$sel", Row(c, "grdMsg", "Approve" + Run)));
                 Assert.Equal("5|1", PortalClient.Query("SELECT m.xStatusID || '|' || a.xStatusID FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Approvals a USING (xMessageID) WHERE m.xMessageID = $1", msg));
 
                 // Viewer.aspx?msgID= leads to the message viewer of the mailbox entry; another message is refused.
                 c.Get("Viewer.aspx?msgID=" + msg);
-                Assert.Equal("/User/Messages/MessageViewer.aspx?id=" + msg + "&umid=" + entry + "&folder=2", c.Url.PathAndQuery);
+                Assert.Equal("/User/Messages/MessageViewer.aspx?id=" + msg + "&umid=" + entry + "&folder=1002", c.Url.PathAndQuery);
                 c.Get("Viewer.aspx?msgID=" + (msg + 100000));
                 Assert.Contains("You are not allowed to view this message.", c.Html);
             }

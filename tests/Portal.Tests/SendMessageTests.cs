@@ -66,7 +66,7 @@ namespace Portal.Tests
                 Assert.Equal("Prices:1:0,page.png:8:1", PortalClient.Query(@"SELECT string_agg(xDocName || ':' || xDocTypeID || ':' || xPageCount, ',' ORDER BY xSeq)
                     FROM dbo.fxtb_Messages_Documents WHERE xMessageID = $1 AND (xDocumentID IS NOT NULL OR substring(xFaxImage FROM 1 FOR 2) = 'II'::bytea)", id));
                 Assert.Equal("+15550100,5550201", PortalClient.Query("SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", id));
-                Assert.Equal("sms" + Run + ":2,smr" + Run + ":1", PortalClient.Query("SELECT string_agg(u.xUserName || ':' || m.xFolderID, ',' ORDER BY m.xFolderID DESC) FROM dbo.fxtb_Users_Messages m JOIN dbo.fxtb_Users u USING (xUserID) WHERE m.xMessageID = $1", id));
+                Assert.Equal("sms" + Run + ":1002,smr" + Run + ":1001", PortalClient.Query("SELECT string_agg(u.xUserName || ':' || m.xFolderID, ',' ORDER BY m.xFolderID DESC) FROM dbo.fxtb_Users_Messages m JOIN dbo.fxtb_Users u USING (xUserID) WHERE m.xMessageID = $1", id));
                 Assert.Equal("C-77", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
                 Assert.Equal("6|2030-01-05 09:30:00", PortalClient.Query("SELECT xStatusID || '|' || xScheduleDate FROM dbo.fxtb_Messages WHERE xMessageID = $1", id));
 
@@ -77,7 +77,7 @@ namespace Portal.Tests
                 Assert.Equal("D-9", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
 
                 // Resent from the Outbox entry: its recipients, documents and keys come back.
-                c.Get("User/Messages/fSendMessage.aspx?rf=r&mid=" + id + "&umid=" + PortalClient.Query("SELECT xUserMsgID FROM dbo.fxtb_Users_Messages WHERE xMessageID = $1 AND xFolderID = 2", id));
+                c.Get("User/Messages/fSendMessage.aspx?rf=r&mid=" + id + "&umid=" + PortalClient.Query("SELECT xUserMsgID FROM dbo.fxtb_Users_Messages WHERE xMessageID = $1 AND xFolderID = 1002", id));
                 Assert.Equal("RE: Quote|D-9", c.Fields()["txtSubject"] + "|" + c.Fields()[Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value]);
                 c.Post("btnSend", "", F("btnSend", "Send", "chkDelay", null));
                 Assert.Equal("1|3|2", PortalClient.Query(@"SELECT m.xSendTypeID || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID)
@@ -112,7 +112,7 @@ namespace Portal.Tests
                 c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "For the boss" + Run, "chkHold", "on"));
                 Assert.StartsWith("Message ", Notice(c));
                 // Held for a preview: in the delegator's Hold folder.
-                Assert.Equal("sdb" + Run + "|sda" + Run + "|6", PortalClient.Query(@"SELECT o.xUserName || '|' || s.xUserName || '|' || um.xFolderID FROM dbo.fxtb_Messages m
+                Assert.Equal("sdb" + Run + "|sda" + Run + "|1006", PortalClient.Query(@"SELECT o.xUserName || '|' || s.xUserName || '|' || um.xFolderID FROM dbo.fxtb_Messages m
                     JOIN dbo.fxtb_Users o ON o.xUserID = m.xUserID JOIN dbo.fxtb_Users s ON s.xUserID = m.xSentByUserID
                     JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID WHERE m.xSubject = $1", "For the boss" + Run));
             }

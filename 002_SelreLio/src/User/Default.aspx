@@ -14,15 +14,15 @@
         <p>Signed in as <asp:Label ID="lblUser" runat="server" /> &middot; <a href="../Logout.aspx">Sign out</a></p>
         <p id="lblResult"></p>
         <ul>
-            <li><a href="Messages/uMsg.aspx?id=1&amp;folder=Inbox">Mailbox: Inbox</a></li>
-            <li><a href="Messages/uMsg.aspx?id=2&amp;folder=Outbox">Mailbox: Outbox</a></li>
-            <li><a href="Messages/uMsg.aspx?id=3&amp;folder=Sent">Mailbox: Sent</a></li>
-            <li><a href="Messages/uMsg.aspx?id=4&amp;folder=Failed">Mailbox: Failed</a></li>
-            <li><a href="Messages/uMsg.aspx?id=5&amp;folder=Cancelled">Mailbox: Cancelled</a></li>
-            <li><a href="Messages/uMsg.aspx?id=6&amp;folder=Hold">Mailbox: Hold</a></li>
-            <li><a href="Messages/uMsg.aspx?id=7&amp;folder=Trash">Mailbox: Trash</a></li>
-            <li><a href="Messages/uMsg.aspx?id=8&amp;folder=Approval">Mailbox: Approval</a></li>
-            <li><a href="Messages/uMsg.aspx?id=9&amp;folder=Unrouted">Mailbox: Unrouted</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1001&amp;folder=Inbox">Mailbox: Inbox</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1002&amp;folder=Outbox">Mailbox: Outbox</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1003&amp;folder=Sent">Mailbox: Sent</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1004&amp;folder=Failed">Mailbox: Failed</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1005&amp;folder=Cancelled">Mailbox: Cancelled</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1006&amp;folder=Hold">Mailbox: Hold</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1007&amp;folder=Trash">Mailbox: Trash</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1011&amp;folder=Approval">Mailbox: Approval</a></li>
+            <li><a href="Messages/uMsg.aspx?id=1008&amp;folder=Unrouted">Mailbox: Unrouted</a></li>
             <li><a href="Messages/fSendMessage.aspx">Send a message</a></li>
             <li><a href="Messages/SendBroadcast.aspx" onclick="window.open(this.href, 'broadcast'); return false;">Send a broadcast</a></li>
             <li><a href="Search/search.aspx">Search</a></li>

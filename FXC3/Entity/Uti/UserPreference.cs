@@ -28,9 +28,13 @@ namespace FXC3.Entity.Uti
     public enum ApprovalFilter
     {
         PendingApproval = 0,
+        AwaitingOnly = PendingApproval,
         Approved = 1,
+        ApprovedOnly = Approved,
         Disapproved = 2,
+        DisapprovedOnly = Disapproved,
         Cancelled = 3,
+        ExceptDisApproved = Cancelled,
         All = 4
     }
 }

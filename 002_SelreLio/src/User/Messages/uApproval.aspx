@@ -32,7 +32,7 @@
                         </telerik:RadToolBarDropDown>
                         <telerik:RadToolBarButton ID="tlbbtnApprove" runat="server" Value="112" Text="Approve" meta:resourcekey="tlbbtnApproveResource1" />
                         <telerik:RadToolBarButton ID="tlbbtnDisapprove" runat="server" Value="113" Text="Disapprove" meta:resourcekey="tlbbtnDisapproveResource1" />
-                        <telerik:RadToolBarButton ID="tlbbtnSwitchToGrid" runat="server" Text="Switch to the list" NavigateUrl="uMsg.aspx?id=8&amp;folder=Approval" meta:resourcekey="tlbbtnSwitchToGridResource1" />
+                        <telerik:RadToolBarButton ID="tlbbtnSwitchToGrid" runat="server" Text="Switch to the list" NavigateUrl="uMsg.aspx?id=1011&amp;folder=Approval" meta:resourcekey="tlbbtnSwitchToGridResource1" />
                     </Items>
                 </telerik:RadToolBar>
                 <table>
