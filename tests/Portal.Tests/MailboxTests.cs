@@ -107,5 +107,44 @@ namespace Portal.Tests
                 Assert.Contains("You are not allowed to view this message.", c.Html);
             }
         }
+
+        [Fact]
+        public void FailedMessageIsRetriedPrintedAndAssigned()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "mbg" + Run);
+            using (var c = StartAsUser("mbr" + Run, "folder=Failed"))
+            using (var dialog = new PortalClient(c))
+            {
+                dialog.Get("User/Messages/fSendMessage.aspx");
+                dialog.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
+                c.Get("User/Messages/fAttachDoc.aspx");
+                c.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page.png", SendMessageTests.Png());
+                dialog.Post("ajxManager", "AD:");
+                dialog.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Retry" + Run));
+                var msg = long.Parse(PortalClient.Query("SELECT xMessageID FROM dbo.fxtb_Messages WHERE xSubject = $1", "Retry" + Run));
+                // The fax agent's outcome: failed.
+                foreach (var table in new[] { "fxtb_Messages", "fxtb_Messages_Transacts", "fxtb_Messages_Transmits_All" })
+                    PortalClient.Sql("UPDATE dbo." + table + " SET xStatusID = 1 WHERE xMessageID = $1", msg);
+                PortalClient.Sql("UPDATE dbo.fxtb_Users_Messages SET xFolderID = 1004 WHERE xMessageID = $1", msg);
+                c.Get("User/Messages/uMsg.aspx?id=1004&folder=Failed");
+                var row = Row(c, "grdMsg", "Retry" + Run);
+                c.Post("tlbMenu", Item(c, "Print (download)"), F("grdMsg$sel", row));
+                Assert.StartsWith("II*", c.Html);
+                c.Get("User/Messages/uMsg.aspx?id=1004&folder=Failed");
+                c.Post("tlbMenu", Item(c, "Retry failed"), F("grdMsg$sel", Row(c, "grdMsg", "Retry" + Run)));
+                Assert.Equal("5:1002:true", State("mbr" + Run));
+                Assert.Equal("5", PortalClient.Query("SELECT min(xStatusID) FROM dbo.fxtb_Messages_Transmits_All WHERE xMessageID = $1", msg));
+
+                // Assigned to another user: out of this mailbox, into that user's Inbox.
+                var ids = msg + "|" + PortalClient.Query("SELECT xUserMsgID FROM dbo.fxtb_Users_Messages WHERE xMessageID = $1", msg);
+                dialog.Get("User/Messages/MessageAction.aspx?at=1&ids=" + ids);
+                foreach (Match o in Regex.Matches(dialog.Html, "<option value=\"(\\d+)\" data-v=\"[^\"]*\">\\s*([^<\\s]+)\\s*</option>"))
+                    if (o.Groups[2].Value == "mbg" + Run) dialog.Post("lbxUsrFrom", "transfer|to|" + o.Groups[1].Value, F("hfData", ids));
+                dialog.Post("tlbMenu", "v:111", F("hfData", ids));
+                Assert.Contains("closeWindow('Selected message(s) assigned to user(s) successfully.','ok')", dialog.Html);
+                Assert.Equal("mbg" + Run + ":1001", PortalClient.Query(@"SELECT string_agg(u.xUserName || ':' || um.xFolderID, ',')
+                    FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID WHERE um.xMessageID = $1", msg));
+            }
+        }
     }
 }

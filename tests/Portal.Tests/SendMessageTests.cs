@@ -13,7 +13,7 @@ namespace Portal.Tests
     /// back what their scripts hand back (the picker's returnData, the attach dialog's close).</summary>
     public class SendMessageTests
     {
-        private static byte[] Png()
+        internal static byte[] Png()
         {
             using (var bmp = new Bitmap(300, 200))
             using (var ms = new MemoryStream())
