@@ -13,6 +13,9 @@ namespace FXC3.BP
         NON = None,
         Asc = ASC,
         Desc = DESC,
-        UnOrderBy = None
+        UnOrderBy = None,
+        Default = None,
+        ASCENDING = ASC,
+        DESCENDING = DESC
     }
 }

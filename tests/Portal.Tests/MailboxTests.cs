@@ -9,7 +9,7 @@ namespace Portal.Tests
     public class MailboxTests
     {
         /// <summary>The toolbar item (index as the toolbar posts it) whose text is given.</summary>
-        private static string Item(PortalClient c, string text)
+        internal static string Item(PortalClient c, string text)
         {
             return Regex.Match(c.Html, "data-idx=\"([\\d:]+)\"[^>]*>\\s*<span class=\"rtbText\">" + Regex.Escape(text) + "<").Groups[1].Value;
         }

@@ -146,6 +146,22 @@ namespace FXC3.Entity.Msg
         INTERNAL = 11
     }
 
+    /// <summary>A message's direction: 1 outbound, 2 inbound (NONE: either).</summary>
+    public enum MsgType
+    {
+        NONE = 0,
+        OUTBOUND = 1,
+        INBOUND = 2
+    }
+
+    /// <summary>A yes/no criterion of a search (BOTH: either).</summary>
+    public enum YesNoOption
+    {
+        BOTH = 0,
+        YES = 1,
+        NO = 2
+    }
+
     /// <summary>What the tracking-key control shows: 1 the domain's keys to fill, 2 a message's
     /// stored keys, 3 a message's keys to fill again (a resent message).</summary>
     public enum TrackingType

@@ -149,5 +149,16 @@ namespace FXC3.BP.IF.Dir
         ReadResult ReadDirectorySync(ExtProfile prof, string propToRead, int pageSize);
 
         void TestSendEmail(long domainID, string sender, string mailTo, string mailCc, string mailBcc, int priorityID, string subject, string body);
+
+        /// <summary>Message actions on mailbox entries of the administrator's domains' users, done as
+        /// each entry's owner does them (DeleteMsgList moves them to the trash).</summary>
+        void DeleteMsgList(List<Entity.Msg.Owner> list);
+        void DeleteMsgListPermanently(List<Entity.Msg.Owner> list);
+        List<string> CancelMsgList(List<Entity.Msg.Owner> list);
+        void PauseMsgList(List<Entity.Msg.Owner> list);
+        void ResumeMsgList(List<Entity.Msg.Owner> list);
+        void ResendMsgList(List<Entity.Msg.Owner> list);
+        void RetryFailedMsgList(List<Entity.Msg.Owner> list);
+        void RetryMsgFailedNotifyList(List<Entity.Msg.Owner> list);
     }
 }

@@ -36,6 +36,16 @@ namespace FXC3.BP.IF.Retr
         DataTable GetSharedContactAddrDt(int addrTypeID);
         DataTable GetFaxAddrDt(string selectedValue, string filter, System.Collections.Generic.List<byte[]> files);
         DataTable GetUserMsgDt(int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort, int folderID, string rtxt);
+        DataTable SearchUsrMsgDt(int pageIndex, int pageSize, string orderByField, BP.OrderBy orderBySort, bool dmn, string usn, bool chkusn,
+            string frmdate, string todate, string msgno, bool chkmsgno, string msgtrackvalue, bool chkmsgtrackvalue, string recpname, bool chkrecpname,
+            string faxno, bool chkfaxno, string email, bool chkemail, string csid, bool chkcsid, string subj, bool chksubj, string boxID,
+            Entity.Msg.MsgType type, Entity.Msg.YesNoOption fail, Entity.Msg.YesNoOption held, string ri, bool chkri,
+            Entity.Msg.YesNoOption print, Entity.Msg.YesNoOption save, string ocrs);
+        DataTable SearchDmnMsgDt(int currentPageIndex, int pageSize, string orderByField, BP.OrderBy orderBySort, long domainID, bool includeSubDomain,
+            string sender, bool senderExact, string startDate, string endDate, string messageNum, bool messageNumExact, string trackingNumber,
+            bool trackingNumberExact, string toFax, bool toFaxExact, string dialDID, bool dialDIDExact, string email, bool emailExact, string csid,
+            bool csidExact, string subject, bool subjectExact, string state, Entity.Msg.MsgType type, Entity.Msg.YesNoOption failed,
+            Entity.Msg.YesNoOption held, string routingInfo, bool routingInfoExact, Entity.Msg.YesNoOption print, Entity.Msg.YesNoOption save, string content);
         DataTable GetApprovalMsgDt(Entity.Uti.ApprovalFilter appFilter, string rtxt, int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort);
         DataTable GetDmnDocFolderDt(long domainID);
         /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Xunit;
+using static Portal.Tests.DomainManagementTests;
+using static Portal.Tests.MailboxTests;
+using static Portal.Tests.UserSettingsTests;
+
+namespace Portal.Tests
+{
+    /// <summary>Searching messages: the user's search page (criteria in its query string, as its form
+    /// sends them) and the administrator's search over its domains, with their actions.</summary>
+    public class SearchTests
+    {
+        private static string Criteria(params string[] kv)
+        {
+            var q = F("usn", "", "msgno", "", "msgtrackvalue", "", "recpname", "", "faxno", "", "email", "", "csid", "", "subj", "", "ri", "",
+                "frmdate", "", "todate", "", "dmn", "0", "type", "NONE", "fail", "BOTH", "held", "BOTH", "print", "BOTH", "save", "BOTH");
+            foreach (var p in F(kv)) q[p.Key] = p.Value;
+            return "User/Search/search.aspx?" + string.Join("&", q.Select(p => p.Key + "=" + WebUtility.UrlEncode(p.Value)));
+        }
+
+        private static void Send(PortalClient c, string subject, string recipient)
+        {
+            using (var send = new PortalClient(c))
+            {
+                send.Get("User/Messages/fSendMessage.aspx");
+                send.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", recipient, "txtFaxNo", "555 0100"));
+                send.Post("btnSend", "", F("btnSend", "Send", "txtSubject", subject));
+            }
+        }
+
+        private static string Status(string subject)
+        {
+            return PortalClient.Query("SELECT xStatusID FROM dbo.fxtb_Messages WHERE xSubject = $1", subject);
+        }
+
+        [Fact]
+        public void UserFindsMessagesByCriteriaAndPausesOne()
+        {
+            using (var c = StartAsUser("srch" + Run, "Search/search.aspx"))
+            {
+                Send(c, "Alpha" + Run, "Annabel");
+                Send(c, "Beta" + Run, "Bob");
+                c.Get(Criteria("recpname", "anna"));
+                Assert.NotNull(Row(c, "grdSearch", "Alpha" + Run));
+                Assert.Null(Row(c, "grdSearch", "Beta" + Run));
+                // Ticked: the whole name must match.
+                c.Get(Criteria("recpname", "anna", "chkrecpname", "true"));
+                Assert.Null(Row(c, "grdSearch", "Alpha" + Run));
+                c.Get(Criteria("subj", Run, "type", "INBOUND"));
+                Assert.Null(Row(c, "grdSearch", "Beta" + Run));
+                c.Get(Criteria("subj", Run, "type", "OUTBOUND"));
+                c.Post("tlbMenu", Item(c, "Pause"), F("grdSearch$sel", Row(c, "grdSearch", "Beta" + Run)));
+                Assert.Equal("23", Status("Beta" + Run));
+                Assert.Equal("5", Status("Alpha" + Run));
+                c.Get(Criteria("frmdate", "not a date"));
+                Assert.NotNull(Notice(c));
+                Assert.Null(Row(c, "grdSearch", "Alpha" + Run));
+            }
+        }
+
+        [Fact]
+        public void AdministratorFindsTheDomainsMessagesAndCancelsThem()
+        {
+            using (var user = StartAsUser("srcha" + Run, "Search/search.aspx"))
+            {
+                Send(user, "Gamma" + Run, "Gail");
+                Send(user, "Delta" + Run, "Dan");
+            }
+            using (var c = Start("WELSARIX_Web_Admin_Utilities_SearchForm.aspx"))
+            {
+                Assert.Null(Row(c, "grdSearch", "Gamma" + Run));
+                c.Post("tlbMenu", Item(c, "Search"), F("txtMsgUser", "srcha" + Run, "chkMsgUser", "on"));
+                Assert.NotNull(Row(c, "grdSearch", "Delta" + Run));
+                // The advanced criteria apply once shown: only messages in queue (5) to Gail.
+                c.Post("tlbMenu", Item(c, "Search"), F("hfBasic", "0", "ddlMsgState", "5", "txtMsgRecp", "gail"));
+                Assert.Null(Row(c, "grdSearch", "Delta" + Run));
+                c.Post("tlbMenu", Item(c, "Cancel"), F("grdSearch$sel", Row(c, "grdSearch", "Gamma" + Run)));
+                Assert.Equal("Selected message(s) is cancelled successfully.", Notice(c));
+                Assert.Equal("15", Status("Gamma" + Run));
+                Assert.Equal("5", Status("Delta" + Run));
+                c.Post("tlbMenu", Item(c, "New search"));
+                Assert.Null(Row(c, "grdSearch", "Delta" + Run));
+            }
+        }
+    }
+}
