@@ -118,12 +118,12 @@ namespace FXC3.BP
         public void DisapproveMsgList(List<long> approvalReqIDs) { ReplyApproval(approvalReqIDs, 2, 12); }
 
         /// <summary>Answers the owner's pending approval requests and sets their messages' state.</summary>
-        private void ReplyApproval(List<long> approvalReqIDs, int answer, int status)
+        private void ReplyApproval(List<long> approvalReqIDs, int answer, int status, string reply = "")
         {
-            Execute(@"WITH r AS (UPDATE dbo.fxtb_Messages_Approvals SET xStatusID = @answer
+            Execute(@"WITH r AS (UPDATE dbo.fxtb_Messages_Approvals SET xStatusID = @answer, xReply = @reply
                                  WHERE xApprovalReqID = ANY(@ids) AND xApproverUserID = @owner AND xStatusID = 0 RETURNING xMessageID)
                       UPDATE dbo.fxtb_Messages m SET xStatusID = @status FROM r WHERE m.xMessageID = r.xMessageID AND m.xStatusID = 10",
-                P("@ids", (approvalReqIDs ?? new List<long>()).ToArray()), P("@owner", MailboxOwnerID()), P("@answer", answer), P("@status", status));
+                P("@ids", (approvalReqIDs ?? new List<long>()).ToArray()), P("@owner", MailboxOwnerID()), P("@answer", answer), P("@status", status), P("@reply", reply));
         }
 
         /// <summary>The fax pages of the messages (their documents' fax TIFFs) as one multi-page TIFF;

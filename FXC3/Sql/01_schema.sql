@@ -682,5 +682,21 @@ CREATE TABLE dbo.fxtb_Messages_Approvals (
     xMessageID      bigint NOT NULL REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
     xApproverUserID bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
     xStatusID       int NOT NULL DEFAULT 0,
+    xReply          varchar(512) NOT NULL DEFAULT '',
     xCrDate         timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+
+-- The action log: what a user did (xActionGrp, xActionTitle: the two parts of an Entity.Log.LogType
+-- name), on which message, from where; xDelegatorID: the user it acted for.
+CREATE TABLE dbo.fxtb_ActionLogs (
+    xLogID       bigserial PRIMARY KEY,
+    xUserID      bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xDelegatorID bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xActionID    int NOT NULL,
+    xActionGrp   varchar(64) NOT NULL,
+    xActionTitle varchar(128) NOT NULL,
+    xMessageID   bigint REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
+    xDesc        varchar(512) NOT NULL DEFAULT '',
+    xIPAddress   varchar(64) NOT NULL DEFAULT '',
+    xCrDate      timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );

@@ -606,7 +606,9 @@ namespace Telerik.Web.UI
             writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
             writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
             writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_sel");
-            writer.AddAttribute(HtmlTextWriterAttribute.Value, SelectedValue);
+            // The selected node's value, or its place when an earlier node has the same value.
+            var selected = SelectedNode;
+            writer.AddAttribute(HtmlTextWriterAttribute.Value, selected == null || FindNodeByValue(selected.Value) == selected ? SelectedValue : Path(selected));
             writer.RenderBeginTag(HtmlTextWriterTag.Input);
             writer.RenderEndTag();
             writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
@@ -617,6 +619,12 @@ namespace Telerik.Web.UI
             writer.RenderEndTag();
             RenderNodes(writer, Nodes, true);
             foreach (var m in _menus) m.RenderControl(writer);
+        }
+
+        /// <summary>A node's place ("#0:2"), which the page posts back for it, as values may repeat.</summary>
+        private static string Path(RadTreeNode n)
+        {
+            return (n.ParentNode == null ? "#" : Path(n.ParentNode) + ":") + n.Index;
         }
 
         private void RenderNodes(HtmlTextWriter writer, RadTreeNodeCollection nodes, bool visible)
@@ -630,6 +638,7 @@ namespace Telerik.Web.UI
                 if (!n.Visible) continue;
                 writer.AddAttribute(HtmlTextWriterAttribute.Class, "rtLI");
                 writer.AddAttribute("data-v", n.Value);
+                writer.AddAttribute("data-p", Path(n));
                 if (n.Category.Length > 0) writer.AddAttribute("data-cat", n.Category);
                 var attrs = new StringBuilder();
                 foreach (string k in n.Attributes.Keys)

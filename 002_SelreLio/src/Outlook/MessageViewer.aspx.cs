@@ -7,7 +7,6 @@ using Telerik.Web.UI;
 
 using FXC3;
 using FXC3.BP;
-using FXC3.BP.IF.Msg;
 using FXC3.Entity;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Msg;
@@ -713,7 +712,7 @@ namespace SelreLio.Outlook
         private long GetSelectedXsactID()
         {
             long xsactID = 0;
-            if (!this.tvMsgDetail.SelectedNode.Value.Trim().Equals(this._msgID.ToString().Trim()))
+            if (!this.tvMsgDetail.SelectedNode.Category.Equals("0"))
             {
                 if (this.tvMsgDetail.SelectedNode.Category.Equals("1"))
                     xsactID = Convert.ToInt64(this.tvMsgDetail.SelectedNode.Value.Trim());

@@ -12,7 +12,7 @@ namespace FXC3.BL.Data
     /// Lists of (value, text) pairs for combo boxes, in display order. Keys are the values as
     /// strings. Fixed lists come from here; lists of a domain's objects come from the database.
     /// </summary>
-    public static class DataRetrieval
+    public static partial class DataRetrieval
     {
         public static IDictionary GetGeneralDataSources(long userID, RetrieveTypes retrieveTypes)
         {

@@ -11,7 +11,7 @@ using FXC3.Entity.Uti;
 namespace FXC3.BP.Retr
 {
     /// <summary>Trees of a domain in the tree view's XML format (see IXmlRetrieval).</summary>
-    public class XmlRetrieval : IXmlRetrieval
+    public partial class XmlRetrieval : IXmlRetrieval
     {
         private readonly long _domainID;
         private readonly DbConnectionString _conn;

@@ -179,4 +179,61 @@ namespace FXC3.Entity.Msg
         public long UserMsgID { get; set; }
         public int FolderID { get; set; }
     }
+
+    /// <summary>A message as the viewer shows it: its numbers, owner, dates (UTC; CompleteDate
+    /// MinValue while not done), counts of its documents and deliveries, tracking and barcodes, and
+    /// its approval request (ApprovalReqList: the approvers' user IDs separated by ";").</summary>
+    public class MsgDetails
+    {
+        public long MessageID { get; set; }
+        public string MessageNo { get; set; }
+        public int MessageTypeID { get; set; }
+        public int StatusID { get; set; }
+        public long UserID { get; set; }
+        public string OwnerUserName { get; set; }
+        public string OwnerDomainName { get; set; }
+        public string FromUser { get; set; }
+        public string SentBy { get; set; }
+        public string Subject { get; set; }
+        public string Note { get; set; }
+        public string OverflowNote { get; set; }
+        public string BillingCode { get; set; }
+        public string TrackValue { get; set; }
+        public int TrackRecCount { get; set; }
+        public string ExtImagePath { get; set; }
+        public DateTime CreateDate { get; set; }
+        public DateTime ScheduleDate { get; set; }
+        public DateTime CompleteDate { get; set; }
+        public int DocumentCount { get; set; }
+        public int TransactCount { get; set; }
+        public int FailedCount { get; set; }
+        public int CompleteCount { get; set; }
+        public int ProcessCount { get; set; }
+        public List<BarCode> BarCodeList { get; set; } = new List<BarCode>();
+        public int ApprovalReqID { get; set; }
+        public string ApprovalReqList { get; set; }
+        public int ApprovalStatusID { get; set; }
+        public string ApprovalBy { get; set; }
+        public long ApprovalByUserID { get; set; }
+        public string ApprovalDesc { get; set; }
+        public string ApprovalReply { get; set; }
+    }
+
+    /// <summary>A barcode found on a page of a message.</summary>
+    public class BarCode
+    {
+        public int AppearInPage { get; set; }
+        public string BarCodeType { get; set; }
+        public string BarCodeValue { get; set; }
+    }
+
+    /// <summary>A message's approval state (MsgDetails.ApprovalStatusID, as its status IDs).</summary>
+    public enum ApprovalStatus
+    {
+        AwaitingApproval = 10,
+        Approved = 11,
+        Disapproved = 12,
+        MultipleApproval = 13,
+        PartiallyApproved = 14
+    }
 }

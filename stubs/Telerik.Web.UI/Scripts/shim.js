@@ -65,7 +65,8 @@
       _select: function (li) {
         e.querySelectorAll('a.rtSelected').forEach(function (x) { x.classList.remove('rtSelected'); });
         var a = li.querySelector(':scope > a.rtIn'); if (a) a.classList.add('rtSelected');
-        t._hidden().value = li.getAttribute('data-v');
+        var first = e.querySelector('li.rtLI[data-v="' + CSS.escape(li.getAttribute('data-v')) + '"]');
+        t._hidden().value = first === li ? li.getAttribute('data-v') : li.getAttribute('data-p');
       },
       get_id: function () { return e.id; },
       get_element: function () { return e; },
@@ -115,7 +116,7 @@
     if (a.tagName === 'SPAN') {
       var u = li.querySelector(':scope > ul');
       if (u) { var show = u.style.display === 'none'; u.style.display = show ? '' : 'none'; a.className = show ? 'rtMinus' : 'rtPlus'; a.innerHTML = show ? '&#9662;' : '&#9656;'; }
-      else post(e.getAttribute('data-uid'), 'expand|' + n.get_value());
+      else post(e.getAttribute('data-uid'), 'expand|' + (li.getAttribute('data-p') || n.get_value()));
       return;
     }
     if (a.getAttribute('href') === '#') ev.preventDefault();
@@ -124,7 +125,7 @@
     if (ra._cancel) return;
     t._select(li);
     raise(e, 'onclicked', t, args({ get_node: function () { return n; }, get_domEvent: function () { return ev; } }));
-    if (e.getAttribute('data-pb') === '1') post(e.getAttribute('data-uid'), 'click|' + n.get_value());
+    if (e.getAttribute('data-pb') === '1') post(e.getAttribute('data-uid'), 'click|' + (li.getAttribute('data-p') || n.get_value()));
   });
   d.addEventListener('contextmenu', function (ev) {
     var a = ev.target.closest ? ev.target.closest('.RadTreeView a.rtIn') : null; if (!a) return;

@@ -752,7 +752,7 @@ namespace SelreLio.User.Messages
         private long GetSelectedXsactID()
         {
             long xsactID = 0;
-            if (!tvMsgDetail.SelectedNode.Value.Trim().Equals(_msgID.ToString().Trim()))
+            if (!tvMsgDetail.SelectedNode.Category.Equals("0"))
             {
                 if (tvMsgDetail.SelectedNode.Category.Equals("1"))
                     xsactID = Convert.ToInt64(tvMsgDetail.SelectedNode.Value.Trim());

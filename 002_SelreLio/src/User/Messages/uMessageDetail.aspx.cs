@@ -5,7 +5,6 @@ using FXC3.BP.IF.Retr;
 using FXC3.Entity;
 using FXC3.BP;
 using FXC3;
-using FXC3.Entity.Misc;
 
 namespace SelreLio.User.Messages
 {

@@ -7,7 +7,6 @@ using FXC3.Entity.Dir;
 using SelreLio.Common.UserControl;
 using FXC3.Entity.Msg;
 using System.Data.SqlClient;
-using FXC3.Common.Config;
 using FXC3;
 using FXC3.BP;
 using System.Net.Security;

@@ -47,7 +47,7 @@
                 // Opening a message marks it read ("1:messageID|userMsgID") and shows it in the viewer.
                 function ShowMsgViewer(msgID, index, userMsgID, approvalReqID) {
                     if (userMsgID) ajax('1:' + msgID + '|' + userMsgID);
-                    window.open('MessageViewer.aspx?id=' + msgID + (userMsgID ? '&umid=' + userMsgID : '') + (approvalReqID ? '&arid=' + approvalReqID : '')
+                    window.open('MessageViewer.aspx?id=' + msgID + '&folder=' + query('id') + (userMsgID ? '&umid=' + userMsgID : '') + (approvalReqID ? '&arid=' + approvalReqID : '')
                         + (delegation() ? '&' + delegation() : ''), 'viewer');
                 }
                 // A dialog or a page opened from here reports "notification;status;message"; the list is read again.

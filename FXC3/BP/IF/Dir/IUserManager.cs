@@ -54,6 +54,26 @@ namespace FXC3.BP.IF.Dir
         void ResumeMsgList(List<Entity.Msg.Owner> list);
         void ResendMsgList(List<Entity.Msg.Owner> list);
         void RetryFailedMsgList(List<Entity.Msg.Owner> list);
+
+        /// <summary>The message viewer's actions on its message, or on one delivery (xsactID).</summary>
+        void LogAction(Entity.Log.LogType logType, string msgID, string p2);
+        void RetryFailedMsg(Entity.Msg.Owner o);
+        void PauseMsg(Entity.Msg.Owner o);
+        void ResumeMsg(Entity.Msg.Owner o);
+        List<string> CancelMsg(Entity.Msg.Owner o);
+        void MoveMsgToTrash(Entity.Msg.Owner o);
+        void DeleteMsg(Entity.Msg.Owner o);
+        void DeleteMsgPermanently(Entity.Msg.Owner o);
+        void RetryMsgFailedNotify(Entity.Msg.Owner o);
+        void MarkMsgAsUnread(Entity.Msg.Owner o);
+        void ApproveMsg(long approvalReqID, string reply);
+        void DisapproveMsg(long approvalReqID, string reply);
+        void RetryFailedXsact(long xsactID);
+        void PauseXsact(long xsactID);
+        void ResumeXsact(long xsactID);
+        List<string> CancelXsact(long xsactID);
+        void RetryXsactFailedNotify(long xsactID);
+        void RetryFailedNotify(long xsactID);
         void RetryMsgFailedNotifyList(List<Entity.Msg.Owner> list);
         void ApproveMsgList(List<long> approvalReqIDs);
         void DisapproveMsgList(List<long> approvalReqIDs);

@@ -46,6 +46,11 @@ namespace FXC3.BP.IF.Retr
             bool trackingNumberExact, string toFax, bool toFaxExact, string dialDID, bool dialDIDExact, string email, bool emailExact, string csid,
             bool csidExact, string subject, bool subjectExact, string state, Entity.Msg.MsgType type, Entity.Msg.YesNoOption failed,
             Entity.Msg.YesNoOption held, string routingInfo, bool routingInfoExact, Entity.Msg.YesNoOption print, Entity.Msg.YesNoOption save, string content);
+        DataTable GetXsactDetailDt(long xsactID);
+        DataTable GetXmitDetailDt(long transmitID);
+        DataTable GetMsgHistoryDt(long messageID);
+        DataTable GetXsactContentDt(long xsactID);
+        DataTable GetDelgActionTrail(long messageID);
         DataTable GetApprovalMsgDt(Entity.Uti.ApprovalFilter appFilter, string rtxt, int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort);
         DataTable GetDmnDocFolderDt(long domainID);
         /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,

@@ -47,6 +47,11 @@ namespace FXC3.BP.IF.Retr
 
         Entity.Uti.UserPreference GetUserPreference(long delegatorID, int delgProID);
 
+        /// <summary>A message the acting user sees, with its counts and approval request.</summary>
+        Entity.Msg.MsgDetails GetMessage(long msgID, bool withCounts);
+
+        string GetUserDisplay(long userID);
+
         int GetNewMsgCount(int folderID, long delegatorID);
 
         System.Data.DataTable GetActiveUsrListByDomain(long domainID);

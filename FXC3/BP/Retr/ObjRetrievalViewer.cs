@@ -1,0 +1,73 @@
+using System;
+using System.Data;
+using System.Linq;
+using FXC3.Entity.Msg;
+
+namespace FXC3.BP.Retr
+{
+    /// <summary>What the message viewer reads of one message.</summary>
+    public partial class ObjRetrieval
+    {
+        /// <summary>A message the acting user sees: in a mailbox of a user it acts for (an
+        /// administrator: of its domains), or one it is asked to approve (@id the message).</summary>
+        internal const string VisibleMsgSql =
+            @"(EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages v WHERE v.xMessageID = @id AND v.xUserID IN " + ActsForSql + @")
+               OR EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Approvals v WHERE v.xMessageID = @id AND v.xApproverUserID = @uid))";
+
+        /// <summary>The message with its counts, tracking, and approval request (withCounts: also its
+        /// documents' and deliveries' counts).</summary>
+        public MsgDetails GetMessage(long msgID, bool withCounts)
+        {
+            var dt = Query(@"SELECT m.*, o.xUserName AS owner, d.xDomainName AS domain, COALESCE(s.xUserName, '') AS sentby,
+                                    (SELECT count(*) FROM dbo.fxtb_Messages_Documents x WHERE x.xMessageID = m.xMessageID)::int AS docs,
+                                    (SELECT count(*) FROM dbo.fxtb_Messages_Transacts x WHERE x.xMessageID = m.xMessageID)::int AS xsacts,
+                                    (SELECT count(*) FROM dbo.fxtb_Messages_Transacts x WHERE x.xMessageID = m.xMessageID AND x.xStatusID = 1)::int AS failed,
+                                    (SELECT count(*) FROM dbo.fxtb_Messages_Transacts x WHERE x.xMessageID = m.xMessageID AND x.xStatusID = 0)::int AS done,
+                                    (SELECT count(*) FROM dbo.fxtb_Messages_Transmits_All x WHERE x.xMessageID = m.xMessageID)::int AS tries,
+                                    (SELECT max(c.xCompleteDate) FROM dbo.fxtb_Messages_Transmits_2 c JOIN dbo.fxtb_Messages_Transacts x
+                                       ON x.xMsgTransactID = c.xMsgTransactID WHERE x.xMessageID = m.xMessageID) AS completed,
+                                    (SELECT count(*) FROM dbo.fxtb_Messages_TrackRecs t WHERE t.xMessageID = m.xMessageID)::int AS tracks,
+                                    COALESCE((SELECT string_agg(t.xTrackValue, ', ' ORDER BY t.xTrackRecID) FROM dbo.fxtb_Messages_TrackRecs t
+                                              WHERE t.xMessageID = m.xMessageID), '') AS trackvalue
+                             FROM dbo.fxtb_Messages m LEFT JOIN dbo.fxtb_Users o ON o.xUserID = m.xUserID
+                             JOIN dbo.fxtb_Domains d ON d.xDomainID = m.xDomainID LEFT JOIN dbo.fxtb_Users s ON s.xUserID = m.xSentByUserID AND s.xUserID <> m.xUserID
+                             WHERE m.xMessageID = @id AND " + VisibleMsgSql, P("@id", msgID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", true);
+            var r = dt.Rows[0];
+            Func<string, DateTime> date = c => r[c] == DBNull.Value ? DateTime.MinValue : DateTime.SpecifyKind(Convert.ToDateTime(r[c]), DateTimeKind.Utc);
+            var msg = new MsgDetails
+            {
+                MessageID = msgID, MessageNo = r["xmessageno"].ToString(), MessageTypeID = Convert.ToInt32(r["xmsgtypeid"]), StatusID = Convert.ToInt32(r["xstatusid"]),
+                UserID = r["xuserid"] == DBNull.Value ? 0 : Convert.ToInt64(r["xuserid"]), OwnerUserName = r["owner"].ToString(), OwnerDomainName = r["domain"].ToString(),
+                FromUser = r["owner"].ToString(), SentBy = r["sentby"].ToString(), Subject = r["xsubject"].ToString(), Note = r["xnotes"].ToString(), OverflowNote = string.Empty,
+                BillingCode = r["xbillingcode"].ToString(), TrackValue = r["trackvalue"].ToString(), TrackRecCount = Convert.ToInt32(r["tracks"]), ExtImagePath = string.Empty,
+                CreateDate = date("xcrdate"), ScheduleDate = r["xscheduledate"] == DBNull.Value ? date("xcrdate") : date("xscheduledate"), CompleteDate = date("completed"),
+                DocumentCount = Convert.ToInt32(r["docs"]), TransactCount = Convert.ToInt32(r["xsacts"]), FailedCount = Convert.ToInt32(r["failed"]),
+                CompleteCount = Convert.ToInt32(r["done"]), ProcessCount = Convert.ToInt32(r["tries"]), ApprovalReqList = string.Empty
+            };
+            // The approval request: the approvers, and the answer of the acting user's own request or of the only one.
+            var appr = Query(@"SELECT a.xApprovalReqID, a.xApproverUserID, a.xStatusID, a.xReply, COALESCE(NULLIF(u.xDisplayName, ''), u.xUserName) AS name
+                               FROM dbo.fxtb_Messages_Approvals a JOIN dbo.fxtb_Users u ON u.xUserID = a.xApproverUserID
+                               WHERE a.xMessageID = @id ORDER BY (a.xApproverUserID = @uid) DESC, a.xApprovalReqID", P("@id", msgID)).Rows.Cast<DataRow>().ToList();
+            if (appr.Count > 0)
+            {
+                msg.ApprovalReqList = string.Join(";", appr.Select(a => a["xApproverUserID"].ToString()));
+                msg.ApprovalReqID = Convert.ToInt32(appr[0]["xApprovalReqID"]);
+                msg.ApprovalByUserID = Convert.ToInt64(appr[0]["xApproverUserID"]);
+                msg.ApprovalBy = appr[0]["name"].ToString();
+                msg.ApprovalReply = appr[0]["xReply"].ToString();
+                msg.ApprovalDesc = msg.Note;
+                msg.ApprovalStatusID = appr.Count > 1 ? (int)ApprovalStatus.MultipleApproval
+                    : new[] { (int)ApprovalStatus.AwaitingApproval, (int)ApprovalStatus.Approved, (int)ApprovalStatus.Disapproved, (int)ApprovalStatus.Disapproved }[Convert.ToInt32(appr[0]["xStatusID"])];
+            }
+            return msg;
+        }
+
+        /// <summary>A user's display name (its user name when it has none).</summary>
+        public string GetUserDisplay(long userID)
+        {
+            var dt = Query("SELECT COALESCE(NULLIF(xDisplayName, ''), xUserName) FROM dbo.fxtb_Users WHERE xUserID = @id", P("@id", userID));
+            return dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString();
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using FXC3.Entity.Log;
+using FXC3.Entity.Msg;
+
+namespace FXC3.BP
+{
+    /// <summary>The message viewer's actions: on the one message it shows, or on one of its
+    /// deliveries (transactions) of the owner's outbound messages; and the action log.</summary>
+    public partial class UserManager
+    {
+        /// <summary>Writes an action to the action log (msgID the message acted on, p2 what else
+        /// tells it, such as the mailbox entry).</summary>
+        public void LogAction(LogType logType, string msgID, string p2)
+        {
+            var name = logType.ToString().Split(new[] { '_' }, 2);
+            long msg;
+            long.TryParse(msgID, out msg);
+            Execute(@"INSERT INTO dbo.fxtb_ActionLogs (xUserID, xDelegatorID, xActionID, xActionGrp, xActionTitle, xMessageID, xDesc, xIPAddress)
+                      VALUES (@uid, NULLIF(@delg, 0), @action, @grp, @title, (SELECT xMessageID FROM dbo.fxtb_Messages WHERE xMessageID = @msg), @desc, @ip)",
+                P("@delg", DelegatorID), P("@action", (int)logType), P("@grp", name[0]), P("@title", name.Length > 1 ? name[1] : name[0]),
+                P("@msg", msg), P("@desc", p2), P("@ip", _ipAddress));
+        }
+
+        private static List<Owner> One(Owner o) { return new List<Owner> { o }; }
+
+        public void RetryFailedMsg(Owner o) { RetryFailedMsgList(One(o)); }
+        public void PauseMsg(Owner o) { PauseMsgList(One(o)); }
+        public void ResumeMsg(Owner o) { ResumeMsgList(One(o)); }
+        public List<string> CancelMsg(Owner o) { return CancelMsgList(One(o)); }
+        public void MoveMsgToTrash(Owner o) { MoveMsgListToTrash(One(o)); }
+        public void DeleteMsg(Owner o) { DeleteMsgList(One(o)); }
+        public void DeleteMsgPermanently(Owner o) { DeleteMsgListPermanently(One(o)); }
+        public void RetryMsgFailedNotify(Owner o) { RetryMsgFailedNotifyList(One(o)); }
+        public void MarkMsgAsUnread(Owner o) { MarkMsgListAsUnread(One(o)); }
+
+        public void ApproveMsg(long approvalReqID, string reply) { ReplyApproval(new List<long> { approvalReqID }, 1, 5, reply); }
+        public void DisapproveMsg(long approvalReqID, string reply) { ReplyApproval(new List<long> { approvalReqID }, 2, 12, reply); }
+
+        /// <summary>
+        /// Sets a delivery of one of the owner's outbound messages, and its transmissions not yet done,
+        /// from one of the given states to status; the message takes it when it is back in the queue
+        /// (5) or all its deliveries have it, and the owner's entries are filed by its state.
+        /// </summary>
+        private long SetXsactState(long xsactID, string fromStates, int status)
+        {
+            var owner = MailboxOwnerID();
+            var dt = Query(@"SELECT t.xMessageID FROM dbo.fxtb_Messages_Transacts t JOIN dbo.fxtb_Messages m ON m.xMessageID = t.xMessageID
+                             WHERE t.xMsgTransactID = @x AND m.xMsgTypeID = 1
+                               AND EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages um WHERE um.xMessageID = m.xMessageID AND um.xUserID = @owner)",
+                P("@x", xsactID), P("@owner", owner));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", true);
+            Execute(@"WITH x AS (UPDATE dbo.fxtb_Messages_Transacts SET xStatusID = @status WHERE xMsgTransactID = @x AND xStatusID IN (" + fromStates + @")
+                                 RETURNING xMsgTransactID, xMessageID),
+                           a AS (UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = @status FROM x
+                                 WHERE a.xMsgTransactID = x.xMsgTransactID AND a.xStatusID IN (" + fromStates + @"))
+                      UPDATE dbo.fxtb_Messages m SET xStatusID = @status FROM x WHERE m.xMessageID = x.xMessageID
+                        AND (@status = 5 OR NOT EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transacts o
+                                                        WHERE o.xMessageID = m.xMessageID AND o.xMsgTransactID <> x.xMsgTransactID AND o.xStatusID <> @status))",
+                P("@x", xsactID), P("@status", status));
+            Execute("UPDATE dbo.fxtb_Users_Messages um SET xFolderID = " + SystemFolderSql + @" FROM dbo.fxtb_Messages m
+                     WHERE m.xMessageID = um.xMessageID AND um.xMessageID = @m AND um.xUserID = @owner AND um.xFolderID <> 1007",
+                P("@m", (long)dt.Rows[0][0]), P("@owner", owner));
+            return (long)dt.Rows[0][0];
+        }
+
+        public void RetryFailedXsact(long xsactID) { SetXsactState(xsactID, "1", 5); }
+        public void PauseXsact(long xsactID) { SetXsactState(xsactID, "5, 6", 23); }
+        public void ResumeXsact(long xsactID) { SetXsactState(xsactID, "19, 23", 5); }
+
+        /// <summary>Cancels a delivery not yet done; returns its transmissions an agent is sending
+        /// (as CancelMsgList), which the agent is asked to stop.</summary>
+        public List<string> CancelXsact(long xsactID)
+        {
+            var sending = Query(@"SELECT a.xServerIP || '||' || t.xMsgTransmitID || '||' || '' || '||' || 'False' FROM dbo.fxtb_Messages_Transmits_2 t
+                                  JOIN dbo.fxtb_Messages_Transmits_All x ON x.xMsgTransmitID = t.xMsgTransmitID JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = t.xAgentID
+                                  WHERE x.xStatusID = 7 AND t.xMsgTransactID = @x", P("@x", xsactID)).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+            SetXsactState(xsactID, "5, 6, 7, 19, 23", 15);
+            return sending;
+        }
+
+        /// <summary>Notifications are not kept (see RetryMsgFailedNotifyList): the delivery is only checked.</summary>
+        public void RetryXsactFailedNotify(long xsactID) { SetXsactState(xsactID, "-1", 0); }
+        public void RetryFailedNotify(long xsactID) { RetryXsactFailedNotify(xsactID); }
+    }
+}
