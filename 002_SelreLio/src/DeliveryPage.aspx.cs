@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using FXC3.BL.UT.Util;
 using FXC3.Img.Util;
 using FXC3.Log;
 using FXC3.BP;

@@ -126,13 +126,49 @@ namespace FXC3.BP
                 P("@ids", (approvalReqIDs ?? new List<long>()).ToArray()), P("@owner", MailboxOwnerID()), P("@answer", answer), P("@status", status), P("@reply", reply));
         }
 
-        /// <summary>The fax pages of the messages (their documents' fax TIFFs) as one multi-page TIFF;
-        /// the owner's entries are marked printed.</summary>
+        /// <summary>The fax pages of the messages (their documents' fax TIFFs) as one multi-page TIFF
+        /// or a PDF; the owner's entries are marked printed.</summary>
         public byte[] PrintMsgListLocal(List<long> lstMsg, DownloadFileType downType, bool p2)
+        {
+            return PrintLocal(lstMsg ?? new List<long>(), downType, new List<int>(), "xIsPrinted");
+        }
+
+        /// <summary>A message's fax pages but the deselected ones (numbers from 0), as PrintMsgListLocal.</summary>
+        public byte[] PrintMsgLocal(long msgID, DownloadFileType downType, List<int> deselected, bool p2)
+        {
+            return PrintLocal(new List<long> { msgID }, downType, deselected ?? new List<int>(), "xIsPrinted");
+        }
+
+        /// <summary>As PrintMsgLocal, for a download: the owner's entry is marked saved.</summary>
+        public byte[] SaveMsgFile(long msgID, DownloadFileType downType, List<int> deselected, bool p2)
+        {
+            return PrintLocal(new List<long> { msgID }, downType, deselected ?? new List<int>(), "xIsSaved");
+        }
+
+        public byte[] SaveXsactFile(long xsactID, DownloadFileType downType, List<int> deselected, bool p2)
+        {
+            return SaveMsgFile(XsactMessage(xsactID), downType, deselected, p2);
+        }
+
+        /// <summary>The fax pages a delivery sends (its message's), as PrintMsgLocal.</summary>
+        public byte[] PrintXsactLocal(long xsactID, DownloadFileType downType, List<int> deselected, bool p2)
+        {
+            return PrintMsgLocal(XsactMessage(xsactID), downType, deselected, p2);
+        }
+
+        private long XsactMessage(long xsactID)
+        {
+            var dt = Query("SELECT xMessageID FROM dbo.fxtb_Messages_Transacts WHERE xMsgTransactID = @x", P("@x", xsactID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", true);
+            return Convert.ToInt64(dt.Rows[0][0]);
+        }
+
+        /// <summary>The pages of the owner's messages (mark: the entries' flag to set, xIsPrinted or xIsSaved).</summary>
+        private byte[] PrintLocal(List<long> lstMsg, DownloadFileType downType, List<int> deselected, string mark)
         {
             var images = Query(@"SELECT d.xFaxImage FROM dbo.fxtb_Messages_Documents d JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = d.xMessageID
                                  WHERE d.xMessageID = ANY(@ids) AND um.xUserID = @owner AND d.xFaxImage IS NOT NULL ORDER BY d.xMessageID, d.xSeq",
-                    P("@ids", (lstMsg ?? new List<long>()).ToArray()), P("@owner", MailboxOwnerID()))
+                    P("@ids", lstMsg.ToArray()), P("@owner", MailboxOwnerID()))
                 .Rows.Cast<System.Data.DataRow>().Select(r => (byte[])r[0]).ToList();
             if (images.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The messages have no fax pages.", true);
             var files = images.Select(b => { var f = Path.GetTempFileName(); File.WriteAllBytes(f, b); return f; }).ToList();
@@ -140,8 +176,51 @@ namespace FXC3.BP
             try
             {
                 new FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
-                Execute("UPDATE dbo.fxtb_Users_Messages SET xIsPrinted = true WHERE xMessageID = ANY(@ids) AND xUserID = @owner",
+                var pages = File.ReadAllBytes(output);
+                if (deselected.Count > 0 || downType == DownloadFileType.PDF)
+                    pages = Pages(pages, Enumerable.Range(0, Img.Util.ImgConvert.GetFrameCount(pages)).Except(deselected).ToList(), downType);
+                Execute("UPDATE dbo.fxtb_Users_Messages SET " + mark + " = true WHERE xMessageID = ANY(@ids) AND xUserID = @owner",
                     P("@ids", lstMsg.ToArray()), P("@owner", MailboxOwnerID()));
+                return pages;
+            }
+            finally
+            {
+                foreach (var f in files.Concat(new[] { output })) File.Delete(f);
+            }
+        }
+
+        /// <summary>The given pages (numbers from 0) of a TIFF as a TIFF, or as a PDF of Letter-wide pages.</summary>
+        private static byte[] Pages(byte[] tiff, List<int> keep, DownloadFileType downType)
+        {
+            if (keep.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "Choose a page.", true);
+            if (downType == DownloadFileType.PDF)
+            {
+                var pdf = new PdfSharp.Pdf.PdfDocument();
+                foreach (var i in keep)
+                    using (var bmp = Img.Util.ImgConvert.CreateBitmapFromFile(tiff, i, new System.Drawing.Rectangle(), Img.Util.ImgConvert.ImageScale.Original))
+                    using (var jpeg = new MemoryStream())
+                    {
+                        bmp.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                        jpeg.Position = 0;
+                        var img = PdfSharp.Drawing.XImage.FromStream(jpeg);
+                        var page = pdf.AddPage();
+                        page.Width = PdfSharp.Drawing.XUnit.FromPoint(612);
+                        page.Height = PdfSharp.Drawing.XUnit.FromPoint(612.0 * bmp.Height / bmp.Width);
+                        using (var g = PdfSharp.Drawing.XGraphics.FromPdfPage(page)) g.DrawImage(img, 0, 0, page.Width.Point, page.Height.Point);
+                    }
+                using (var ms = new MemoryStream()) { pdf.Save(ms, false); return ms.ToArray(); }
+            }
+            var files = keep.Select(i =>
+            {
+                var f = Path.GetTempFileName();
+                using (var bmp = Img.Util.ImgConvert.CreateBitmapFromFile(tiff, i, new System.Drawing.Rectangle(), Img.Util.ImgConvert.ImageScale.Original))
+                    bmp.Save(f, System.Drawing.Imaging.ImageFormat.Tiff);
+                return f;
+            }).ToList();
+            var output = Path.GetTempFileName();
+            try
+            {
+                new FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
                 return File.ReadAllBytes(output);
             }
             finally

@@ -18,7 +18,6 @@ namespace FXC3.BP
         public long DelegatorID { get; set; }
         public int DelgProfileID { get; set; }
 
-        private static readonly string[] ImageExtensions = { ".tif", ".tiff", ".png", ".jpg", ".jpeg", ".bmp", ".gif" };
 
         public OBMsgCreated SendWebMessage(OBMessage msg, List<OBDocument> docList, List<OBRecipient> recpList, List<TrackRec> trackList, SendType sendType)
         {
@@ -120,24 +119,8 @@ namespace FXC3.BP
                     throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
                 return;
             }
-            byte[] fax = null;
-            int pages = 0;
-            if (doc.FileBytes != null && ImageExtensions.Contains(Path.GetExtension(doc.FileName ?? string.Empty).ToLowerInvariant()))
-            {
-                var input = Path.GetTempFileName();
-                var output = Path.ChangeExtension(input, ".fax.tif");
-                try
-                {
-                    File.WriteAllBytes(input, doc.FileBytes);
-                    pages = FaxDocumentServer.ConvertImageFile(input, output);
-                    if (pages > 0) fax = File.ReadAllBytes(output);
-                }
-                finally
-                {
-                    File.Delete(input);
-                    File.Delete(output);
-                }
-            }
+            int pages;
+            byte[] fax = FaxPages(doc.FileBytes, Path.GetExtension(doc.FileName ?? string.Empty), out pages);
             Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocName, xDocTypeID, xIsMerge, xFileBytes, xFaxImage, xPageCount)
                       VALUES (@id, @seq, @name, @type, @merge, @bytes, @fax, @pages)",
                 values.Concat(new[] { P("@bytes", doc.FileBytes), P("@fax", fax), P("@pages", pages) }).ToArray());

@@ -1,4 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Globalization;
+using System.IO;
 using System.Data;
 using System.Linq;
 using FXC3.Entity.Log;
@@ -83,5 +88,71 @@ namespace FXC3.BP
         /// <summary>Notifications are not kept (see RetryMsgFailedNotifyList): the delivery is only checked.</summary>
         public void RetryXsactFailedNotify(long xsactID) { SetXsactState(xsactID, "-1", 0); }
         public void RetryFailedNotify(long xsactID) { RetryXsactFailedNotify(xsactID); }
+
+        public void PrintMsgNetwork(long msgID, int printerProID, string paper, bool banner, List<int> deselected)
+        {
+            PrintNetwork(new List<long> { msgID }, printerProID, paper, banner, deselected);
+        }
+
+        public void PrintXsactNetwork(long xsactID, int printerProID, string paper, bool banner, List<int> deselected)
+        {
+            PrintNetwork(new List<long> { XsactMessage(xsactID) }, printerProID, paper, banner, deselected);
+        }
+
+        public void PrintMsgListNetwork(List<long> msgIDs, int printerProID, string paper, bool banner)
+        {
+            PrintNetwork(msgIDs ?? new List<long>(), printerProID, paper, banner, new List<int>());
+        }
+
+        /// <summary>
+        /// Prints the owner's messages' pages on a network printer of the user's domain (\\server\name),
+        /// on the paper given (a PaperKind name; "-1" or Custom: the profile's), after a banner page
+        /// (the profile's banner text, or who printed it and when) when asked and the profile allows it.
+        /// </summary>
+        private void PrintNetwork(List<long> msgIDs, int printerProID, string paper, bool banner, List<int> deselected)
+        {
+            var dt = Query(@"SELECT p.* FROM dbo.fxtb_Printers p JOIN dbo.fxtb_Users u ON u.xDomainID = p.xDomainID
+                             WHERE u.xUserID = @uid AND p.xPrinterID = @id AND p.xIsActive", P("@id", printerProID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.PrintFailed, "The printer does not exist.", true);
+            var printer = dt.Rows[0];
+            var path = @"\\" + printer["xServerName"] + @"\" + printer["xName"];
+            PaperKind kind;
+            if (!Enum.TryParse(paper == "-1" ? printer["xPageSize"].ToString() : paper, true, out kind)) kind = PaperKind.Custom;
+            Func<string, int> inch = v => { double d; return double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)(d * 100) : 0; };
+            int h = inch(printer["xHorizontalMargin"].ToString()), v2 = inch(printer["xVerticalMargin"].ToString());
+            var files = new List<string>();
+            try
+            {
+                if (banner && (bool)printer["xAllowBannerPage"])
+                {
+                    var png = Path.GetTempFileName();
+                    files.Add(png);
+                    var text = printer["xBannerPageValue"].ToString();
+                    using (var page = new Bitmap(1728, 2200))
+                    using (var g = Graphics.FromImage(page))
+                    using (var font = new Font(FontFamily.GenericSansSerif, 48))
+                    {
+                        g.Clear(Color.White);
+                        g.DrawString(text.Length > 0 ? text : Query("SELECT xUserName FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0] + "\n" + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm") + " UTC", font, Brushes.Black, 100, 200);
+                        page.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    files.Add(Path.ChangeExtension(png, ".tif"));
+                    WelsaRix.FaxServer.Imaging.FaxDocumentServer.ConvertImageFile(png, files[1]);
+                }
+                var pages = Path.GetTempFileName();
+                files.Add(pages);
+                File.WriteAllBytes(pages, PrintLocal(msgIDs, DownloadFileType.TIFF, deselected, "xIsPrinted"));
+                var output = Path.GetTempFileName();
+                files.Add(output);
+                new WelsaRix.FaxServer.Imaging.FaxDocumentServer().TiffJoinImages(files.Where(f => f.EndsWith(".tif") || f == pages).ToArray(), output,
+                    System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
+                if (new WelsaRix.FaxServer.Imaging.FaxImagePrint().Print(output, path, kind, new Margins(h, h, v2, v2)) < 1)
+                    throw new FXCException(ErrorCodes.PrintFailed, "The pages could not be printed on " + path + ".", true);
+            }
+            finally
+            {
+                foreach (var f in files) File.Delete(f);
+            }
+        }
     }
 }

@@ -551,7 +551,7 @@ namespace Telerik.Web.UI
     public class RadImageEditor : WebControl
     {
         public RadImageEditor() : base(HtmlTextWriterTag.Img) { }
-        public string ImageUrl { get; set; }
+        public string ImageUrl { get { return (string)ViewState["ImageUrl"]; } set { ViewState["ImageUrl"] = value; } }
         public string Skin { get; set; }
         public event ImageEditorLoadingEventHandler ImageLoading;
 

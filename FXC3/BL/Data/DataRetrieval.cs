@@ -145,6 +145,10 @@ namespace FXC3.BL.Data
                     return List();
                 case RetrieveTypes.C_DOCTYPE_WEB:
                     return GetGeneralDataSources(userID, RetrieveTypes.DocType);
+                case RetrieveTypes.PrinterProfile:
+                    return Rows(@"SELECT '\\' || p.xServerName || '\' || p.xName || '|' || p.xPrinterID AS ""xID"", p.xLabel AS ""xName"" FROM dbo.fxtb_Printers p
+                                  JOIN dbo.fxtb_Users u ON u.xDomainID = p.xDomainID WHERE u.xUserID = @uid AND p.xIsActive ORDER BY lower(p.xLabel)",
+                        new InputDataParameter("@uid", userID, DbType.Int64));
                 case RetrieveTypes.PRINTER_SHARE_LST:
                 case RetrieveTypes.USR_COMMON_USER20_NETPRINTER_LIST:
                 case RetrieveTypes.Contact_PrinterList:
@@ -237,6 +241,14 @@ namespace FXC3.BL.Data
             var result = new OrderedDictionary();
             for (int i = 0; i < keyValues.Length; i += 2) result.Add(keyValues[i], keyValues[i + 1]);
             return result;
+        }
+
+        /// <summary>Whether a printer profile prints a banner page first.</summary>
+        public static bool GetPrinterAllowBannerPage(int printerID)
+        {
+            var dt = DbUtil.ExecuteQuery("SELECT xAllowBannerPage FROM dbo.fxtb_Printers WHERE xPrinterID = @id",
+                new DataParameterCollection { new InputDataParameter("@id", printerID, DbType.Int32) }, new DbConnectionString(true));
+            return dt.Rows.Count > 0 && (bool)dt.Rows[0][0];
         }
     }
 }

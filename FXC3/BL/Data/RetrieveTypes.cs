@@ -130,6 +130,8 @@ namespace FXC3.BL.Data
         /// <summary>The user's personal message folders: none are kept (no page makes one).</summary>
         PersonalFolder,
         /// <summary>As PersonalFolder.</summary>
-        UserDataSources
+        UserDataSources,
+        /// <summary>The network printers of the user's domain: "\\server\name|printer ID", label.</summary>
+        PrinterProfile
     }
 }

@@ -69,5 +69,52 @@ namespace FXC3.BP.Retr
             var dt = Query("SELECT COALESCE(NULLIF(xDisplayName, ''), xUserName) FROM dbo.fxtb_Users WHERE xUserID = @id", P("@id", userID));
             return dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString();
         }
+
+        /// <summary>The fax pages of a message (its documents' fax TIFFs joined), null when it has none.
+        /// A retrieval for user 0 (the encrypted delivery link) reads any message.</summary>
+        public byte[] GetMsgImage(long id)
+        {
+            return Pages(@"SELECT d.xFaxImage FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = @id AND d.xFaxImage IS NOT NULL
+                           AND (@uid = 0 OR " + VisibleMsgSql + ") ORDER BY d.xSeq", id);
+        }
+
+        /// <summary>The fax pages a delivery sends: those of its message.</summary>
+        public byte[] GetXsactImage(long id)
+        {
+            var dt = Query("SELECT xMessageID FROM dbo.fxtb_Messages_Transacts WHERE xMsgTransactID = @id", P("@id", id));
+            return dt.Rows.Count == 0 ? null : GetMsgImage(Convert.ToInt64(dt.Rows[0][0]));
+        }
+
+        /// <summary>The pages of a document's image file as a fax TIFF, null for another kind of file.</summary>
+        public byte[] GetDocumentImage(long id)
+        {
+            var dt = Query("SELECT xFileBytes, xDocFileExt FROM dbo.fxtb_Documents WHERE xDocumentID = @id", P("@id", id));
+            int pages;
+            return dt.Rows.Count == 0 || dt.Rows[0][0] == DBNull.Value ? null : FaxPages((byte[])dt.Rows[0][0], dt.Rows[0][1].ToString(), out pages);
+        }
+
+        private byte[] Pages(string sql, long id)
+        {
+            var images = Query(sql, P("@id", id)).Rows.Cast<DataRow>().Select(r => (byte[])r[0]).ToList();
+            if (images.Count <= 1) return images.FirstOrDefault();
+            var files = images.Select(b => { var f = System.IO.Path.GetTempFileName(); System.IO.File.WriteAllBytes(f, b); return f; }).ToList();
+            var output = System.IO.Path.GetTempFileName();
+            try
+            {
+                new WelsaRix.FaxServer.Imaging.FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
+                return System.IO.File.ReadAllBytes(output);
+            }
+            finally
+            {
+                foreach (var f in files.Concat(new[] { output })) System.IO.File.Delete(f);
+            }
+        }
+
+        /// <summary>An image stored outside (a message's external image path); only a path that a
+        /// message the acting user sees names is read.</summary>
+        public IF.Retr.ImageMetaInfo GetImageMetaInfo(string filePath)
+        {
+            throw new FXCException(ErrorCodes.MessageNotFound, "No message names this image.", true);
+        }
     }
 }

@@ -20,12 +20,22 @@
                 function rebindGrd(text, status) { if (window.opener && window.opener.rebindGrd) window.opener.rebindGrd(text, status); }
                 function closeWin(text, status) { rebindGrd(text, status); window.close(); }
                 function output() { var s = document.querySelector('[name$="ddlOutputFile"]'); return s ? s.value : 'TIFF'; }
+                // What the pages pane shows: the message or a delivery (its ID), and the pages left out there.
+                function pages() {
+                    var f = document.querySelector('iframe'), p = { id: msg(), msg: true, des: '' };
+                    if (!f || f.src.indexOf('uImageViewer') < 0) return p;
+                    var u = new URL(f.src), des = f.contentDocument && f.contentDocument.querySelector('[id$=hfDeselectedPages]');
+                    if (u.searchParams.get('isXsact') == 'True') { p.id = u.searchParams.get('id'); p.msg = false; }
+                    p.des = des ? des.value : '';
+                    return p;
+                }
                 function tlbActions_ClientButtonClicking(sender, args) {
-                    var ids = msg() + '|' + query('umid');
+                    var ids = msg() + '|' + query('umid'), p = pages();
+                    var sel = 'data=' + encodeURIComponent(p.id + '|' + query('umid')) + '&isMsg=' + (p.msg ? 1 : 0) + '&des=' + encodeURIComponent(p.des);
                     switch (args.get_item().get_value()) {
-                        case '6': args.set_cancel(true); window.location = 'uDeliveryPages.aspx?data=' + encodeURIComponent(ids) + '&type=' + output() + delegation(); break;
-                        case '109': args.set_cancel(true); window.open('uPrintDelivery.aspx?data=' + encodeURIComponent(ids) + '&type=' + output() + delegation(), 'print'); break;
-                        case '110': args.set_cancel(true); openWin('<%= winPrintNet.ClientID %>', 'uPrintMsg.aspx?ids=' + encodeURIComponent(ids) + delegation()); break;
+                        case '6': args.set_cancel(true); window.location = 'uDeliveryPages.aspx?' + sel + '&type=' + output() + delegation(); break;
+                        case '109': args.set_cancel(true); window.open('uPrintDelivery.aspx?' + sel + '&type=' + output() + delegation(), 'print'); break;
+                        case '110': args.set_cancel(true); openWin('<%= winPrintNet.ClientID %>', 'uPrintMsg.aspx?ids=' + encodeURIComponent(p.id + '|' + query('umid')) + '&isMsg=' + p.msg + '&des=' + encodeURIComponent(p.des) + delegation()); break;
                         case '103': args.set_cancel(true); openWin('<%= winAction.ClientID %>', 'MessageAction.aspx?at=2&ids=' + encodeURIComponent(ids) + delegation()); break;
                         case '111': args.set_cancel(true); openWin('<%= winAction.ClientID %>', 'MessageAction.aspx?at=1&ids=' + encodeURIComponent(ids) + delegation()); break;
                         case '115': args.set_cancel(true); window.location = 'fSendMessage.aspx?rf=f&mid=' + msg() + '&umid=' + query('umid') + delegation(); break;

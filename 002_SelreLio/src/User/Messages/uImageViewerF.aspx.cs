@@ -10,7 +10,6 @@ using FXC3;
 using FXC3.Img.Util;
 using FXC3.BP.IF.Retr;
 using FXC3.BP.Retr;
-using FXC3.Network.IO;
 using log4net;
 
 namespace SelreLio.User.Messages

@@ -5,19 +5,16 @@ using System.Web.Script.Serialization;
 
 using FXC3.BL;
 using FXC3.BP;
-using FXC3.BP.DataProcess;
 using FXC3.BP.IF;
 using FXC3.BP.IF.Retr;
 using FXC3.BP.IF.Dir;
-using FXC3.Broadcast;
 using FXC3.Entity;
-using FXC3.FXCException;
+using FXC3;
 using FXC3.Log;
 
 using log4net;
 using System.ServiceModel;
 
-using WelsaRix.Common.Databinders;
 
 
 

@@ -6,22 +6,16 @@ using Telerik.Web.UI;
 
 using FXC3.BL;
 using FXC3.BL.Data;
-using FXC3.BP.DataValidation;
 using FXC3.Entity;
 using FXC3.BP;
 using FXC3.BP.IF;
 using FXC3.BP.IF.Dir;
-using FXC3.BP.Security;
-using FXC3.BP.Security.Authen;
-using FXC3.FXCException;
+using FXC3;
 using FXC3.Log;
 
-using WelsaRix.Common.Databinders;
-using WelsaRix.Common.WebControls;
 
 using log4net;
 using FXC3.BP.IF.Retr;
-using WelsaRix.Common.ExtendType;
 
 namespace SelreLio.User.Messages
 {

@@ -1,4 +1,3 @@
-using WelsaRix.Common.WebControls;
 
 namespace SelreLio.User.Messages
 {

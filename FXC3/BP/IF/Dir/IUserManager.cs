@@ -78,6 +78,13 @@ namespace FXC3.BP.IF.Dir
         void ApproveMsgList(List<long> approvalReqIDs);
         void DisapproveMsgList(List<long> approvalReqIDs);
         byte[] PrintMsgListLocal(List<long> lstMsg, BP.DownloadFileType downType, bool p2);
+        byte[] PrintMsgLocal(long msgID, BP.DownloadFileType downType, List<int> deselected, bool p2);
+        byte[] PrintXsactLocal(long xsactID, BP.DownloadFileType downType, List<int> deselected, bool p2);
+        byte[] SaveMsgFile(long msgID, BP.DownloadFileType downType, List<int> deselected, bool p2);
+        byte[] SaveXsactFile(long xsactID, BP.DownloadFileType downType, List<int> deselected, bool p2);
+        void PrintMsgNetwork(long msgID, int printerProID, string paper, bool banner, List<int> deselected);
+        void PrintXsactNetwork(long xsactID, int printerProID, string paper, bool banner, List<int> deselected);
+        void PrintMsgListNetwork(List<long> msgIDs, int printerProID, string paper, bool banner);
         void ForwardMsgListToUser(List<Entity.Msg.Owner> list, List<long> userIDs);
         void AssignMsgList(List<Entity.Msg.Owner> list, List<long> userIDs);
 

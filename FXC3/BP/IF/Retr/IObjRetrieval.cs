@@ -52,6 +52,12 @@ namespace FXC3.BP.IF.Retr
 
         string GetUserDisplay(long userID);
 
+        /// <summary>Fax pages (a multi-page TIFF) of a message, of a delivery's message, of a document.</summary>
+        byte[] GetMsgImage(long id);
+        byte[] GetXsactImage(long id);
+        byte[] GetDocumentImage(long id);
+        ImageMetaInfo GetImageMetaInfo(string filePath);
+
         int GetNewMsgCount(int folderID, long delegatorID);
 
         System.Data.DataTable GetActiveUsrListByDomain(long domainID);

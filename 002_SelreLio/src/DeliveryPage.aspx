@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DeliveryPage.aspx.cs" Inherits="DeliveryPage" %>

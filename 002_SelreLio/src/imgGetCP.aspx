@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="imgGetCP.aspx.cs" Inherits="imgGetCP" %>

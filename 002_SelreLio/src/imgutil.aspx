@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="imgget.aspx.cs" Inherits="SelreLio.imgutil" %>
