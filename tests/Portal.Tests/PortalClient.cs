@@ -42,6 +42,12 @@ namespace Portal.Tests
             return Read(_http.GetAsync(path).Result);
         }
 
+        /// <summary>A file the site sends (an image, a download), as bytes.</summary>
+        public byte[] GetBytes(string path)
+        {
+            return _http.GetAsync(path).Result.Content.ReadAsByteArrayAsync().Result;
+        }
+
         /// <summary>Posts the last page's form back to it, with the given fields set.</summary>
         public string Post(IDictionary<string, string> fields)
         {

@@ -340,7 +340,7 @@ namespace SelreLio.Outlook
             
             if (supportViewImage)
             {
-                pnViews.ContentUrl = string.Format("uImageViewer.aspx?id={0}&isXsact={1}",
+                pnViews.ContentUrl = string.Format("../user/messages/uImageViewer.aspx?id={0}&isXsact={1}",
                     nodeCatetgory == (int)MsgTreeNodeTypes.Message ? _msgID :
                     (nodeCatetgory == (int)MsgTreeNodeTypes.Recipient ? Convert.ToInt64(e.Node.Value.Trim()) : Convert.ToInt64(e.Node.ParentNode.Value.Trim())), nodeCatetgory == (int)MsgTreeNodeTypes.Message ? false : true);
                 tlbbtnViewImage.Checked = true;
