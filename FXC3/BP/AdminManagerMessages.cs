@@ -43,5 +43,42 @@ namespace FXC3.BP
         public void RetryFailedMsgList(List<Owner> list) { AsOwners(list, (m, l) => m.RetryFailedMsgList(l)); }
 
         public void RetryMsgFailedNotifyList(List<Owner> list) { AsOwners(list, (m, l) => m.RetryMsgFailedNotifyList(l)); }
+
+        public void ForwardMsgListToUser(List<Owner> list, List<long> userIDs) { GiveTo(list, userIDs, "UPDATE dbo.fxtb_Users_Messages um SET xIsForwarded = true"); }
+
+        /// <summary>Gives the messages to the users, out of their owners' mailboxes.</summary>
+        public void AssignMsgList(List<Owner> list, List<long> userIDs) { GiveTo(list, userIDs, "DELETE FROM dbo.fxtb_Users_Messages um"); }
+
+        /// <summary>Puts the messages of the given entries (of users of the administrator's domains) in
+        /// the Inbox of active users of its domains, then runs then (an UPDATE or DELETE of um) on the entries.</summary>
+        private void GiveTo(List<Owner> list, List<long> userIDs, string then)
+        {
+            var users = Ids(userIDs);
+            if (users.Length == 0) throw new FXCException(ErrorCodes.UserNotFound, "Choose a user.", true);
+            var ids = P("@ids", (list ?? new List<Owner>()).Select(o => o.UserMsgID).ToArray());
+            const string inScope = " um.xUserMsgID = ANY(@ids) AND um.xUserID IN (SELECT o.xUserID FROM dbo.fxtb_Users o WHERE o.xDomainID IN " + ScopeSql + ")";
+            Execute(@"INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID)
+                      SELECT u.xUserID, um.xMessageID, 1001 FROM dbo.fxtb_Users_Messages um CROSS JOIN dbo.fxtb_Users u
+                      WHERE" + inScope + " AND u.xUserID = ANY(@users) AND u.xIsActive AND u.xDomainID IN " + ScopeSql, ids, P("@users", users));
+            Execute(then + " WHERE" + inScope, ids);
+        }
+
+        /// <summary>Removes the entries of the action log of the administrator's domains.</summary>
+        public void DeleteActionLogList(List<long> logIDs)
+        {
+            Execute("DELETE FROM dbo.fxtb_ActionLogs WHERE xLogID = ANY(@ids) AND xDomainID IN " + ScopeSql, P("@ids", Ids(logIDs)));
+        }
+
+        public void DeleteActionLog(long logID) { DeleteActionLogList(new List<long> { logID }); }
+
+        public void DeleteAllActionLog() { Execute("DELETE FROM dbo.fxtb_ActionLogs WHERE xDomainID IN " + ScopeSql); }
+
+        /// <summary>Keeps an administrator's comment on an entry of the action log.</summary>
+        public void SaveActionLog(Entity.Log.ActionLog log)
+        {
+            if (Execute("UPDATE dbo.fxtb_ActionLogs SET xExtraComment = @cmt WHERE xLogID = @id AND xDomainID IN " + ScopeSql,
+                    P("@cmt", log.ExtraComment), P("@id", log.LogID)) == 0)
+                throw new FXCException(ErrorCodes.MessageNotFound, "The log entry does not exist.", true);
+        }
     }
 }

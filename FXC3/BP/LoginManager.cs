@@ -61,11 +61,17 @@ namespace FXC3.BP
                 new InputDataParameter("@pwd", password, DbType.String),
                 new InputDataParameter("@ip", _ipAddress, DbType.String)
             };
-            return DbUtil.ExecuteNonQuery(
+            bool valid = DbUtil.ExecuteNonQuery(
                 @"UPDATE dbo.fxtb_Users u SET xLastLoginDate = now() AT TIME ZONE 'UTC', xLastLoginIP = @ip
                   FROM dbo.fxtb_Domains d
                   WHERE d.xDomainID = u.xDomainID AND lower(u.xUserName) = lower(@name)
                     AND u.xPassword = crypt(@pwd, u.xPassword) AND u.xIsActive AND d.xIsActive", p, _conn) == 1;
+            // The sign-in of a known user name is written to the action log (a refused one as an error).
+            p.Add(new InputDataParameter("@err", !valid, DbType.Boolean));
+            DbUtil.ExecuteNonQuery(
+                @"INSERT INTO dbo.fxtb_ActionLogs (xUserID, xDomainID, xActionID, xActionGrp, xActionTitle, xSourceContent, xSourceID, xIPAddress, xIsError)
+                  SELECT u.xUserID, u.xDomainID, 2, 'USER', 'LOGIN', 'USER', u.xUserID, @ip, @err FROM dbo.fxtb_Users u WHERE lower(u.xUserName) = lower(@name)", p, _conn);
+            return valid;
         }
     }
 }

@@ -202,5 +202,18 @@ namespace FXC3.BP
                 System.IO.File.Delete(output);
             }
         }
+
+        /// <summary>Writes an action of the acting user to the action log: on an object (source, its
+        /// ID), for another user (secUserID, 0: none), with a message; isError: it failed.</summary>
+        protected void Log(Entity.Log.LogType type, string source, long sourceID, string message, long secUserID = 0, bool isError = false)
+        {
+            var field = typeof(Entity.Log.LogType).GetField(type.ToString());
+            Execute(@"INSERT INTO dbo.fxtb_ActionLogs (xUserID, xSecUserID, xDomainID, xActionID, xActionGrp, xActionTitle, xMessage, xSourceContent, xSourceID, xIPAddress, xIsError)
+                      SELECT u.xUserID, NULLIF(@sec, 0), u.xDomainID, @action, @grp, @title, @msg, @src, @srcid, @ip, @err FROM dbo.fxtb_Users u WHERE u.xUserID = @uid",
+                P("@sec", secUserID), P("@action", (int)type),
+                P("@grp", ((System.ComponentModel.CategoryAttribute)Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.CategoryAttribute))).Category),
+                P("@title", ((System.ComponentModel.DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.DescriptionAttribute))).Description),
+                P("@msg", message), P("@src", source), P("@srcid", sourceID), P("@ip", _ipAddress ?? string.Empty), P("@err", isError));
+        }
     }
 }

@@ -16,6 +16,7 @@ namespace FXC3.BP
         UnOrderBy = None,
         Default = None,
         ASCENDING = ASC,
-        DESCENDING = DESC
+        DESCENDING = DESC,
+        UnSorted = None
     }
 }

@@ -56,6 +56,12 @@ namespace FXC3.BP
                              WHERE m.xMessageID = um.xMessageID AND um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner AND um.xFolderID <> 1007");
         }
 
+        /// <summary>Logs the action on each message of the entries, for the delegator acted for.</summary>
+        private void LogEach(Entity.Log.LogType type, List<Owner> list)
+        {
+            foreach (var o in list ?? new List<Owner>()) Log(type, "MESSAGE", o.MessageID, string.Empty, DelegatorID);
+        }
+
         public void MoveMsgListToTrash(List<Owner> list) { MoveMsgListToFolder(list, (int)SystemFolder.Trash); }
 
         /// <summary>Removes the entries that are in the Trash.</summary>
@@ -67,6 +73,7 @@ namespace FXC3.BP
         /// <summary>Removes the entries, and a message no mailbox holds any more.</summary>
         public void DeleteMsgListPermanently(List<Owner> list)
         {
+            LogEach(Entity.Log.LogType.Message_Delete, list);
             OnEntries(list, @"WITH d AS (DELETE" + Entries + @" RETURNING um.xMessageID)
                               DELETE FROM dbo.fxtb_Messages m USING d WHERE m.xMessageID = d.xMessageID
                                 AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages o WHERE o.xMessageID = m.xMessageID AND o.xUserMsgID <> ALL(@ids))");
@@ -97,18 +104,19 @@ namespace FXC3.BP
                                   WHERE x.xStatusID = 7 AND x.xMessageID IN (SELECT um.xMessageID" + Entries + ")", P("@ids", ids), P("@owner", MailboxOwnerID()))
                 .Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToList();
             SetState(listOwner, "5, 6, 7, 10, 19, 23", 15, "5, 6, 7, 19, 23");
+            LogEach(Entity.Log.LogType.Message_Cancel, listOwner);
             return sending;
         }
 
-        public void PauseMsgList(List<Owner> list) { SetState(list, "5, 6", 23, "5, 6"); }
+        public void PauseMsgList(List<Owner> list) { SetState(list, "5, 6", 23, "5, 6"); LogEach(Entity.Log.LogType.Message_Pause, list); }
 
-        public void ResumeMsgList(List<Owner> list) { SetState(list, "19, 23", 5, "5, 6, 19, 23"); }
+        public void ResumeMsgList(List<Owner> list) { SetState(list, "19, 23", 5, "5, 6, 19, 23"); LogEach(Entity.Log.LogType.Message_Resume, list); }
 
         /// <summary>Sends the messages again to all their recipients.</summary>
-        public void ResendMsgList(List<Owner> list) { SetState(list, "0, 1, 15", 5, "0, 1, 15"); }
+        public void ResendMsgList(List<Owner> list) { SetState(list, "0, 1, 15", 5, "0, 1, 15"); LogEach(Entity.Log.LogType.Message_Resend, list); }
 
         /// <summary>Sends the messages again to the recipients they failed to reach.</summary>
-        public void RetryFailedMsgList(List<Owner> list) { SetState(list, "1", 5, "1"); }
+        public void RetryFailedMsgList(List<Owner> list) { SetState(list, "1", 5, "1"); LogEach(Entity.Log.LogType.Message_Resend, list); }
 
         /// <summary>Notifications are not kept (the notify flags are), so there is none to send again.</summary>
         public void RetryMsgFailedNotifyList(List<Owner> list) { MailboxOwnerID(); }
@@ -181,6 +189,7 @@ namespace FXC3.BP
                     pages = Pages(pages, Enumerable.Range(0, Img.Util.ImgConvert.GetFrameCount(pages)).Except(deselected).ToList(), downType);
                 Execute("UPDATE dbo.fxtb_Users_Messages SET " + mark + " = true WHERE xMessageID = ANY(@ids) AND xUserID = @owner",
                     P("@ids", lstMsg.ToArray()), P("@owner", MailboxOwnerID()));
+                foreach (var id in lstMsg) Log(mark == "xIsSaved" ? Entity.Log.LogType.Message_Save : Entity.Log.LogType.Message_Print, "MESSAGE", id, string.Empty, DelegatorID);
                 return pages;
             }
             finally
@@ -240,6 +249,7 @@ namespace FXC3.BP
         public void AssignMsgList(List<Owner> list, List<long> userIDs)
         {
             GiveTo(list, userIDs);
+            LogEach(Entity.Log.LogType.Message_Assign, list);
             OnEntries(list, "DELETE" + Entries);
         }
 

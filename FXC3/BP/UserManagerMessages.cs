@@ -60,6 +60,7 @@ namespace FXC3.BP
             }
             Execute("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID, xIsRead) VALUES (@owner, @id, @folder, true)",
                 P("@owner", owner), P("@id", id), P("@folder", (int)(msg.HoldPreview ? SystemFolder.Hold : SystemFolder.Outbox)));
+            Log(Entity.Log.LogType.Message_Send, "MESSAGE", id, msg.Subject, DelegatorID);
             return created;
         }
 

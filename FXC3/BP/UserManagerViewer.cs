@@ -15,17 +15,13 @@ namespace FXC3.BP
     /// deliveries (transactions) of the owner's outbound messages; and the action log.</summary>
     public partial class UserManager
     {
-        /// <summary>Writes an action to the action log (msgID the message acted on, p2 what else
-        /// tells it, such as the mailbox entry).</summary>
+        /// <summary>Writes an action on a message to the action log (msgID the message, p2 what else
+        /// tells it, such as the mailbox entry), for the delegator acted for.</summary>
         public void LogAction(LogType logType, string msgID, string p2)
         {
-            var name = logType.ToString().Split(new[] { '_' }, 2);
             long msg;
             long.TryParse(msgID, out msg);
-            Execute(@"INSERT INTO dbo.fxtb_ActionLogs (xUserID, xDelegatorID, xActionID, xActionGrp, xActionTitle, xMessageID, xDesc, xIPAddress)
-                      VALUES (@uid, NULLIF(@delg, 0), @action, @grp, @title, (SELECT xMessageID FROM dbo.fxtb_Messages WHERE xMessageID = @msg), @desc, @ip)",
-                P("@delg", DelegatorID), P("@action", (int)logType), P("@grp", name[0]), P("@title", name.Length > 1 ? name[1] : name[0]),
-                P("@msg", msg), P("@desc", p2), P("@ip", _ipAddress));
+            Log(logType, "MESSAGE", msg, p2, DelegatorID);
         }
 
         private static List<Owner> One(Owner o) { return new List<Owner> { o }; }

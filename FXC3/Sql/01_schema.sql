@@ -686,17 +686,24 @@ CREATE TABLE dbo.fxtb_Messages_Approvals (
     xCrDate         timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
 
--- The action log: what a user did (xActionGrp, xActionTitle: the two parts of an Entity.Log.LogType
--- name), on which message, from where; xDelegatorID: the user it acted for.
+-- The action log (the administrator's audit): what a user (xUserID) did, for or on another user
+-- (xSecUserID), in a group and a title (xActionGrp, xActionTitle, see Entity.Log.LogType), on an
+-- object (xSourceContent, e.g. MESSAGE, and its xSourceID), from where, whether it failed, and an
+-- administrator's comment.
 CREATE TABLE dbo.fxtb_ActionLogs (
-    xLogID       bigserial PRIMARY KEY,
-    xUserID      bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
-    xDelegatorID bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
-    xActionID    int NOT NULL,
-    xActionGrp   varchar(64) NOT NULL,
-    xActionTitle varchar(128) NOT NULL,
-    xMessageID   bigint REFERENCES dbo.fxtb_Messages (xMessageID) ON DELETE CASCADE,
-    xDesc        varchar(512) NOT NULL DEFAULT '',
-    xIPAddress   varchar(64) NOT NULL DEFAULT '',
-    xCrDate      timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+    xLogID         bigserial PRIMARY KEY,
+    xUserID        bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xSecUserID     bigint REFERENCES dbo.fxtb_Users (xUserID) ON DELETE SET NULL,
+    xDomainID      bigint REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xActionID      int NOT NULL,
+    xActionGrp     varchar(64) NOT NULL,
+    xActionTitle   varchar(128) NOT NULL,
+    xMessage       varchar(512) NOT NULL DEFAULT '',
+    xSourceContent varchar(64) NOT NULL DEFAULT '',
+    xSourceID      bigint NOT NULL DEFAULT 0,
+    xDesc          varchar(512) NOT NULL DEFAULT '',
+    xIPAddress     varchar(64) NOT NULL DEFAULT '',
+    xIsError       boolean NOT NULL DEFAULT false,
+    xExtraComment  text NOT NULL DEFAULT '',
+    xCrDate        timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );

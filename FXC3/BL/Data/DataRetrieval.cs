@@ -53,6 +53,15 @@ namespace FXC3.BL.Data
             {
                 case RetrieveTypes.DestinationTypes:
                     return List("11", "User", "12", "Group");
+                case RetrieveTypes.GetActionGroups:
+                case RetrieveTypes.GetActionTitles:
+                case RetrieveTypes.GetActionTitleForGroup:
+                    var names = typeof(Entity.Log.LogType).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                        .Select(f => new[] { ((System.ComponentModel.CategoryAttribute)Attribute.GetCustomAttribute(f, typeof(System.ComponentModel.CategoryAttribute))).Category,
+                                             ((System.ComponentModel.DescriptionAttribute)Attribute.GetCustomAttribute(f, typeof(System.ComponentModel.DescriptionAttribute))).Description })
+                        .Where(n => retrieveTypes != RetrieveTypes.GetActionTitleForGroup || n[0] == (string)filter)
+                        .Select(n => retrieveTypes == RetrieveTypes.GetActionGroups ? n[0] : n[1]).Distinct().OrderBy(n => n);
+                    return List(names.SelectMany(n => new[] { n, n }).ToArray());
                 case RetrieveTypes.RouteTypes:
                     return List(RouteConditions.Keys.Cast<string>().Take(8).SelectMany(k => new[] { k, (string)RouteConditions[k] }).ToArray());
                 case RetrieveTypes.SRRuleStrTypes:

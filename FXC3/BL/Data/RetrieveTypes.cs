@@ -132,6 +132,10 @@ namespace FXC3.BL.Data
         /// <summary>As PersonalFolder.</summary>
         UserDataSources,
         /// <summary>The network printers of the user's domain: "\\server\name|printer ID", label.</summary>
-        PrinterProfile
+        PrinterProfile,
+        /// <summary>The action log's groups, its titles, and the titles of one group (filter).</summary>
+        GetActionGroups,
+        GetActionTitles,
+        GetActionTitleForGroup
     }
 }

@@ -47,7 +47,7 @@ namespace FXC3.BP.Retr
                              UNION ALL SELECT COALESCE(f.xCompleteDate, f.xStartDate, a.xCrDate), " + XmlRetrieval.StatusSql("a.xStatusID") + @", f.xFaxNumber || CASE WHEN f.xErrorMsg = '' THEN '' ELSE ': ' || f.xErrorMsg END
                              FROM dbo.fxtb_Messages_Transmits_All a JOIN dbo.fxtb_Messages_Transmits_2 f ON f.xMsgTransmitID = a.xMsgTransmitID WHERE a.xMessageID = @x
                              UNION ALL SELECT l.xCrDate, l.xActionTitle, COALESCE(u.xUserName, '') FROM dbo.fxtb_ActionLogs l
-                             LEFT JOIN dbo.fxtb_Users u ON u.xUserID = l.xUserID WHERE l.xMessageID = @x", "@x", P("@x", messageID));
+                             LEFT JOIN dbo.fxtb_Users u ON u.xUserID = l.xUserID WHERE l.xSourceContent = 'MESSAGE' AND l.xSourceID = @x", "@x", P("@x", messageID));
             dt.DefaultView.Sort = "xDate";
             return dt.DefaultView.ToTable();
         }
@@ -62,10 +62,10 @@ namespace FXC3.BP.Retr
         /// <summary>What delegatees did with the message (actions logged acting for a delegator).</summary>
         public DataTable GetDelgActionTrail(long messageID)
         {
-            return Visible(@"SELECT l.xActionID AS ""xActionID"", l.xActionTitle AS ""xActiontitle"", l.xDesc AS ""xActionDesc"", u.xUserName AS ""xDelegatee"",
-                                    l.xActionTitle AS ""xTitle"", l.xDesc AS ""xDesc"", l.xCrDate AS ""xCrDate""
+            return Visible(@"SELECT l.xActionID AS ""xActionID"", l.xActionTitle AS ""xActiontitle"", l.xMessage AS ""xActionDesc"", u.xUserName AS ""xDelegatee"",
+                                    l.xActionTitle AS ""xTitle"", l.xMessage AS ""xDesc"", l.xCrDate AS ""xCrDate""
                              FROM dbo.fxtb_ActionLogs l JOIN dbo.fxtb_Users u ON u.xUserID = l.xUserID
-                             WHERE l.xMessageID = @x AND l.xDelegatorID IS NOT NULL ORDER BY l.xLogID", "@x", P("@x", messageID));
+                             WHERE l.xSourceContent = 'MESSAGE' AND l.xSourceID = @x AND l.xSecUserID IS NOT NULL ORDER BY l.xLogID", "@x", P("@x", messageID));
         }
     }
 }

@@ -116,5 +116,24 @@ namespace FXC3.BP.Retr
         {
             throw new FXCException(ErrorCodes.MessageNotFound, "No message names this image.", true);
         }
+
+        /// <summary>An entry of the action log of the administrator's domains: the given one, or the
+        /// next or previous one; null when there is none.</summary>
+        public Entity.Log.ActionLog GetActionLog(long logID, Entity.Log.LogPosition lp)
+        {
+            string pick = lp == Entity.Log.LogPosition.Next ? "l.xLogID > @id ORDER BY l.xLogID" : lp == Entity.Log.LogPosition.Previous ? "l.xLogID < @id ORDER BY l.xLogID DESC" : "l.xLogID = @id";
+            var dt = Query(@"SELECT l.*, COALESCE(a.xUserName, '') AS pri, COALESCE(b.xUserName, '') AS sec FROM dbo.fxtb_ActionLogs l
+                             LEFT JOIN dbo.fxtb_Users a ON a.xUserID = l.xUserID LEFT JOIN dbo.fxtb_Users b ON b.xUserID = l.xSecUserID
+                             WHERE l.xDomainID IN " + ScopeSql + " AND " + pick + " LIMIT 1", P("@id", logID));
+            if (dt.Rows.Count == 0) return null;
+            var r = dt.Rows[0];
+            return new Entity.Log.ActionLog
+            {
+                LogID = Convert.ToInt64(r["xlogid"]), Group = r["xactiongrp"].ToString(), Title = r["xactiontitle"].ToString(), Message = r["xmessage"].ToString(),
+                SourceContent = r["xsourcecontent"].ToString(), SourceID = Convert.ToInt64(r["xsourceid"]), PriUser = r["pri"].ToString(), SecUser = r["sec"].ToString(),
+                ActionDate = DateTime.SpecifyKind(Convert.ToDateTime(r["xcrdate"]), DateTimeKind.Utc), ActionIPAddr = r["xipaddress"].ToString(),
+                IsError = (bool)r["xiserror"], Description = r["xdesc"].ToString(), ExtraComment = r["xextracomment"].ToString()
+            };
+        }
     }
 }

@@ -3,7 +3,6 @@
 using System;
 using FXC3.BP;
 using FXC3.Entity.Log;
- using FXC3.Entity.Directory;
  using FXC3.BP.IF.Dir;
  using FXC3.BP.IF.Retr;
 using FXC3.BL;

@@ -9,11 +9,12 @@ using FXC3.BP.IF.Retr;
 using FXC3.BP.IF.Dir;
 using FXC3.Entity.Msg;
 using FXC3.Entity.Dir;
-using FXC3.Exception;
 using System.Text;
 
 namespace SelreLio.Admin.Utilities
 {
+    using User = FXC3.Entity.Dir.User;
+
     public partial class aMessageAction : AdminManagementBase
     {
         private RadTreeView tvDomain;

@@ -5,10 +5,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using FXC3.BP;
 using FXC3.Entity.Log;
- using FXC3.Entity.Directory;
  using FXC3.BP.IF.Dir;
  using FXC3.BP.IF.Retr;
-using FXC3.BL.Admin;
 using FXC3.BL.Data;
 
 using Telerik.Web.UI;

@@ -160,5 +160,13 @@ namespace FXC3.BP.IF.Dir
         void ResendMsgList(List<Entity.Msg.Owner> list);
         void RetryFailedMsgList(List<Entity.Msg.Owner> list);
         void RetryMsgFailedNotifyList(List<Entity.Msg.Owner> list);
+        void ForwardMsgListToUser(List<Entity.Msg.Owner> list, List<long> userIDs);
+        void AssignMsgList(List<Entity.Msg.Owner> list, List<long> userIDs);
+
+        /// <summary>The action log of the administrator's domains: remove entries, all of them, or keep a comment.</summary>
+        void DeleteActionLogList(List<long> logIDs);
+        void DeleteActionLog(long logID);
+        void DeleteAllActionLog();
+        void SaveActionLog(Entity.Log.ActionLog log);
     }
 }

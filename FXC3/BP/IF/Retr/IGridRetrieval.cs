@@ -46,6 +46,8 @@ namespace FXC3.BP.IF.Retr
             bool trackingNumberExact, string toFax, bool toFaxExact, string dialDID, bool dialDIDExact, string email, bool emailExact, string csid,
             bool csidExact, string subject, bool subjectExact, string state, Entity.Msg.MsgType type, Entity.Msg.YesNoOption failed,
             Entity.Msg.YesNoOption held, string routingInfo, bool routingInfoExact, Entity.Msg.YesNoOption print, Entity.Msg.YesNoOption save, string content);
+        DataTable GetActionLogDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, string start, string end,
+            string actGrp, string actTitle, string priUser, string secUser, int isError);
         DataTable GetXsactDetailDt(long xsactID);
         DataTable GetXmitDetailDt(long transmitID);
         DataTable GetMsgHistoryDt(long messageID);

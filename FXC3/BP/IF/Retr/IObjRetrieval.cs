@@ -58,6 +58,9 @@ namespace FXC3.BP.IF.Retr
         byte[] GetDocumentImage(long id);
         ImageMetaInfo GetImageMetaInfo(string filePath);
 
+        /// <summary>An entry of the action log: the given one, or the next or previous one.</summary>
+        Entity.Log.ActionLog GetActionLog(long logID, Entity.Log.LogPosition lp);
+
         int GetNewMsgCount(int folderID, long delegatorID);
 
         System.Data.DataTable GetActiveUsrListByDomain(long domainID);
