@@ -21,6 +21,9 @@ namespace FXC3.BP
 
         protected DirManager(long userID, string ipAddress, DbConnectionString conn) : base(userID, ipAddress, conn) { }
 
+        /// <summary>Imports contacts from a file into an address book (see UserManager.ImportContact).</summary>
+        public abstract DataTable ImportContact(Entity.Uti.ImportContact contact);
+
         /// <summary>Whether documents saved here belong to the acting user (a user's own documents)
         /// rather than to their domain (an administrator's).</summary>
         protected virtual bool OwnsDocuments { get { return false; } }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using FXC3.DL.DC;
 using FXC3.Entity.Cfg;
 using Npgsql;
@@ -214,6 +215,52 @@ namespace FXC3.BP
                 P("@grp", ((System.ComponentModel.CategoryAttribute)Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.CategoryAttribute))).Category),
                 P("@title", ((System.ComponentModel.DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.DescriptionAttribute))).Description),
                 P("@msg", message), P("@src", source), P("@srcid", sourceID), P("@ip", _ipAddress ?? string.Empty), P("@err", isError));
+        }
+
+        /// <summary>
+        /// The rows of an import file, each by column name (upper case; "#LINE" its line number): a
+        /// delimited text file (delimiter COMMA, SEMICOLON, TAB, PIPE or the text itself) whose first
+        /// line is skipped when it is a header; the columns are named by the header file's first line,
+        /// else by the default ones.
+        /// </summary>
+        internal static List<Dictionary<string, string>> ImportRows(int fileType, byte[] file, string delimiter, bool hasHeader, byte[] customHeader, params string[] defaultColumns)
+        {
+            if (fileType != (int)Entity.Uti.FileType.Delimited)
+                throw new FXCException(ErrorCodes.ImportLineInvalid, "Only delimited text files can be imported.", true);
+            string sep = string.IsNullOrEmpty(delimiter) || delimiter.Equals("COMMA", StringComparison.OrdinalIgnoreCase) ? ","
+                : delimiter.Equals("SEMICOLON", StringComparison.OrdinalIgnoreCase) ? ";" : delimiter.Equals("TAB", StringComparison.OrdinalIgnoreCase) ? "\t"
+                : delimiter.Equals("PIPE", StringComparison.OrdinalIgnoreCase) ? "|" : delimiter;
+            Func<string, string[]> split = l => l.Split(new[] { sep }, StringSplitOptions.None).Select(v => v.Trim().Trim('"').Trim()).ToArray();
+            var names = customHeader != null && customHeader.Length > 0
+                ? split(System.Text.Encoding.UTF8.GetString(customHeader).Split('\n')[0].TrimEnd('\r')) : defaultColumns;
+            var lines = System.Text.Encoding.UTF8.GetString(file ?? new byte[0]).Split('\n');
+            var rows = new List<Dictionary<string, string>>();
+            for (int l = hasHeader ? 1 : 0; l < lines.Length; l++)
+            {
+                if (lines[l].Trim().Length == 0) continue;
+                var f = split(lines[l].TrimEnd('\r'));
+                var row = new Dictionary<string, string> { { "#LINE", (l + 1).ToString() } };
+                for (int c = 0; c < names.Length; c++) row[names[c].Trim().ToUpperInvariant()] = c < f.Length ? f[c] : string.Empty;
+                rows.Add(row);
+            }
+            return rows;
+        }
+
+        /// <summary>A value of an import row ("" when the column is missing).</summary>
+        internal static string Field(Dictionary<string, string> row, string column)
+        {
+            string v;
+            return row.TryGetValue((column ?? string.Empty).ToUpperInvariant(), out v) ? v : string.Empty;
+        }
+
+        /// <summary>The result of an import: a row a line of the file, with what became of it.</summary>
+        internal static DataTable ImportResult()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("xLine", typeof(int));
+            dt.Columns.Add("xName", typeof(string));
+            dt.Columns.Add("xResult", typeof(string));
+            return dt;
         }
     }
 }

@@ -53,6 +53,12 @@ namespace FXC3.BL.Data
             {
                 case RetrieveTypes.DestinationTypes:
                     return List("11", "User", "12", "Group");
+                case RetrieveTypes.CntGrp:
+                    return Rows(@"SELECT c.xContactID AS ""xID"", c.xDisplayName AS ""xName"" FROM dbo.fxtb_Contacts c JOIN dbo.fxtb_AddrBooks b ON b.xAddrBookID = c.xAddrBookID
+                                  JOIN dbo.fxtb_Users u ON u.xUserID = @uid
+                                  WHERE c.xAddrBookID = @ab AND c.xContactTypeID = 2 AND (b.xUserID = @uid OR (b.xUserID IS NULL AND b.xDomainID = u.xDomainID))
+                                  ORDER BY lower(c.xDisplayName)", new InputDataParameter("@uid", userID, DbType.Int64),
+                        new InputDataParameter("@ab", Convert.ToInt32(filter), DbType.Int32));
                 case RetrieveTypes.GetActionGroups:
                 case RetrieveTypes.GetActionTitles:
                 case RetrieveTypes.GetActionTitleForGroup:
@@ -112,6 +118,10 @@ namespace FXC3.BL.Data
         {
             switch (retrieveTypes)
             {
+                case RetrieveTypes.UserRoleList:
+                    return List("1", "System administrator", "2", "Domain administrator", "3", "Super user", "4", "Standard user");
+                case RetrieveTypes.AddrTypeList:
+                case RetrieveTypes.AddrType:
                 case RetrieveTypes.Contact:
                 case RetrieveTypes.ADDR_TYPE_LST:
                 case RetrieveTypes.ADDRESS_TYPE:

@@ -136,6 +136,13 @@ namespace FXC3.BL.Data
         /// <summary>The action log's groups, its titles, and the titles of one group (filter).</summary>
         GetActionGroups,
         GetActionTitles,
-        GetActionTitleForGroup
+        GetActionTitleForGroup,
+        /// <summary>The user roles (1 system administrator to 4 standard user).</summary>
+        UserRoleList,
+        /// <summary>As ADDR_TYPE_LST.</summary>
+        AddrTypeList,
+        AddrType,
+        /// <summary>The contact groups of an address book (filter: its ID).</summary>
+        CntGrp
     }
 }

@@ -135,5 +135,13 @@ namespace FXC3.BP.Retr
                 IsError = (bool)r["xiserror"], Description = r["xdesc"].ToString(), ExtraComment = r["xextracomment"].ToString()
             };
         }
+
+        /// <summary>The role a new user of a domain of the acting user takes: a standard user (4), the
+        /// users table's default.</summary>
+        public string GetDefaultUserRole(long domainID)
+        {
+            CheckDomain(domainID);
+            return "4";
+        }
     }
 }

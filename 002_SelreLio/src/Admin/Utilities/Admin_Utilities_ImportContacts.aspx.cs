@@ -5,15 +5,14 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using FXC3;
-using FXC3.BL.Messages;
 using FXC3.BL.UT;
 using FXC3.Entity.Uti;
-using FXC3.BL.BC;
 using System.Collections;
 using FXC3.BL.Data;
 using Resources;
 using System.Data;
 using FXC3.BP;
+using FXC3.BP.IF.Dir;
 using System.Web.Security;
 
 namespace SelreLio.Admin.Utilities

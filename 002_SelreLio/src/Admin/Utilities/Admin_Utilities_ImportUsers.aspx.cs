@@ -11,7 +11,6 @@ using FXC3.BP.IF.Local;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
 using FXC3.BL.Data;
-using FXC3.Exception;
 
 
 namespace SelreLio.Admin.Utilities

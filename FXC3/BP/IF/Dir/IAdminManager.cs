@@ -167,6 +167,9 @@ namespace FXC3.BP.IF.Dir
         void DeleteActionLogList(List<long> logIDs);
         void DeleteActionLog(long logID);
         void DeleteAllActionLog();
+
+        /// <summary>Makes users in a domain from a file; one result row a line.</summary>
+        System.Data.DataTable ImportUser(Entity.Uti.ImportUser info);
         void SaveActionLog(Entity.Log.ActionLog log);
     }
 }

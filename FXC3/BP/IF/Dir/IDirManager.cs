@@ -36,5 +36,8 @@ namespace FXC3.BP.IF.Dir
 
         /// <summary>Removes one delegatee (xAssignID) from its profile.</summary>
         void UnassignDelegatee(long assignID);
+
+        /// <summary>Imports contacts from a file into an address book, and a contact group; one result row a line.</summary>
+        System.Data.DataTable ImportContact(Entity.Uti.ImportContact contact);
     }
 }

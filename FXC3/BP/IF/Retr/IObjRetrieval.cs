@@ -61,6 +61,8 @@ namespace FXC3.BP.IF.Retr
         /// <summary>An entry of the action log: the given one, or the next or previous one.</summary>
         Entity.Log.ActionLog GetActionLog(long logID, Entity.Log.LogPosition lp);
 
+        string GetDefaultUserRole(long domainID);
+
         int GetNewMsgCount(int folderID, long delegatorID);
 
         System.Data.DataTable GetActiveUsrListByDomain(long domainID);
