@@ -128,6 +128,7 @@ namespace FXC3
         public const int ScheduleInvalid = 3014003;
         public const int ImportLineInvalid = 3014004;
         public const int UserExists = 3014005;
+        public const int PurgeDayInvalid = 3014006;
         public const int FolderNotFound = 3014005;
         // The page formats this one's text with the preferred kind of address.
         public const int PreferredAddressMissing = 2013015;

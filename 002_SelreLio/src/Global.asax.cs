@@ -26,9 +26,17 @@ namespace SelreLio
         public const string CANCEL_NOT_ALLOW = "CANCEL_NOT_ALLOW";
         public const string ASSIGN_NOT_ALLOW = "ASSIGN_NOT_ALLOW";
 
+        /// <summary>Runs the domains' scheduled purges (their auto-purge profiles) every minute.</summary>
+        private static System.Threading.Timer purgeTimer;
+
         protected void Application_Start(object sender, EventArgs e)
         {
             log4net.Config.XmlConfigurator.Configure();
+            purgeTimer = new System.Threading.Timer(_ =>
+            {
+                try { FXC3.BP.PurgeScheduler.RunDue(DateTime.UtcNow); }
+                catch (Exception ex) { log4net.LogManager.GetLogger(typeof(Global)).Error("Scheduled purge", ex); }
+            }, null, 60000, 60000);
         }
     }
 }

@@ -707,3 +707,15 @@ CREATE TABLE dbo.fxtb_ActionLogs (
     xExtraComment  text NOT NULL DEFAULT '',
     xCrDate        timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
+
+-- Auto-purge profiles, one a domain (see Entity.Cfg.PurgeProfile); xLastPurgeDate: when it last ran.
+CREATE TABLE dbo.fxtb_PurgeProfiles (
+    xPurgeID             serial PRIMARY KEY,
+    xDomainID            bigint NOT NULL UNIQUE REFERENCES dbo.fxtb_Domains (xDomainID) ON DELETE CASCADE,
+    xPurgeType           varchar(16) NOT NULL DEFAULT 'TRASH',
+    xPurgeTime           varchar(4) NOT NULL DEFAULT '0000',
+    xPurgeDay            int NOT NULL DEFAULT 999,
+    xIsActive            boolean NOT NULL DEFAULT false,
+    xPurgeDownloadOption int NOT NULL DEFAULT 0,
+    xLastPurgeDate       timestamp
+);

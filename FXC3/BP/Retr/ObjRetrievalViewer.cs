@@ -143,5 +143,20 @@ namespace FXC3.BP.Retr
             CheckDomain(domainID);
             return "4";
         }
+
+        /// <summary>A domain's auto-purge profile; null when it has none.</summary>
+        public Entity.Cfg.PurgeProfile GetPurgeProfile(long dmnID)
+        {
+            CheckDomain(dmnID);
+            var dt = Query("SELECT * FROM dbo.fxtb_PurgeProfiles WHERE xDomainID = @dmn", P("@dmn", dmnID));
+            if (dt.Rows.Count == 0) return null;
+            var r = dt.Rows[0];
+            return new Entity.Cfg.PurgeProfile
+            {
+                PurgeID = Convert.ToInt32(r["xpurgeid"]), DomainID = dmnID, PurgeType = r["xpurgetype"].ToString(), PurgeTime = r["xpurgetime"].ToString(),
+                PurgeDay = Convert.ToInt32(r["xpurgeday"]), IsActive = (bool)r["xisactive"], PurgeDownloadOption = Convert.ToInt32(r["xpurgedownloadoption"]),
+                LastPurgeDate = r["xlastpurgedate"] == DBNull.Value ? DateTime.MinValue : DateTime.SpecifyKind(Convert.ToDateTime(r["xlastpurgedate"]), DateTimeKind.Utc)
+            };
+        }
     }
 }

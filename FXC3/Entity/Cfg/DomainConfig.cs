@@ -16,4 +16,19 @@ namespace FXC3.Entity.Cfg
         public string ConfigID { get; set; }
         public string ConfigValue { get; set; }
     }
+
+    /// <summary>A domain's auto-purge: what is done (PurgeType TRASH: moved to the trash, DELETE:
+    /// deleted) to its users' messages older than PurgeDay days, daily at PurgeTime ("HHmm", UTC)
+    /// while active; PurgeDownloadOption is kept for an export before the purge (0: none).</summary>
+    public class PurgeProfile
+    {
+        public int PurgeID { get; set; }
+        public long DomainID { get; set; }
+        public string PurgeType { get; set; }
+        public string PurgeTime { get; set; }
+        public int PurgeDay { get; set; }
+        public bool IsActive { get; set; }
+        public int PurgeDownloadOption { get; set; }
+        public System.DateTime LastPurgeDate { get; set; }
+    }
 }

@@ -1,7 +1,5 @@
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Dir;
-using FXC3.BL.Directory.Administration;
-using FXC3.BL.Configuration.Settings;
 using FXC3.Common;
 using FXC3.BP;
 using System;

@@ -170,6 +170,10 @@ namespace FXC3.BP.IF.Dir
 
         /// <summary>Makes users in a domain from a file; one result row a line.</summary>
         System.Data.DataTable ImportUser(Entity.Uti.ImportUser info);
+
+        /// <summary>A domain's auto-purge profile, saved for it or for all the administrator's domains.</summary>
+        void SavePurgeProfile(Entity.Cfg.PurgeProfile prg);
+        void ApplyAllPurgeProfile(Entity.Cfg.PurgeProfile prg);
         void SaveActionLog(Entity.Log.ActionLog log);
     }
 }

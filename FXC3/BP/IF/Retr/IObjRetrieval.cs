@@ -62,6 +62,7 @@ namespace FXC3.BP.IF.Retr
         Entity.Log.ActionLog GetActionLog(long logID, Entity.Log.LogPosition lp);
 
         string GetDefaultUserRole(long domainID);
+        Entity.Cfg.PurgeProfile GetPurgeProfile(long dmnID);
 
         int GetNewMsgCount(int folderID, long delegatorID);
 
