@@ -181,29 +181,6 @@ namespace FXC3.BP
                 throw new FXCException(ErrorCodes.DomainAccessDenied, "You have no rights on this domain.", true);
         }
 
-        private static readonly string[] ImageExtensions = { ".tif", ".tiff", ".png", ".jpg", ".jpeg", ".bmp", ".gif" };
-
-        /// <summary>An image file (its extension ext) as a fax TIFF, with its pages; null (0 pages) for
-        /// no file or another kind of file.</summary>
-        internal static byte[] FaxPages(byte[] file, string ext, out int pages)
-        {
-            pages = 0;
-            if (file == null || Array.IndexOf(ImageExtensions, (ext ?? string.Empty).ToLowerInvariant()) < 0) return null;
-            var input = System.IO.Path.GetTempFileName();
-            var output = System.IO.Path.ChangeExtension(input, ".fax.tif");
-            try
-            {
-                System.IO.File.WriteAllBytes(input, file);
-                pages = WelsaRix.FaxServer.Imaging.FaxDocumentServer.ConvertImageFile(input, output);
-                return pages > 0 ? System.IO.File.ReadAllBytes(output) : null;
-            }
-            finally
-            {
-                System.IO.File.Delete(input);
-                System.IO.File.Delete(output);
-            }
-        }
-
         /// <summary>Writes an action of the acting user to the action log: on an object (source, its
         /// ID), for another user (secUserID, 0: none), with a message; isError: it failed.</summary>
         protected void Log(Entity.Log.LogType type, string source, long sourceID, string message, long secUserID = 0, bool isError = false)

@@ -121,7 +121,7 @@ namespace FXC3.BP
                 return;
             }
             int pages;
-            byte[] fax = FaxPages(doc.FileBytes, Path.GetExtension(doc.FileName ?? string.Empty), out pages);
+            byte[] fax = DocumentFactory.Render.FaxPages(doc.FileBytes, Path.GetExtension(doc.FileName ?? string.Empty), out pages);
             Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocName, xDocTypeID, xIsMerge, xFileBytes, xFaxImage, xPageCount)
                       VALUES (@id, @seq, @name, @type, @merge, @bytes, @fax, @pages)",
                 values.Concat(new[] { P("@bytes", doc.FileBytes), P("@fax", fax), P("@pages", pages) }).ToArray());

@@ -719,3 +719,15 @@ CREATE TABLE dbo.fxtb_PurgeProfiles (
     xPurgeDownloadOption int NOT NULL DEFAULT 0,
     xLastPurgeDate       timestamp
 );
+
+-- The installation's serial (none is seeded: a new installation has none) and its licensed modules.
+CREATE TABLE dbo.fxtb_SysSerial (
+    xSerialCode  varchar(128) PRIMARY KEY,
+    xSerialType  varchar(64) NOT NULL DEFAULT '',
+    xSerialName  varchar(256) NOT NULL DEFAULT '',
+    xInstallDate timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
+);
+CREATE TABLE dbo.fxtb_SysLicenses (
+    xLicType varchar(64) PRIMARY KEY,
+    xLicCode varchar(128) NOT NULL DEFAULT ''
+);

@@ -44,5 +44,14 @@ namespace FXC3.BP.Retr
             dt.Columns.Remove("xTotal");
             return dt;
         }
+
+        /// <summary>The fax agents with their ports (active and all) and whether they are active.</summary>
+        public DataTable GetFaxAgentStatusDt()
+        {
+            return Query(@"SELECT a.xAgentID AS ""xAgentID"", a.xServerName AS ""xServerName"", a.xServerIP AS ""xServerIP"", a.xNumOfPorts AS ""xNumOfPorts"",
+                                  (SELECT count(*) FROM dbo.fxtb_FaxChannels c WHERE c.xAgentID = a.xAgentID)::int AS ""xPortCount"",
+                                  CASE WHEN a.xIsActive THEN 'Active' ELSE 'Inactive' END AS ""xStatus""
+                           FROM dbo.fxtb_FaxAgents a ORDER BY lower(a.xServerName)");
+        }
     }
 }

@@ -90,7 +90,7 @@ namespace FXC3.BP.Retr
         {
             var dt = Query("SELECT xFileBytes, xDocFileExt FROM dbo.fxtb_Documents WHERE xDocumentID = @id", P("@id", id));
             int pages;
-            return dt.Rows.Count == 0 || dt.Rows[0][0] == DBNull.Value ? null : FaxPages((byte[])dt.Rows[0][0], dt.Rows[0][1].ToString(), out pages);
+            return dt.Rows.Count == 0 || dt.Rows[0][0] == DBNull.Value ? null : DocumentFactory.Render.FaxPages((byte[])dt.Rows[0][0], dt.Rows[0][1].ToString(), out pages);
         }
 
         private byte[] Pages(string sql, long id)
@@ -158,5 +158,40 @@ namespace FXC3.BP.Retr
                 LastPurgeDate = r["xlastpurgedate"] == DBNull.Value ? DateTime.MinValue : DateTime.SpecifyKind(Convert.ToDateTime(r["xlastpurgedate"]), DateTimeKind.Utc)
             };
         }
+
+        /// <summary>The installation's serial with its modules; null when none is installed.</summary>
+        public Entity.Cfg.SysSerial GetSystemSerial()
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_SysSerial LIMIT 1");
+            if (dt.Rows.Count == 0) return null;
+            var r = dt.Rows[0];
+            return new Entity.Cfg.SysSerial
+            {
+                SerialCode = r["xserialcode"].ToString(), SerialType = r["xserialtype"].ToString(), SerialName = r["xserialname"].ToString(),
+                InstallDate = DateTime.SpecifyKind(Convert.ToDateTime(r["xinstalldate"]), DateTimeKind.Utc),
+                ModuleList = Query("SELECT xLicType, xLicCode FROM dbo.fxtb_SysLicenses ORDER BY xLicType").Rows.Cast<DataRow>()
+                    .Select(l => new Entity.Cfg.License { Type = l[0].ToString(), Code = l[1].ToString() }).ToList()
+            };
+        }
+
+        /// <summary>The database server's version.</summary>
+        public string GetDbVersion() { return Query("SHOW server_version").Rows[0][0].ToString(); }
+
+        /// <summary>The business layer's parts are one assembly: each part's version is its version.</summary>
+        private static string Version() { return typeof(ObjRetrieval).Assembly.GetName().Version.ToString(); }
+        public string GetFXCBLVersionInfo() { return Version(); }
+        public string GetFXCBPVersionInfo() { return Version(); }
+        public string GetFXCDLLibVersionInfo() { return Version(); }
+        public string GetFXCDLVersionInfo() { return Version(); }
+        public string GetFXCEAExtSrcVersionInfo() { return Version(); }
+        public string GetFXCEALDAPVersionInfo() { return Version(); }
+        public string GetFXCEntityVersionInfo() { return Version(); }
+        public string GetFXCExceptionVersionInfo() { return Version(); }
+        public string GetFXCImgVersionInfo() { return Version(); }
+        public string GetFXCLicVersionInfo() { return Version(); }
+        public string GetFXCLogVersionInfo() { return Version(); }
+        public string GetFXCNetworkVersionInfo() { return Version(); }
+        public string GetFXCSecureVersionInfo() { return Version(); }
+        public string GetFXCUtilityVersionInfo() { return Version(); }
     }
 }

@@ -31,4 +31,21 @@ namespace FXC3.Entity.Cfg
         public int PurgeDownloadOption { get; set; }
         public System.DateTime LastPurgeDate { get; set; }
     }
+
+    /// <summary>The installation's serial (fxtb_SysSerial) and its licensed modules (Type LIC.GATEWAY,
+    /// LIC.BARCODE, LIC.MFP; Code "True" when licensed).</summary>
+    public class SysSerial
+    {
+        public string SerialType { get; set; }
+        public string SerialName { get; set; }
+        public string SerialCode { get; set; }
+        public System.DateTime InstallDate { get; set; }
+        public System.Collections.Generic.List<License> ModuleList { get; set; } = new System.Collections.Generic.List<License>();
+    }
+
+    public class License
+    {
+        public string Type { get; set; }
+        public string Code { get; set; }
+    }
 }

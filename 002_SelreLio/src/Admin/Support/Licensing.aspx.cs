@@ -6,11 +6,10 @@ using FXC3;
 using FXC3.Entity.Cfg;
 using FXC3.BP.IF.Retr;
 using FXC3.BP;
-using FXC3.Broadcast.Internal;
 
 namespace SelreLio.Admin.Support
 {
-    public partial class Licensing : SelreLio.Common.AdminManagementBase
+    public partial class Licensing : SelreLio.AdminManagementBase
     {
         #region <*** EVENT PROCEDURE ***>
 
@@ -114,7 +113,7 @@ namespace SelreLio.Admin.Support
             {
                 // Unexpected errors appear as a notification instead of propagating, so a failed
                 // status query leaves the page usable.
-                this.notification.SetNotification(exp.Message, FXCNotification.icon.delete, SelreLio.FXCNotification.Position.TopRight, -5, 5);
+                this.notification.SetNotification(exp.Message, FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
             }
         }
 

@@ -5,7 +5,7 @@ namespace SelreLio.Admin.Support
         protected global::System.Web.UI.HtmlControls.HtmlForm frmLNR;
         protected global::Telerik.Web.UI.RadScriptManager ScriptManager;
         protected global::Telerik.Web.UI.RadToolBar tldMenu;
-        protected global::SelreLio.FXCNotification notification;
+        protected global::FXCNotification notification;
         protected global::System.Web.UI.WebControls.Image imgLicense;
         protected global::System.Web.UI.WebControls.Label lblInstlInfo;
         protected global::System.Web.UI.WebControls.Image imgLicense2;

@@ -10,14 +10,13 @@ using System.Web.UI.WebControls.WebParts;
 
 using Telerik.Web.UI;
 
-using FXC3.Network;
 using FXC3.BP.IF.Retr;
 using FXC3.BP;
 using FXC3.DocumentFactory;
 
 namespace SelreLio.Admin.Support
 {
-    public partial class ProductInfo : SelreLio.Common.AdminManagementBase
+    public partial class ProductInfo : SelreLio.AdminManagementBase
     {
         #region <*** User Define Variables ***>
 

@@ -8,7 +8,7 @@ namespace SelreLio.Admin.Support
         protected global::Telerik.Web.UI.RadToolBar tlbMenu;
         protected global::Telerik.Web.UI.RadToolBarButton tlbBtnClipboard;
         protected global::System.Web.UI.WebControls.ValidationSummary vs;
-        protected global::SelreLio.FXCNotification notification;
+        protected global::FXCNotification notification;
         protected global::System.Web.UI.WebControls.Panel pnlData;
         protected global::System.Web.UI.WebControls.Image imgProdInfo;
         protected global::System.Web.UI.WebControls.Label lblProdInfo;

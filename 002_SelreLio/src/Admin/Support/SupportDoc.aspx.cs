@@ -8,12 +8,11 @@ using System.Web.UI.WebControls.WebParts;
 
 using SelreLio.Common;
 
-using FXC3.BP.IF.Mgmt;
 using FXC3.BP;
 
 namespace SelreLio.Admin.Support
 {
-    public partial class SupportDoc : SelreLio.Common.AdminManagementBase
+    public partial class SupportDoc : SelreLio.AdminManagementBase
     {
         #region <*** EVENT PROCEDURE ***>
 

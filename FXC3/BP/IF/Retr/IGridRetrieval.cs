@@ -48,6 +48,7 @@ namespace FXC3.BP.IF.Retr
             Entity.Msg.YesNoOption held, string routingInfo, bool routingInfoExact, Entity.Msg.YesNoOption print, Entity.Msg.YesNoOption save, string content);
         DataTable GetActionLogDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, string start, string end,
             string actGrp, string actTitle, string priUser, string secUser, int isError);
+        DataTable GetFaxAgentStatusDt();
         DataTable GetXsactDetailDt(long xsactID);
         DataTable GetXmitDetailDt(long transmitID);
         DataTable GetMsgHistoryDt(long messageID);

@@ -64,6 +64,24 @@ namespace FXC3.BP.IF.Retr
         string GetDefaultUserRole(long domainID);
         Entity.Cfg.PurgeProfile GetPurgeProfile(long dmnID);
 
+        /// <summary>The installation's serial and modules (null: none), and the versions of the parts.</summary>
+        Entity.Cfg.SysSerial GetSystemSerial();
+        string GetDbVersion();
+        string GetFXCBLVersionInfo();
+        string GetFXCBPVersionInfo();
+        string GetFXCDLLibVersionInfo();
+        string GetFXCDLVersionInfo();
+        string GetFXCEAExtSrcVersionInfo();
+        string GetFXCEALDAPVersionInfo();
+        string GetFXCEntityVersionInfo();
+        string GetFXCExceptionVersionInfo();
+        string GetFXCImgVersionInfo();
+        string GetFXCLicVersionInfo();
+        string GetFXCLogVersionInfo();
+        string GetFXCNetworkVersionInfo();
+        string GetFXCSecureVersionInfo();
+        string GetFXCUtilityVersionInfo();
+
         int GetNewMsgCount(int folderID, long delegatorID);
 
         System.Data.DataTable GetActiveUsrListByDomain(long domainID);
