@@ -2,8 +2,8 @@ using System.Web;
 
 namespace SelreLio{
 	/// <summary>
-	/// Values are explicit and out of declaration order. Reordering members keeps them, and 7 and 8
-	/// are unassigned.
+	/// Values are explicit and out of declaration order. Reordering members keeps them; UrlHttp is
+	/// Http, UrlHttps 8, and 7 is unassigned.
 	/// </summary>
 	internal enum AddressType {
 		Email = 1,
@@ -12,7 +12,9 @@ namespace SelreLio{
 		File = 5,
 		Printer = 6,
 		Fax = 2,
-		RawFax = 9
+		RawFax = 9,
+		UrlHttp = Http,
+		UrlHttps = 8
 	}
 
 	public enum FXC3UserRole {

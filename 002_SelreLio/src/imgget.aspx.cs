@@ -7,16 +7,24 @@ using FXC3.Img.Util;
 namespace SelreLio
 {
     /// <summary>
-    /// A page (from 0) of the fax pages of a message, or of a delivery (isxsact=1), that the user
-    /// sees, as a JPEG: at zoom percent, turned by rotate degrees (the image viewers' page).
+    /// A page (from 0) as a JPEG: at zoom percent, turned by rotate degrees (the image viewers' page).
+    /// The pages are those of a message, or of a delivery (isxsact=1), that the signed-in user sees,
+    /// or of a printed document (path: the key the print driver's upload gave, which the driver's
+    /// send screen shows without a portal session).
     /// </summary>
-    public class imgget : SessionManagementBase
+    public class imgget : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {
-            var retr = ProviderBP.CreateObjRetrieval(authUser.UserID);
-            long id = Convert.ToInt64(Request.QueryString["id"]);
-            byte[] data = Request.QueryString["isxsact"] == "1" ? retr.GetXsactImage(id) : retr.GetMsgImage(id);
+            byte[] data = null;
+            string path = Request.QueryString["path"];
+            if (!string.IsNullOrEmpty(path)) data = ProviderBP.CreateObjRetrieval(0).GetPDImage(path.Replace("@", "+"));
+            else if (User != null && User.Identity.IsAuthenticated)
+            {
+                var retr = ProviderBP.CreateObjRetrieval(ProviderBP.CreateLoginMgr(Request.UserHostAddress, Global.connStr).GetLoggedUser(User.Identity.Name).UserID);
+                long id = Convert.ToInt64(Request.QueryString["id"]);
+                data = Request.QueryString["isxsact"] == "1" ? retr.GetXsactImage(id) : retr.GetMsgImage(id);
+            }
             if (data == null)
             {
                 Response.StatusCode = 404;
@@ -47,7 +55,7 @@ namespace SelreLio
     {
         protected override Bitmap Draw(byte[] data, int page)
         {
-            return ImgConvert.CreateBitmapFromFile(data, page, new Rectangle(0, 0, Convert.ToInt32(Request.QueryString["width"]), Convert.ToInt32(Request.QueryString["height"])),
+            return ImgConvert.CreateBitmapFromFile(data, page, new Rectangle(0, 0, Convert.ToInt32(Request.QueryString["width"] ?? "0"), Convert.ToInt32(Request.QueryString["height"] ?? "0")),
                 ImgConvert.ImageScale.Original);
         }
     }

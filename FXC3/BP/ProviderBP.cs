@@ -18,6 +18,11 @@ namespace FXC3.BP
             return new LoginManager(ipAddress, connStr);
         }
 
+        public static ISDKManager CreateSDKMgr(string ipAddress, string connStr)
+        {
+            return new SDKManager(ipAddress, new DbConnectionString(connStr));
+        }
+
         public static IAdminManager CreateAdminManager(long userID, string ipAddress)
         {
             return new AdminManager(userID, ipAddress, null);

@@ -216,7 +216,7 @@ INSERT INTO dbo.fxtb_Configs (xConfigTypeID, xConfigID, xDefaultValue) VALUES
  (6, 'USER.DELEGATION.ALLOW', '1'), (6, 'USER.MSG.AUTO.RESUME.ON', '0'), (6, 'USER.MSG.HISTORY.VIEW.ALLOW', '1'),
  (6, 'USER.ADDRBOOK.EDIT', '1'), (6, 'USER.ADDRBOOK.EDIT.PRIV', '3'), (6, 'USER.P.FOLDER.LEVEL.ALLOW', '1'),
  (6, 'USER.MSG.RECEIVE.SUCCESS', '1'), (6, 'USER.MSG.RECEIVE.FAIL', '1'), (6, 'USER.MSG.SEND.SUCCESS', '1'),
- (6, 'USER.MSG.SEND.FAIL', '1'), (6, 'USER.MSG.SEND.BATCH', '0'),
+ (6, 'AUTH.APPROVAL.USER.ID', '-1'), (6, 'USER.MSG.SEND.FAIL', '1'), (6, 'USER.MSG.SEND.BATCH', '0'),
  (6, 'RECV.CTRL.USER.FORWARD.ON', '1'), (6, 'RECV.CTRL.USER.FORWARD_2', '1'), (6, 'RECV.CTRL.USER.FORWARD_9', '1'),
  (6, 'RECV.CTRL.USER.FORWARD_1', '1'), (6, 'RECV.CTRL.USER.FORWARD.ATTACH_1', '1'),
  (6, 'RECV.CTRL.USER.FORWARD.ATTACH.MAXBYTES_1', '0'), (6, 'RECV.CTRL.USER.FORWARD_6', '1'),
@@ -730,4 +730,13 @@ CREATE TABLE dbo.fxtb_SysSerial (
 CREATE TABLE dbo.fxtb_SysLicenses (
     xLicType varchar(64) PRIMARY KEY,
     xLicCode varchar(128) NOT NULL DEFAULT ''
+);
+
+-- Documents printed with the print-to-fax driver, kept under a key (xPath) until they are sent.
+CREATE TABLE dbo.fxtb_PDUploads (
+    xPath      varchar(64) PRIMARY KEY,
+    xUserID    bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    xFileName  varchar(256) NOT NULL DEFAULT '',
+    xFileBytes bytea NOT NULL,
+    xCrDate    timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );

@@ -42,6 +42,14 @@ namespace Portal.Tests
             return Read(_http.GetAsync(path).Result);
         }
 
+        /// <summary>Posts a body with the given headers to a page, as a program (not a form) does; returns the answer's text.</summary>
+        public string PostBody(string path, byte[] body, IDictionary<string, string> headers)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = new ByteArrayContent(body) };
+            foreach (var h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+            return _http.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
+        }
+
         /// <summary>A file the site sends (an image, a download), as bytes.</summary>
         public byte[] GetBytes(string path)
         {

@@ -15,8 +15,6 @@ using FXC3.Entity.Cfg;
 using FXC3.Entity.Uti;
 using FXC3.BL.UT.Val;
 using System.Web.UI.WebControls;
-using FXC3.BL.UT.Img;
-using FXC3.DS;
 using System.Text;
 
 namespace SelreLio.PrintDriver

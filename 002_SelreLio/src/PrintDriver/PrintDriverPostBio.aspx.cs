@@ -12,15 +12,9 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using FXC3.Entity.Cfg;
 using FXC3.BL.UT.Val;
-using FXC3.BL.UT.Img;
-using FXC3.BP.IF.Upd;
 using FXC3.Entity.Log;
 using FXC3.Entity.Uti;
 using FXC3.BP.IF.Retr;
-using FXC3.Entity.Log.Sys;
-using FXC3.BP.IF.Log.Sys;
-using FXC3.Entity.Sys;
-using FXC3.BL.Uti.Cms;
 
 
 namespace SelreLio.PrintDriver

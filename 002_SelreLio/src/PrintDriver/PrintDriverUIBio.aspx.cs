@@ -17,24 +17,22 @@ using FXC3.BL.UT;
 using FXC3.BL.UT.Parser;
 using FXC3.BL.UT.Val;
 using FXC3.BP.IF.Dir;
-using FXC3.BP.IF.Msg;
 using FXC3.BP.IF.Retr;
-using FXC3.BP.IF.Snd;
 using FXC3.Entity.Msg;
 using FXC3.Entity.Uti;
 using FXC3.Entity.Dir;
-using FXC3.Entity.Application;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Doc;
 using Telerik.Web.UI;
 using FXC3.Img.Util;
 using System.IO;
 using FXC3.BL.Data;
-using WelsaRix.Common.Configuration;
 using WelsaRix.Web.Common.UserControl;
 
 namespace SelreLio.PrintDriver
 {
+    using User = FXC3.Entity.Dir.User;
+
     public partial class PrintDriverUIBio : System.Web.UI.Page
     {
         #region Private Variables and Dim

@@ -14,21 +14,13 @@ using FXC3.Entity.Uti;
 using FXC3.BP;
 
 using FXC3.Log;
-using FXC3.BP.IF.Protocols;
-using FXC3.Entity.Lic;
-using FXC3.Entity.SMS;
 using FXC3.Entity.Fax;
-using FXC3.BP.IF.Com;
 using FXC3.Entity;
 using System.Globalization;
 using System.Threading;
-using FXC3.BP.IF.Protocols.Exch;
 using System.Data;
-using FXC3.BL.UT.Encryption;
-using FXC3.Entity.Img;
 using FXC3.BP.IF.Retr;
 using FXC3.BL.UT.Val;
-using FXC3.BL.UT.DT;
 
 namespace SelreLio.PrintDriverWin
 {

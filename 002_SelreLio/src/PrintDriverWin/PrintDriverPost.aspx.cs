@@ -10,14 +10,8 @@ using FXC3.Entity.Uti;
 using FXC3.BP;
 
 using FXC3.Log;
-using FXC3.BP.IF.Protocols;
-using FXC3.Entity.Lic;
-using FXC3.Entity.SMS;
 using FXC3.Entity.Fax;
-using FXC3.BP.IF.Com;
 using FXC3.Entity;
-using FXC3.Entity.Img;
-using FXC3.BP.IF.Protocols.Exch;
 
 namespace SelreLio.PrintDriverWin
 {

@@ -13,18 +13,18 @@ using FXC3.BL.UT.Parser;
 using FXC3.BL.UT.Val;
 using FXC3.BP;
 using FXC3.BP.IF.Dir;
-using FXC3.BP.IF.Msg;
 using FXC3.BP.IF.Retr;
 using FXC3.Entity.Dir;
 using FXC3.Entity.Cfg;
 using FXC3.Entity.Doc;
 using FXC3.Entity.Msg;
 using FXC3.Entity.Uti;
-using FXC3.Entity.Typ;
 using FXC3.Img.Util;
 
 namespace SelreLio.PrintDriverWin
 {
+    using User = FXC3.Entity.Dir.User;
+
     public partial class PrintDriverUI : SessionManagementBase
     {
         private bool _isRaw = true;

@@ -144,13 +144,16 @@ namespace FXC3.BL.Data
                                   WHERE xUserID = @uid ORDER BY lower(xAddrBookName)", new InputDataParameter("@uid", userID, DbType.Int64));
                 case RetrieveTypes.COVER_PAGE_TEMPLATE:
                 case RetrieveTypes.CoverPage:
+                case RetrieveTypes.OwnedCover:
+                case RetrieveTypes.PQCoverpage:
+                case RetrieveTypes.UserAuthorized:
                 case RetrieveTypes.FAX_PRINTER:
                 case RetrieveTypes.ServerDocument:
                     return Rows(@"SELECT d.xDocumentID AS ""xID"", d.xDocName AS ""xName"" FROM dbo.fxtb_Documents d
                                   JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID JOIN dbo.fxtb_Users u ON u.xDomainID = f.xDomainID
                                   WHERE u.xUserID = @uid AND d.xDocTypeID = @type AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3))
                                   ORDER BY lower(d.xDocName)", new InputDataParameter("@uid", userID, DbType.Int64),
-                        new InputDataParameter("@type", retrieveTypes == RetrieveTypes.COVER_PAGE_TEMPLATE || retrieveTypes == RetrieveTypes.CoverPage ? 2 : 1, DbType.Int32));
+                        new InputDataParameter("@type", retrieveTypes == RetrieveTypes.FAX_PRINTER || retrieveTypes == RetrieveTypes.ServerDocument ? 1 : 2, DbType.Int32));
                 case RetrieveTypes.MSG_PRIORITY:
                 case RetrieveTypes.MessagePriority:
                     return GetGeneralDataSources(userID, RetrieveTypes.DELIVERY_PRIORITY_CONST_LIST);

@@ -143,6 +143,10 @@ namespace FXC3.BL.Data
         AddrTypeList,
         AddrType,
         /// <summary>The contact groups of an address book (filter: its ID).</summary>
-        CntGrp
+        CntGrp,
+        /// <summary>As CoverPage: the cover pages the print driver's user may send.</summary>
+        OwnedCover,
+        PQCoverpage,
+        UserAuthorized
     }
 }

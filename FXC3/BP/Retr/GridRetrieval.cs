@@ -166,7 +166,7 @@ namespace FXC3.BP.Retr
         }
 
         /// <summary>The addresses of the contacts others of the user's domain share (as GetMsgContactAddrDt, all rows).</summary>
-        public DataTable GetSharedContactAddrDt(int addrTypeID)
+        public DataTable GetSharedContactAddrDt(int addrTypeID = 0)
         {
             return ContactAddrRows(@"c.xAddrBookID IN (SELECT b.xAddrBookID FROM dbo.fxtb_AddrBooks b JOIN dbo.fxtb_Users o ON o.xUserID = b.xUserID
                                       WHERE b.xUserID <> @uid AND o.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid))

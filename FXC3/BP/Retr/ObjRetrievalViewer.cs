@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using FXC3.Entity.Msg;
@@ -193,5 +194,35 @@ namespace FXC3.BP.Retr
         public string GetFXCNetworkVersionInfo() { return Version(); }
         public string GetFXCSecureVersionInfo() { return Version(); }
         public string GetFXCUtilityVersionInfo() { return Version(); }
+
+        /// <summary>The pages of a printed document (its key) as a fax TIFF when it is an image,
+        /// else as it was printed; null for an unknown key.</summary>
+        public byte[] GetPDImage(string path)
+        {
+            var dt = Query("SELECT xFileName, xFileBytes FROM dbo.fxtb_PDUploads WHERE xPath = @path", P("@path", path ?? string.Empty));
+            if (dt.Rows.Count == 0) return null;
+            int pages;
+            var bytes = (byte[])dt.Rows[0][1];
+            return DocumentFactory.Render.FaxPages(bytes, System.IO.Path.GetExtension(dt.Rows[0][0].ToString()), out pages) ?? bytes;
+        }
+
+        /// <summary>A user the acting user reads for, with its names as a contact.</summary>
+        public Entity.Dir.User GetUser(long userID)
+        {
+            var dt = Query(@"SELECT u.*, COALESCE((SELECT c.xConfigValue FROM dbo.fxtb_Domains_Configs c WHERE c.xDomainID = u.xDomainID AND c.xConfigID = 'COMPANY.NAME'), '') AS company
+                             FROM dbo.fxtb_Users u WHERE u.xUserID = @id AND u.xUserID IN " + ActsForSql, P("@id", userID));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.UserNotFound, "The user does not exist.", true);
+            var r = dt.Rows[0];
+            string display = r["xdisplayname"].ToString().Length > 0 ? r["xdisplayname"].ToString() : r["xusername"].ToString();
+            return new Entity.Dir.User
+            {
+                UserID = userID, UserName = r["xusername"].ToString(), Name = display, DomainID = Convert.ToInt64(r["xdomainid"]), IsUserActive = (bool)r["xisactive"],
+                UserContact = new Entity.Dir.Contact { DisplayName = display, FirstName = r["xfirstname"].ToString(), MiddleName = r["xmiddlename"].ToString(),
+                                                       LastName = r["xlastname"].ToString(), CompName = r["company"].ToString() }
+            };
+        }
+
+        /// <summary>The settings in force for the acting user (as GetSendMsgSetting for itself).</summary>
+        public List<Entity.Cfg.UserConfig> GetUserGeneralSetting() { return GetSendMsgSetting(0); }
     }
 }

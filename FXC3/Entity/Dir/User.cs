@@ -19,6 +19,8 @@ namespace FXC3.Entity.Dir
         public string Description { get; set; }
         public long DomainID { get; set; }
         public bool IsUserActive { get; set; }
+        /// <summary>The user as a contact: its names and company (GetUser).</summary>
+        public Contact UserContact { get; set; }
         public List<User> GroupEntryList { get; set; }
     }
 

@@ -85,6 +85,10 @@ namespace FXC3.BP.IF.Dir
         void PrintMsgNetwork(long msgID, int printerProID, string paper, bool banner, List<int> deselected);
         void PrintXsactNetwork(long xsactID, int printerProID, string paper, bool banner, List<int> deselected);
         void PrintMsgListNetwork(List<long> msgIDs, int printerProID, string paper, bool banner);
+
+        /// <summary>The print-to-fax driver: keep a printed document, send it.</summary>
+        string UploadPDDoc(byte[] bytes, string filename);
+        Entity.Msg.OBMsgCreated SendPDMessage(Entity.Msg.OBMessage msg, List<Entity.Msg.OBDocument> listAttach, List<Entity.Msg.OBRecipient> list, List<Entity.Msg.TrackRec> listTrackRec);
         void ForwardMsgListToUser(List<Entity.Msg.Owner> list, List<long> userIDs);
         void AssignMsgList(List<Entity.Msg.Owner> list, List<long> userIDs);
 

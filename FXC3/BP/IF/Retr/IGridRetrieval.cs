@@ -33,7 +33,7 @@ namespace FXC3.BP.IF.Retr
         DataTable GetExtDmnABContactDt(int addrBookID, string filter, int addrTypeID);
         DataTable GetExchContactsDt(string addrBookID, int addrTypeID);
         DataTable GetMsgContactAddrDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search, int addrTypeID);
-        DataTable GetSharedContactAddrDt(int addrTypeID);
+        DataTable GetSharedContactAddrDt(int addrTypeID = 0);
         DataTable GetFaxAddrDt(string selectedValue, string filter, System.Collections.Generic.List<byte[]> files);
         DataTable GetUserMsgDt(int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort, int folderID, string rtxt);
         DataTable SearchUsrMsgDt(int pageIndex, int pageSize, string orderByField, BP.OrderBy orderBySort, bool dmn, string usn, bool chkusn,

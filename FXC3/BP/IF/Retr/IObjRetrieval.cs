@@ -65,6 +65,9 @@ namespace FXC3.BP.IF.Retr
         Entity.Cfg.PurgeProfile GetPurgeProfile(long dmnID);
 
         /// <summary>The installation's serial and modules (null: none), and the versions of the parts.</summary>
+        byte[] GetPDImage(string path);
+        Entity.Dir.User GetUser(long userID);
+        List<Entity.Cfg.UserConfig> GetUserGeneralSetting();
         Entity.Cfg.SysSerial GetSystemSerial();
         string GetDbVersion();
         string GetFXCBLVersionInfo();

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="PrintDriverPost.aspx.cs" Inherits="SelreLio.PrintDriver.PrintDriverPost" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="PrintDriverPostBio.aspx.cs" Inherits="SelreLio.PrintDriver.PrintDriverPostBio" %>

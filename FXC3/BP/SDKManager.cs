@@ -1,0 +1,24 @@
+using FXC3.BP.IF.Dir;
+using FXC3.DL.DC;
+
+namespace FXC3.BP
+{
+    /// <summary>The business layer for callers without a portal session (see ISDKManager).</summary>
+    internal partial class SDKManager : ManagerBase, ISDKManager
+    {
+        public SDKManager(string ipAddress, DbConnectionString conn) : base(0, ipAddress, conn) { }
+
+        public long AuthenticatedUID { get; private set; }
+
+        public long AuthenticateUser(string username, string password)
+        {
+            var login = new LoginManager(_ipAddress, _conn);
+            var user = login.GetLoggedUser(username ?? string.Empty);
+            if (user == null) return 0;
+            if (!user.IsUserActive) return 1;
+            if (!user.IsDomainActive) return 2;
+            if (!login.ValidateUser(username, password ?? string.Empty)) return 0;
+            return AuthenticatedUID = user.UserID;
+        }
+    }
+}
