@@ -16,9 +16,16 @@ namespace Portal.Tests
             return c.PostBody("PrintDriver/PrintDriverPost.aspx?xuser=" + user, Png(), F("xPID", FXC3.Secure.InfoSecure.FXCEncrypt(password, user), "xFileName", "page.png"));
         }
 
+        /// <summary>User IDs 1 and 2 are the driver's sign-in error codes: a user made after another has an ID above 2.</summary>
+        private static void SkipLowIDs(string name)
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", name + Run);
+        }
+
         [Fact]
         public void PrintedPageIsSentAsAFaxToTypedAndPickedRecipients()
         {
+            SkipLowIDs("pdx");
             PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword, xDisplayName) VALUES (1, $1, crypt('pw1', gen_salt('bf')), 'Pat')", "pd" + Run);
             long user = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "pd" + Run));
             PortalClient.Sql("INSERT INTO dbo.fxtb_AddrBooks (xDomainID, xUserID, xAddrBookName) VALUES (1, $1, 'Clients')", user);
@@ -53,6 +60,7 @@ namespace Portal.Tests
         [Fact]
         public void SignedInAndBiometricDriversSendTheirPrintedPages()
         {
+            SkipLowIDs("pdy");
             using (var c = UserSettingsTests.StartAsUser("pdw" + Run, "fSendMessage.aspx"))
             using (var bio = new PortalClient())
             {
