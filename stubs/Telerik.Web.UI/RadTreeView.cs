@@ -7,6 +7,9 @@
 // HTTP post format (tree UniqueID e.g. "tvDomain", or "ddlDomain$i0$tvDomain" inside a combo item):
 //   selection : form field <tree UniqueID> = value of the selected node (sent on every post; the
 //               rendered hidden input holds it, the client shim updates it on click).
+//   A node may also be named by its place, "#0:1" (the second child of the first root node): the
+//   selection field and the clicks and expansions the shim posts use it where an earlier node has
+//   the same value.
 //   node click: __EVENTTARGET=<tree UniqueID>  __EVENTARGUMENT=click|<node value>
 //   expand    : __EVENTARGUMENT=expand|<node value>       (NodeExpand, for ExpandMode=ServerSideCallBack)
 //   rename    : __EVENTARGUMENT=edit|<node value>|<new text>   (NodeEdit)
