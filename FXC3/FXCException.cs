@@ -129,6 +129,19 @@ namespace FXC3
         public const int ImportLineInvalid = 3014004;
         public const int UserExists = 3014005;
         public const int PurgeDayInvalid = 3014006;
+
+        // The web services' answers (their Global.* result codes come from these).
+        public const int INVALID_SESSION_USER = 1000003;
+        public const int SDK_USER_NOT_FOUND = 1001001;
+        public const int SDK_NON_ADMIN_ROLE = 2000002;
+        public const int SDK_INVALID_USER = 5000001;
+        public const int SDK_INVALID_DOMAIN_NAME = 5000005;
+        public const int SDK_MESSAGE_NOT_FOUND = 5001002;
+        public const int SDK_FOLDER_NOT_FOUND = 5001007;
+        public const int SDK_NO_ROUTE_STRING = 5002001;
+        public const int SDK_ROUTE_NOT_FOUND = 5002002;
+        public const int SDK_INVALID_DELEGATOR = 5003001;
+        public const int SDK_INVALID_FORWARD_TO_USER = 5003002;
         public const int FolderNotFound = 3014005;
         // The page formats this one's text with the preferred kind of address.
         public const int PreferredAddressMissing = 2013015;

@@ -18,9 +18,31 @@ namespace FXC3.BP
             return new LoginManager(ipAddress, connStr);
         }
 
+        /// <summary>The web services' manager: for the user the request is signed in as (the portal's
+        /// sign-in, which the services' AuthenticateUser gives too), else for no one yet.</summary>
         public static ISDKManager CreateSDKMgr(string ipAddress, string connStr)
         {
-            return new SDKManager(ipAddress, new DbConnectionString(connStr));
+            var conn = new DbConnectionString(connStr);
+            long user = SignedInUser(conn);
+            return user > 0 ? new SDKManager(user, ipAddress, conn) : new SDKManager(ipAddress, conn);
+        }
+
+        /// <summary>The web services' manager for a user, who must be the one the request is signed in as
+        /// (else FXCException INVALID_SESSION_USER), and active (else SDK_USER_NOT_FOUND).</summary>
+        public static ISDKManager CreateSDKMgr(long userID, string ipAddress, string connStr)
+        {
+            var conn = new DbConnectionString(connStr);
+            if (userID <= 0 || SignedInUser(conn) != userID)
+                throw new FXCException(ErrorCodes.INVALID_SESSION_USER, "Authenticate as this user first.");
+            return new SDKManager(userID, ipAddress, conn);
+        }
+
+        private static long SignedInUser(DbConnectionString conn)
+        {
+            var user = System.Web.HttpContext.Current == null ? null : System.Web.HttpContext.Current.User;
+            if (user == null || !user.Identity.IsAuthenticated) return 0;
+            var logged = new LoginManager(null, conn).GetLoggedUser(user.Identity.Name);
+            return logged == null ? 0 : logged.UserID;
         }
 
         public static IAdminManager CreateAdminManager(long userID, string ipAddress)

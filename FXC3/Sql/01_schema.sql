@@ -740,3 +740,11 @@ CREATE TABLE dbo.fxtb_PDUploads (
     xFileBytes bytea NOT NULL,
     xCrDate    timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
+
+-- A user's own values of the domain's fax settings (e.g. FAX.SEND.LOCAL.CSID), set through the web services.
+CREATE TABLE dbo.fxtb_Users_Configs (
+    xUserID      bigint NOT NULL REFERENCES dbo.fxtb_Users (xUserID) ON DELETE CASCADE,
+    xConfigID    varchar(64) NOT NULL REFERENCES dbo.fxtb_Configs (xConfigID),
+    xConfigValue varchar(512) NOT NULL DEFAULT '',
+    PRIMARY KEY (xUserID, xConfigID)
+);

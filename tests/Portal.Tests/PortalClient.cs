@@ -46,7 +46,8 @@ namespace Portal.Tests
         public string PostBody(string path, byte[] body, IDictionary<string, string> headers)
         {
             var request = new HttpRequestMessage(HttpMethod.Post, path) { Content = new ByteArrayContent(body) };
-            foreach (var h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+            foreach (var h in headers)
+                if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value)) request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
             return _http.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
         }
 

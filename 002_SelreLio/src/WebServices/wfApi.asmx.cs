@@ -80,6 +80,8 @@ namespace SelreLio.WebServices
             log.Debug("[wfApi: AuthenticateUser]Begin");
 
             long result = sdkMgr.AuthenticateUser(userName, password);
+            // The caller's later calls name this user: they are signed in as it (the portal's forms sign-in).
+            if (result > 2) System.Web.Security.FormsAuthentication.SetAuthCookie(userName, false);
 
             log.DebugFormat("[wfApi: AuthenticateUser]UserID: {0}", result);
 

@@ -12,11 +12,23 @@ namespace FXC3.BP.Retr
     /// <summary>The message viewer's tree: a message, its deliveries and their transmissions.</summary>
     public partial class XmlRetrieval
     {
-        /// <summary>A status ID's name (the portal's message statuses).</summary>
+        /// <summary>The portal's message statuses by ID (any other: "Processing").</summary>
+        private static readonly Dictionary<int, string> Statuses = new Dictionary<int, string>
+        {
+            { 0, "Completed" }, { 1, "Failed" }, { 5, "In queue" }, { 6, "In schedule" }, { 7, "Sending" }, { 10, "Awaiting approval" },
+            { 12, "Disapproved" }, { 15, "Cancelled" }, { 19, "On hold" }, { 23, "Paused" }
+        };
+
+        internal static string StatusName(int status)
+        {
+            string name;
+            return Statuses.TryGetValue(status, out name) ? name : "Processing";
+        }
+
+        /// <summary>A status ID column's name, in SQL.</summary>
         internal static string StatusSql(string column)
         {
-            return "CASE " + column + @" WHEN 0 THEN 'Completed' WHEN 1 THEN 'Failed' WHEN 5 THEN 'In queue' WHEN 6 THEN 'In schedule' WHEN 7 THEN 'Sending'
-                    WHEN 10 THEN 'Awaiting approval' WHEN 12 THEN 'Disapproved' WHEN 15 THEN 'Cancelled' WHEN 19 THEN 'On hold' WHEN 23 THEN 'Paused' ELSE 'Processing' END";
+            return "CASE " + column + string.Concat(Statuses.Select(s => " WHEN " + s.Key + " THEN '" + s.Value + "'")) + " ELSE 'Processing' END";
         }
 
         private DataTable Rows(string sql)

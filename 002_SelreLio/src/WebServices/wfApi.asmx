@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="wfApi.asmx.cs" Class="SelreLio.WebServices.wfApi" %>

@@ -1,0 +1,97 @@
+using System;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+using static Portal.Tests.DomainManagementTests;
+using static Portal.Tests.SendMessageTests;
+
+namespace Portal.Tests
+{
+    /// <summary>The portal's SOAP web service wfApi, called as a SOAP client does (its cookies kept:
+    /// AuthenticateUser signs the caller in as that user for its later calls).</summary>
+    public class WebServiceTests
+    {
+        private const string Ns = "http://welsarixserver/services/";
+
+        /// <summary>Calls an operation; returns its result element's text (decoded), or the fault's.</summary>
+        private static string Call(PortalClient c, string operation, string body)
+        {
+            var envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" "
+                + "xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><" + operation + " xmlns=\"" + Ns + "\">" + body + "</" + operation + "></soap:Body></soap:Envelope>";
+            var answer = c.PostBody("WebServices/wfApi.asmx", Encoding.UTF8.GetBytes(envelope),
+                F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"" + Ns + operation + "\""));
+            var m = Regex.Match(answer, "<" + operation + "Result>(.*?)</" + operation + "Result>|<faultstring>(.*?)</faultstring>|<" + operation + "Result />", RegexOptions.Singleline);
+            return HttpUtility.HtmlDecode(m.Success ? m.Groups[1].Value + m.Groups[2].Value : answer);
+        }
+
+        private static long NewUser(string name, int role)
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword, xRoleID) VALUES (1, $1, crypt('pw1', gen_salt('bf')), $2)", name, role);
+            return long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", name));
+        }
+
+        [Fact]
+        public void MessagesAreSentReadDownloadedCancelledAndDeletedByTheAuthenticatedUser()
+        {
+            NewUser("wsx" + Run, 4);
+            long user = NewUser("ws" + Run, 4);
+            using (var c = new PortalClient())
+            {
+                string send = "<userID>" + user + "</userID><senderName>Sam</senderName><senderCompName>Co</senderCompName><subject>Soap" + Run + "</subject><note>n</note>"
+                    + "<recpName><string>Ann</string><string>Bob</string></recpName><recpAddress><string>555 0100</string><string>bob@example.com</string></recpAddress>"
+                    + "<recpRawFax><boolean>false</boolean><boolean>false</boolean></recpRawFax><documentName><string>page.png</string></documentName>"
+                    + "<documentBytes><anyType xsi:type=\"xsd:base64Binary\">" + Convert.ToBase64String(Png()) + "</anyType></documentBytes><documentIsMerge><boolean>false</boolean></documentIsMerge>";
+                Assert.Equal("0", Call(c, "AuthenticateUser", "<userName>ws" + Run + "</userName><password>wrong</password>"));
+                Assert.Equal("INVALID_USER", Call(c, "BasicSendMessageWithBytes", send));
+                Assert.Equal(user.ToString(), Call(c, "AuthenticateUser", "<userName>ws" + Run + "</userName><password>pw1</password>"));
+                var id = Call(c, "BasicSendMessageWithBytes", send);
+                Assert.Contains("Subject=\"Soap" + Run + "\" Status=\"In queue\" Created=", Call(c, "GetMessageDetails1", "<msgID>" + id + "</msgID>"));
+                Assert.Contains("<Recipient Name=\"Bob\" Address=\"bob@example.com\"", Call(c, "GetMessageDetails1", "<msgID>" + id + "</msgID>"));
+                Assert.Equal("MESSAGE_NOT_FOUND", Call(c, "GetMessageDetails1", "<msgID>0" + id + "9</msgID>"));
+                Assert.Contains("<string>" + id + "</string>", Call(c, "GetMessageList1", "<userID>" + user + "</userID><folderName>Outbox</folderName><sortDescending>true</sortDescending><maxResults>5</maxResults>"));
+                Assert.Equal("OK", Call(c, "MarkMsgAsUnread", "<userID>" + user + "</userID><msgID>" + id + "</msgID>"));
+                Assert.Equal("false", Call(c, "IsMessageRead", "<userID>" + user + "</userID><msgID>" + id + "</msgID>"));
+                var download = Regex.Match(c.PostBody("WebServices/wfApi.asmx", Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><DownloadMessageByte1 xmlns=\""
+                    + Ns + "\"><messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>PDF</downloadType><startPageIndex>0</startPageIndex></DownloadMessageByte1></soap:Body></soap:Envelope>"),
+                    F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"" + Ns + "DownloadMessageByte1\"")), "<output>([^<]*)</output>").Groups[1].Value;
+                Assert.Equal("%PDF", Encoding.ASCII.GetString(Convert.FromBase64String(download), 0, 4));
+                Assert.Equal("OK", Call(c, "CancelMessage", "<msgID>" + id + "</msgID>"));
+                Assert.Equal("OK", Call(c, "DeleteMessage", "<msgID>" + id + "</msgID><userID>" + user + "</userID>"));
+                Assert.Equal("15|1007|true", PortalClient.Query(@"SELECT m.xStatusID || '|' || um.xFolderID || '|' || um.xIsSaved FROM dbo.fxtb_Messages m
+                    JOIN dbo.fxtb_Users_Messages um USING (xMessageID) WHERE m.xMessageID = $1", long.Parse(id)));
+            }
+        }
+
+        [Fact]
+        public void AdministratorManagesUsersRoutesAndReadsDomainsAndFaxSettings()
+        {
+            NewUser("wsy" + Run, 4);
+            long admin = NewUser("wsa" + Run, 2);
+            using (var c = new PortalClient())
+            {
+                Assert.Equal(admin.ToString(), Call(c, "AuthenticateUser", "<userName>wsa" + Run + "</userName><password>pw1</password>"));
+                Func<string, string> user = name => "<userID>" + admin + "</userID><domainName>Root</domainName><userName>" + name + "</userName><password>p1</password>"
+                    + "<role>StandardUser</role><isExternalAuth>false</isExternalAuth><isActive>true</isActive><displayName>" + name + "</displayName><firstName>F</firstName>"
+                    + "<middleName></middleName><lastName>L</lastName><companyName>C</companyName><preferAddrType>Fax</preferAddrType><email>x@example.com</email>"
+                    + "<fax>555 0400</fax><rawFax></rawFax><desc>d</desc>";
+                var one = Call(c, "CreateNewUser1", user("wsu" + Run));
+                Call(c, "CreateNewUser1", user("wsv" + Run));
+                Assert.Equal("The user name is taken.", Call(c, "CreateNewUser1", user("wsu" + Run)));
+                Assert.Contains(one + "|wsu" + Run + "|wsu" + Run, Call(c, "GetUserListWithDomainName", "<adminID>" + admin + "</adminID><domainName>Root</domainName>"));
+                Assert.Contains("<Address Type=\"2\" Address=\"555 0400\"", Call(c, "GetUserDetailsByUserName", "<adminID>" + admin + "</adminID><userName>wsu" + Run + "</userName>"));
+                Assert.Contains("<string>Root</string>", Call(c, "GetDomainList", "<adminID>" + admin + "</adminID>"));
+                Assert.Contains("Name=\"FAX.SEND.LOCAL.CSID\"", Call(c, "GetUserFaxSettingByUserID", "<adminID>" + admin + "</adminID><userID>" + one + "</userID>"));
+                Assert.Equal("NO_ROUTE_STRING", Call(c, "CreateInboundRoute", "<userID>" + admin + "</userID><forwardedUserName>wsu" + Run + "</forwardedUserName><condition1>None</condition1>"
+                    + "<conditionExp1></conditionExp1><isAndOperator>true</isAndOperator><condition2>None</condition2><conditionExp2></conditionExp2><isActive>true</isActive><priority>1</priority>"));
+                Call(c, "CreateInboundRoute", "<userID>" + admin + "</userID><forwardedUserName>wsu" + Run + "</forwardedUserName><condition1>RoutingDigits</condition1>"
+                    + "<conditionExp1>77" + Run + "</conditionExp1><isAndOperator>true</isAndOperator><condition2>None</condition2><conditionExp2></conditionExp2><isActive>true</isActive><priority>5</priority>");
+                var route = Regex.Match(Call(c, "SearchIBRouteRules", "<adminID>" + admin + "</adminID><input>77" + Run + "</input>"), "<Route ID=\"(\\d+)\" Condition=\"\\[Routing digits\\] = 77").Groups[1].Value;
+                Assert.Equal("", Call(c, "DisabledInboudRoute", "<adminID>" + admin + "</adminID><routeID>" + route + "</routeID>"));
+                Assert.Equal("OK", Call(c, "DeactivateUser", "<adminID>" + admin + "</adminID><userID>" + one + "</userID>"));
+                Assert.Equal("false|false", PortalClient.Query(@"SELECT u.xIsActive || '|' || r.xIsActive FROM dbo.fxtb_Users u JOIN dbo.fxtb_IBRoutes r ON r.xDestExprID = u.xUserID::text
+                    WHERE u.xUserID = $1", long.Parse(one)));
+            }
+        }
+    }
+}
