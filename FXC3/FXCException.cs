@@ -142,6 +142,7 @@ namespace FXC3
         public const int SDK_ROUTE_NOT_FOUND = 5002002;
         public const int SDK_INVALID_DELEGATOR = 5003001;
         public const int SDK_INVALID_FORWARD_TO_USER = 5003002;
+        public const int SDK_CONTACT_NOT_FOUND = 9000001;
         public const int FolderNotFound = 3014005;
         // The page formats this one's text with the preferred kind of address.
         public const int PreferredAddressMissing = 2013015;

@@ -78,9 +78,12 @@ namespace FXC3.BP
             }
         }
 
+        /// <summary>The user the manager acts for (the @uid of its queries).</summary>
+        protected virtual long ActingUserID { get { return _userID; } }
+
         private DataParameterCollection Params(InputDataParameter[] parameters)
         {
-            var p = new DataParameterCollection { new InputDataParameter("@uid", _userID, DbType.Int64) };
+            var p = new DataParameterCollection { new InputDataParameter("@uid", ActingUserID, DbType.Int64) };
             p.AddRange(parameters);
             return p;
         }

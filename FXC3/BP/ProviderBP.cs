@@ -18,13 +18,11 @@ namespace FXC3.BP
             return new LoginManager(ipAddress, connStr);
         }
 
-        /// <summary>The web services' manager: for the user the request is signed in as (the portal's
-        /// sign-in, which the services' AuthenticateUser gives too), else for no one yet.</summary>
+        /// <summary>The web services' manager for the user each call is signed in as (the portal's
+        /// sign-in, which the services' AuthenticateUser gives too).</summary>
         public static ISDKManager CreateSDKMgr(string ipAddress, string connStr)
         {
-            var conn = new DbConnectionString(connStr);
-            long user = SignedInUser(conn);
-            return user > 0 ? new SDKManager(user, ipAddress, conn) : new SDKManager(ipAddress, conn);
+            return new SDKManager(ipAddress, new DbConnectionString(connStr));
         }
 
         /// <summary>The web services' manager for a user, who must be the one the request is signed in as
@@ -37,11 +35,32 @@ namespace FXC3.BP
             return new SDKManager(userID, ipAddress, conn);
         }
 
-        private static long SignedInUser(DbConnectionString conn)
+        /// <summary>The web services' manager for the user whose name and password are given (none when they are wrong).</summary>
+        public static ISDKManager CreateSDKMgr(string userName, string password, string ipAddress, string connStr)
         {
-            var user = System.Web.HttpContext.Current == null ? null : System.Web.HttpContext.Current.User;
-            if (user == null || !user.Identity.IsAuthenticated) return 0;
-            var logged = new LoginManager(null, conn).GetLoggedUser(user.Identity.Name);
+            var conn = new DbConnectionString(connStr);
+            long user = new SDKManager(ipAddress, conn).AuthenticateUser(userName, password);
+            return user > 2 ? new SDKManager(user, ipAddress, conn) : new SDKManager(ipAddress, conn);
+        }
+
+        /// <summary>The user the request is signed in as: the portal's forms sign-in, read from the
+        /// request, or, for a WCF service (which Mono runs outside the request's sign-in), from the
+        /// cookie its HTTP request carries; 0 for none.</summary>
+        internal static long SignedInUser(DbConnectionString conn)
+        {
+            string name = null;
+            var http = System.Web.HttpContext.Current;
+            if (http != null && http.User != null && http.User.Identity.IsAuthenticated) name = http.User.Identity.Name;
+            object request;
+            var wcf = System.ServiceModel.OperationContext.Current;
+            if (name == null && wcf != null && wcf.IncomingMessageProperties.TryGetValue(System.ServiceModel.Channels.HttpRequestMessageProperty.Name, out request))
+            {
+                var cookie = System.Text.RegularExpressions.Regex.Match(((System.ServiceModel.Channels.HttpRequestMessageProperty)request).Headers["Cookie"] ?? string.Empty,
+                    System.Text.RegularExpressions.Regex.Escape(System.Web.Security.FormsAuthentication.FormsCookieName) + "=([^;]+)");
+                var ticket = cookie.Success ? System.Web.Security.FormsAuthentication.Decrypt(cookie.Groups[1].Value) : null;
+                if (ticket != null && !ticket.Expired) name = ticket.Name;
+            }
+            var logged = name == null ? null : new LoginManager(null, conn).GetLoggedUser(name);
             return logged == null ? 0 : logged.UserID;
         }
 

@@ -10,6 +10,13 @@ namespace FXC3.BP
 
         public long AuthenticatedUID { get; private set; }
 
+        /// <summary>Made for no user: it acts for the one AuthenticateUser found, else for the user each
+        /// call is signed in as (a WCF service may keep one manager for several calls).</summary>
+        protected override long ActingUserID
+        {
+            get { return _userID > 0 ? _userID : AuthenticatedUID > 0 ? AuthenticatedUID : ProviderBP.SignedInUser(_conn); }
+        }
+
         public long AuthenticateUser(string username, string password)
         {
             var login = new LoginManager(_ipAddress, _conn);

@@ -15,9 +15,11 @@ namespace FXC3.BP
         /// <summary>The acting user, checked to be an administrator.</summary>
         private AdminManager Admin()
         {
-            if (Convert.ToInt32(Query("SELECT xRoleID FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0]) > 2)
+            var role = Query("SELECT xRoleID FROM dbo.fxtb_Users WHERE xUserID = @uid");
+            if (role.Rows.Count == 0) throw new FXCException(ErrorCodes.INVALID_SESSION_USER, "Authenticate first.");
+            if (Convert.ToInt32(role.Rows[0][0]) > 2)
                 throw new FXCException(ErrorCodes.SDK_NON_ADMIN_ROLE, "You are not an administrator.");
-            return new AdminManager(_userID, _ipAddress, _conn);
+            return new AdminManager(ActingUserID, _ipAddress, _conn);
         }
 
         /// <summary>A user of the administrator's domains by its ID or name.</summary>
@@ -108,7 +110,7 @@ namespace FXC3.BP
         public void DeleteUser(long userID)
         {
             long id = UserOf(userID.ToString(), true);
-            if (id == _userID) throw new FXCException(ErrorCodes.SDK_INVALID_USER, "You cannot delete yourself.");
+            if (id == ActingUserID) throw new FXCException(ErrorCodes.SDK_INVALID_USER, "You cannot delete yourself.");
             Execute("DELETE FROM dbo.fxtb_Users WHERE xUserID = @id", P("@id", id));
         }
 

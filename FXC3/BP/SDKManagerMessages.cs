@@ -20,7 +20,7 @@ namespace FXC3.BP
             AuthenticatedUID = userID;
         }
 
-        private UserManager Mailbox() { return new UserManager(_userID, _ipAddress, _conn); }
+        private UserManager Mailbox() { return new UserManager(ActingUserID, _ipAddress, _conn); }
 
         /// <summary>The user's mailbox entry of a message.</summary>
         private Owner Entry(long msgID)

@@ -93,5 +93,44 @@ namespace Portal.Tests
                     WHERE u.xUserID = $1", long.Parse(one)));
             }
         }
+
+        /// <summary>Calls an operation of a WCF service (basicHttpBinding); returns its result element's text, or the fault's.</summary>
+        private static string Wcf(PortalClient c, string service, string operation, string body)
+        {
+            const string wf = "http://welsarixserver/services/wf/api";
+            var answer = c.PostBody("WebServices/" + service + ".svc", Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><"
+                + operation + " xmlns=\"" + wf + "\">" + body + "</" + operation + "></s:Body></s:Envelope>"),
+                F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"" + wf + "/" + service + "/" + operation + "\""));
+            var m = Regex.Match(answer, "<" + operation + "Result[^>]*>(.*?)</" + operation + "Result>|<faultstring[^>]*>(.*?)</faultstring>", RegexOptions.Singleline);
+            return HttpUtility.HtmlDecode(m.Success ? m.Groups[1].Value + m.Groups[2].Value : answer);
+        }
+
+        [Fact]
+        public void WcfServicesActForTheAuthenticatedUserOnBooksContactsAndDomains()
+        {
+            NewUser("wsz" + Run, 4);
+            long user = NewUser("wsw" + Run, 4);
+            long admin = NewUser("wsb" + Run, 2);
+            using (var anonymous = new PortalClient())
+            using (var c = new PortalClient())
+            using (var a = new PortalClient())
+            {
+                Assert.Contains("INTERNAL_ERROR", Wcf(anonymous, "wfAdminApi", "GetDomainList", ""));
+                Assert.Equal(admin.ToString(), Call(a, "AuthenticateUser", "<userName>wsb" + Run + "</userName><password>pw1</password>"));
+                Assert.Contains(">Root<", Wcf(a, "wfAdminApi", "GetDomainList", ""));
+                Assert.Contains(user + "|wsw" + Run + "|", Wcf(a, "wfAdminApi", "GetUserListByDomainName", "<domainName>Root</domainName>"));
+                Assert.Equal(user.ToString(), Call(c, "AuthenticateUser", "<userName>wsw" + Run + "</userName><password>pw1</password>"));
+                var book = Wcf(c, "wfUserApi", "CreateAddressBook", "<addrBookName>Suppliers</addrBookName>");
+                var contact = Wcf(c, "wfUserApi", "CreateContact", "<addrBookID>" + book + "</addrBookID><displayName>Kim</displayName><firstName>K</firstName><middleName></middleName>"
+                    + "<lastName>L</lastName><compName>Co</compName><preferAddressType>Fax</preferAddressType><visibility>1</visibility><description>d</description>"
+                    + "<notifyOnFailed>true</notifyOnFailed><notifyOnSuccess>false</notifyOnSuccess><addressList xmlns:a=\"http://schemas.datacontract.org/2004/07/FXC3.Entity.Sdk\">"
+                    + "<a:AddressDetail><a:Address>555 0201</a:Address><a:AddressType>Fax</a:AddressType><a:IsPrimary>true</a:IsPrimary><a:NOR>false</a:NOR><a:NOS>false</a:NOS></a:AddressDetail></addressList>");
+                Assert.Contains(contact + "|Kim|Co", Wcf(c, "wfUserApi", "GetContactList", "<addrBookID>" + book + "</addrBookID>"));
+                Assert.Contains("<Address Type=\"2\" Address=\"555 0201\" />", Wcf(c, "wfUserApi", "GetContactDetails", "<contactID>" + contact + "</contactID>"));
+                Assert.Equal("CONTACT_NOT_FOUND", Wcf(c, "wfUserApi", "GetContactDetails", "<contactID>9" + contact + "9</contactID>"));
+                Assert.Equal("Suppliers|Kim|555 0201", PortalClient.Query(@"SELECT b.xAddrBookName || '|' || c.xDisplayName || '|' || a.xDisplayAddress FROM dbo.fxtb_AddrBooks b
+                    JOIN dbo.fxtb_Contacts c USING (xAddrBookID) JOIN dbo.fxtb_Contacts_Addresses a USING (xContactID) WHERE b.xUserID = $1", user));
+            }
+        }
     }
 }

@@ -19,6 +19,7 @@ namespace SelreLio.WebServices
     /// </summary>
     [ServiceContract(Namespace = "http://welsarixserver/services/wf/api")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class wfAdminApi
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(wfAdminApi));

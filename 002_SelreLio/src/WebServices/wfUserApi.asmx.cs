@@ -20,7 +20,7 @@ namespace SelreLio.WebServices
     /// </summary>
     [ServiceContract(Namespace = "http://welsarixserver/services/wf/api")]
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Allowed)]
-    [ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [ServiceBehavior(IncludeExceptionDetailInFaults = true, InstanceContextMode = InstanceContextMode.PerCall)]
     public class wfUserApi
     {
         /// <summary>

@@ -57,5 +57,21 @@ namespace FXC3.BP.IF.Dir
         string SearchIBRouteRules(string input);
         void DisabledIBRouteRule(int routeID);
         string[] GetDomainList();
+
+        // Address books and contacts of the user the manager acts for; preferAddressType: any
+        // address-type enum (the services pass their own).
+        long CreateAddrBook(string addrBookName);
+        void UpdateAddrBook(int addrBookID, string addrBookName);
+        void DeleteAddrBook(int addrBookID);
+        string[] GetAddressBookList();
+        long CreateContact(int addrBookID, string displayName, string firstName, string middleName, string lastName, string compName, System.Enum preferAddressType,
+            int visibility, string description, bool notifyOnFailed, bool notifyOnSuccess, System.Collections.Generic.List<Entity.Sdk.AddressDetail> addressList);
+        void UpdateContact(long contactID, string displayName, string firstName, string middleName, string lastName, string compName, System.Enum preferAddressType,
+            int visibility, string description, bool notifyOnFailed, bool notifyOnSuccess, System.Collections.Generic.List<Entity.Sdk.AddressDetail> addressList);
+        void DeleteContact(long contactID);
+        void MoveContact(System.Collections.Generic.List<long> contactList, int addrBookID);
+        string[] GetContactList(int addrBookID);
+        string GetContactDetails(long contactID);
+        string[] GetCoverPageList();
     }
 }
