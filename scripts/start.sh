@@ -1,11 +1,14 @@
 #!/bin/bash
-# Starts the program on 127.0.0.1: PostgreSQL (schema and seed applied to an empty database),
-# and fastcgi-mono-server4 behind nginx serving the portal. Build first (dotnet build).
+# Starts the program on 127.0.0.1: PostgreSQL (schema and seed applied to an empty database), the
+# fax agent (001's WelsaRixFaxAgent.exe on its stand-in board, whose telephone line is the folder
+# .run/faxline), and fastcgi-mono-server4 behind nginx serving the portal. Build first (dotnet build).
 # FXC3_RESET=1 recreates the database from FXC3/Sql (the tests do this).
 set -e
 root=$(cd "$(dirname "$0")/.." && pwd)
 run=$root/.run; mkdir -p "$run"
 PORTAL_PORT=${PORTAL_PORT:-8080}; FASTCGI_PORT=${FASTCGI_PORT:-9000}
+# Stop what an earlier start left.
+"$root/scripts/stop.sh" >/dev/null 2>&1 || true
 
 # Database: Debian's cluster; role, database and schema are made when missing.
 pg_ctlcluster 15 main start 2>/dev/null || true
@@ -18,10 +21,18 @@ if [ "$(psql_su "-c \"select 1 from pg_database where datname='fxc3'\"")" != 1 ]
   for f in "$root"/FXC3/Sql/*.sql; do PGOPTIONS="-c client_min_messages=warning" PGPASSWORD=fxc3 psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -U fxc3 -d fxc3 -f "$f" >/dev/null; done
 fi
 
-# Web server: stop what an earlier start left, then fastcgi-mono-server4 and nginx.
-"$root/scripts/stop.sh" >/dev/null 2>&1 || true
-apps="/:$root/002_SelreLio/src"
 export MONO_IOMAP=all
+# Fax agent: it registers itself and its ports, then serves net.tcp://127.0.0.1:2373/ (FAXAGENT=off:
+# not started, so that sent messages stay in the queue).
+mkdir -p "$run/faxline"
+if [ "$FAXAGENT" != off ]; then
+  (cd "$root/001_WelsaRixFaxServer/Agent/bin/Debug/net48" && FAXBOARD_LINE="$run/faxline" exec nohup mono WelsaRixFaxAgent.exe) \
+    > "$run/faxagent.log" 2>&1 < /dev/null &
+  echo $! > "$run/faxagent.pid"
+fi
+
+# Web server: fastcgi-mono-server4 and nginx.
+apps="/:$root/002_SelreLio/src"
 # Windows time-zone names the portal asks for, linked to the IANA zones (Mono on Linux knows these only).
 export TZDIR=${TZDIR:-$root/conf/zoneinfo}
 nohup fastcgi-mono-server4 --applications="$apps" --socket=tcp:127.0.0.1:$FASTCGI_PORT \
@@ -33,3 +44,4 @@ nginx -p "$run" -c "$run/nginx.conf"
 # Wait until the portal answers (the first request compiles the pages).
 for i in $(seq 90); do [ "$(curl -s -o /dev/null -w "%{http_code}" "http://127.0.0.1:$PORTAL_PORT/Login.aspx")" != 502 ] && break; sleep 1; done
 echo "Portal: http://127.0.0.1:$PORTAL_PORT/  (sign in as admin / admin)"
+[ "$FAXAGENT" = off ] || echo "Fax agent: net.tcp://127.0.0.1:2373/WelsaRix/Services/FaxAgentWCF/  (log .run/faxagent.log)"

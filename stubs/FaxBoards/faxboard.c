@@ -7,7 +7,11 @@
  * pages are counted) and completes through the send callback with the same job block, at once
  * (wait) or from a board thread after a short delay (which CancelFax can cut short). The Board_*
  * functions are the test bench: fail the next job of a channel, set the send delay, offer an
- * incoming call with a TIFF.
+ * incoming call with a TIFF. The same bench is reachable from outside the process that loads the
+ * board (the fax agent): with FAXBOARD_LINE set to a folder, the started board reads each "*.line"
+ * file dropped there (then deletes it), whose lines are "fail <number> <result>" (the next job
+ * dialled to the number ends with the result) or "call <route> <callerId> <tiff>" (an incoming
+ * call on the first idle channel).
  *
  * Layouts match WelsaRix.Common.FaxJob/ChannelInfo/ModuleInfo and WelsaRix.FaxServer.FaxReceive.
  */
@@ -16,6 +20,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <unistd.h>
+#include <dirent.h>
 
 #define CHANNELS 4
 #define MODULES 2
@@ -66,6 +71,9 @@ static ValidateCallback validateCb;
 static Channel ch[CHANNELS];
 static int started, suspended, sendDelayMs = 300;
 static char lastLocalId[64];
+static struct { char number[64]; int result; } failNumbers[16];
+static pthread_t lineThread;
+static int hasLineThread;
 
 static void logmsg(const char *level, const char *msg)
 {
@@ -133,6 +141,17 @@ static int Complete(int c, FaxJob *job, int result)
     return result;
 }
 
+/* The result a job ends with when nothing cuts it short: the channel's failNext, else a failing number's. */
+static int PlannedResult(int c, const char *number)
+{
+    int result = ch[c].failNext;
+    ch[c].failNext = 0;
+    for (int i = 0; !result && i < 16; i++)
+        if (failNumbers[i].result && strcmp(failNumbers[i].number, number) == 0)
+            result = failNumbers[i].result, failNumbers[i].result = 0;
+    return result ? result : R_SUCCESS;
+}
+
 static void *SendThread(void *arg)
 {
     int c = (int)(long)arg;
@@ -140,11 +159,54 @@ static void *SendThread(void *arg)
         usleep(10000);
     pthread_mutex_lock(&lock);
     FaxJob *job = ch[c].job;
-    int result = ch[c].cancel ? R_CANCELLED : ch[c].failNext ? ch[c].failNext : R_SUCCESS;
-    ch[c].failNext = 0;
+    int result = ch[c].cancel ? R_CANCELLED : PlannedResult(c, job->DialNumber);
     ch[c].job = NULL;
     pthread_mutex_unlock(&lock);
     Complete(c, job, result);
+    return NULL;
+}
+
+int Board_OfferCall(int c, const char *route, const char *callerId, const char *tiffFile);
+
+/* Reads the line folder's files while the board is started (see the top of this file). */
+static void *LineThread(void *arg)
+{
+    const char *dir = arg;
+    while (started) {
+        DIR *d = opendir(dir);
+        struct dirent *e;
+        while (d && (e = readdir(d)) != NULL) {
+            size_t n = strlen(e->d_name);
+            if (n < 6 || strcmp(e->d_name + n - 5, ".line") != 0)
+                continue;
+            char path[512], line[700], a[64], b[64], t[260];
+            snprintf(path, sizeof path, "%s/%s", dir, e->d_name);
+            FILE *f = fopen(path, "r");
+            while (f && fgets(line, sizeof line, f)) {
+                int r;
+                if (sscanf(line, "fail %63s %d", a, &r) == 2) {
+                    for (int i = 0; i < 16; i++)
+                        if (!failNumbers[i].result) {
+                            snprintf(failNumbers[i].number, sizeof failNumbers[i].number, "%s", a);
+                            failNumbers[i].result = r;
+                            break;
+                        }
+                } else if (sscanf(line, "call %63s %63s %259s", a, b, t) == 3) {
+                    for (int c = 0; c < CHANNELS; c++)
+                        if (ch[c].state == S_IDLE && ch[c].enabled) {
+                            Board_OfferCall(c, a, b, t);
+                            break;
+                        }
+                }
+            }
+            if (f)
+                fclose(f);
+            unlink(path);
+        }
+        if (d)
+            closedir(d);
+        usleep(100000);
+    }
     return NULL;
 }
 
@@ -157,6 +219,9 @@ int Start(const char *configPath, const char *servicePath)
     started = 1;
     suspended = 0;
     pthread_mutex_unlock(&lock);
+    const char *line = getenv("FAXBOARD_LINE");
+    if (line && *line && !hasLineThread)
+        hasLineThread = pthread_create(&lineThread, NULL, LineThread, (void *)line) == 0;
     char msg[400];
     snprintf(msg, sizeof msg, "board started, %d channels, config '%s'", CHANNELS, configPath ? configPath : "");
     logmsg("INFO", msg);
@@ -173,6 +238,8 @@ int Stop(void)
     for (int c = 0; c < CHANNELS; c++)
         ch[c].status = NULL, ch[c].state = S_IDLE;
     started = 0;
+    if (hasLineThread)
+        pthread_join(lineThread, NULL), hasLineThread = 0;
     logmsg("INFO", "board stopped");
     return 1;
 }
@@ -222,11 +289,8 @@ int SendFax(int c, FaxJob *job, int wait)
     ch[c].cancel = 0;
     pthread_mutex_unlock(&lock);
     SetState(c, S_SENDING);
-    if (wait) {
-        int result = ch[c].failNext ? ch[c].failNext : R_SUCCESS;
-        ch[c].failNext = 0;
-        return Complete(c, job, result);
-    }
+    if (wait)
+        return Complete(c, job, PlannedResult(c, job->DialNumber));
     ch[c].job = job;
     ch[c].hasThread = pthread_create(&ch[c].thread, NULL, SendThread, (void *)(long)c) == 0;
     return R_PENDING;

@@ -15,7 +15,8 @@ namespace Portal.Tests
     public class PortalClient : IDisposable
     {
         public static readonly string BaseUrl = Environment.GetEnvironmentVariable("PORTAL_URL") ?? "http://127.0.0.1:8080/";
-        public const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=fxc3;Username=fxc3;Password=fxc3";
+        // Enlist=false: the WCF client (FaxAgentCall) leaves an ambient transaction on the test threads.
+        public const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=fxc3;Username=fxc3;Password=fxc3;Enlist=false";
 
         private readonly HttpClient _http;
         private readonly CookieContainer _cookies;

@@ -1,0 +1,91 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+using static Portal.Tests.DomainManagementTests;
+using static Portal.Tests.SendMessageTests;
+using static Portal.Tests.UserSettingsTests;
+
+namespace Portal.Tests
+{
+    /// <summary>The fax agent that the start command runs (001's WelsaRixFaxAgent.exe on the stand-in
+    /// Eicon board): messages sent from the portal are delivered or fail, incoming calls (dropped in
+    /// the board's line folder, .run/faxline) are routed to an inbox, and the portal reaches it.</summary>
+    public class FaxAgentTests
+    {
+        private static readonly string Line = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../.run/faxline"));
+
+        /// <summary>Waits (up to 30 s) until the query answers the value; returns its last answer.</summary>
+        private static string Await(string expected, string sql, params object[] values)
+        {
+            string answer = null;
+            for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 30 && answer != expected; Thread.Sleep(250))
+                answer = PortalClient.Query(sql, values);
+            return answer;
+        }
+
+        /// <summary>Sends a message from the send page to the fax numbers, with one picture attached; returns its ID.</summary>
+        private static long SendFax(string user, params string[] numbers)
+        {
+            using (var c = StartAsUser(user, "fSendMessage.aspx"))
+            using (var dialog = new PortalClient(c))
+            {
+                foreach (var n in numbers)
+                    c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "R" + n, "txtFaxNo", n));
+                dialog.Get("User/Messages/fAttachDoc.aspx");
+                dialog.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page.png", Png());
+                c.Post("ajxManager", "AD:");
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Fax " + user));
+                var no = Regex.Match(Notice(c), @"^Message (\d+) created\.$");
+                Assert.True(no.Success, Notice(c));
+                return long.Parse(PortalClient.Query("SELECT xMessageID FROM dbo.fxtb_Messages WHERE xMessageNo = $1", no.Groups[1].Value));
+            }
+        }
+
+        [Fact]
+        public void MessageToTwoFaxNumbersIsDeliveredWithItsPages()
+        {
+            long id = SendFax("fas" + Run, "55571" + Run, "55572" + Run);
+            Assert.Equal("0|1003", Await("0|1003", "SELECT m.xStatusID || '|' || um.xFolderID FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Users_Messages um USING (xMessageID) WHERE m.xMessageID = $1", id));
+            Assert.Equal("55571" + Run + ":0:1:1,55572" + Run + ":0:1:1", PortalClient.Query(@"SELECT string_agg(t.xFaxNumber || ':' || a.xStatusID || ':' || t.xPageCountSent || ':' || t.xAttempts, ',' ORDER BY t.xFaxNumber)
+                FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transmits_All a USING (xMsgTransmitID) WHERE a.xMessageID = $1 AND t.xCompleteDate IS NOT NULL", id));
+        }
+
+        [Fact]
+        public void JobTheBoardFailsLeavesTheMessageFailed()
+        {
+            // The board's line: the number does not answer.
+            File.WriteAllText(Path.Combine(Line, "fail" + Run + ".line"), "fail 55573" + Run + " 3\n");
+            Thread.Sleep(500);
+            long id = SendFax("faf" + Run, "55574" + Run, "55573" + Run);
+            Assert.Equal("1|1004", Await("1|1004", "SELECT m.xStatusID || '|' || um.xFolderID FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Users_Messages um USING (xMessageID) WHERE m.xMessageID = $1", id));
+            Assert.Equal("55574" + Run + ":0:,55573" + Run + ":1:The fax was not delivered: NoAnswer.", PortalClient.Query(@"SELECT string_agg(t.xFaxNumber || ':' || a.xStatusID || ':' || t.xErrorMsg, ',' ORDER BY a.xMsgTransmitID)
+                FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transmits_All a USING (xMsgTransmitID) WHERE a.xMessageID = $1", id));
+        }
+
+        [Fact]
+        public void IncomingCallLandsInTheInboxOfTheRoutedUser()
+        {
+            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "fai" + Run);
+            var user = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "fai" + Run));
+            PortalClient.Sql("INSERT INTO dbo.fxtb_IBRoutes (xPriority, xRouteByString, xDestTypeID, xDestExprID) VALUES (1, $1, 11, $2)",
+                "$$MESSAGE.XSACT.XMIT.CALLER_ID$$ = 5550000 OR $$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 88" + Run, user.ToString());
+            var tiff = Path.Combine(Path.GetTempPath(), "incoming" + Run + ".tif");
+            using (var page = new Bitmap(Image.FromStream(new MemoryStream(Png())))) page.Save(tiff, System.Drawing.Imaging.ImageFormat.Tiff);
+            File.WriteAllText(Path.Combine(Line, "call" + Run + ".line"), "call 88" + Run + " 5551234 " + tiff + "\n");
+            Assert.Equal("2|1001|1|5551234", Await("2|1001|1|5551234", @"SELECT m.xMsgTypeID || '|' || um.xFolderID || '|' || d.xPageCount || '|' || t.xFaxNumber FROM dbo.fxtb_Users_Messages um
+                JOIN dbo.fxtb_Messages m USING (xMessageID) JOIN dbo.fxtb_Messages_Documents d USING (xMessageID)
+                JOIN dbo.fxtb_Messages_Transmits_2 t ON t.xMsgTransactID = (SELECT xMsgTransactID FROM dbo.fxtb_Messages_Transacts WHERE xMessageID = m.xMessageID) WHERE um.xUserID = $1", user));
+        }
+
+        [Fact]
+        public void PortalReachesTheRunningAgent()
+        {
+            using (var call = new SelreLio.FaxAgentCall("127.0.0.1", "2373", false))
+                Assert.True(call.Test());
+        }
+    }
+}
