@@ -152,6 +152,10 @@ namespace FXC3.BP
         /// <summary>The ID of the domain a route's destination (11 user, 12 group) belongs to.</summary>
         protected const string RouteDestDomainSql = "(SELECT COALESCE(u.xDomainID, g.xDomainID) FROM (SELECT 1) one" + RouteDestJoinSql + ")";
 
+        /// <summary>The system folder (Entity.SystemFolder) a message (m) belongs in by its kind and state.</summary>
+        protected const string SystemFolderSql =
+            "CASE WHEN m.xMsgTypeID = 2 THEN 1001 WHEN m.xStatusID = 0 THEN 1003 WHEN m.xStatusID IN (1, 12) THEN 1004 WHEN m.xStatusID = 15 THEN 1005 WHEN m.xStatusID = 19 THEN 1006 ELSE 1002 END";
+
         /// <summary>The address books the acting user (@uid) sees: its own, the domain books of its
         /// domains and the global ones.</summary>
         protected const string VisibleBooksSql =

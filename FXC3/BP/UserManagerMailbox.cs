@@ -17,10 +17,6 @@ namespace FXC3.BP
     /// </summary>
     public partial class UserManager
     {
-        /// <summary>The folder a message belongs in by its state ("System Assigned").</summary>
-        private const string SystemFolderSql =
-            "CASE WHEN m.xMsgTypeID = 2 THEN 1001 WHEN m.xStatusID = 0 THEN 1003 WHEN m.xStatusID IN (1, 12) THEN 1004 WHEN m.xStatusID = 15 THEN 1005 WHEN m.xStatusID = 19 THEN 1006 ELSE 1002 END";
-
         /// <summary>The user whose mailbox the acting user works in: itself, or the delegator of a
         /// profile that has it as a delegatee.</summary>
         private long MailboxOwnerID()

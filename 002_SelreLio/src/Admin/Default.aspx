@@ -41,7 +41,8 @@
         <h2>Services</h2>
         <ul>
             <li><a href="Services/Admin_Services_FaxAgent.aspx">Fax agents</a></li>
-            <li><a href="Services/Queue.aspx">Queue</a></li>
+            <li><a href="Services/Queue.aspx?re=queue">Queue</a></li>
+            <li><a href="Services/Queue.aspx?re=schedule">Schedule</a></li>
         </ul>
         <h2>Utilities</h2>
         <ul>

@@ -5,18 +5,12 @@ using System.Data;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using System.Threading;
-using SelreLio.Common.Resources;
 using FXC3.BL.Data;
 using FXC3.BP;
 using FXC3.BP.IF.Dir;
 using FXC3.BP.IF.Retr;
-using FXC3.Entity.Base;
 using FXC3.Entity.Fax;
 using FXC3.Log;
-using FXC3.Secure.Resources;
-using FXC3.BL.Network;
-using FXC3.BP.IF.Log;
-using FXC3.BL.Communicator;
 
 namespace SelreLio.Admin.Services
 {

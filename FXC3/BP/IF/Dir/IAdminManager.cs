@@ -175,5 +175,15 @@ namespace FXC3.BP.IF.Dir
         void SavePurgeProfile(Entity.Cfg.PurgeProfile prg);
         void ApplyAllPurgeProfile(Entity.Cfg.PurgeProfile prg);
         void SaveActionLog(Entity.Log.ActionLog log);
+
+        // The queue and schedule of outbound transmissions (IDs of fxtb_Messages_Transmits_All), by kind of address.
+        System.Collections.Generic.List<string> CancelMessage(System.Collections.Generic.List<long> ids, int type);
+        void PauseMessage(System.Collections.Generic.List<long> ids, int type);
+        void ResumeMessage(System.Collections.Generic.List<long> ids, int type);
+        void PurgeMessage(System.Collections.Generic.List<long> ids, int type);
+        void RescheduleQMessage(System.Collections.Generic.List<long> ids, int type, bool force);
+        void ResetQMessage(System.Collections.Generic.List<long> ids, int type, bool force);
+        void RescheduleSchMessage(System.Collections.Generic.List<long> ids, int type);
+        void ResetSchMessage(System.Collections.Generic.List<long> ids, int type);
     }
 }

@@ -116,5 +116,11 @@ namespace FXC3.BP.IF.Retr
         DataTable GetTrackDictionaryDt(long domainID);
         /// <summary>xDictValueID, xEntryName, xEntryValue, xEntryTypeID, xEntryAutoNumber, xIncrementBy.</summary>
         DataTable GetTrackDictEntryDt(int dictID);
+        /// <summary>The administrator's domains' transmissions to a kind of address that wait, are paused or
+        /// are being sent (xmsgtransmitid, xMessageID, xMessageNo, xBatchNo, xUserName, xAddress, xStatus,
+        /// xPriority, xAttempts, xCrDate, xScheduleDate, xPortNo, xBoardID, xServerIP, xAgentID).</summary>
+        DataTable GetMsgInQueueDt(int type);
+        /// <summary>The same columns for the transmissions of messages scheduled for later.</summary>
+        DataTable GetMsgInScheduleDt(int type);
     }
 }
