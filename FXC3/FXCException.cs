@@ -80,6 +80,8 @@ namespace FXC3
         public const int DialStringRequired = 3009001;
         public const int DialRuleNotFound = 3009002;
         public const int DialRuleInvalid = 3009003;
+        public const int FaxAgentNotFound = 3031001;
+        public const int ChannelNotFound = 3031002;
         public const int DialRulePosition = 3009004;
         public const int EmailServerRequired = 3009005;
         public const int EmailSendFailed = 3009006;

@@ -32,16 +32,18 @@ namespace WelsaRix.FaxServer.Agent
         public int AgentID { get; private set; }
         public string ServerName { get; private set; }
         public string ServerIP { get; private set; }
+        public int Port { get; private set; }
         public string SpoolPath { get; private set; }
         public bool IsStarted { get; private set; }
         public ChannelConfig[] Channels { get; private set; }
 
-        public FaxAgent(IFaxDriver driver, DbConnectionString conn, string serverName, string serverIP, string spoolPath)
+        public FaxAgent(IFaxDriver driver, DbConnectionString conn, string serverName, string serverIP, int port, string spoolPath)
         {
             Driver = driver;
             _conn = conn;
             ServerName = string.IsNullOrEmpty(serverName) ? Environment.MachineName : serverName;
             ServerIP = serverIP;
+            Port = port;
             SpoolPath = string.IsNullOrEmpty(spoolPath) ? Path.GetTempPath() : spoolPath;
             _statusCb = (channel, state) => _log.DebugFormat("[{0}] state {1}", channel, state);
             Driver.SendEvent += OnSent;
@@ -85,12 +87,12 @@ namespace WelsaRix.FaxServer.Agent
 
         private void Register()
         {
-            object[] values = { "@name", ServerName, "@ip", ServerIP, "@path", Driver.ServicePath ?? string.Empty, "@type", Driver.DriverType.ToString(), "@ports", Driver.Channels };
-            var row = Query(@"UPDATE dbo.fxtb_FaxAgents SET xServerIP = @ip, xServicePath = @path, xFaxDriverType = @type, xNumOfPorts = @ports
+            object[] values = { "@name", ServerName, "@ip", ServerIP, "@port", Port, "@path", Driver.ServicePath ?? string.Empty, "@type", Driver.DriverType.ToString(), "@ports", Driver.Channels };
+            var row = Query(@"UPDATE dbo.fxtb_FaxAgents SET xServerIP = @ip, xServerPort = @port, xServicePath = @path, xFaxDriverType = @type, xNumOfPorts = @ports
                               WHERE lower(xServerName) = lower(@name) RETURNING xAgentID", values);
             if (row.Rows.Count == 0)
-                row = Query(@"INSERT INTO dbo.fxtb_FaxAgents (xServerName, xServerLabel, xServerIP, xServicePath, xFaxDriverType, xNumOfPorts)
-                              VALUES (@name, @name, @ip, @path, @type, @ports) RETURNING xAgentID", values);
+                row = Query(@"INSERT INTO dbo.fxtb_FaxAgents (xServerName, xServerLabel, xServerIP, xServerPort, xServicePath, xFaxDriverType, xNumOfPorts)
+                              VALUES (@name, @name, @ip, @port, @path, @type, @ports) RETURNING xAgentID", values);
             AgentID = Convert.ToInt32(row.Rows[0][0]);
             Execute(@"INSERT INTO dbo.fxtb_FaxChannels (xAgentID, xPortNo, xModuleNo)
                       SELECT @agent, p, (p / @per)::text FROM generate_series(0, @ports - 1) p ON CONFLICT (xAgentID, xPortNo) DO NOTHING",

@@ -20,7 +20,7 @@ namespace WelsaRix.FaxServer.Agent
             log4net.Config.BasicConfigurator.Configure();
             var settings = ConfigurationManager.AppSettings;
             IFaxDriver driver = settings["Driver"] == "Brooktrout" ? (IFaxDriver)new BrooktroutDriver() : new EiconDriver();
-            var agent = new FaxAgent(driver, new DbConnectionString(true), settings["ServerName"], settings["ServerIP"], settings["SpoolPath"]);
+            var agent = new FaxAgent(driver, new DbConnectionString(true), settings["ServerName"], settings["ServerIP"], int.Parse(settings["Port"]), settings["SpoolPath"]);
             agent.Start();
             var host = new ServiceHost(new FaxAgentService(agent), new Uri(string.Format("net.tcp://{0}:{1}/WelsaRix/Services/FaxAgentWCF/", settings["ServerIP"], settings["Port"])));
             host.AddServiceEndpoint(typeof(IFaxAgent), new NetTcpBinding(SecurityMode.None), string.Empty);

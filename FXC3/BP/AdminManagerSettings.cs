@@ -117,6 +117,27 @@ namespace FXC3.BP
         public void ImportDmnCustomDialingRule(long domainID, string dialRules)
         {
             CheckDomain(domainID);
+            foreach (var rule in ParseDialRules(dialRules))
+            {
+                rule.DomainID = domainID;
+                SaveDmnCustomDialingRule(rule);
+            }
+        }
+
+        public void ImportAgentCustomDialingRule(int agentID, string dialRules)
+        {
+            if (Query("SELECT 1 FROM dbo.fxtb_FaxAgents WHERE xAgentID = @id", P("@id", agentID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.FaxAgentNotFound, "The fax agent does not exist.", false);
+            foreach (var rule in ParseDialRules(dialRules))
+                Execute(@"INSERT INTO dbo.fxtb_FaxAgents_CustomRules (xAgentID, xSeq, xDialString, xReplaceWith, xAppendWith, xIsActive)
+                          SELECT @agent, COALESCE(max(xSeq), 0) + 1, @dial, @replace, @append, @active FROM dbo.fxtb_FaxAgents_CustomRules WHERE xAgentID = @agent",
+                    P("@agent", agentID), P("@dial", rule.DialString), new DL.DC.InputDataParameter("@replace", rule.ReplaceWith, DbType.String),
+                    new DL.DC.InputDataParameter("@append", rule.AppendWith, DbType.String), P("@active", rule.IsActive));
+        }
+
+        /// <summary>The rules of a text, a line each: "dial string;r|a;digits[;1|0]" (replace or append; active).</summary>
+        private static List<DomainCustomRule> ParseDialRules(string dialRules)
+        {
             var rules = new List<DomainCustomRule>();
             var lines = (dialRules ?? string.Empty).Replace("\r", string.Empty).Split('\n');
             for (int i = 0; i < lines.Length; i++)
@@ -129,11 +150,11 @@ namespace FXC3.BP
                         string.Format("Line {0} is not a dialing rule (dial string;r|a;digits[;1|0]): {1}", i + 1, lines[i].Trim()), true);
                 rules.Add(new DomainCustomRule
                 {
-                    DomainID = domainID, DialString = f[0], IsActive = f.Length < 4 || f[3] == "1",
+                    DialString = f[0], IsActive = f.Length < 4 || f[3] == "1",
                     ReplaceWith = kind == "r" ? f[2] : null, AppendWith = kind == "a" ? f[2] : null
                 });
             }
-            foreach (var rule in rules) SaveDmnCustomDialingRule(rule);
+            return rules;
         }
 
         public byte[] ExportDmnCustomDialingRule(long domainID)

@@ -383,12 +383,16 @@ CREATE TABLE dbo.fxtb_EmailMaps (
 );
 CREATE UNIQUE INDEX fxix_EmailMaps_ExtDomain ON dbo.fxtb_EmailMaps (lower(xExtDomain));
 
--- Fax agents (the fax servers' services), their ports (channels) and port groups.
+-- Fax agents (the fax servers' services, reached by the portal at xServerIP:xServerPort; xEFDR the
+-- EtherFax kind of agent), their ports (channels, with the settings the portal pushes to the
+-- agent) and port groups.
 CREATE TABLE dbo.fxtb_FaxAgents (
     xAgentID          serial PRIMARY KEY,
     xServerName       varchar(128) NOT NULL,
     xServerLabel      varchar(128) NOT NULL DEFAULT '',
     xServerIP         varchar(128) NOT NULL DEFAULT '127.0.0.1',
+    xServerPort       int NOT NULL DEFAULT 2373,
+    xEFDR             boolean NOT NULL DEFAULT false,
     xServicePath      varchar(256) NOT NULL DEFAULT '',
     xConfigurationPath varchar(256) NOT NULL DEFAULT '',
     xFaxDriverType    varchar(64) NOT NULL DEFAULT '',
@@ -407,6 +411,16 @@ CREATE TABLE dbo.fxtb_FaxChannels (
     xEnabled        boolean NOT NULL DEFAULT true,
     xSendEnabled    boolean NOT NULL DEFAULT true,
     xReceiveEnabled boolean NOT NULL DEFAULT true,
+    xAnswerRings    int NOT NULL DEFAULT 1,
+    xDialTimeOut    int NOT NULL DEFAULT 60,
+    xLocalCSID      varchar(32) NOT NULL DEFAULT '',
+    xToneDetectEnabled boolean NOT NULL DEFAULT false,
+    xToneDetectDigits int NOT NULL DEFAULT 0,
+    xToneWaitTimeOut int NOT NULL DEFAULT 0,
+    xGreetingType   varchar(32) NOT NULL DEFAULT '',
+    xGreetingWavFile varchar(256) NOT NULL DEFAULT '',
+    xHeaderStyle    varchar(32) NOT NULL DEFAULT '',
+    xHeaderCustomString varchar(256) NOT NULL DEFAULT '',
     UNIQUE (xAgentID, xPortNo)
 );
 

@@ -87,5 +87,46 @@ namespace Portal.Tests
             using (var call = new SelreLio.FaxAgentCall("127.0.0.1", "2373", false))
                 Assert.True(call.Test());
         }
+
+        private static string Agent() { return PortalClient.Query("SELECT min(xAgentID) FROM dbo.fxtb_FaxAgents WHERE xFaxDriverType = 'Eicon'"); }
+
+        [Fact]
+        public void PortConfigurationIsSavedAndPushedToTheRunningAgent()
+        {
+            var agent = Agent();
+            var port = PortalClient.Query("SELECT xChannelID FROM dbo.fxtb_FaxChannels WHERE xAgentID = $1 AND xPortNo = 1", int.Parse(agent));
+            using (var a = new PortalClient())
+            {
+                a.SignIn("admin", "admin");
+                a.Get("Admin/Services/EditPortConfig.aspx?id=" + port + "&faid=" + agent);
+                var form = F("txtAnsRing", "3", "txtDialTmOut", "45", "txtLclCSID", "CSID " + Run, "txtTDDigit", "4", "txtTWTmout", "7", "ddlGType", "WavFile",
+                    "txtGWavFile", "hello.txt", "ddlHdrStyle", "Custom", "txtCustFxHdr", "From " + Run);
+                a.Post("tlbMenu", MailboxTests.Item(a, "Save"), form);
+                Assert.Equal("Missing WAV file path.", Notice(a));
+                form["txtGWavFile"] = "hello.wav";
+                a.Post("tlbMenu", MailboxTests.Item(a, "Save"), form);
+                Assert.Contains("closeWin()", a.Html);
+                Assert.Equal("3:CSID " + Run + ":WavFile", PortalClient.Query("SELECT xAnswerRings || ':' || xLocalCSID || ':' || xGreetingType FROM dbo.fxtb_FaxChannels WHERE xChannelID = $1", int.Parse(port)));
+                using (var call = new SelreLio.FaxAgentCall("127.0.0.1", "2373", false))
+                    Assert.Equal("CSID " + Run + "|3", call.FAChannel.GetChanLocalID(0, 1) + "|" + call.FAChannel.GetChanAnswerRing(0, 1));
+            }
+        }
+
+        [Fact]
+        public void AgentCustomDialingRulesAreImportedAndExported()
+        {
+            var agent = Agent();
+            using (var a = new PortalClient())
+            {
+                a.SignIn("admin", "admin");
+                a.Get("Admin/Services/aImportAgentCustomRules.aspx?id=" + agent);
+                a.Post("tlbMenu", MailboxTests.Item(a, "Import"), F("txtDR", "bad line"));
+                Assert.Equal("Line 1 is not a dialing rule (dial string;r|a;digits[;1|0]): bad line", Notice(a));
+                a.Post("tlbMenu", MailboxTests.Item(a, "Import"), F("txtDR", "00" + Run + ";r;+44\n9" + Run + ";a;#;0"));
+                Assert.Contains("closeWin()", a.Html);
+                a.Get("Common/Dialog/ExportCustomDialingRule.aspx?aid=" + agent);
+                Assert.Contains("00" + Run + ";r;+44;1\r\n9" + Run + ";a;#;0\r\n", a.Html);
+            }
+        }
     }
 }

@@ -80,6 +80,7 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.FaxServerTypeAll:
                     return List("1", "Fax agent", "2", "Fax server");
                 case RetrieveTypes.ActiveFaxAgentList:
+                case RetrieveTypes.GetFaxAgentsByDomainIdLAN:
                 case RetrieveTypes.FaxAgentAll:
                     return Rows(@"SELECT xAgentID AS ""xID"", CASE WHEN xServerLabel = '' THEN xServerName ELSE xServerLabel END AS ""xName""
                                   FROM dbo.fxtb_FaxAgents WHERE xIsActive OR @all ORDER BY xAgentID",
@@ -271,6 +272,13 @@ namespace FXC3.BL.Data
             var dt = DbUtil.ExecuteQuery("SELECT xAllowBannerPage FROM dbo.fxtb_Printers WHERE xPrinterID = @id",
                 new DataParameterCollection { new InputDataParameter("@id", printerID, DbType.Int32) }, new DbConnectionString(true));
             return dt.Rows.Count > 0 && (bool)dt.Rows[0][0];
+        }
+
+        /// <summary>Where the portal reaches a fax agent: xServerIP, xServerPort, xEFDR, xNumPorts.</summary>
+        public static DataTable GetFaxAgentInfo(string value)
+        {
+            return DbUtil.ExecuteQuery("SELECT xServerIP, xServerPort, xEFDR, xNumOfPorts AS \"xNumPorts\" FROM dbo.fxtb_FaxAgents WHERE xAgentID::text = @id",
+                new DataParameterCollection { new InputDataParameter("@id", value, DbType.String) }, new DbConnectionString(true));
         }
     }
 }

@@ -45,6 +45,8 @@ namespace FXC3.BL.Data
         FaxServerTypeAll,
         /// <summary>The active fax agents (ID, label).</summary>
         ActiveFaxAgentList,
+        /// <summary>The active fax agents (ID, label), as ActiveFaxAgentList.</summary>
+        GetFaxAgentsByDomainIdLAN,
         /// <summary>All fax agents (ID, label).</summary>
         FaxAgentAll,
         /// <summary>The port groups of an agent (ID, name).</summary>

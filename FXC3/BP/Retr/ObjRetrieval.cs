@@ -441,5 +441,21 @@ namespace FXC3.BP.Retr
                     .Select(c => new RawComponent { UsageRef = c["xUsageRef"].ToString(), Data = c["xData"].ToString() }).ToList()
             };
         }
+
+        public Entity.Fax.FaxChannel GetChannelByID(int channelId)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_FaxChannels WHERE xChannelID = @id", P("@id", channelId));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.ChannelNotFound, "The port does not exist.", false);
+            var r = dt.Rows[0];
+            return new Entity.Fax.FaxChannel
+            {
+                ChannelID = channelId, AgentID = (int)r["xAgentID"], PortNo = (int)r["xPortNo"], ModuleNo = r["xModuleNo"].ToString(),
+                Enabled = (bool)r["xEnabled"], SendEnabled = (bool)r["xSendEnabled"], ReceiveEnabled = (bool)r["xReceiveEnabled"],
+                AnswerRings = (int)r["xAnswerRings"], DialTimeOut = (int)r["xDialTimeOut"], LocalCSID = r["xLocalCSID"].ToString(),
+                ToneDetectEnabled = (bool)r["xToneDetectEnabled"], ToneDetectDigits = (int)r["xToneDetectDigits"], ToneWaitTimeOut = (int)r["xToneWaitTimeOut"],
+                GreetingType = r["xGreetingType"].ToString(), GreetingWavFile = r["xGreetingWavFile"].ToString(),
+                HeaderStyle = r["xHeaderStyle"].ToString(), HeaderCustomString = r["xHeaderCustomString"].ToString()
+            };
+        }
     }
 }

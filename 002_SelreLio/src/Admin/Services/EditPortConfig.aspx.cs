@@ -11,7 +11,6 @@ using FXC3.BP.IF.Retr;
 using FXC3.BP.IF.Dir;
 using FXC3.Entity.Fax;
 using FXC3.BL.Data;
-using FXC3.Exception;
 using FXC3.BL.UT;
 using log4net;
 using log4net.Config;

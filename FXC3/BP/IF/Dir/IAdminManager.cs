@@ -185,5 +185,10 @@ namespace FXC3.BP.IF.Dir
         void ResetQMessage(System.Collections.Generic.List<long> ids, int type, bool force);
         void RescheduleSchMessage(System.Collections.Generic.List<long> ids, int type);
         void ResetSchMessage(System.Collections.Generic.List<long> ids, int type);
+
+        /// <summary>Saves a port's settings (applyAll: to every port of its agent).</summary>
+        void UpdateChannelConfig(Entity.Fax.FaxChannel fxCh, bool applyAll);
+        /// <summary>Adds the rules of the text (a line each, as for a domain) to the agent's custom dialing rules.</summary>
+        void ImportAgentCustomDialingRule(int agentID, string dialRules);
     }
 }

@@ -146,5 +146,8 @@ namespace FXC3.BP.IF.Retr
 
         /// <summary>The entry, or null when there is none.</summary>
         TrackDictValue GetTrackDictionaryEntry(int dictValueID);
+
+        /// <summary>A fax agent's port; raises ChannelNotFound when there is none.</summary>
+        Entity.Fax.FaxChannel GetChannelByID(int channelId);
     }
 }
