@@ -82,6 +82,9 @@ namespace FXC3
         public const int DialRuleInvalid = 3009003;
         public const int FaxAgentNotFound = 3031001;
         public const int ChannelNotFound = 3031002;
+        public const int ChannelGrpNameRequired = 3031003;
+        public const int ChannelGrpExists = 3031004;
+        public const int LicensedPortsExceeded = 3031005;
         public const int DialRulePosition = 3009004;
         public const int EmailServerRequired = 3009005;
         public const int EmailSendFailed = 3009006;

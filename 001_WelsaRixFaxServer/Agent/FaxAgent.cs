@@ -76,6 +76,7 @@ namespace WelsaRix.FaxServer.Agent
                 _timer.Dispose();
             }
             Driver.Stop();
+            Execute("UPDATE dbo.fxtb_FaxAgents SET xIsActive = false WHERE xAgentID = @agent", "@agent", AgentID);
             _log.Info("Fax agent stopped");
         }
 
@@ -88,7 +89,7 @@ namespace WelsaRix.FaxServer.Agent
         private void Register()
         {
             object[] values = { "@name", ServerName, "@ip", ServerIP, "@port", Port, "@path", Driver.ServicePath ?? string.Empty, "@type", Driver.DriverType.ToString(), "@ports", Driver.Channels };
-            var row = Query(@"UPDATE dbo.fxtb_FaxAgents SET xServerIP = @ip, xServerPort = @port, xServicePath = @path, xFaxDriverType = @type, xNumOfPorts = @ports
+            var row = Query(@"UPDATE dbo.fxtb_FaxAgents SET xServerIP = @ip, xServerPort = @port, xIsActive = true, xServicePath = @path, xFaxDriverType = @type, xNumOfPorts = @ports
                               WHERE lower(xServerName) = lower(@name) RETURNING xAgentID", values);
             if (row.Rows.Count == 0)
                 row = Query(@"INSERT INTO dbo.fxtb_FaxAgents (xServerName, xServerLabel, xServerIP, xServerPort, xServicePath, xFaxDriverType, xNumOfPorts)

@@ -45,71 +45,97 @@ namespace FXC3.BP
         #endregion
 
         #region Custom dialing rules
+        /// <summary>A set of custom dialing rules: its table, the column of its owner (a domain or a fax
+        /// agent) and the condition on the rules the administrator may change.</summary>
+        private sealed class RuleSet { public string Table, Owner, Scope; }
+
+        private static readonly RuleSet DomainRules = new RuleSet { Table = "dbo.fxtb_Domains_CustomRules", Owner = "xDomainID", Scope = "xDomainID IN " + ScopeSql };
+        private static readonly RuleSet AgentRules = new RuleSet { Table = "dbo.fxtb_FaxAgents_CustomRules", Owner = "xAgentID", Scope = "true" };
+
         public void SaveDmnCustomDialingRule(DomainCustomRule rule)
         {
-            if (rule.CustomID > 0 && rule.DialString == null)
-            {
-                Execute("UPDATE dbo.fxtb_Domains_CustomRules SET xIsActive = @active WHERE xCustomID = @id AND xDomainID IN " + ScopeSql,
-                    P("@id", rule.CustomID), P("@active", rule.IsActive));
-                return;
-            }
-            if (string.IsNullOrWhiteSpace(rule.DialString))
-                throw new FXCException(ErrorCodes.DialStringRequired, "Enter the dial string.", true);
-            var replace = new DL.DC.InputDataParameter("@replace", rule.ReplaceWith, DbType.String);
-            var append = new DL.DC.InputDataParameter("@append", rule.ReplaceWith == null ? rule.AppendWith ?? string.Empty : null, DbType.String);
-            if (rule.CustomID > 0)
-            {
-                Execute(@"UPDATE dbo.fxtb_Domains_CustomRules SET xDialString = @dial, xReplaceWith = @replace, xAppendWith = @append,
-                          xIsActive = @active WHERE xCustomID = @id AND xDomainID IN " + ScopeSql,
-                    P("@id", rule.CustomID), P("@dial", rule.DialString.Trim()), replace, append, P("@active", rule.IsActive));
-                return;
-            }
-            CheckDomain(rule.DomainID);
-            Execute(@"INSERT INTO dbo.fxtb_Domains_CustomRules (xDomainID, xSeq, xDialString, xReplaceWith, xAppendWith, xIsActive)
-                      SELECT @dmn, COALESCE(max(xSeq), 0) + 1, @dial, @replace, @append, @active
-                      FROM dbo.fxtb_Domains_CustomRules WHERE xDomainID = @dmn",
-                P("@dmn", rule.DomainID), P("@dial", rule.DialString.Trim()), replace, append, P("@active", rule.IsActive));
+            if (rule.CustomID == 0 && !string.IsNullOrWhiteSpace(rule.DialString)) CheckDomain(rule.DomainID);
+            SaveRule(DomainRules, rule.CustomID, rule.DomainID, rule.DialString, rule.ReplaceWith, rule.AppendWith, rule.IsActive);
         }
 
-        public void DeleteDmnCustomDialingRuleList(List<int> customIDs)
+        /// <summary>A new rule (the page passes an empty value for the kind it did not choose), a rule's
+        /// active flag (only CustomID and IsActive given).</summary>
+        public void SaveAgentCustomDialingRule(AgentCustomRule rule)
         {
-            // The remaining rules of each domain are numbered 1, 2, ... again.
-            Execute(@"WITH d AS (DELETE FROM dbo.fxtb_Domains_CustomRules WHERE xCustomID = ANY(@ids) AND xDomainID IN " + ScopeSql + @"
-                                 RETURNING xDomainID, xCustomID)
-                      UPDATE dbo.fxtb_Domains_CustomRules r SET xSeq = n.seq
-                      FROM (SELECT xCustomID, row_number() OVER (PARTITION BY xDomainID ORDER BY xSeq) AS seq
-                            FROM dbo.fxtb_Domains_CustomRules
-                            WHERE xDomainID IN (SELECT xDomainID FROM d) AND xCustomID NOT IN (SELECT xCustomID FROM d)) n
+            if (rule.CustomID == 0 && Query("SELECT 1 FROM dbo.fxtb_FaxAgents WHERE xAgentID = @id", P("@id", rule.AgentID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.FaxAgentNotFound, "The fax agent does not exist.", false);
+            SaveRule(AgentRules, rule.CustomID, rule.AgentID, rule.DialString, string.IsNullOrEmpty(rule.ReplaceWith) ? null : rule.ReplaceWith, rule.AppendWith, rule.IsActive);
+        }
+
+        /// <summary>Adds a rule at the end of its owner's rules, or changes one (only its active flag when no dial string is given).</summary>
+        private void SaveRule(RuleSet set, int customID, long owner, string dialString, string replaceWith, string appendWith, bool isActive)
+        {
+            if (customID > 0 && dialString == null)
+            {
+                Execute("UPDATE " + set.Table + " SET xIsActive = @active WHERE xCustomID = @id AND " + set.Scope, P("@id", customID), P("@active", isActive));
+                return;
+            }
+            if (string.IsNullOrWhiteSpace(dialString))
+                throw new FXCException(ErrorCodes.DialStringRequired, "Enter the dial string.", true);
+            var replace = new DL.DC.InputDataParameter("@replace", replaceWith, DbType.String);
+            var append = new DL.DC.InputDataParameter("@append", replaceWith == null ? appendWith ?? string.Empty : null, DbType.String);
+            if (customID > 0)
+            {
+                Execute("UPDATE " + set.Table + " SET xDialString = @dial, xReplaceWith = @replace, xAppendWith = @append, xIsActive = @active WHERE xCustomID = @id AND " + set.Scope,
+                    P("@id", customID), P("@dial", dialString.Trim()), replace, append, P("@active", isActive));
+                return;
+            }
+            Execute("INSERT INTO " + set.Table + " (" + set.Owner + @", xSeq, xDialString, xReplaceWith, xAppendWith, xIsActive)
+                      SELECT @owner, COALESCE(max(xSeq), 0) + 1, @dial, @replace, @append, @active FROM " + set.Table + " WHERE " + set.Owner + " = @owner",
+                P("@owner", owner), P("@dial", dialString.Trim()), replace, append, P("@active", isActive));
+        }
+
+        public void DeleteDmnCustomDialingRuleList(List<int> customIDs) { DeleteRules(DomainRules, customIDs); }
+
+        public void DeleteAgentCustomDialingRuleList(List<int> customIDs) { DeleteRules(AgentRules, customIDs); }
+
+        private void DeleteRules(RuleSet set, List<int> customIDs)
+        {
+            // The remaining rules of each owner are numbered 1, 2, ... again.
+            Execute("WITH d AS (DELETE FROM " + set.Table + " WHERE xCustomID = ANY(@ids) AND " + set.Scope + " RETURNING " + set.Owner + @" AS owner, xCustomID)
+                      UPDATE " + set.Table + @" r SET xSeq = n.seq
+                      FROM (SELECT xCustomID, row_number() OVER (PARTITION BY " + set.Owner + " ORDER BY xSeq) AS seq FROM " + set.Table + @"
+                            WHERE " + set.Owner + @" IN (SELECT owner FROM d) AND xCustomID NOT IN (SELECT xCustomID FROM d)) n
                       WHERE r.xCustomID = n.xCustomID",
                 P("@ids", Ids(customIDs)));
         }
 
-        public void SwapDmnCustomDialingRule(int customID, int chgSeq)
+        public void SwapDmnCustomDialingRule(int customID, int chgSeq) { SwapRule(DomainRules, customID, chgSeq); }
+
+        public void SwapAgentCustomDialingRule(int customID, int chgSeq) { SwapRule(AgentRules, customID, chgSeq); }
+
+        private void SwapRule(RuleSet set, int customID, int chgSeq)
         {
-            var rule = DialRule(customID);
-            Execute(@"UPDATE dbo.fxtb_Domains_CustomRules SET xSeq = CASE WHEN xCustomID = @id THEN @other ELSE @seq END
-                      WHERE xDomainID = @dmn AND (xCustomID = @id OR xSeq = @other)
-                        AND EXISTS (SELECT 1 FROM dbo.fxtb_Domains_CustomRules WHERE xDomainID = @dmn AND xSeq = @other)",
-                P("@id", customID), P("@dmn", rule.Item1), P("@seq", rule.Item2), P("@other", rule.Item2 + Math.Sign(chgSeq)));
+            var rule = DialRule(set, customID);
+            Execute("UPDATE " + set.Table + " SET xSeq = CASE WHEN xCustomID = @id THEN @other ELSE @seq END WHERE " + set.Owner + @" = @owner AND (xCustomID = @id OR xSeq = @other)
+                        AND EXISTS (SELECT 1 FROM " + set.Table + " WHERE " + set.Owner + " = @owner AND xSeq = @other)",
+                P("@id", customID), P("@owner", rule.Item1), P("@seq", rule.Item2), P("@other", rule.Item2 + Math.Sign(chgSeq)));
         }
 
-        public void MoveDmnCustomDialingRule(int customID, int pos)
+        public void MoveDmnCustomDialingRule(int customID, int pos) { MoveRule(DomainRules, customID, pos); }
+
+        public void MoveAgentCustomDialingRule(int customID, int pos) { MoveRule(AgentRules, customID, pos); }
+
+        private void MoveRule(RuleSet set, int customID, int pos)
         {
-            var rule = DialRule(customID);
-            var count = Convert.ToInt32(Query("SELECT count(*) FROM dbo.fxtb_Domains_CustomRules WHERE xDomainID = @dmn", P("@dmn", rule.Item1)).Rows[0][0]);
+            var rule = DialRule(set, customID);
+            var count = Convert.ToInt32(Query("SELECT count(*) FROM " + set.Table + " WHERE " + set.Owner + " = @owner", P("@owner", rule.Item1)).Rows[0][0]);
             if (pos < 1 || pos > count)
                 throw new FXCException(ErrorCodes.DialRulePosition, string.Format("Enter a position between 1 and {0}.", count), true);
-            Execute(@"UPDATE dbo.fxtb_Domains_CustomRules SET xSeq = CASE WHEN xCustomID = @id THEN @pos
-                                                                     WHEN @pos < @seq THEN xSeq + 1 ELSE xSeq - 1 END
-                      WHERE xDomainID = @dmn AND xSeq BETWEEN least(@pos, @seq) AND greatest(@pos, @seq)",
-                P("@id", customID), P("@dmn", rule.Item1), P("@seq", rule.Item2), P("@pos", pos));
+            Execute("UPDATE " + set.Table + @" SET xSeq = CASE WHEN xCustomID = @id THEN @pos WHEN @pos < @seq THEN xSeq + 1 ELSE xSeq - 1 END
+                      WHERE " + set.Owner + " = @owner AND xSeq BETWEEN least(@pos, @seq) AND greatest(@pos, @seq)",
+                P("@id", customID), P("@owner", rule.Item1), P("@seq", rule.Item2), P("@pos", pos));
         }
 
-        /// <summary>The rule's domain and position; raises DialRuleNotFound outside the administrator's domains.</summary>
-        private Tuple<long, int> DialRule(int customID)
+        /// <summary>The rule's owner and position; raises DialRuleNotFound outside what the administrator may change.</summary>
+        private Tuple<long, int> DialRule(RuleSet set, int customID)
         {
-            var dt = Query("SELECT xDomainID, xSeq FROM dbo.fxtb_Domains_CustomRules WHERE xCustomID = @id AND xDomainID IN " + ScopeSql,
-                P("@id", customID));
+            var dt = Query("SELECT " + set.Owner + ", xSeq FROM " + set.Table + " WHERE xCustomID = @id AND " + set.Scope, P("@id", customID));
             if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.DialRuleNotFound, "The dialing rule does not exist.", false);
             return Tuple.Create(Convert.ToInt64(dt.Rows[0][0]), Convert.ToInt32(dt.Rows[0][1]));
         }
@@ -129,10 +155,7 @@ namespace FXC3.BP
             if (Query("SELECT 1 FROM dbo.fxtb_FaxAgents WHERE xAgentID = @id", P("@id", agentID)).Rows.Count == 0)
                 throw new FXCException(ErrorCodes.FaxAgentNotFound, "The fax agent does not exist.", false);
             foreach (var rule in ParseDialRules(dialRules))
-                Execute(@"INSERT INTO dbo.fxtb_FaxAgents_CustomRules (xAgentID, xSeq, xDialString, xReplaceWith, xAppendWith, xIsActive)
-                          SELECT @agent, COALESCE(max(xSeq), 0) + 1, @dial, @replace, @append, @active FROM dbo.fxtb_FaxAgents_CustomRules WHERE xAgentID = @agent",
-                    P("@agent", agentID), P("@dial", rule.DialString), new DL.DC.InputDataParameter("@replace", rule.ReplaceWith, DbType.String),
-                    new DL.DC.InputDataParameter("@append", rule.AppendWith, DbType.String), P("@active", rule.IsActive));
+                SaveRule(AgentRules, 0, agentID, rule.DialString, rule.ReplaceWith, rule.AppendWith, rule.IsActive);
         }
 
         /// <summary>The rules of a text, a line each: "dial string;r|a;digits[;1|0]" (replace or append; active).</summary>

@@ -400,7 +400,22 @@ CREATE TABLE dbo.fxtb_FaxAgents (
     xAreaCode         varchar(8) NOT NULL DEFAULT '',
     xNumOfPorts       int NOT NULL DEFAULT 0,
     xIsActive         boolean NOT NULL DEFAULT true,
-    xIsFaxPoolingOn   boolean NOT NULL DEFAULT false
+    xIsFaxPoolingOn   boolean NOT NULL DEFAULT false,
+    xIntlDialPrefix   varchar(32) NOT NULL DEFAULT '',
+    xIntlDialSuffix   varchar(32) NOT NULL DEFAULT '',
+    xDomesticDialPrefix varchar(32) NOT NULL DEFAULT '',
+    xDomesticDialSuffix varchar(32) NOT NULL DEFAULT '',
+    xCustomDialPrefix varchar(32) NOT NULL DEFAULT '',
+    xCustomDialSuffix varchar(32) NOT NULL DEFAULT '',
+    xRawDialPrefix    varchar(32) NOT NULL DEFAULT '',
+    xRawDialSuffix    varchar(32) NOT NULL DEFAULT ''
+);
+
+-- The agents that pool their ports with an agent (its agent group).
+CREATE TABLE dbo.fxtb_FaxAgents_Groups (
+    xAgentID       int NOT NULL REFERENCES dbo.fxtb_FaxAgents (xAgentID) ON DELETE CASCADE,
+    xMemberAgentID int NOT NULL REFERENCES dbo.fxtb_FaxAgents (xAgentID) ON DELETE CASCADE,
+    PRIMARY KEY (xAgentID, xMemberAgentID)
 );
 
 CREATE TABLE dbo.fxtb_FaxChannels (
@@ -421,6 +436,7 @@ CREATE TABLE dbo.fxtb_FaxChannels (
     xGreetingWavFile varchar(256) NOT NULL DEFAULT '',
     xHeaderStyle    varchar(32) NOT NULL DEFAULT '',
     xHeaderCustomString varchar(256) NOT NULL DEFAULT '',
+    xIsLicensed     boolean NOT NULL DEFAULT false,
     UNIQUE (xAgentID, xPortNo)
 );
 

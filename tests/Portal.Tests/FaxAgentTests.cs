@@ -128,5 +128,85 @@ namespace Portal.Tests
                 Assert.Contains("00" + Run + ";r;+44;1\r\n9" + Run + ";a;#;0\r\n", a.Html);
             }
         }
+
+        /// <summary>The fax agent console (Admin/Services/Admin_Services_FaxAgent) on the running agent, on the given tab.</summary>
+        private static PortalClient Console(string agent, string tab)
+        {
+            var a = new PortalClient();
+            a.SignIn("admin", "admin");
+            a.Get("Admin/Services/Admin_Services_FaxAgent.aspx");
+            a.Post("tlbMenu$ctl00$ddlFaxAgent", "", F("tlbMenu$ctl00$ddlFaxAgent", agent));
+            a.Post("tsFaxAgent", tab);
+            return a;
+        }
+
+        [Fact]
+        public void ConsoleSavesTheAgentAndItsPortsAndPushesThePortsToTheAgent()
+        {
+            var agent = Agent();
+            using (var a = Console(agent, "0"))
+            {
+                a.Post("tlbSaveAgentInfo", "0", F("txtFALbl", "Agent " + Run, "txtCtryCode", "1", "txtAreaCode", "555", "chkFxNumPool", "on"));
+                Assert.Equal("Fax agent info saved.", Notice(a));
+                Assert.Equal("Agent " + Run + "|1|555|true", PortalClient.Query("SELECT xServerLabel || '|' || xCountryCode || '|' || xAreaCode || '|' || xIsFaxPoolingOn FROM dbo.fxtb_FaxAgents WHERE xAgentID = $1", int.Parse(agent)));
+                a.Post("tsFaxAgent", "1");
+                a.Post("tlbSavePort", "1", F("grdFaxAgnt$ctl05$chkSendEnabled", null));
+                Assert.Equal("true,true,true,false", PortalClient.Query("SELECT string_agg(xSendEnabled::text, ',' ORDER BY xPortNo) FROM dbo.fxtb_FaxChannels WHERE xAgentID = $1", int.Parse(agent)));
+                using (var call = new SelreLio.FaxAgentCall("127.0.0.1", "2373", false))
+                    Assert.Equal("True|False", call.FAChannel.IsChannelSendEnabled(1, 0) + "|" + call.FAChannel.IsChannelSendEnabled(1, 1));
+                a.Post("tlbSavePort", "1", F("grdFaxAgnt$ctl05$chkSendEnabled", "on"));
+            }
+        }
+
+        [Fact]
+        public void ConsoleKeepsTheAgentsDialingRulesAndPortGroups()
+        {
+            var agent = Agent();
+            using (var a = Console(agent, "2"))
+            {
+                a.Post("tlbSaveRules", "0", F("txtIntlDialPre", "011", "txtDomDialPre", "1"));
+                Assert.Equal("011|1", PortalClient.Query("SELECT xIntlDialPrefix || '|' || xDomesticDialPrefix FROM dbo.fxtb_FaxAgents WHERE xAgentID = $1", int.Parse(agent)));
+                a.Post("tlbAddRules", "1", F("tlbAddRules$ctl00$txtDialStr", "", "tlbAddRules$ctl00$ddlCustDRType", "a", "tlbAddRules$ctl00$txtCustDRValue", "#"));
+                Assert.Equal("Enter the dial string.", Notice(a));
+                a.Post("tlbAddRules", "1", F("tlbAddRules$ctl00$txtDialStr", "77" + Run, "tlbAddRules$ctl00$ddlCustDRType", "a", "tlbAddRules$ctl00$txtCustDRValue", "#"));
+                var rule = PortalClient.Query("SELECT xCustomID FROM dbo.fxtb_FaxAgents_CustomRules WHERE xDialString = $1", "77" + Run);
+                a.Post("", "", F("hfCustomID", rule, "txtMoveRule", "1", "btnMoveRule", "Move"));
+                Assert.Equal("1|#|true", PortalClient.Query("SELECT xSeq || '|' || xAppendWith || '|' || xIsActive FROM dbo.fxtb_FaxAgents_CustomRules WHERE xCustomID = $1", int.Parse(rule)));
+
+                a.Post("tsFaxAgent", "4");
+                a.Post("lbxUnassigned", "transfer|to|0,1");
+                a.Post("tlbPortGrp", "0", F("txtGrpName", "Group " + Run, "txtGrpDesc", "two ports"));
+                Assert.Equal("New port group saved.", Notice(a));
+                a.Post("lbxUnassigned", "transfer|to|0");
+                a.Post("tlbPortGrp", "0", F("txtGrpName", "Group " + Run));
+                Assert.Equal("A port group with this name already exists.", Notice(a));
+                Assert.Equal("2", PortalClient.Query(@"SELECT count(*) FROM dbo.fxtb_FaxChannelGroups g
+                    JOIN dbo.fxtb_FaxChannelGroups_Members m USING (xChannelGrpID) JOIN dbo.fxtb_FaxChannels c USING (xChannelID) WHERE g.xChannelGrpName = $1", "Group " + Run));
+            }
+        }
+
+        [Fact]
+        public void ConsoleRefusesUnlicensedPortsKeepsAgentGroupsAndRemovesAnAgent()
+        {
+            var agent = Agent();
+            PortalClient.Sql("INSERT INTO dbo.fxtb_FaxAgents (xServerName) VALUES ($1)", "other" + Run);
+            var other = PortalClient.Query("SELECT xAgentID FROM dbo.fxtb_FaxAgents WHERE xServerName = $1", "other" + Run);
+            using (var a = Console(agent, "5"))
+            {
+                a.Post("lbxUnlicensed", "transfer|to|0");
+                a.Post("tlbMenuLP", "0");
+                Assert.Equal("Only 0 port(s) are licensed.", Notice(a));
+                Assert.Equal("0", PortalClient.Query("SELECT count(*) FROM dbo.fxtb_FaxChannels WHERE xAgentID = $1 AND xIsLicensed", int.Parse(agent)));
+
+                a.Post("tsFaxAgent", "6");
+                var box = Regex.Match(a.Html, "name=\"lbxAgntGrp\\$chk\" value=\"(\\d+)\"[^>]*>\\s*other" + Run).Groups[1].Value;
+                a.Post("tlbSaveAgntGrp", "0", F("lbxAgntGrp$chk", box));
+                Assert.Equal(other, PortalClient.Query("SELECT string_agg(xMemberAgentID::text, ',') FROM dbo.fxtb_FaxAgents_Groups WHERE xAgentID = $1", int.Parse(agent)));
+
+                a.Post("tlbMenu$ctl00$ddlFaxAgent", "", F("tlbMenu$ctl00$ddlFaxAgent", other));
+                a.Post("tlbMenu", "2");
+                Assert.Equal("0", PortalClient.Query("SELECT count(*) FROM dbo.fxtb_FaxAgents WHERE xAgentID = $1", int.Parse(other)));
+            }
+        }
     }
 }

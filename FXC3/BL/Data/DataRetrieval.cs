@@ -81,10 +81,15 @@ namespace FXC3.BL.Data
                     return List("1", "Fax agent", "2", "Fax server");
                 case RetrieveTypes.ActiveFaxAgentList:
                 case RetrieveTypes.GetFaxAgentsByDomainIdLAN:
+                case RetrieveTypes.FaxAgents:
                 case RetrieveTypes.FaxAgentAll:
                     return Rows(@"SELECT xAgentID AS ""xID"", CASE WHEN xServerLabel = '' THEN xServerName ELSE xServerLabel END AS ""xName""
                                   FROM dbo.fxtb_FaxAgents WHERE xIsActive OR @all ORDER BY xAgentID",
-                        new InputDataParameter("@all", retrieveTypes == RetrieveTypes.FaxAgentAll, DbType.Boolean));
+                        new InputDataParameter("@all", retrieveTypes == RetrieveTypes.FaxAgentAll || retrieveTypes == RetrieveTypes.FaxAgents, DbType.Boolean));
+                case RetrieveTypes.GetPGPortIDs:
+                    return Rows(@"SELECT c.xChannelID AS ""xID"", 'Port ' || c.xPortNo AS ""xName"" FROM dbo.fxtb_FaxChannelGroups_Members m
+                                  JOIN dbo.fxtb_FaxChannels c ON c.xChannelID = m.xChannelID WHERE m.xChannelGrpID::text = @grp ORDER BY c.xPortNo",
+                        new InputDataParameter("@grp", filter == null ? string.Empty : filter.ToString(), DbType.String));
                 case RetrieveTypes.Contact_Extenal_Connection_Type:
                     return List("1", "OLE DB", "2", "ODBC", "3", "Exchange 2003", "4", "Exchange 2007",
                         "5", "Exchange 2007 SP1", "6", "Exchange 2010", "7", "Exchange 2010 SP1");
@@ -235,6 +240,15 @@ namespace FXC3.BL.Data
                 case RetrieveTypes.PortGroupTextId:
                     return Rows(@"SELECT xChannelGrpID AS ""xID"", xChannelGrpName AS ""xName"" FROM dbo.fxtb_FaxChannelGroups
                                   WHERE xAgentID = @agent ORDER BY lower(xChannelGrpName)", agent);
+                case RetrieveTypes.GetLicChannelLstByAgent:
+                case RetrieveTypes.GetUnLicChannelLstByAgent:
+                    return Rows(@"SELECT xChannelID AS ""xID"", 'Port ' || xPortNo AS ""xName"" FROM dbo.fxtb_FaxChannels
+                                  WHERE xAgentID = @agent AND xIsLicensed = @lic ORDER BY xPortNo", agent,
+                        new InputDataParameter("@lic", retrieveTypes == RetrieveTypes.GetLicChannelLstByAgent, DbType.Boolean));
+                case RetrieveTypes.GetPGUnassignedPorts:
+                    return Rows(@"SELECT xChannelID AS ""xID"", 'Port ' || xPortNo AS ""xName"" FROM dbo.fxtb_FaxChannels c
+                                  WHERE xAgentID = @agent AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_FaxChannelGroups_Members m WHERE m.xChannelID = c.xChannelID)
+                                  ORDER BY xPortNo", agent);
                 case RetrieveTypes.FaxPorts:
                 case RetrieveTypes.CbxPortNumberAll:
                     return Rows(@"SELECT xChannelID AS ""xID"", 'Port ' || xPortNo AS ""xName"" FROM dbo.fxtb_FaxChannels

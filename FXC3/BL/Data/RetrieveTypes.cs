@@ -47,6 +47,16 @@ namespace FXC3.BL.Data
         ActiveFaxAgentList,
         /// <summary>The active fax agents (ID, label), as ActiveFaxAgentList.</summary>
         GetFaxAgentsByDomainIdLAN,
+        /// <summary>All fax agents (ID, label), active or not.</summary>
+        FaxAgents,
+        /// <summary>An agent's licensed ports (ID, "Port n").</summary>
+        GetLicChannelLstByAgent,
+        /// <summary>An agent's unlicensed ports.</summary>
+        GetUnLicChannelLstByAgent,
+        /// <summary>An agent's ports in no port group.</summary>
+        GetPGUnassignedPorts,
+        /// <summary>The ports of a port group (its ID the filter).</summary>
+        GetPGPortIDs,
         /// <summary>All fax agents (ID, label).</summary>
         FaxAgentAll,
         /// <summary>The port groups of an agent (ID, name).</summary>

@@ -457,5 +457,53 @@ namespace FXC3.BP.Retr
                 HeaderStyle = r["xHeaderStyle"].ToString(), HeaderCustomString = r["xHeaderCustomString"].ToString()
             };
         }
+
+        /// <summary>The agent, or null when there is none.</summary>
+        public Entity.Fax.FaxAgent GetFaxAgentByID(int agentID)
+        {
+            var dt = Query(@"SELECT a.*, (SELECT count(*) FROM dbo.fxtb_Messages_Transmits_2 f JOIN dbo.fxtb_Messages_Transmits_All x ON x.xMsgTransmitID = f.xMsgTransmitID
+                                          WHERE f.xAgentID = a.xAgentID AND x.xStatusID = 7) AS busy
+                             FROM dbo.fxtb_FaxAgents a WHERE a.xAgentID = @id", P("@id", agentID));
+            if (dt.Rows.Count == 0) return null;
+            var r = dt.Rows[0];
+            return new Entity.Fax.FaxAgent
+            {
+                AgentID = agentID, ServerName = r["xServerName"].ToString(), ServerLabel = r["xServerLabel"].ToString(), ServerIP = r["xServerIP"].ToString(),
+                FaxDriverType = r["xFaxDriverType"].ToString(), ServicePath = r["xServicePath"].ToString(), ConfigurationPath = r["xConfigurationPath"].ToString(),
+                CountryCode = r["xCountryCode"].ToString(), AreaCode = r["xAreaCode"].ToString(), NumOfPorts = (int)r["xNumOfPorts"], IsActive = (bool)r["xIsActive"],
+                IsFaxPoolingOn = (bool)r["xIsFaxPoolingOn"], Utilization = (int)r["xNumOfPorts"] == 0 ? 0 : System.Math.Round(Convert.ToDouble(r["busy"]) * 100 / (int)r["xNumOfPorts"], 1)
+            };
+        }
+
+        /// <summary>The agent's dialing prefixes and suffixes, or null when there is no such agent.</summary>
+        public Entity.Fax.DialingRule GetDialingRuleByAgent(int agentID)
+        {
+            var dt = Query("SELECT * FROM dbo.fxtb_FaxAgents WHERE xAgentID = @id", P("@id", agentID));
+            if (dt.Rows.Count == 0) return null;
+            var r = dt.Rows[0];
+            return new Entity.Fax.DialingRule
+            {
+                AgentID = agentID, IntlDialPrefix = r["xIntlDialPrefix"].ToString(), IntlDialSuffix = r["xIntlDialSuffix"].ToString(),
+                DomesticDialPrefix = r["xDomesticDialPrefix"].ToString(), DomesticDialSuffix = r["xDomesticDialSuffix"].ToString(),
+                CustomDialPrefix = r["xCustomDialPrefix"].ToString(), CustomDialSuffix = r["xCustomDialSuffix"].ToString(),
+                RawDialPrefix = r["xRawDialPrefix"].ToString(), RawDialSuffix = r["xRawDialSuffix"].ToString()
+            };
+        }
+
+        /// <summary>The other agents, each with whether it is in the agent's group.</summary>
+        public List<Entity.Fax.FaxAgentGroup> GetAgentGroupList(int agentID)
+        {
+            return Query(@"SELECT a.xAgentID, CASE WHEN a.xServerLabel = '' THEN a.xServerName ELSE a.xServerLabel END AS name,
+                                  EXISTS (SELECT 1 FROM dbo.fxtb_FaxAgents_Groups g WHERE g.xAgentID = @id AND g.xMemberAgentID = a.xAgentID) AS ingroup
+                           FROM dbo.fxtb_FaxAgents a WHERE a.xAgentID <> @id ORDER BY a.xAgentID", P("@id", agentID)).Rows.Cast<DataRow>()
+                .Select(r => new Entity.Fax.FaxAgentGroup { AgentID = (int)r["xAgentID"], ServerName = r["name"].ToString(), InGroup = (bool)r["ingroup"] }).ToList();
+        }
+
+        /// <summary>The number of ports the installation's licence allows an agent. This program cannot
+        /// read a licence (none is installed or made here), so none is allowed.</summary>
+        public int GetTotalLicensedPort(int agentID)
+        {
+            return 0;
+        }
     }
 }

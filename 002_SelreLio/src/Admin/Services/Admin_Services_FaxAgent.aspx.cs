@@ -262,6 +262,7 @@ namespace SelreLio.Admin.Services
                     FaxChannel channel = new FaxChannel()
                     {
                         ChannelID = Convert.ToInt32(dr["xChannelID"].ToString().Trim()),
+                        PortNo = Convert.ToInt32(dr["xPortNo"].ToString().Trim()),
                         AgentID = agentID,
                         Enabled = Convert.ToBoolean(dr["xEnabled"].ToString().Trim()),
                         SendEnabled = Convert.ToBoolean(dr["xSendEnabled"].ToString().Trim()),

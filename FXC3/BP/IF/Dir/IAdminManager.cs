@@ -190,5 +190,17 @@ namespace FXC3.BP.IF.Dir
         void UpdateChannelConfig(Entity.Fax.FaxChannel fxCh, bool applyAll);
         /// <summary>Adds the rules of the text (a line each, as for a domain) to the agent's custom dialing rules.</summary>
         void ImportAgentCustomDialingRule(int agentID, string dialRules);
+        void SaveFaxAgent(Entity.Fax.FaxAgent objFXA);
+        void DeleteFaxAgent(int agentID);
+        void UpdateChannelListPermission(System.Collections.Generic.List<Entity.Fax.FaxChannel> channelLst);
+        void SaveDialingRule(Entity.Fax.DialingRule objDR);
+        void SaveAgentCustomDialingRule(Entity.Fax.AgentCustomRule rule);
+        void DeleteAgentCustomDialingRuleList(System.Collections.Generic.List<int> customIDs);
+        void SwapAgentCustomDialingRule(int customID, int chgSeq);
+        void MoveAgentCustomDialingRule(int customID, int pos);
+        void SaveChannelGrp(Entity.Fax.FaxChannelGroup chGrp, System.Collections.Generic.List<int> lstIDs);
+        void DeleteChannelGrpList(System.Collections.Generic.List<int> groupIDs);
+        void AssignLicChannelList(System.Collections.Generic.List<Entity.Fax.LicChannel> assName);
+        void CreateAgentGroup(int agentID, System.Collections.Generic.List<int> addedID);
     }
 }

@@ -122,5 +122,12 @@ namespace FXC3.BP.IF.Retr
         DataTable GetMsgInQueueDt(int type);
         /// <summary>The same columns for the transmissions of messages scheduled for later.</summary>
         DataTable GetMsgInScheduleDt(int type);
+        /// <summary>An agent's ports: xChannelID, xPortNo, xModuleNo, xEnabled, xSendEnabled, xReceiveEnabled,
+        /// xToneDetectEnabled, xIsLicensed, xStatus (Sending while a transmission is sent on it, Idle, Disabled).</summary>
+        DataTable GetChannelDt(int agentID);
+        /// <summary>An agent's custom dialing rules: xCustomID, xSeq, xDialString, xReplaceWith, xAppendWith, xIsActive.</summary>
+        DataTable GetAgentCustomDialRuleDt(int agentID);
+        /// <summary>An agent's port groups: xChannelGrpID, xChannelGrpName, xChannelGrpDesc, xPorts.</summary>
+        DataTable GetChannelGroupDt(int agentID);
     }
 }

@@ -149,5 +149,9 @@ namespace FXC3.BP.IF.Retr
 
         /// <summary>A fax agent's port; raises ChannelNotFound when there is none.</summary>
         Entity.Fax.FaxChannel GetChannelByID(int channelId);
+        Entity.Fax.FaxAgent GetFaxAgentByID(int agentID);
+        Entity.Fax.DialingRule GetDialingRuleByAgent(int agentID);
+        List<Entity.Fax.FaxAgentGroup> GetAgentGroupList(int agentID);
+        int GetTotalLicensedPort(int agentID);
     }
 }
