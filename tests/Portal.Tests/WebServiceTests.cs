@@ -132,5 +132,41 @@ namespace Portal.Tests
                     JOIN dbo.fxtb_Contacts c USING (xAddrBookID) JOIN dbo.fxtb_Contacts_Addresses a USING (xContactID) WHERE b.xUserID = $1", user));
             }
         }
+
+        [Fact]
+        public void WcfServicesSendListAndDownloadMessagesAndManageRoutesAndFaxSettings()
+        {
+            NewUser("wsq" + Run, 4);
+            long user = NewUser("wsr" + Run, 4);
+            long admin = NewUser("wsc" + Run, 2);
+            using (var c = new PortalClient())
+            using (var a = new PortalClient())
+            {
+                Assert.Equal(user.ToString(), Call(c, "AuthenticateUser", "<userName>wsr" + Run + "</userName><password>pw1</password>"));
+                const string sdk = " xmlns:a=\"http://schemas.datacontract.org/2004/07/FXC3.Entity.Sdk\"";
+                Func<string, string> recipient = n => "<a:MsgRecipient><a:Address>555 09" + n + "</a:Address><a:AddressType>Fax</a:AddressType><a:CompanyName>Co</a:CompanyName>"
+                    + "<a:IsRRFOn>false</a:IsRRFOn><a:IsRRSOn>false</a:IsRRSOn><a:IsRawFax>false</a:IsRawFax><a:Name>R" + n + "</a:Name><a:NotifyAddress></a:NotifyAddress></a:MsgRecipient>";
+                var id = Wcf(c, "wfUserApi", "SendCompleteMessage", "<senderName>Sam</senderName><senderCompName>Co</senderCompName><subject>Wcf" + Run + "</subject><note>n</note>"
+                    + "<billingCode></billingCode><scheduleDate></scheduleDate><priority>60</priority><isOnHold>false</isOnHold><mss>false</mss><msf>false</msf><msb>false</msb>"
+                    + "<documentList" + sdk + "><a:MsgDocument><a:FileBytes>" + Convert.ToBase64String(Png()) + "</a:FileBytes><a:FileName>page.png</a:FileName><a:FilePath></a:FilePath>"
+                    + "<a:IsMerge>false</a:IsMerge></a:MsgDocument></documentList><recipientList" + sdk + ">" + recipient("1") + recipient("2") + "</recipientList><trackingList" + sdk + " />");
+                Assert.Contains("Subject=\"Wcf" + Run + "\"", Wcf(c, "wfUserApi", "GetMessageDetails", "<msgID>" + id + "</msgID>"));
+                Assert.Equal("MESSAGE_NOT_FOUND", Wcf(c, "wfUserApi", "GetMessageDetails", "<msgID>0" + id + "9</msgID>"));
+                Assert.Contains(">" + id + "<", Wcf(c, "wfUserApi", "GetMessageList1", "<folderName>Outbox</folderName><startDate></startDate><endDate></endDate><sortDescending>true</sortDescending><maxResults>5</maxResults>"));
+                var pdf = Regex.Match(c.PostBody("WebServices/wfUserApi.svc", Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><DownloadMessageByte1 xmlns=\"http://welsarixserver/services/wf/api\">"
+                    + "<messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>PDF</downloadType><startPageIndex>0</startPageIndex></DownloadMessageByte1></s:Body></s:Envelope>"),
+                    F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"http://welsarixserver/services/wf/api/wfUserApi/DownloadMessageByte1\"")), "<output>([^<]*)</output>").Groups[1].Value;
+                Assert.Equal("%PDF", Encoding.ASCII.GetString(Convert.FromBase64String(pdf), 0, 4));
+                Assert.Equal("555091,555092", PortalClient.Query(@"SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t
+                    JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", long.Parse(id)));
+
+                Assert.Equal(admin.ToString(), Call(a, "AuthenticateUser", "<userName>wsc" + Run + "</userName><password>pw1</password>"));
+                const string route = "<isAndOperator>true</isAndOperator><condition2>None</condition2><conditionExp2></conditionExp2><isActive>true</isActive><priority>3</priority>";
+                Assert.Equal("NO_ROUTE_STRING", Wcf(a, "wfAdminApi", "CreateInboundRoute", "<forwardedUserName>wsr" + Run + "</forwardedUserName><condition1>None</condition1><conditionExp1></conditionExp1>" + route));
+                Assert.Equal("OK", Wcf(a, "wfAdminApi", "CreateInboundRoute", "<forwardedUserName>wsr" + Run + "</forwardedUserName><condition1>RoutingDigits</condition1><conditionExp1>66" + Run + "</conditionExp1>" + route));
+                Assert.Equal("11|" + user, PortalClient.Query("SELECT xDestTypeID || '|' || xDestExprID FROM dbo.fxtb_IBRoutes WHERE xRouteByString = $1", "$$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 66" + Run));
+                Assert.Contains("Name=\"FAX.SEND.LOCAL.CSID\"", Wcf(a, "wfAdminApi", "GetUserFaxSettingByUserID", "<userID>" + user + "</userID>"));
+            }
+        }
     }
 }
