@@ -31,8 +31,8 @@ if [ "$FAXAGENT" != off ]; then
   echo $! > "$run/faxagent.pid"
 fi
 
-# Web server: fastcgi-mono-server4 and nginx.
-apps="/:$root/002_SelreLio/src"
+# Web server: fastcgi-mono-server4 and nginx (the portal at /, the activity-report site at /reportwebAppAjax).
+apps="/:$root/002_SelreLio/src,/reportwebAppAjax:$root/003_reportwebAppAjax/src"
 # Windows time-zone names the portal asks for, linked to the IANA zones (Mono on Linux knows these only).
 export TZDIR=${TZDIR:-$root/conf/zoneinfo}
 nohup fastcgi-mono-server4 --applications="$apps" --socket=tcp:127.0.0.1:$FASTCGI_PORT \

@@ -1,9 +1,9 @@
 using System;
 using System.Threading;
-using GARTEVIO3.DL.DC;
-using GARTEVIO3.Entity.Dir;
-using GARTEVIO3.BP;
-using GARTEVIO3.BP.IF.Dir;
+using FXC3.DL.DC;
+using FXC3.Entity.Dir;
+using FXC3.BP;
+using FXC3.BP.IF.Dir;
 
 
 

@@ -207,7 +207,8 @@ namespace FXC3.BP
         /// <summary>Runs the query on the source in a read-only transaction that is rolled back.</summary>
         private static DataTable ReadSource(AddrBook ab, string usrNm, string sql)
         {
-            var csb = new NpgsqlConnectionStringBuilder(ab.ConnectionString.Trim());
+            // Not enlisted: Mono's WCF leaves ambient transactions on the portal's threads (see web.config).
+            var csb = new NpgsqlConnectionStringBuilder(ab.ConnectionString.Trim()) { Enlist = false };
             using (var conn = new NpgsqlConnection(csb.ConnectionString))
             {
                 conn.Open();

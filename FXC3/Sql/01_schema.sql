@@ -778,3 +778,69 @@ CREATE TABLE dbo.fxtb_Users_Configs (
     xConfigValue varchar(512) NOT NULL DEFAULT '',
     PRIMARY KEY (xUserID, xConfigID)
 );
+
+-- SQL Server stand-in (stubs/SqlServer/TSql.cs): what the given T-SQL of the reports (006) and the
+-- report sites (005) needs besides the rewrite that DbUtil makes. The rewrite calls the function
+-- and the operator by their dbo names (dbo is not on the search path, so nothing else sees them).
+
+-- ISNULL(a, b): the first value, else the second.
+CREATE FUNCTION dbo.isnull(anycompatible, anycompatible) RETURNS anycompatible
+    LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)';
+
+-- CONVERT(float, x): a datetime as SQL Server's float day number (days since 1900-01-01, the
+-- time as the fraction of the day); a number as itself.
+CREATE FUNCTION dbo.tsql_float(timestamp) RETURNS double precision
+    LANGUAGE sql IMMUTABLE AS 'SELECT CAST(EXTRACT(EPOCH FROM ($1 - TIMESTAMP ''1900-01-01'')) / 86400 AS double precision)';
+CREATE FUNCTION dbo.tsql_float(double precision) RETURNS double precision
+    LANGUAGE sql IMMUTABLE AS 'SELECT $1';
+
+-- String + string: concatenation (NULL when either is NULL, as SQL Server's default
+-- CONCAT_NULL_YIELDS_NULL). Only text operands; numbers keep PostgreSQL's own +.
+CREATE OPERATOR dbo.+ (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+
+-- The fax agents under the name the given SQL uses.
+CREATE VIEW dbo.fxtb_Agents AS
+    SELECT xAgentID, xServerName FROM dbo.fxtb_FaxAgents;
+
+-- One row a calendar day (xDate at midnight), from the day of xStart to the day of xEnd.
+CREATE FUNCTION dbo.fxfn_Calendar_get(xStart timestamp, xEnd timestamp) RETURNS TABLE (xDate timestamp)
+    LANGUAGE sql IMMUTABLE AS $$
+    SELECT CAST(d AS timestamp)
+    FROM generate_series(date_trunc('day', xStart), date_trunc('day', xEnd), interval '1 day') AS d
+$$;
+
+-- The fax transmissions (fxtb_Messages_Transmits_2, xStartDate to xCompleteDate) of the messages
+-- of a type (xMsgTypeID: 1 outbound, 2 inbound) that overlap [xStart, xEnd]: a row each, with the
+-- seconds of the transmission within that range that fall in each hour of the day (x0am ... x11am,
+-- x12pm ... x23pm), summed over the days. A transmission not completed (no xCompleteDate) has none.
+CREATE FUNCTION dbo.fxfn_XmitTimeDisperse_get(xMsgType int, xStart timestamp, xEnd timestamp) RETURNS TABLE (
+    xMsgTransmitID bigint,
+    x0am numeric, x1am numeric, x2am numeric, x3am numeric, x4am numeric, x5am numeric,
+    x6am numeric, x7am numeric, x8am numeric, x9am numeric, x10am numeric, x11am numeric,
+    x12pm numeric, x13pm numeric, x14pm numeric, x15pm numeric, x16pm numeric, x17pm numeric,
+    x18pm numeric, x19pm numeric, x20pm numeric, x21pm numeric, x22pm numeric, x23pm numeric)
+    LANGUAGE sql STABLE AS $$
+    WITH x AS (
+        SELECT t2.xMsgTransmitID AS id, GREATEST(t2.xStartDate, xStart) AS s, LEAST(t2.xCompleteDate, xEnd) AS e
+        FROM dbo.fxtb_Messages_Transmits_2 t2
+            JOIN dbo.fxtb_Messages_Transacts t ON t.xMsgTransactID = t2.xMsgTransactID
+            JOIN dbo.fxtb_Messages m ON m.xMessageID = t.xMessageID
+        WHERE m.xMsgTypeID = xMsgType AND t2.xStartDate <= xEnd AND t2.xCompleteDate >= xStart
+            AND t2.xStartDate <= t2.xCompleteDate
+    ), h AS (
+        SELECT x.id, CAST(EXTRACT(HOUR FROM b) AS int) AS hr,
+               EXTRACT(EPOCH FROM LEAST(x.e, b + interval '1 hour') - GREATEST(x.s, b)) AS secs
+        FROM x, generate_series(date_trunc('hour', x.s), x.e, interval '1 hour') AS b
+    )
+    SELECT h.id,
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 0), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 1), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 2), 0),
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 3), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 4), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 5), 0),
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 6), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 7), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 8), 0),
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 9), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 10), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 11), 0),
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 12), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 13), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 14), 0),
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 15), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 16), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 17), 0),
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 18), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 19), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 20), 0),
+           COALESCE(sum(h.secs) FILTER (WHERE h.hr = 21), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 22), 0), COALESCE(sum(h.secs) FILTER (WHERE h.hr = 23), 0)
+    FROM h
+    GROUP BY h.id
+$$;

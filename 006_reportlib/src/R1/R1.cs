@@ -63,9 +63,9 @@ namespace report_lib.R1 {
             String szSQL = "";
             try
             {
-                GARTEVIO3.DL.DC.DataParameterCollection daParams = new GARTEVIO3.DL.DC.DataParameterCollection();
-                daParams.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xStartDate", sdate, DbType.DateTime));
-                daParams.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xEndDate", edate, DbType.DateTime));
+                FXC3.DL.DC.DataParameterCollection daParams = new FXC3.DL.DC.DataParameterCollection();
+                daParams.Add(new FXC3.DL.DC.InputDataParameter("@xStartDate", sdate, DbType.DateTime));
+                daParams.Add(new FXC3.DL.DC.InputDataParameter("@xEndDate", edate, DbType.DateTime));
 
                 // The comparison is exact and case-sensitive. Any other value, including the empty
                 // default, falls through to the all-traffic query, which has no id parameter, so
@@ -92,7 +92,7 @@ namespace report_lib.R1 {
                                     GROUP BY m.xMessageID,CONVERT(varchar,m.xCrDate,023)) a 
                                 GROUP BY a.xDate ) v ON (v.xDate = c.xDate) ";
                     // If iMyID was never set, -1 is sent.
-                    daParams.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xUserID", rMyID, DbType.Int64));
+                    daParams.Add(new FXC3.DL.DC.InputDataParameter("@xUserID", rMyID, DbType.Int64));
                 } else if (rReportFor == "DOMAIN") {
                     szSQL = @"SELECT CONVERT(float,c.xDate) + 2 xDate,ISNULL(v.xTotalFaxSent,0) xTotalFaxSent,ISNULL(v.xTotalPageSent,0) xTotalPageSent
                         FROM dbo.fxfn_Calendar_get(@xStartDate,@xEndDate) c 
@@ -110,7 +110,7 @@ namespace report_lib.R1 {
                                         AND m.xDomainID = @xDomainID 
                                     GROUP BY m.xMessageID,CONVERT(varchar,m.xCrDate,023)) a 
                                 GROUP BY a.xDate ) v ON (v.xDate = c.xDate) ";
-                    daParams.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xDomainID", rMyID, DbType.Int64));
+                    daParams.Add(new FXC3.DL.DC.InputDataParameter("@xDomainID", rMyID, DbType.Int64));
                 } else if (rReportFor == "DOMAIN & CHILD") {
                     // Only domains listed as children of @xDomainID in fxtb_Domains_Joints are
                     // counted. The parent itself is included only if that table lists it.
@@ -130,7 +130,7 @@ namespace report_lib.R1 {
                                         AND m.xDomainID IN (SELECT xJntChildDomainID FROM dbo.fxtb_Domains_Joints WITH (NOLOCK) WHERE xJntParentDomainID = @xDomainID)
                                     GROUP BY m.xMessageID,CONVERT(varchar,m.xCrDate,023)) a 
                                 GROUP BY a.xDate ) v ON (v.xDate = c.xDate) ";
-                    daParams.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xDomainID", rMyID, DbType.Int64));
+                    daParams.Add(new FXC3.DL.DC.InputDataParameter("@xDomainID", rMyID, DbType.Int64));
                 } else
                 {
                     szSQL = @"SELECT CONVERT(float,c.xDate) + 2 xDate,ISNULL(v.xTotalFaxSent,0) xTotalFaxSent,ISNULL(v.xTotalPageSent,0) xTotalPageSent
@@ -150,7 +150,7 @@ namespace report_lib.R1 {
                                 GROUP BY a.xDate ) v ON (v.xDate = c.xDate) ";
                 }
 
-                (sender as Telerik.Reporting.Processing.Chart).DataSource = GARTEVIO3.DL.DC.DbUtil.ExecuteQuery(szSQL, daParams, new GARTEVIO3.DL.DC.DbConnectionString(true));
+                (sender as Telerik.Reporting.Processing.Chart).DataSource = FXC3.DL.DC.DbUtil.ExecuteQuery(szSQL, daParams, new FXC3.DL.DC.DbConnectionString(true));
             } catch (System.Exception) {
             }
         }

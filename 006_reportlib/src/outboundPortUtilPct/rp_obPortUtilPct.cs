@@ -156,10 +156,10 @@ namespace report_lib.outboundPortUtilPct
 
             try
             {
-                GARTEVIO3.DL.DC.DataParameterCollection dpc = new GARTEVIO3.DL.DC.DataParameterCollection();
+                FXC3.DL.DC.DataParameterCollection dpc = new FXC3.DL.DC.DataParameterCollection();
                 // Both dates are passed to dbo.fxfn_XmitTimeDisperse_get in every branch.
-                dpc.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xStartDate", this.sdate, System.Data.DbType.DateTime));
-                dpc.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xEndDate", this.edate, System.Data.DbType.DateTime));
+                dpc.Add(new FXC3.DL.DC.InputDataParameter("@xStartDate", this.sdate, System.Data.DbType.DateTime));
+                dpc.Add(new FXC3.DL.DC.InputDataParameter("@xEndDate", this.edate, System.Data.DbType.DateTime));
 
                 if (rReportFor == "USER")
                 {
@@ -194,7 +194,7 @@ namespace report_lib.outboundPortUtilPct
 
                     // rMyID is bound as the user id here. In the domain branches the same field is
                     // bound as the domain id.
-                    dpc.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xUserID", this.rMyID, System.Data.DbType.Int64));
+                    dpc.Add(new FXC3.DL.DC.InputDataParameter("@xUserID", this.rMyID, System.Data.DbType.Int64));
                 }
                 else if (rReportFor == "DOMAIN")
                 {
@@ -225,7 +225,7 @@ namespace report_lib.outboundPortUtilPct
                     GROUP BY CONVERT(varchar,t2.xCompleteDate,101),t2.xAgentID,t2.xPortNo,a.xServerName 
                     ORDER BY xByDate,xAgentName,xPortNo";
 
-                    dpc.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xDomainID", this.rMyID, System.Data.DbType.Int64));
+                    dpc.Add(new FXC3.DL.DC.InputDataParameter("@xDomainID", this.rMyID, System.Data.DbType.Int64));
                 }
                 else if (rReportFor == "DOMAIN & CHILD")
                 {
@@ -256,7 +256,7 @@ namespace report_lib.outboundPortUtilPct
                     GROUP BY CONVERT(varchar,t2.xCompleteDate,101),t2.xAgentID,t2.xPortNo,a.xServerName 
                     ORDER BY xByDate,xAgentName,xPortNo";
 
-                    dpc.Add(new GARTEVIO3.DL.DC.InputDataParameter("@xDomainID", this.rMyID, System.Data.DbType.Int64));
+                    dpc.Add(new FXC3.DL.DC.InputDataParameter("@xDomainID", this.rMyID, System.Data.DbType.Int64));
                 }
                 else
                 {
@@ -290,7 +290,7 @@ namespace report_lib.outboundPortUtilPct
                 // When no query branch matches, the all-data query is used. Any exception from the
                 // query is swallowed by the empty catch, so the DataSource keeps whatever value it
                 // had before; after the constructor that value is null.
-                this.DataSource = GARTEVIO3.DL.DC.DbUtil.ExecuteQuery(sqlQ, dpc, new GARTEVIO3.DL.DC.DbConnectionString(true));
+                this.DataSource = FXC3.DL.DC.DbUtil.ExecuteQuery(sqlQ, dpc, new FXC3.DL.DC.DbConnectionString(true));
             }
             catch (Exception)
             {

@@ -32,17 +32,19 @@ namespace FXC3.DL.DC
 
         private static NpgsqlCommand CreateCommand(NpgsqlConnection conn, string sql, DataParameterCollection parameters)
         {
-            var cmd = new NpgsqlCommand(sql, conn);
+            var cmd = new NpgsqlCommand(TSql.Rewrite(sql), conn); // the given T-SQL's SQL Server forms (stubs/SqlServer)
             if (parameters != null)
             {
                 foreach (var p in parameters)
                 {
                     // DbType.Object leaves the type to the value, so that arrays (long[], int[],
                     // string[]) reach the database as PostgreSQL arrays (= ANY(@ids), unnest(@ids)).
+                    // DbType.DateTime (the given T-SQL's, SQL Server's zoneless datetime) is bound as
+                    // timestamp: Npgsql would take it for timestamptz, which refuses local times.
                     if (p.DbType == DbType.Object)
                         cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.Value ?? DBNull.Value));
                     else
-                        cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.DbType) { Value = p.Value ?? DBNull.Value });
+                        cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.DbType == DbType.DateTime ? DbType.DateTime2 : p.DbType) { Value = p.Value ?? DBNull.Value });
                 }
             }
             return cmd;

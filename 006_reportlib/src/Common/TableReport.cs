@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Telerik.Reporting;
+using Telerik.Reporting.Drawing;
+
+namespace report_lib
+{
+    /// <summary>
+    /// The layout the tabular activity reports share (the report classes the activity site creates
+    /// besides R1, R2 and the outbound port report): a title with the date range (the ReportParameters
+    /// myStartDate and myEndDate the site sets), a row of column titles, a row per record and an
+    /// optional group per value of the first column; and the members the site sets (startDate,
+    /// endDate, iMyID, iReportFor — USER, DOMAIN, DOMAIN &amp; CHILD or anything else for all).
+    /// </summary>
+    public abstract class TableReport : Telerik.Reporting.Report
+    {
+        protected DateTime sdate = DateTime.Now;
+        protected DateTime edate = DateTime.Now;
+        protected long rMyID = -1;
+        protected string rReportFor = string.Empty;
+
+        public DateTime startDate { set { sdate = value; } }
+        public DateTime endDate { set { edate = value; } }
+        public long iMyID { set { rMyID = value; } }
+        public string iReportFor { set { rReportFor = value; } }
+
+        /// <summary>columns: pairs of field name and title.</summary>
+        protected TableReport(string title, bool groupOnFirstColumn, params string[] columns)
+        {
+            var header = new ReportHeaderSection { Name = "reportHeaderSection1", Height = new Unit(0.6, UnitType.Inch) };
+            header.Items.AddRange(new ReportItemBase[]
+            {
+                Box("textBox1", title, 0, 4), Box("textBox2", "From", 4, 0.6), Box("textBox3", "=Parameters.myStartDate.Value", 4.6, 1.6),
+                Box("textBox4", "=Parameters.myEndDate.Value", 6.2, 1.6)
+            });
+            var titles = new PageHeaderSection { Name = "pageHeader", Height = new Unit(0.3, UnitType.Inch) };
+            var detail = new DetailSection { Name = "detail", Height = new Unit(0.25, UnitType.Inch) };
+            double width = 7.0 / (columns.Length / 2);
+            for (int i = 0; i < columns.Length; i += 2)
+            {
+                titles.Items.Add(Box("title" + i / 2, columns[i + 1], i / 2 * width, width));
+                detail.Items.Add(Box("field" + i / 2, groupOnFirstColumn && i == 0 ? string.Empty : "=Fields." + columns[i], i / 2 * width, width));
+            }
+            if (groupOnFirstColumn)
+            {
+                var group = new Group { Name = "group1", GroupHeader = new GroupHeaderSection { Name = "groupHeaderSection1", Height = new Unit(0.25, UnitType.Inch) } };
+                group.GroupHeader.Items.Add(Box("groupValue", "=Fields." + columns[0], 0, 7));
+                group.Grouping.Add("=Fields." + columns[0]);
+                Groups.Add(group);
+            }
+            var footer = new PageFooterSection { Name = "pageFooter", Height = new Unit(0.25, UnitType.Inch) };
+            footer.Items.Add(Box("pageInfoTextBox", "=PageNumber", 6, 1));
+            Items.AddRange(new ReportItemBase[] { header, titles, detail, footer });
+            ReportParameters.AddRange(new[] { new ReportParameter("myStartDate", ReportParameterType.String, null), new ReportParameter("myEndDate", ReportParameterType.String, null) });
+            Width = new Unit(7, UnitType.Inch);
+            Culture = System.Globalization.CultureInfo.CurrentCulture;
+        }
+
+        /// <summary>The columns given, then the hours from..to of the day ("x6am" ... "x18pm", titled 6am ... 6pm).</summary>
+        protected static string[] WithHours(int from, int to, params string[] columns)
+        {
+            var all = new List<string>(columns);
+            for (int h = from; h <= to; h++)
+                all.AddRange(new[] { "x" + h + (h < 12 ? "am" : "pm"), (h % 12 == 0 ? 12 : h % 12) + (h < 12 ? "am" : "pm") });
+            return all.ToArray();
+        }
+
+        /// <summary>The share of each hour from..to (the seconds of dbo.fxfn_XmitTimeDisperse_get, alias f, of a
+        /// group of rows over 3600, at most 100%) as text such as "50.0%", in the columns WithHours names.</summary>
+        protected static string HourShares(int from, int to)
+        {
+            var columns = new List<string>();
+            for (int h = from; h <= to; h++)
+            {
+                string name = "x" + h + (h < 12 ? "am" : "pm");
+                columns.Add("to_char(least(COALESCE(SUM(f." + name + "), 0) / 3600.0, 1) * 100, 'FM990.0') || '%' AS " + name);
+            }
+            return string.Join(", ", columns);
+        }
+
+        private static TextBox Box(string name, string value, double left, double width)
+        {
+            return new TextBox
+            {
+                Name = name, Value = value, Location = new PointU(new Unit(left, UnitType.Inch), new Unit(0, UnitType.Inch)),
+                Size = new SizeU(new Unit(width, UnitType.Inch), new Unit(0.25, UnitType.Inch))
+            };
+        }
+
+        /// <summary>The condition on the messages (alias m) of the scope the report is for, and its parameter.</summary>
+        protected string Scope(FXC3.DL.DC.DataParameterCollection parameters)
+        {
+            parameters.Add(new FXC3.DL.DC.InputDataParameter("@xMyID", rMyID, DbType.Int64));
+            switch (rReportFor)
+            {
+                case "USER": return "m.xUserID = @xMyID";
+                case "DOMAIN": return "m.xDomainID = @xMyID";
+                case "DOMAIN & CHILD": return "m.xDomainID IN (SELECT xJntChildDomainID FROM dbo.fxtb_Domains_Joints WHERE xJntParentDomainID = @xMyID)";
+                default: return "@xMyID = @xMyID";
+            }
+        }
+
+        /// <summary>Runs the query (its @xStartDate and @xEndDate the report's dates, the end inclusive to the
+        /// second) and makes its rows the report's data; a failing query leaves the report empty.</summary>
+        protected void Load(string sql, FXC3.DL.DC.DataParameterCollection parameters)
+        {
+            try
+            {
+                parameters.Add(new FXC3.DL.DC.InputDataParameter("@xStartDate", sdate, DbType.DateTime));
+                parameters.Add(new FXC3.DL.DC.InputDataParameter("@xEndDate", edate.AddSeconds(1), DbType.DateTime));
+                DataSource = FXC3.DL.DC.DbUtil.ExecuteQuery(sql, parameters, new FXC3.DL.DC.DbConnectionString(true));
+            }
+            catch (Exception)
+            {
+                DataSource = null;
+            }
+        }
+    }
+}
