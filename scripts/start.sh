@@ -31,8 +31,8 @@ if [ "$FAXAGENT" != off ]; then
   echo $! > "$run/faxagent.pid"
 fi
 
-# Web server: fastcgi-mono-server4 and nginx (the portal at /, the activity-report site at /reportwebAppAjax).
-apps="/:$root/002_SelreLio/src,/reportwebAppAjax:$root/003_reportwebAppAjax/src"
+# Web server: fastcgi-mono-server4 and nginx (the portal at /, the report sites at /reportwebAppAjax, /tblGrid, /tblGridByOwner, /top10).
+apps="/:$root/002_SelreLio/src,/reportwebAppAjax:$root/003_reportwebAppAjax/src,/tblGrid:$root/004_defaulttblGridweb/src,/tblGridByOwner:$root/005_defaulttblGridwebbyOwner/src,/top10:$root/007_TheTop10web/src"
 # Windows time-zone names the portal asks for, linked to the IANA zones (Mono on Linux knows these only).
 export TZDIR=${TZDIR:-$root/conf/zoneinfo}
 nohup fastcgi-mono-server4 --applications="$apps" --socket=tcp:127.0.0.1:$FASTCGI_PORT \

@@ -1,7 +1,7 @@
-using GARTEVIO3.BP;
-using GARTEVIO3.BP.IF.Dir;
-using GARTEVIO3.DL.DC;
-using GARTEVIO3.Entity.Dir;
+using FXC3.BP;
+using FXC3.BP.IF.Dir;
+using FXC3.DL.DC;
+using FXC3.Entity.Dir;
 using System;
 using System.Linq;
 using System.Web;

@@ -5,11 +5,11 @@ using Telerik.Web.UI;
 using Telerik.Reporting;
 using System.Threading;
 
-using GARTEVIO3.DL.DC;
-using GARTEVIO3.BP;
-using GARTEVIO3.BP.IF.Dir;
-using GARTEVIO3.BP.IF.BP;
-using GARTEVIO3.Entity.Dir;
+using FXC3.DL.DC;
+using FXC3.BP;
+using FXC3.BP.IF.Dir;
+using FXC3.BP.IF.BP;
+using FXC3.Entity.Dir;
 
 using report_lib.rp_TblGridRaw_byOwner;
 
@@ -130,6 +130,7 @@ namespace default_tblGrid_web_byOwner
 
         protected void radCbbDomainList_SelectedIndexChanged(object o, RadComboBoxSelectedIndexChangedEventArgs e)
         {
+            UserList_ComboBind(radCbbDomainList.SelectedValue);
         }
 
         protected void btnGenerateReport_Click(object sender, EventArgs e)

@@ -4,8 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Reporting.Processing;
 using System.Threading;
-using GARTEVIO3.BP;
-using GARTEVIO3.DL.DC;
+using FXC3.BP;
+using FXC3.DL.DC;
 
 namespace TheTop10_web
 {
@@ -39,9 +39,9 @@ namespace TheTop10_web
         {
             if (!string.IsNullOrEmpty(userid))
             {
-                GARTEVIO3.BP.IF.Dir.ILoginManager iLoginMgr = GARTEVIO3.BP.ProviderBP.CreateLoginMgr(Request.UserHostAddress, connStr);
-                string username = GARTEVIO3.BP.ProviderBP.CreateObjRetrieval(Convert.ToInt64(userid)).GetUser(Convert.ToInt64(userid)).UserName;
-                GARTEVIO3.Entity.Dir.LoggedUser loggedUser = iLoginMgr.GetLoggedUser(username);
+                FXC3.BP.IF.Dir.ILoginManager iLoginMgr = FXC3.BP.ProviderBP.CreateLoginMgr(Request.UserHostAddress, connStr);
+                string username = FXC3.BP.ProviderBP.CreateObjRetrieval(Convert.ToInt64(userid)).GetUser(Convert.ToInt64(userid)).UserName;
+                FXC3.Entity.Dir.LoggedUser loggedUser = iLoginMgr.GetLoggedUser(username);
 
                 Thread.CurrentThread.CurrentUICulture = loggedUser.UserCulture;
                 Thread.CurrentThread.CurrentCulture = loggedUser.UserCulture;

@@ -7,11 +7,11 @@ using Telerik.Reporting.Drawing;
 namespace report_lib
 {
     /// <summary>
-    /// The layout the tabular activity reports share (the report classes the activity site creates
-    /// besides R1, R2 and the outbound port report): a title with the date range (the ReportParameters
-    /// myStartDate and myEndDate the site sets), a row of column titles, a row per record and an
-    /// optional group per value of the first column; and the members the site sets (startDate,
-    /// endDate, iMyID, iReportFor — USER, DOMAIN, DOMAIN &amp; CHILD or anything else for all).
+    /// The layout the tabular reports share (the report classes the report sites create besides R1, R2
+    /// and the outbound port report): a title with the date range (the ReportParameters myStartDate
+    /// and myEndDate the site sets), a row of column titles, a row per record and an optional group
+    /// per value of the first column; and the members the sites set (startDate and endDate, or
+    /// iStartDate and iEndDate, iMyID, iReportFor — USER, DOMAIN, DOMAIN &amp; CHILD or anything else for all).
     /// </summary>
     public abstract class TableReport : Telerik.Reporting.Report
     {
@@ -22,6 +22,8 @@ namespace report_lib
 
         public DateTime startDate { set { sdate = value; } }
         public DateTime endDate { set { edate = value; } }
+        public DateTime iStartDate { set { sdate = value; } }
+        public DateTime iEndDate { set { edate = value; } }
         public long iMyID { set { rMyID = value; } }
         public string iReportFor { set { rReportFor = value; } }
 

@@ -41,10 +41,13 @@ namespace FXC3.DL.DC
                     // string[]) reach the database as PostgreSQL arrays (= ANY(@ids), unnest(@ids)).
                     // DbType.DateTime (the given T-SQL's, SQL Server's zoneless datetime) is bound as
                     // timestamp: Npgsql would take it for timestamptz, which refuses local times.
+                    // A number given as text (a combo's value) is converted, as SQL Server's client does.
+                    object value = p.Value is string text && (p.DbType == DbType.Int64 || p.DbType == DbType.Int32)
+                        ? Convert.ChangeType(text, p.DbType == DbType.Int64 ? typeof(long) : typeof(int)) : p.Value;
                     if (p.DbType == DbType.Object)
                         cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.Value ?? DBNull.Value));
                     else
-                        cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.DbType == DbType.DateTime ? DbType.DateTime2 : p.DbType) { Value = p.Value ?? DBNull.Value });
+                        cmd.Parameters.Add(new NpgsqlParameter(p.Name.TrimStart('@'), p.DbType == DbType.DateTime ? DbType.DateTime2 : p.DbType) { Value = value ?? DBNull.Value });
                 }
             }
             return cmd;

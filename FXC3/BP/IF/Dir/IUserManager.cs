@@ -77,11 +77,11 @@ namespace FXC3.BP.IF.Dir
         void RetryMsgFailedNotifyList(List<Entity.Msg.Owner> list);
         void ApproveMsgList(List<long> approvalReqIDs);
         void DisapproveMsgList(List<long> approvalReqIDs);
-        byte[] PrintMsgListLocal(List<long> lstMsg, BP.DownloadFileType downType, bool p2);
-        byte[] PrintMsgLocal(long msgID, BP.DownloadFileType downType, List<int> deselected, bool p2);
-        byte[] PrintXsactLocal(long xsactID, BP.DownloadFileType downType, List<int> deselected, bool p2);
-        byte[] SaveMsgFile(long msgID, BP.DownloadFileType downType, List<int> deselected, bool p2);
-        byte[] SaveXsactFile(long xsactID, BP.DownloadFileType downType, List<int> deselected, bool p2);
+        byte[] PrintMsgListLocal(List<long> lstMsg, FXC3.BP.DownloadFileType downType, bool p2);
+        byte[] PrintMsgLocal(long msgID, FXC3.BP.DownloadFileType downType, List<int> deselected, bool p2);
+        byte[] PrintXsactLocal(long xsactID, FXC3.BP.DownloadFileType downType, List<int> deselected, bool p2);
+        byte[] SaveMsgFile(long msgID, FXC3.BP.DownloadFileType downType, List<int> deselected, bool p2);
+        byte[] SaveXsactFile(long xsactID, FXC3.BP.DownloadFileType downType, List<int> deselected, bool p2);
         void PrintMsgNetwork(long msgID, int printerProID, string paper, bool banner, List<int> deselected);
         void PrintXsactNetwork(long xsactID, int printerProID, string paper, bool banner, List<int> deselected);
         void PrintMsgListNetwork(List<long> msgIDs, int printerProID, string paper, bool banner);

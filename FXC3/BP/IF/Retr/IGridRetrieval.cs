@@ -22,31 +22,31 @@ namespace FXC3.BP.IF.Retr
         /// xContactTypeID, xContactType, xDisplayName, xFirstName, xMiddleName, xLastName,
         /// xCompanyName, xDescription, xVisibilityID, xAddressTypeID, xAddress (the preferred address), xCrDate.
         /// orderByField is one of those columns; search filters on names, company and address.</summary>
-        DataTable GetAddrBookContactDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search);
+        DataTable GetAddrBookContactDt(int pageNumber, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, int addrBookID, string search);
 
         /// <summary>xFolderID, xFolderName, xDescription, xDocCount, xCrDate.</summary>
-        DataTable GetSharedContactDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, string search);
-        DataTable GetIntDmnABContactDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search);
+        DataTable GetSharedContactDt(int pageNumber, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, string search);
+        DataTable GetIntDmnABContactDt(int pageNumber, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, int addrBookID, string search);
         DataTable GetExtDmnABContactDt(int addrBookID, string filter);
         DataTable GetExchContactsDt(string addrBookID);
         DataTable GetGroupContactDt(long grpID);
         DataTable GetExtDmnABContactDt(int addrBookID, string filter, int addrTypeID);
         DataTable GetExchContactsDt(string addrBookID, int addrTypeID);
-        DataTable GetMsgContactAddrDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, int addrBookID, string search, int addrTypeID);
+        DataTable GetMsgContactAddrDt(int pageNumber, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, int addrBookID, string search, int addrTypeID);
         DataTable GetSharedContactAddrDt(int addrTypeID = 0);
         DataTable GetFaxAddrDt(string selectedValue, string filter, System.Collections.Generic.List<byte[]> files);
-        DataTable GetUserMsgDt(int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort, int folderID, string rtxt);
-        DataTable SearchUsrMsgDt(int pageIndex, int pageSize, string orderByField, BP.OrderBy orderBySort, bool dmn, string usn, bool chkusn,
+        DataTable GetUserMsgDt(int pageNum, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, int folderID, string rtxt);
+        DataTable SearchUsrMsgDt(int pageIndex, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, bool dmn, string usn, bool chkusn,
             string frmdate, string todate, string msgno, bool chkmsgno, string msgtrackvalue, bool chkmsgtrackvalue, string recpname, bool chkrecpname,
             string faxno, bool chkfaxno, string email, bool chkemail, string csid, bool chkcsid, string subj, bool chksubj, string boxID,
             Entity.Msg.MsgType type, Entity.Msg.YesNoOption fail, Entity.Msg.YesNoOption held, string ri, bool chkri,
             Entity.Msg.YesNoOption print, Entity.Msg.YesNoOption save, string ocrs);
-        DataTable SearchDmnMsgDt(int currentPageIndex, int pageSize, string orderByField, BP.OrderBy orderBySort, long domainID, bool includeSubDomain,
+        DataTable SearchDmnMsgDt(int currentPageIndex, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, long domainID, bool includeSubDomain,
             string sender, bool senderExact, string startDate, string endDate, string messageNum, bool messageNumExact, string trackingNumber,
             bool trackingNumberExact, string toFax, bool toFaxExact, string dialDID, bool dialDIDExact, string email, bool emailExact, string csid,
             bool csidExact, string subject, bool subjectExact, string state, Entity.Msg.MsgType type, Entity.Msg.YesNoOption failed,
             Entity.Msg.YesNoOption held, string routingInfo, bool routingInfoExact, Entity.Msg.YesNoOption print, Entity.Msg.YesNoOption save, string content);
-        DataTable GetActionLogDt(int pageNumber, int pageSize, string orderByField, BP.OrderBy orderBySort, string start, string end,
+        DataTable GetActionLogDt(int pageNumber, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort, string start, string end,
             string actGrp, string actTitle, string priUser, string secUser, int isError);
         DataTable GetFaxAgentStatusDt();
         DataTable GetXsactDetailDt(long xsactID);
@@ -54,7 +54,7 @@ namespace FXC3.BP.IF.Retr
         DataTable GetMsgHistoryDt(long messageID);
         DataTable GetXsactContentDt(long xsactID);
         DataTable GetDelgActionTrail(long messageID);
-        DataTable GetApprovalMsgDt(Entity.Uti.ApprovalFilter appFilter, string rtxt, int pageNum, int pageSize, string orderByField, BP.OrderBy orderBySort);
+        DataTable GetApprovalMsgDt(Entity.Uti.ApprovalFilter appFilter, string rtxt, int pageNum, int pageSize, string orderByField, FXC3.BP.OrderBy orderBySort);
         DataTable GetDmnDocFolderDt(long domainID);
         /// <summary>The domain's RAW-fax custom dialing rules in order: xCustomID, xSeq,
         /// xDialString, xReplaceWith, xAppendWith, xIsActive.</summary>

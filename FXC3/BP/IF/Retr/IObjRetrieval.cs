@@ -8,9 +8,8 @@ using FXC3.Entity.Msg;
 namespace FXC3.BP.IF.Retr
 {
     /// <summary>Reads single objects. A missing object raises FXCException.</summary>
-    public interface IObjRetrieval
+    public interface IObjRetrieval : FXC3.BP.IF.BP.IObjectRetrievalBP
     {
-        Domain GetDomain(long domainID);
 
         AddrBook GetDomainAddrBook(int addrBookID);
 
@@ -66,7 +65,6 @@ namespace FXC3.BP.IF.Retr
 
         /// <summary>The installation's serial and modules (null: none), and the versions of the parts.</summary>
         byte[] GetPDImage(string path);
-        Entity.Dir.User GetUser(long userID);
         List<Entity.Cfg.UserConfig> GetUserGeneralSetting();
         Entity.Cfg.SysSerial GetSystemSerial();
         string GetDbVersion();
@@ -153,5 +151,15 @@ namespace FXC3.BP.IF.Retr
         Entity.Fax.DialingRule GetDialingRuleByAgent(int agentID);
         List<Entity.Fax.FaxAgentGroup> GetAgentGroupList(int agentID);
         int GetTotalLicensedPort(int agentID);
+    }
+}
+
+namespace FXC3.BP.IF.BP
+{
+    /// <summary>The domain and user lookups of the object retrieval (the name a report site gives it).</summary>
+    public interface IObjectRetrievalBP
+    {
+        Domain GetDomain(long domainID);
+        Entity.Dir.User GetUser(long userID);
     }
 }
