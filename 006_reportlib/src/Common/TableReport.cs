@@ -103,6 +103,19 @@ namespace report_lib
             }
         }
 
+        /// <summary>The faxes (xFaxes) and pages (xPages) of the messages of a type (1 sent, 2 received) in the range and
+        /// the scope, per value of column (an expression over the messages m, their fax transmissions t2 and what join
+        /// adds), which the report's rows name key; ordered by orderBy.</summary>
+        protected void LoadFaxCounts(string key, string column, string join, int msgType, string orderBy)
+        {
+            var p = new FXC3.DL.DC.DataParameterCollection { new FXC3.DL.DC.InputDataParameter("@xMsgTypeID", msgType, DbType.Int32) };
+            Load(@"SELECT " + column + " AS " + key + @", COUNT(DISTINCT m.xMessageID) AS xFaxes, COALESCE(SUM(t2.xPageCountSent), 0) AS xPages
+                FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Transmits_All a ON a.xMessageID = m.xMessageID
+                     JOIN dbo.fxtb_Messages_Transmits_2 t2 ON t2.xMsgTransmitID = a.xMsgTransmitID " + join + @"
+                WHERE m.xMsgTypeID = @xMsgTypeID AND m.xCrDate >= @xStartDate AND m.xCrDate < @xEndDate AND " + Scope(p) + @"
+                GROUP BY " + column + " ORDER BY " + orderBy, p);
+        }
+
         /// <summary>Runs the query (its @xStartDate and @xEndDate the report's dates, the end inclusive to the
         /// second) and makes its rows the report's data; a failing query leaves the report empty.</summary>
         protected void Load(string sql, FXC3.DL.DC.DataParameterCollection parameters)

@@ -7,12 +7,7 @@ namespace report_lib.R9
 
         public void myReport9_NeedDataSource()
         {
-            var p = new FXC3.DL.DC.DataParameterCollection();
-            Load(@"SELECT t2.xFaxNumber, COUNT(DISTINCT m.xMessageID) AS xFaxes, COALESCE(SUM(t2.xPageCountSent), 0) AS xPages
-                FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Transmits_All a ON a.xMessageID = m.xMessageID
-                     JOIN dbo.fxtb_Messages_Transmits_2 t2 ON t2.xMsgTransmitID = a.xMsgTransmitID
-                WHERE m.xMsgTypeID = 1 AND m.xCrDate >= @xStartDate AND m.xCrDate < @xEndDate AND " + Scope(p) + @"
-                GROUP BY t2.xFaxNumber ORDER BY COUNT(DISTINCT m.xMessageID) DESC, t2.xFaxNumber", p);
+            LoadFaxCounts("xFaxNumber", "t2.xFaxNumber", "", 1, "COUNT(DISTINCT m.xMessageID) DESC, t2.xFaxNumber");
         }
     }
 }
