@@ -19,7 +19,7 @@ namespace FXC3.BP
         {
             CheckDomain(info.DomainID);
             var result = ImportResult();
-            foreach (var row in ImportRows(info.FileType, info.ImportFileBytes, info.DelimiterFormat, info.HasHeader, info.UseDefaultHeader ? null : info.CustomHeader,
+            foreach (var row in ImportRows(info,
                 "UserName", "Password", "DisplayName", "Email", "FirstName", "LastName", "FaxNumber"))
             {
                 string name = Field(row, "UserName"), pwd = Field(row, "Password");

@@ -207,9 +207,11 @@ namespace FXC3.BP
         /// line is skipped when it is a header; the columns are named by the header file's first line,
         /// else by the default ones.
         /// </summary>
-        internal static List<Dictionary<string, string>> ImportRows(int fileType, byte[] file, string delimiter, bool hasHeader, byte[] customHeader, params string[] defaultColumns)
+        internal static List<Dictionary<string, string>> ImportRows(Entity.Uti.ImportFile import, params string[] defaultColumns)
         {
-            if (fileType != (int)Entity.Uti.FileType.Delimited)
+            string delimiter = import.DelimiterFormat;
+            byte[] customHeader = import.UseDefaultHeader ? null : import.CustomHeader;
+            if (import.FileType != (int)Entity.Uti.FileType.Delimited)
                 throw new FXCException(ErrorCodes.ImportLineInvalid, "Only delimited text files can be imported.", true);
             string sep = string.IsNullOrEmpty(delimiter) || delimiter.Equals("COMMA", StringComparison.OrdinalIgnoreCase) ? ","
                 : delimiter.Equals("SEMICOLON", StringComparison.OrdinalIgnoreCase) ? ";" : delimiter.Equals("TAB", StringComparison.OrdinalIgnoreCase) ? "\t"
@@ -217,9 +219,9 @@ namespace FXC3.BP
             Func<string, string[]> split = l => l.Split(new[] { sep }, StringSplitOptions.None).Select(v => v.Trim().Trim('"').Trim()).ToArray();
             var names = customHeader != null && customHeader.Length > 0
                 ? split(System.Text.Encoding.UTF8.GetString(customHeader).Split('\n')[0].TrimEnd('\r')) : defaultColumns;
-            var lines = System.Text.Encoding.UTF8.GetString(file ?? new byte[0]).Split('\n');
+            var lines = System.Text.Encoding.UTF8.GetString(import.ImportFileBytes ?? new byte[0]).Split('\n');
             var rows = new List<Dictionary<string, string>>();
-            for (int l = hasHeader ? 1 : 0; l < lines.Length; l++)
+            for (int l = import.HasHeader ? 1 : 0; l < lines.Length; l++)
             {
                 if (lines[l].Trim().Length == 0) continue;
                 var f = split(lines[l].TrimEnd('\r'));

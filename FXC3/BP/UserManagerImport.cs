@@ -16,7 +16,7 @@ namespace FXC3.BP
         /// </summary>
         public override DataTable ImportContact(ImportContact contact)
         {
-            var rows = ImportRows(contact.FileType, contact.ImportFileBytes, contact.DelimiterFormat, contact.HasHeader, contact.UseDefaultHeader ? null : contact.CustomHeader,
+            var rows = ImportRows(contact,
                 "DisplayName", "Company", "FaxNumber", "Email");
             int book = contact.AddrBookID;
             if (book <= 0)
