@@ -134,6 +134,7 @@ namespace FXC3
         public const int ImportLineInvalid = 3014004;
         public const int UserExists = 3014005;
         public const int PurgeDayInvalid = 3014006;
+        public const int FolderNotFound = 3014007;
 
         // The web services' answers (their Global.* result codes come from these).
         public const int INVALID_SESSION_USER = 1000003;
@@ -148,7 +149,6 @@ namespace FXC3
         public const int SDK_INVALID_DELEGATOR = 5003001;
         public const int SDK_INVALID_FORWARD_TO_USER = 5003002;
         public const int SDK_CONTACT_NOT_FOUND = 9000001;
-        public const int FolderNotFound = 3014005;
         // The page formats this one's text with the preferred kind of address.
         public const int PreferredAddressMissing = 2013015;
     }
