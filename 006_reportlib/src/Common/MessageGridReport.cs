@@ -39,8 +39,7 @@ namespace report_lib
             Load(@"SELECT q.xMessageNo, q.xDate, q.xDirection, q.xStatus, q.xSender, q.xRecpName, q.xRecpAddr, q.xPages FROM (
                       SELECT m.xMessageNo, to_char(m.xCrDate, 'YYYY-MM-DD HH24:MI') AS xDate, m.xCrDate, m.xMessageID, t.xMsgTransactID, t.xStatusID, m.xMsgTypeID,
                              CASE m.xMsgTypeID WHEN 1 THEN 'Outbound' ELSE 'Inbound' END AS xDirection,
-                             CASE t.xStatusID WHEN 0 THEN 'Completed' WHEN 1 THEN 'Failed' WHEN 5 THEN 'In queue' WHEN 6 THEN 'In schedule' WHEN 7 THEN 'Sending'
-                                  WHEN 15 THEN 'Cancelled' WHEN 19 THEN 'On hold' WHEN 23 THEN 'Paused' ELSE t.xStatusID::text END AS xStatus,
+                             " + FXC3.BP.Retr.XmlRetrieval.StatusSql("t.xStatusID") + @" AS xStatus,
                              CASE WHEN m.xMsgTypeID = 1 THEN COALESCE(NULLIF(m.xSenderName, ''), u.xUserName, '') ELSE COALESCE(x.xFaxNumber, '') END AS xSender,
                              CASE WHEN m.xMsgTypeID = 1 THEN COALESCE(r.xName, '') ELSE COALESCE(u.xUserName, '') END AS xRecpName,
                              CASE WHEN m.xMsgTypeID = 1 THEN COALESCE(r.xDisplayAddress, '') ELSE '' END AS xRecpAddr,

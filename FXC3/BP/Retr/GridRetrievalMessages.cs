@@ -15,13 +15,11 @@ namespace FXC3.BP.Retr
         };
 
         /// <summary>A message's row (m the message, um a mailbox entry of it or null).</summary>
-        private const string MsgColumns =
+        private static readonly string MsgColumns =
             @"m.xMessageID AS ""xMessageID"", m.xCrDate AS ""xCrDate"", m.xMessageNo AS ""xMsgNo"", m.xSenderName AS ""xSenderName"",
               (SELECT COALESCE(sum(d.xPageCount), 0)::int FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = m.xMessageID) AS ""xPageCount"",
               COALESCE((SELECT t.xTrackValue FROM dbo.fxtb_Messages_TrackRecs t WHERE t.xMessageID = m.xMessageID ORDER BY t.xTrackRecID LIMIT 1), '') AS ""xTrackValue"",
-              CASE m.xStatusID WHEN 0 THEN 'Completed' WHEN 1 THEN 'Failed' WHEN 5 THEN 'In queue' WHEN 6 THEN 'In schedule' WHEN 7 THEN 'Sending'
-                   WHEN 10 THEN 'Awaiting approval' WHEN 12 THEN 'Disapproved' WHEN 15 THEN 'Cancelled' WHEN 19 THEN 'On hold' WHEN 23 THEN 'Paused'
-                   ELSE 'Processing' END AS ""xMsgStatus"", m.xStatusID AS ""xMsgStatusID"", '' AS ""xMsgStatusErrInfo"", '' AS ""xCallerID"",
+              " + XmlRetrieval.StatusSql("m.xStatusID") + @" AS ""xMsgStatus"", m.xStatusID AS ""xMsgStatusID"", '' AS ""xMsgStatusErrInfo"", '' AS ""xCallerID"",
               COALESCE((SELECT string_agg(CASE WHEN r.xName = '' THEN r.xDisplayAddress ELSE r.xName END, ', ' ORDER BY r.xSeq)
                         FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID), '') AS ""xRecpList"",
               m.xSubject AS ""xSubject"", '' AS ""xRouteInfo"", (m.xNotifySendFailed OR m.xNotifySendSuccess) AS ""xWithNotification""";

@@ -26,7 +26,7 @@ namespace FXC3.BP.Retr
         }
 
         /// <summary>A status ID column's name, in SQL.</summary>
-        internal static string StatusSql(string column)
+        public static string StatusSql(string column)
         {
             return "CASE " + column + string.Concat(Statuses.Select(s => " WHEN " + s.Key + " THEN '" + s.Value + "'")) + " ELSE 'Processing' END";
         }
