@@ -10,11 +10,13 @@ namespace FXC3.BP
 
         public long AuthenticatedUID { get; private set; }
 
-        /// <summary>Made for no user: it acts for the one AuthenticateUser found, else for the user each
-        /// call is signed in as (a WCF service may keep one manager for several calls).</summary>
+        private long? _signedInUserID;
+
+        /// <summary>Made for no user: it acts for the one AuthenticateUser found, else for the user the
+        /// request is signed in as (the services make a manager per call; read once).</summary>
         protected override long ActingUserID
         {
-            get { return _userID > 0 ? _userID : AuthenticatedUID > 0 ? AuthenticatedUID : ProviderBP.SignedInUser(_conn); }
+            get { return _userID > 0 ? _userID : AuthenticatedUID > 0 ? AuthenticatedUID : (_signedInUserID ?? (_signedInUserID = ProviderBP.SignedInUser(_conn))).Value; }
         }
 
         public long AuthenticateUser(string username, string password)
