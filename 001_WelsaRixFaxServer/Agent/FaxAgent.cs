@@ -8,7 +8,6 @@ using System.Threading;
 using FXC3.DL.DC;
 using log4net;
 using WelsaRix.Common;
-using WelsaRix.FaxServer.Imaging;
 
 namespace WelsaRix.FaxServer.Agent
 {
@@ -179,11 +178,14 @@ namespace WelsaRix.FaxServer.Agent
             }
         }
 
+        /// <summary>The fax TIFF a transmission is sent from, while the board sends it.</summary>
+        private string SpoolFile(long transmitID) { return Path.Combine(SpoolPath, "fxagent_" + transmitID + ".tif"); }
+
         /// <summary>Renders the message's documents as one fax TIFF and hands it to the board.</summary>
         private void Send(int channel, long transmitID, string number, long messageID)
         {
-            string file = Path.Combine(SpoolPath, "fxagent_" + transmitID + ".tif");
-            var pages = new List<string>();
+            string file = SpoolFile(transmitID);
+            var pages = new List<byte[]>();
             try
             {
                 foreach (DataRow d in Query("SELECT xDocName, xFileBytes, xFaxImage FROM dbo.fxtb_Messages_Documents WHERE xMessageID = @id ORDER BY xSeq", "@id", messageID).Rows)
@@ -195,26 +197,20 @@ namespace WelsaRix.FaxServer.Agent
                         _log.WarnFormat("[{0}] message {1}: document {2} cannot be rendered as fax pages, left out", channel, messageID, d["xDocName"]);
                         continue;
                     }
-                    pages.Add(file + "." + pages.Count);
-                    File.WriteAllBytes(pages[pages.Count - 1], fax);
+                    pages.Add(fax);
                 }
                 if (pages.Count == 0)
                 {
                     Complete(transmitID, FaxResult.Failed, 0, "The message has no document that can be sent as a fax.");
                     return;
                 }
-                if (pages.Count == 1) File.Copy(pages[0], file, true);
-                else new FaxDocumentServer().TiffJoinImages(pages.ToArray(), file, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
+                File.WriteAllBytes(file, pages.Count == 1 ? pages[0] : FXC3.DocumentFactory.Render.JoinFaxPages(pages));
             }
             catch (Exception ex)
             {
                 _log.Error("Rendering message " + messageID + " failed", ex);
                 Complete(transmitID, FaxResult.Failed, 0, "The documents could not be rendered: " + ex.Message);
                 return;
-            }
-            finally
-            {
-                pages.ForEach(File.Delete);
             }
             _sending[channel] = transmitID;
             var job = new FaxJob { DialNumber = number, FaxFile = file, Tag = transmitID.ToString() };
@@ -236,7 +232,7 @@ namespace WelsaRix.FaxServer.Agent
                     Channels[e.Channel].CurrentPage = e.PagesDelivered;
                 }
             }
-            File.Delete(Path.Combine(SpoolPath, "fxagent_" + transmitID + ".tif"));
+            File.Delete(SpoolFile(transmitID));
             _log.InfoFormat("[{0}] transmission {1}: {2}, {3} pages", e.Channel, transmitID, e.FaxResult, e.PagesDelivered);
             Complete(transmitID, e.FaxResult, e.PagesDelivered, e.FaxResult == FaxResult.Success ? string.Empty : "The fax was not delivered: " + e.FaxResult + ".");
         }

@@ -5,7 +5,6 @@ using System.Linq;
 using FXC3.DL.DC;
 using FXC3.Entity;
 using FXC3.Entity.Msg;
-using WelsaRix.FaxServer.Imaging;
 
 namespace FXC3.BP
 {
@@ -175,23 +174,13 @@ namespace FXC3.BP
                     P("@ids", lstMsg.ToArray()), P("@owner", MailboxOwnerID()))
                 .Rows.Cast<System.Data.DataRow>().Select(r => (byte[])r[0]).ToList();
             if (images.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The messages have no fax pages.", true);
-            var files = images.Select(b => { var f = Path.GetTempFileName(); File.WriteAllBytes(f, b); return f; }).ToList();
-            var output = Path.GetTempFileName();
-            try
-            {
-                new FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
-                var pages = File.ReadAllBytes(output);
-                if (deselected.Count > 0 || downType == DownloadFileType.PDF)
-                    pages = Pages(pages, Enumerable.Range(0, Img.Util.ImgConvert.GetFrameCount(pages)).Except(deselected).ToList(), downType);
-                Execute("UPDATE dbo.fxtb_Users_Messages SET " + mark + " = true WHERE xMessageID = ANY(@ids) AND xUserID = @owner",
-                    P("@ids", lstMsg.ToArray()), P("@owner", MailboxOwnerID()));
-                foreach (var id in lstMsg) Log(mark == "xIsSaved" ? Entity.Log.LogType.Message_Save : Entity.Log.LogType.Message_Print, "MESSAGE", id, string.Empty, DelegatorID);
-                return pages;
-            }
-            finally
-            {
-                foreach (var f in files.Concat(new[] { output })) File.Delete(f);
-            }
+            var pages = DocumentFactory.Render.JoinFaxPages(images);
+            if (deselected.Count > 0 || downType == DownloadFileType.PDF)
+                pages = Pages(pages, Enumerable.Range(0, Img.Util.ImgConvert.GetFrameCount(pages)).Except(deselected).ToList(), downType);
+            Execute("UPDATE dbo.fxtb_Users_Messages SET " + mark + " = true WHERE xMessageID = ANY(@ids) AND xUserID = @owner",
+                P("@ids", lstMsg.ToArray()), P("@owner", MailboxOwnerID()));
+            foreach (var id in lstMsg) Log(mark == "xIsSaved" ? Entity.Log.LogType.Message_Save : Entity.Log.LogType.Message_Print, "MESSAGE", id, string.Empty, DelegatorID);
+            return pages;
         }
 
         /// <summary>The given pages (numbers from 0) of a TIFF as a TIFF, or as a PDF of Letter-wide pages.</summary>
@@ -215,23 +204,15 @@ namespace FXC3.BP
                     }
                 using (var ms = new MemoryStream()) { pdf.Save(ms, false); return ms.ToArray(); }
             }
-            var files = keep.Select(i =>
+            return DocumentFactory.Render.JoinFaxPages(keep.Select(i =>
             {
-                var f = Path.GetTempFileName();
                 using (var bmp = Img.Util.ImgConvert.CreateBitmapFromFile(tiff, i, new System.Drawing.Rectangle(), Img.Util.ImgConvert.ImageScale.Original))
-                    bmp.Save(f, System.Drawing.Imaging.ImageFormat.Tiff);
-                return f;
-            }).ToList();
-            var output = Path.GetTempFileName();
-            try
-            {
-                new FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
-                return File.ReadAllBytes(output);
-            }
-            finally
-            {
-                foreach (var f in files.Concat(new[] { output })) File.Delete(f);
-            }
+                using (var page = new MemoryStream())
+                {
+                    bmp.Save(page, System.Drawing.Imaging.ImageFormat.Tiff);
+                    return page.ToArray();
+                }
+            }).ToList());
         }
 
         /// <summary>Puts the messages in the Inbox of users of the owner's domains; marks them forwarded.</summary>

@@ -116,38 +116,32 @@ namespace FXC3.BP
             if (!Enum.TryParse(paper == "-1" ? printer["xPageSize"].ToString() : paper, true, out kind)) kind = PaperKind.Custom;
             Func<string, int> inch = v => { double d; return double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)(d * 100) : 0; };
             int h = inch(printer["xHorizontalMargin"].ToString()), v2 = inch(printer["xVerticalMargin"].ToString());
-            var files = new List<string>();
+            var pages = PrintLocal(msgIDs, DownloadFileType.TIFF, deselected, "xIsPrinted");
+            if (banner && (bool)printer["xAllowBannerPage"])
+            {
+                var text = printer["xBannerPageValue"].ToString();
+                using (var page = new Bitmap(1728, 2200))
+                using (var g = Graphics.FromImage(page))
+                using (var font = new Font(FontFamily.GenericSansSerif, 48))
+                using (var png = new MemoryStream())
+                {
+                    g.Clear(Color.White);
+                    g.DrawString(text.Length > 0 ? text : Query("SELECT xUserName FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0] + "\n" + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm") + " UTC", font, Brushes.Black, 100, 200);
+                    page.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                    int count;
+                    pages = DocumentFactory.Render.JoinFaxPages(new[] { DocumentFactory.Render.FaxPages(png.ToArray(), ".png", out count), pages });
+                }
+            }
+            var output = Path.GetTempFileName();
             try
             {
-                if (banner && (bool)printer["xAllowBannerPage"])
-                {
-                    var png = Path.GetTempFileName();
-                    files.Add(png);
-                    var text = printer["xBannerPageValue"].ToString();
-                    using (var page = new Bitmap(1728, 2200))
-                    using (var g = Graphics.FromImage(page))
-                    using (var font = new Font(FontFamily.GenericSansSerif, 48))
-                    {
-                        g.Clear(Color.White);
-                        g.DrawString(text.Length > 0 ? text : Query("SELECT xUserName FROM dbo.fxtb_Users WHERE xUserID = @uid").Rows[0][0] + "\n" + DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm") + " UTC", font, Brushes.Black, 100, 200);
-                        page.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-                    }
-                    files.Add(Path.ChangeExtension(png, ".tif"));
-                    WelsaRix.FaxServer.Imaging.FaxDocumentServer.ConvertImageFile(png, files[1]);
-                }
-                var pages = Path.GetTempFileName();
-                files.Add(pages);
-                File.WriteAllBytes(pages, PrintLocal(msgIDs, DownloadFileType.TIFF, deselected, "xIsPrinted"));
-                var output = Path.GetTempFileName();
-                files.Add(output);
-                new WelsaRix.FaxServer.Imaging.FaxDocumentServer().TiffJoinImages(files.Where(f => f.EndsWith(".tif") || f == pages).ToArray(), output,
-                    System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
+                File.WriteAllBytes(output, pages);
                 if (new WelsaRix.FaxServer.Imaging.FaxImagePrint().Print(output, path, kind, new Margins(h, h, v2, v2)) < 1)
                     throw new FXCException(ErrorCodes.PrintFailed, "The pages could not be printed on " + path + ".", true);
             }
             finally
             {
-                foreach (var f in files) File.Delete(f);
+                File.Delete(output);
             }
         }
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace FXC3.DocumentFactory
 {
@@ -28,5 +30,20 @@ namespace FXC3.DocumentFactory
             }
         }
 
+        /// <summary>Fax TIFFs joined, in their order, as one fax TIFF (CCITT G4).</summary>
+        public static byte[] JoinFaxPages(IEnumerable<byte[]> tiffs)
+        {
+            var files = tiffs.Select(b => { var f = System.IO.Path.GetTempFileName(); System.IO.File.WriteAllBytes(f, b); return f; }).ToList();
+            var output = System.IO.Path.GetTempFileName();
+            try
+            {
+                new WelsaRix.FaxServer.Imaging.FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
+                return System.IO.File.ReadAllBytes(output);
+            }
+            finally
+            {
+                foreach (var f in files.Concat(new[] { output })) System.IO.File.Delete(f);
+            }
+        }
     }
 }

@@ -97,18 +97,7 @@ namespace FXC3.BP.Retr
         private byte[] Pages(string sql, long id)
         {
             var images = Query(sql, P("@id", id)).Rows.Cast<DataRow>().Select(r => (byte[])r[0]).ToList();
-            if (images.Count <= 1) return images.FirstOrDefault();
-            var files = images.Select(b => { var f = System.IO.Path.GetTempFileName(); System.IO.File.WriteAllBytes(f, b); return f; }).ToList();
-            var output = System.IO.Path.GetTempFileName();
-            try
-            {
-                new WelsaRix.FaxServer.Imaging.FaxDocumentServer().TiffJoinImages(files.ToArray(), output, System.Drawing.Imaging.EncoderValue.CompressionCCITT4);
-                return System.IO.File.ReadAllBytes(output);
-            }
-            finally
-            {
-                foreach (var f in files.Concat(new[] { output })) System.IO.File.Delete(f);
-            }
+            return images.Count <= 1 ? images.FirstOrDefault() : DocumentFactory.Render.JoinFaxPages(images);
         }
 
         /// <summary>An image stored outside (a message's external image path); only a path that a
