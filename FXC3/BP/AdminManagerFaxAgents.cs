@@ -65,12 +65,12 @@ namespace FXC3.BP
                       DELETE FROM dbo.fxtb_FaxChannelGroups_Members WHERE xChannelGrpID = @id;
                       INSERT INTO dbo.fxtb_FaxChannelGroups_Members (xChannelGrpID, xChannelID)
                       SELECT DISTINCT @id, c.xChannelID FROM dbo.fxtb_FaxChannels c WHERE c.xChannelID = ANY(@ports) AND c.xAgentID = @agent",
-                P("@id", id), P("@agent", chGrp.AgentID), P("@desc", chGrp.ChannelGrpDesc ?? string.Empty), P("@ports", (lstIDs ?? new List<int>()).ToArray()));
+                P("@id", id), P("@agent", chGrp.AgentID), P("@desc", chGrp.ChannelGrpDesc ?? string.Empty), P("@ports", Ids(lstIDs)));
         }
 
         public void DeleteChannelGrpList(List<int> groupIDs)
         {
-            Execute("DELETE FROM dbo.fxtb_FaxChannelGroups WHERE xChannelGrpID = ANY(@ids)", P("@ids", (groupIDs ?? new List<int>()).ToArray()));
+            Execute("DELETE FROM dbo.fxtb_FaxChannelGroups WHERE xChannelGrpID = ANY(@ids)", P("@ids", Ids(groupIDs)));
         }
 
         /// <summary>Makes the given ports an agent's licensed ports (the others are unlicensed); refused
@@ -95,7 +95,7 @@ namespace FXC3.BP
             Execute(@"DELETE FROM dbo.fxtb_FaxAgents_Groups WHERE xAgentID = @id;
                       INSERT INTO dbo.fxtb_FaxAgents_Groups (xAgentID, xMemberAgentID)
                       SELECT DISTINCT @id, a.xAgentID FROM dbo.fxtb_FaxAgents a WHERE a.xAgentID = ANY(@members) AND a.xAgentID <> @id",
-                P("@id", agentID), P("@members", (addedID ?? new List<int>()).ToArray()));
+                P("@id", agentID), P("@members", Ids(addedID)));
         }
 
         public void UpdateChannelConfig(FaxChannel fxCh, bool applyAll)

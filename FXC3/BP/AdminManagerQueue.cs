@@ -23,7 +23,7 @@ namespace FXC3.BP
                                  RETURNING x.xMsgTransmitID, x.xMsgTransactID, x.xMessageID),
                            r AS (UPDATE dbo.fxtb_Messages_Transacts r SET xStatusID = @status FROM x WHERE r.xMsgTransactID = x.xMsgTransactID)
                       UPDATE dbo.fxtb_Messages_Transmits_2 f SET xErrorMsg = f.xErrorMsg" + more + " FROM x WHERE f.xMsgTransmitID = x.xMsgTransmitID",
-                P("@ids", (ids ?? new List<long>()).ToArray()), P("@type", type), P("@status", status));
+                P("@ids", Ids(ids)), P("@type", type), P("@status", status));
             SettleMessages(ids);
         }
 
@@ -42,7 +42,7 @@ namespace FXC3.BP
                                    AND m.xStatusID IN (5, 6, 7, 23) RETURNING m.*)
                       UPDATE dbo.fxtb_Users_Messages um SET xFolderID = " + SystemFolderSql + @" FROM m
                       WHERE um.xMessageID = m.xMessageID AND um.xUserID = m.xUserID AND um.xFolderID = 1002",
-                P("@ids", (ids ?? new List<long>()).ToArray()));
+                P("@ids", Ids(ids)));
         }
 
         /// <summary>Cancels the picked transmissions; returns those a fax agent is sending
@@ -51,7 +51,7 @@ namespace FXC3.BP
         {
             var sending = Query(@"SELECT a.xServerIP || '||' || x.xMsgTransmitID || '||' || '' || '||' || 'False' FROM dbo.fxtb_Messages_Transmits_All x
                                   JOIN dbo.fxtb_Messages_Transmits_2 f ON f.xMsgTransmitID = x.xMsgTransmitID JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = f.xAgentID
-                                  WHERE x.xStatusID = 7 AND" + QueueScope, P("@ids", (ids ?? new List<long>()).ToArray()), P("@type", type))
+                                  WHERE x.xStatusID = 7 AND" + QueueScope, P("@ids", Ids(ids)), P("@type", type))
                 .Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
             SetTransmits(ids, type, "5, 7, 23", 15);
             return sending;
@@ -66,7 +66,7 @@ namespace FXC3.BP
         public void PurgeMessage(List<long> ids, int type)
         {
             SetTransmits(ids, type, "5, 23", 15);
-            Execute("DELETE FROM dbo.fxtb_Messages_Transmits_All x WHERE" + QueueScope + " AND x.xStatusID = 15", P("@ids", (ids ?? new List<long>()).ToArray()), P("@type", type));
+            Execute("DELETE FROM dbo.fxtb_Messages_Transmits_All x WHERE" + QueueScope + " AND x.xStatusID = 15", P("@ids", Ids(ids)), P("@type", type));
         }
 
         /// <summary>Puts the picked waiting or paused transmissions (force: also those being sent) back
@@ -86,7 +86,7 @@ namespace FXC3.BP
         public void RescheduleSchMessage(List<long> ids, int type)
         {
             Execute(@"UPDATE dbo.fxtb_Messages m SET xStatusID = 5, xScheduleDate = NULL FROM dbo.fxtb_Messages_Transmits_All x
-                      WHERE m.xMessageID = x.xMessageID AND m.xStatusID = 6 AND" + QueueScope, P("@ids", (ids ?? new List<long>()).ToArray()), P("@type", type));
+                      WHERE m.xMessageID = x.xMessageID AND m.xStatusID = 6 AND" + QueueScope, P("@ids", Ids(ids)), P("@type", type));
         }
 
         /// <summary>The picked transmissions of scheduled messages wait again for their time (a paused one

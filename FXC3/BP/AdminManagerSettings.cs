@@ -62,8 +62,7 @@ namespace FXC3.BP
         /// active flag (only CustomID and IsActive given).</summary>
         public void SaveAgentCustomDialingRule(AgentCustomRule rule)
         {
-            if (rule.CustomID == 0 && Query("SELECT 1 FROM dbo.fxtb_FaxAgents WHERE xAgentID = @id", P("@id", rule.AgentID)).Rows.Count == 0)
-                throw new FXCException(ErrorCodes.FaxAgentNotFound, "The fax agent does not exist.", false);
+            if (rule.CustomID == 0) CheckAgent(rule.AgentID);
             SaveRule(AgentRules, rule.CustomID, rule.AgentID, rule.DialString, string.IsNullOrEmpty(rule.ReplaceWith) ? null : rule.ReplaceWith, rule.AppendWith, rule.IsActive);
         }
 
@@ -152,8 +151,7 @@ namespace FXC3.BP
 
         public void ImportAgentCustomDialingRule(int agentID, string dialRules)
         {
-            if (Query("SELECT 1 FROM dbo.fxtb_FaxAgents WHERE xAgentID = @id", P("@id", agentID)).Rows.Count == 0)
-                throw new FXCException(ErrorCodes.FaxAgentNotFound, "The fax agent does not exist.", false);
+            CheckAgent(agentID);
             foreach (var rule in ParseDialRules(dialRules))
                 SaveRule(AgentRules, 0, agentID, rule.DialString, rule.ReplaceWith, rule.AppendWith, rule.IsActive);
         }

@@ -15,10 +15,7 @@ namespace FXC3.BP
 
         public long CreateAddrBook(string addrBookName)
         {
-            if (string.IsNullOrWhiteSpace(addrBookName)) throw new FXCException(ErrorCodes.AddrBookNotFound, "Enter the address book's name.");
-            return Convert.ToInt64(QueryUnique(ErrorCodes.AddrBookExists, "An address book with this name already exists.",
-                "INSERT INTO dbo.fxtb_AddrBooks (xDomainID, xUserID, xAddrBookName) SELECT xDomainID, xUserID, @name FROM dbo.fxtb_Users WHERE xUserID = @uid RETURNING xAddrBookID",
-                P("@name", addrBookName.Trim())).Rows[0][0]);
+            return Mailbox().CreateAddrBook(addrBookName);
         }
 
         public void UpdateAddrBook(int addrBookID, string addrBookName)
@@ -88,7 +85,7 @@ namespace FXC3.BP
             if (Query(OwnBook + " AND xAddrBookID = @ab", P("@ab", addrBookID)).Rows.Count == 0)
                 throw new FXCException(ErrorCodes.AddrBookNotFound, "The address book does not exist.");
             Execute("UPDATE dbo.fxtb_Contacts SET xAddrBookID = @ab WHERE xContactID = ANY(@ids) AND xAddrBookID IN (" + OwnBook + ")",
-                P("@ab", addrBookID), P("@ids", (contactList ?? new List<long>()).ToArray()));
+                P("@ab", addrBookID), P("@ids", Ids(contactList)));
         }
 
         /// <summary>The contacts of one of the user's books as "ID|display name|company".</summary>

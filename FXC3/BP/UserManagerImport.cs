@@ -8,6 +8,15 @@ namespace FXC3.BP
 {
     public partial class UserManager
     {
+        /// <summary>A new address book of the user's, named so (the name must be given and not taken).</summary>
+        internal long CreateAddrBook(string name)
+        {
+            if (string.IsNullOrWhiteSpace(name)) throw new FXCException(ErrorCodes.AddrBookNotFound, "Enter the address book's name.", true);
+            return System.Convert.ToInt64(QueryUnique(ErrorCodes.AddrBookExists, "An address book with this name already exists.",
+                @"INSERT INTO dbo.fxtb_AddrBooks (xDomainID, xUserID, xAddrBookName) SELECT xDomainID, xUserID, @name FROM dbo.fxtb_Users WHERE xUserID = @uid
+                  RETURNING xAddrBookID", P("@name", name.Trim())).Rows[0][0]);
+        }
+
         /// <summary>
         /// Makes a contact of each row (default columns: DisplayName, Company, FaxNumber, Email) in the
         /// user's address book, or in a new book of that name, with the given visibility, preferred
@@ -19,13 +28,7 @@ namespace FXC3.BP
             var rows = ImportRows(contact,
                 "DisplayName", "Company", "FaxNumber", "Email");
             int book = contact.AddrBookID;
-            if (book <= 0)
-            {
-                if (string.IsNullOrWhiteSpace(contact.AddrBookName)) throw new FXCException(ErrorCodes.AddrBookNotFound, "Enter the address book's name.", true);
-                book = System.Convert.ToInt32(QueryUnique(ErrorCodes.AddrBookExists, "An address book with this name already exists.",
-                    @"INSERT INTO dbo.fxtb_AddrBooks (xDomainID, xUserID, xAddrBookName) SELECT xDomainID, xUserID, @name FROM dbo.fxtb_Users WHERE xUserID = @uid
-                      RETURNING xAddrBookID", P("@name", contact.AddrBookName.Trim())).Rows[0][0]);
-            }
+            if (book <= 0) book = (int)CreateAddrBook(contact.AddrBookName);
             var result = ImportResult();
             var members = new List<ContactAddress>();
             foreach (var row in rows)

@@ -126,7 +126,7 @@ namespace FXC3.BP
             Execute(@"WITH r AS (UPDATE dbo.fxtb_Messages_Approvals SET xStatusID = @answer, xReply = @reply
                                  WHERE xApprovalReqID = ANY(@ids) AND xApproverUserID = @owner AND xStatusID = 0 RETURNING xMessageID)
                       UPDATE dbo.fxtb_Messages m SET xStatusID = @status FROM r WHERE m.xMessageID = r.xMessageID AND m.xStatusID = 10",
-                P("@ids", (approvalReqIDs ?? new List<long>()).ToArray()), P("@owner", MailboxOwnerID()), P("@answer", answer), P("@status", status), P("@reply", reply));
+                P("@ids", Ids(approvalReqIDs)), P("@owner", MailboxOwnerID()), P("@answer", answer), P("@status", status), P("@reply", reply));
         }
 
         /// <summary>The fax pages of the messages (their documents' fax TIFFs) as one multi-page TIFF
@@ -232,7 +232,7 @@ namespace FXC3.BP
 
         private void GiveTo(List<Owner> list, List<long> userIDs)
         {
-            var users = (userIDs ?? new List<long>()).ToArray();
+            var users = Ids(userIDs);
             if (users.Length == 0) throw new FXCException(ErrorCodes.UserNotFound, "Choose a user.", true);
             OnEntries(list, @"INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID)
                               SELECT u.xUserID, um.xMessageID, 1001 FROM dbo.fxtb_Users_Messages um CROSS JOIN dbo.fxtb_Users u
