@@ -39,10 +39,7 @@ namespace SelreLio.Common.UserControl
 
         private void Bind()
         {
-            DataTable dt = FXC3.BP.ProviderBP.CreateGridRetrieval(UserID).GetMsgHistoryDt(Convert.ToInt64(MessageID));
-            foreach (DataRow r in dt.Rows)
-                r["xDate"] = TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind((DateTime)r["xDate"], DateTimeKind.Utc), TZI);
-            grd.DataSource = dt;
+            grd.DataSource = WelsaRix.Web.Common.UserControl.TransactDetail.FromUtc(FXC3.BP.ProviderBP.CreateGridRetrieval(UserID).GetMsgHistoryDt(Convert.ToInt64(MessageID)), TZI);
             grd.DataBind();
         }
     }

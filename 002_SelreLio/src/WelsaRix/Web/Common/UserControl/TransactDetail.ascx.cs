@@ -21,13 +21,18 @@ namespace WelsaRix.Web.Common.UserControl
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack) return;
-            DataTable dt = FXC3.BP.ProviderBP.CreateGridRetrieval(UserID).GetXsactDetailDt(Convert.ToInt64(TransactID));
+            dvDetail.DataSource = FromUtc(FXC3.BP.ProviderBP.CreateGridRetrieval(UserID).GetXsactDetailDt(Convert.ToInt64(TransactID)), TZI);
+            dvDetail.DataBind();
+        }
+
+        /// <summary>The table with its dates (stored UTC) in the time zone given.</summary>
+        internal static DataTable FromUtc(DataTable dt, TimeZoneInfo tz)
+        {
             foreach (DataColumn c in dt.Columns)
                 if (c.DataType == typeof(DateTime))
                     foreach (DataRow r in dt.Rows)
-                        if (r[c] != DBNull.Value) r[c] = TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind((DateTime)r[c], DateTimeKind.Utc), TZI);
-            dvDetail.DataSource = dt;
-            dvDetail.DataBind();
+                        if (r[c] != DBNull.Value) r[c] = TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind((DateTime)r[c], DateTimeKind.Utc), tz);
+            return dt;
         }
     }
 }

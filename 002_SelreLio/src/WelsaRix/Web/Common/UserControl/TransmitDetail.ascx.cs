@@ -23,11 +23,7 @@ namespace WelsaRix.Web.Common.UserControl
         protected void Page_Load(object sender, EventArgs e)
         {
             if (IsPostBack) return;
-            DataTable dt = FXC3.BP.ProviderBP.CreateGridRetrieval(UserID).GetXmitDetailDt(Convert.ToInt64(TransmissionID));
-            foreach (DataColumn c in dt.Columns)
-                if (c.DataType == typeof(DateTime))
-                    foreach (DataRow r in dt.Rows)
-                        if (r[c] != DBNull.Value) r[c] = TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind((DateTime)r[c], DateTimeKind.Utc), TZI);
+            DataTable dt = TransactDetail.FromUtc(FXC3.BP.ProviderBP.CreateGridRetrieval(UserID).GetXmitDetailDt(Convert.ToInt64(TransmissionID)), TZI);
             dvDetail.DataSource = dt;
             dvDetail.DataBind();
             lnkError.Visible = dt.Rows.Count > 0 && dt.Rows[0]["xErrorMsg"].ToString().Length > 0;
