@@ -81,7 +81,8 @@ namespace report_lib
             return string.Join(", ", columns);
         }
 
-        private static TextBox Box(string name, string value, double left, double width)
+        /// <summary>A text box of one row (0.25 inch high) at the left given, in inches.</summary>
+        internal static TextBox Box(string name, string value, double left, double width)
         {
             return new TextBox
             {
@@ -94,13 +95,39 @@ namespace report_lib
         protected string Scope(FXC3.DL.DC.DataParameterCollection parameters)
         {
             parameters.Add(new FXC3.DL.DC.InputDataParameter("@xMyID", rMyID, DbType.Int64));
-            switch (rReportFor)
+            return ScopeSql(rReportFor);
+        }
+
+        /// <summary>The condition on the messages (alias m) of a scope (USER, DOMAIN, DOMAIN &amp; CHILD, else all) of @xMyID.</summary>
+        internal static string ScopeSql(string reportFor)
+        {
+            switch (reportFor)
             {
                 case "USER": return "m.xUserID = @xMyID";
                 case "DOMAIN": return "m.xDomainID = @xMyID";
                 case "DOMAIN & CHILD": return "m.xDomainID IN (SELECT xJntChildDomainID FROM dbo.fxtb_Domains_Joints WHERE xJntParentDomainID = @xMyID)";
                 default: return "@xMyID = @xMyID";
             }
+        }
+
+        /// <summary>The faxes and pages sent (xFaxSent, xPageSent) and received (xFaxReceived, xPageReceived) of a group
+        /// of rows of the messages m and their fax transmissions t2.</summary>
+        protected const string SentReceivedCounts =
+            @"COUNT(DISTINCT m.xMessageID) FILTER (WHERE m.xMsgTypeID = 1) AS xFaxSent, COALESCE(SUM(t2.xPageCountSent) FILTER (WHERE m.xMsgTypeID = 1), 0) AS xPageSent,
+              COUNT(DISTINCT m.xMessageID) FILTER (WHERE m.xMsgTypeID = 2) AS xFaxReceived, COALESCE(SUM(t2.xPageCountSent) FILTER (WHERE m.xMsgTypeID = 2), 0) AS xPageReceived";
+
+        /// <summary>The share of each hour from..to that each port of each agent spent on faxes of a type (1 sent,
+        /// 2 received), per day; of the report's scope, or of the whole system (unscoped).</summary>
+        protected void LoadPortShares(int msgType, int from, int to, bool scoped)
+        {
+            var p = new FXC3.DL.DC.DataParameterCollection { new FXC3.DL.DC.InputDataParameter("@xMsgTypeID", msgType, DbType.Int32) };
+            Load(@"SELECT to_char(t2.xCompleteDate, 'MM/DD/YYYY') AS xByDate, COALESCE(NULLIF(a.xServerName, ''), '* agent does not exists') AS xAgentName, t2.xPortNo,
+                    " + HourShares(from, to) + @"
+                FROM dbo.fxfn_XmitTimeDisperse_get(@xMsgTypeID, @xStartDate, @xEndDate) f JOIN dbo.fxtb_Messages_Transmits_2 t2 ON t2.xMsgTransmitID = f.xMsgTransmitID
+                     " + (scoped ? @"JOIN dbo.fxtb_Messages_Transacts t ON t.xMsgTransactID = t2.xMsgTransactID JOIN dbo.fxtb_Messages m ON m.xMessageID = t.xMessageID
+                     " : "") + @"LEFT JOIN dbo.fxtb_Agents a ON a.xAgentID = t2.xAgentID
+                " + (scoped ? "WHERE " + Scope(p) : "") + @"
+                GROUP BY 1, 2, 3 ORDER BY 1, 2, 3", p);
         }
 
         /// <summary>The faxes (xFaxes) and pages (xPages) of the messages of a type (1 sent, 2 received) in the range and

@@ -61,15 +61,13 @@ namespace report_lib.R2
                     new FXC3.DL.DC.InputDataParameter("@xEndDate", edate.AddSeconds(1), DbType.DateTime),
                     new FXC3.DL.DC.InputDataParameter("@xMyID", rMyID, DbType.Int64)
                 };
-                string scope = rReportFor == "USER" ? "m.xUserID = @xMyID" : rReportFor == "DOMAIN" ? "m.xDomainID = @xMyID"
-                    : rReportFor == "DOMAIN & CHILD" ? "m.xDomainID IN (SELECT xJntChildDomainID FROM dbo.fxtb_Domains_Joints WHERE xJntParentDomainID = @xMyID)" : "@xMyID = @xMyID";
                 (sender as Telerik.Reporting.Processing.Chart).DataSource = FXC3.DL.DC.DbUtil.ExecuteQuery(
                     @"SELECT EXTRACT(EPOCH FROM c.xDate - timestamp '1899-12-30') / 86400 AS xDate, COUNT(v.xMessageID) AS xTotalFaxReceived, COALESCE(SUM(v.xPages), 0) AS xTotalPageReceived
                       FROM dbo.fxfn_Calendar_get(@xStartDate, @xEndDate) c
                       LEFT JOIN (SELECT m.xMessageID, date_trunc('day', m.xCrDate) AS xDay, SUM(t2.xPageCountSent) AS xPages
                                  FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Transmits_All a ON a.xMessageID = m.xMessageID
                                       JOIN dbo.fxtb_Messages_Transmits_2 t2 ON t2.xMsgTransmitID = a.xMsgTransmitID
-                                 WHERE m.xMsgTypeID = 2 AND m.xCrDate >= @xStartDate AND m.xCrDate < @xEndDate AND " + scope + @"
+                                 WHERE m.xMsgTypeID = 2 AND m.xCrDate >= @xStartDate AND m.xCrDate < @xEndDate AND " + TableReport.ScopeSql(rReportFor) + @"
                                  GROUP BY m.xMessageID, date_trunc('day', m.xCrDate)) v ON v.xDay = c.xDate
                       GROUP BY c.xDate ORDER BY c.xDate", p, new FXC3.DL.DC.DbConnectionString(true));
             }

@@ -9,8 +9,7 @@ namespace report_lib.TotalPages
         {
             var p = new FXC3.DL.DC.DataParameterCollection();
             Load(@"SELECT u.xUserName,
-                    COUNT(DISTINCT m.xMessageID) FILTER (WHERE m.xMsgTypeID = 1) AS xFaxSent, COALESCE(SUM(t2.xPageCountSent) FILTER (WHERE m.xMsgTypeID = 1), 0) AS xPageSent,
-                    COUNT(DISTINCT m.xMessageID) FILTER (WHERE m.xMsgTypeID = 2) AS xFaxReceived, COALESCE(SUM(t2.xPageCountSent) FILTER (WHERE m.xMsgTypeID = 2), 0) AS xPageReceived,
+                    " + SentReceivedCounts + @",
                     COALESCE(SUM(t2.xPageCountSent), 0) AS xTotalPages
                 FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Transmits_All a ON a.xMessageID = m.xMessageID
                      JOIN dbo.fxtb_Messages_Transmits_2 t2 ON t2.xMsgTransmitID = a.xMsgTransmitID

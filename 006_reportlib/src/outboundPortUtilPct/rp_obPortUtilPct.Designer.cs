@@ -7,14 +7,7 @@ namespace report_lib.outboundPortUtilPct
     /// (with the hour titles) and per agent, a row per port with its share of each hour, 6am to 6pm.</summary>
     public partial class rp_obPortUtilPct
     {
-        private static Telerik.Reporting.TextBox Box(string name, string value, double left, double width)
-        {
-            return new Telerik.Reporting.TextBox
-            {
-                Name = name, Value = value, Location = new PointU(new Unit(left, UnitType.Inch), new Unit(0, UnitType.Inch)),
-                Size = new SizeU(new Unit(width, UnitType.Inch), new Unit(0.25, UnitType.Inch))
-            };
-        }
+        private static Telerik.Reporting.TextBox Box(string name, string value, double left, double width) { return TableReport.Box(name, value, left, width); }
 
         private void InitializeComponent()
         {
