@@ -207,15 +207,21 @@ namespace FXC3.BP
         /// line is skipped when it is a header; the columns are named by the header file's first line,
         /// else by the default ones.
         /// </summary>
+        /// <summary>The separator a delimiter name (COMMA, the default; SEMICOLON, TAB, PIPE) stands for; any other text is the separator.</summary>
+        protected static string Separator(string delimiter)
+        {
+            return string.IsNullOrEmpty(delimiter) || delimiter.Equals("COMMA", StringComparison.OrdinalIgnoreCase) ? ","
+                : delimiter.Equals("SEMICOLON", StringComparison.OrdinalIgnoreCase) ? ";" : delimiter.Equals("TAB", StringComparison.OrdinalIgnoreCase) ? "\t"
+                : delimiter.Equals("PIPE", StringComparison.OrdinalIgnoreCase) ? "|" : delimiter;
+        }
+
         internal static List<Dictionary<string, string>> ImportRows(Entity.Uti.ImportFile import, params string[] defaultColumns)
         {
             string delimiter = import.DelimiterFormat;
             byte[] customHeader = import.UseDefaultHeader ? null : import.CustomHeader;
             if (import.FileType != (int)Entity.Uti.FileType.Delimited)
                 throw new FXCException(ErrorCodes.ImportLineInvalid, "Only delimited text files can be imported.", true);
-            string sep = string.IsNullOrEmpty(delimiter) || delimiter.Equals("COMMA", StringComparison.OrdinalIgnoreCase) ? ","
-                : delimiter.Equals("SEMICOLON", StringComparison.OrdinalIgnoreCase) ? ";" : delimiter.Equals("TAB", StringComparison.OrdinalIgnoreCase) ? "\t"
-                : delimiter.Equals("PIPE", StringComparison.OrdinalIgnoreCase) ? "|" : delimiter;
+            string sep = Separator(delimiter);
             Func<string, string[]> split = l => l.Split(new[] { sep }, StringSplitOptions.None).Select(v => v.Trim().Trim('"').Trim()).ToArray();
             var names = customHeader != null && customHeader.Length > 0
                 ? split(System.Text.Encoding.UTF8.GetString(customHeader).Split('\n')[0].TrimEnd('\r')) : defaultColumns;

@@ -203,8 +203,7 @@ namespace FXC3.BP.Retr
 
         private DataTable CsvRows(int kind, string delimiter, List<byte[]> files)
         {
-            char sep = string.IsNullOrEmpty(delimiter) || delimiter.Equals("COMMA", StringComparison.OrdinalIgnoreCase) ? ','
-                : delimiter.Equals("SEMICOLON", StringComparison.OrdinalIgnoreCase) ? ';' : delimiter.Equals("TAB", StringComparison.OrdinalIgnoreCase) ? '\t' : delimiter[0];
+            var sep = new[] { Separator(delimiter) };
             bool phonebook = kind == (int)BL.Data.AddBookType.PHONEBOOK_ADDR_BOOK, email = kind == (int)BL.Data.AddBookType.EMAIL_ADDR_BOOK;
             var dt = new DataTable();
             foreach (var col in phonebook ? new[] { "xSeq", "xDisplayName", "xCompanyName", "xDisplayAddress" }
@@ -216,7 +215,7 @@ namespace FXC3.BP.Retr
             {
                 var lines = System.Text.Encoding.UTF8.GetString(file).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                 if (lines.Length == 0) continue;
-                var header = lines[0].Split(sep).Select(h => h.Trim()).ToArray();
+                var header = lines[0].Split(sep, StringSplitOptions.None).Select(h => h.Trim()).ToArray();
                 var trackCols = new Dictionary<int, string>();
                 for (int c = 3; phonebook && c < header.Length; c++)
                     if (keys.ContainsKey(header[c].ToLowerInvariant()) && !dt.Columns.Contains(header[c]))
@@ -226,7 +225,7 @@ namespace FXC3.BP.Retr
                     }
                 for (int l = 1; l < lines.Length; l++)
                 {
-                    var f = lines[l].Split(sep).Select(v => v.Trim()).ToArray();
+                    var f = lines[l].Split(sep, StringSplitOptions.None).Select(v => v.Trim()).ToArray();
                     if (f.Length < 3) throw new FXCException(ErrorCodes.ImportLineInvalid, string.Format("Line {0} of the file has fewer than 3 fields.", l + 1), true);
                     BL.UT.Parser.AddrParser a = email ? (BL.UT.Parser.AddrParser)new BL.UT.Parser.EmailParser(f[2], string.Empty) : new BL.UT.Parser.TelcoParser(f[2]);
                     if (!a.IsValid) throw new FXCException(ErrorCodes.ImportLineInvalid, string.Format("Line {0}: {1}", l + 1, a.ErrorInfo), true);
