@@ -49,10 +49,7 @@ namespace FXC3.BP
         /// ("agent address||job||session||https"), which the agent is asked to stop.</summary>
         public List<string> CancelMessage(List<long> ids, int type)
         {
-            var sending = Query(@"SELECT a.xServerIP || '||' || x.xMsgTransmitID || '||' || '' || '||' || 'False' FROM dbo.fxtb_Messages_Transmits_All x
-                                  JOIN dbo.fxtb_Messages_Transmits_2 f ON f.xMsgTransmitID = x.xMsgTransmitID JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = f.xAgentID
-                                  WHERE x.xStatusID = 7 AND" + QueueScope, P("@ids", Ids(ids)), P("@type", type))
-                .Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+            var sending = SendingTransmits(QueueScope, P("@ids", Ids(ids)), P("@type", type));
             SetTransmits(ids, type, "5, 7, 23", 15);
             return sending;
         }

@@ -54,6 +54,15 @@ namespace FXC3.BP
         }
 
         /// <summary>Runs a command; a unique-key violation becomes FXCException(code, message).</summary>
+        /// <summary>The fax transmissions (x) being sent that the condition picks, each as "agent address||job||session||https",
+        /// for their fax agent to be asked to stop them.</summary>
+        protected List<string> SendingTransmits(string condition, params InputDataParameter[] parameters)
+        {
+            return Query(@"SELECT a.xServerIP || '||' || x.xMsgTransmitID || '||' || '' || '||' || 'False' FROM dbo.fxtb_Messages_Transmits_All x
+                           JOIN dbo.fxtb_Messages_Transmits_2 f ON f.xMsgTransmitID = x.xMsgTransmitID JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = f.xAgentID
+                           WHERE x.xStatusID = 7 AND " + condition, parameters).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+        }
+
         protected DataTable QueryUnique(int code, string message, string sql, params InputDataParameter[] parameters)
         {
             try

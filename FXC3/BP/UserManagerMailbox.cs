@@ -94,10 +94,7 @@ namespace FXC3.BP
         public List<string> CancelMsgList(List<Owner> listOwner)
         {
             var ids = (listOwner ?? new List<Owner>()).Select(o => o.UserMsgID).ToArray();
-            var sending = Query(@"SELECT a.xServerIP || '||' || t.xMsgTransmitID || '||' || '' || '||' || 'False' FROM dbo.fxtb_Messages_Transmits_2 t
-                                  JOIN dbo.fxtb_Messages_Transmits_All x ON x.xMsgTransmitID = t.xMsgTransmitID JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = t.xAgentID
-                                  WHERE x.xStatusID = 7 AND x.xMessageID IN (SELECT um.xMessageID" + Entries + ")", P("@ids", ids), P("@owner", MailboxOwnerID()))
-                .Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()).ToList();
+            var sending = SendingTransmits("x.xMessageID IN (SELECT um.xMessageID" + Entries + ")", P("@ids", ids), P("@owner", MailboxOwnerID()));
             SetState(listOwner, "5, 6, 7, 10, 19, 23", 15, "5, 6, 7, 19, 23");
             LogEach(Entity.Log.LogType.Message_Cancel, listOwner);
             return sending;

@@ -74,9 +74,7 @@ namespace FXC3.BP
         /// (as CancelMsgList), which the agent is asked to stop.</summary>
         public List<string> CancelXsact(long xsactID)
         {
-            var sending = Query(@"SELECT a.xServerIP || '||' || t.xMsgTransmitID || '||' || '' || '||' || 'False' FROM dbo.fxtb_Messages_Transmits_2 t
-                                  JOIN dbo.fxtb_Messages_Transmits_All x ON x.xMsgTransmitID = t.xMsgTransmitID JOIN dbo.fxtb_FaxAgents a ON a.xAgentID = t.xAgentID
-                                  WHERE x.xStatusID = 7 AND t.xMsgTransactID = @x", P("@x", xsactID)).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+            var sending = SendingTransmits("x.xMsgTransactID = @x", P("@x", xsactID));
             SetXsactState(xsactID, "5, 6, 7, 19, 23", 15);
             return sending;
         }
