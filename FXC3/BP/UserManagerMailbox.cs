@@ -18,12 +18,17 @@ namespace FXC3.BP
     {
         /// <summary>The user whose mailbox the acting user works in: itself, or the delegator of a
         /// profile that has it as a delegatee.</summary>
-        private long MailboxOwnerID()
+        private long MailboxOwnerID() { return DelegatorFor(false); }
+
+        /// <summary>The acting user, or the delegator whose profile (DelgProfileID) makes it a delegatee
+        /// (toSend: one that may send).</summary>
+        private long DelegatorFor(bool toSend)
         {
             if (DelegatorID <= 0) return _userID;
             if (Query(@"SELECT 1 FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID
-                        WHERE p.xProfileID = @pro AND p.xUserID = @delg AND d.xUserID = @uid", P("@pro", DelgProfileID), P("@delg", DelegatorID)).Rows.Count == 0)
-                throw new FXCException(ErrorCodes.DelgNotFound, "You may not act for this user.", true);
+                        WHERE p.xProfileID = @pro AND p.xUserID = @delg AND d.xUserID = @uid" + (toSend ? " AND p.xAllowSend > 0" : ""),
+                    P("@pro", DelgProfileID), P("@delg", DelegatorID)).Rows.Count == 0)
+                throw new FXCException(ErrorCodes.DelgNotFound, toSend ? "You may not send on behalf of this user." : "You may not act for this user.", true);
             return DelegatorID;
         }
 

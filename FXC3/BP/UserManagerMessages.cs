@@ -79,15 +79,7 @@ namespace FXC3.BP
 
         /// <summary>The user the acting user sends for: itself, or the delegator whose profile
         /// (DelgProfileID) makes it a delegatee that may send.</summary>
-        private long SenderID()
-        {
-            if (DelegatorID <= 0) return _userID;
-            if (Query(@"SELECT 1 FROM dbo.fxtb_DelgProfiles p JOIN dbo.fxtb_DelgProfiles_Delegatees d ON d.xProfileID = p.xProfileID
-                        WHERE p.xProfileID = @pro AND p.xUserID = @delg AND d.xUserID = @uid AND p.xAllowSend > 0",
-                    P("@pro", DelgProfileID), P("@delg", DelegatorID)).Rows.Count == 0)
-                throw new FXCException(ErrorCodes.DelgNotFound, "You may not send on behalf of this user.", true);
-            return DelegatorID;
-        }
+        private long SenderID() { return DelegatorFor(true); }
 
         /// <summary>Changes the values of a message's tracking keys (TrackRecID, TrackValue; a key
         /// with a dictionary takes the entry's ID) on a message the sender owns or sent.</summary>
