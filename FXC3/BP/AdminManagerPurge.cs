@@ -49,16 +49,15 @@ namespace FXC3.BP
                     new InputDataParameter("@dmn", Convert.ToInt64(r["xDomainID"]), DbType.Int64), new InputDataParameter("@now", utcNow, DbType.DateTime2),
                     new InputDataParameter("@days", Convert.ToInt32(r["xPurgeDay"]), DbType.Int32)
                 };
-                const string old = @" FROM dbo.fxtb_Messages m, dbo.fxtb_Users u WHERE m.xMessageID = um.xMessageID AND u.xUserID = um.xUserID
+                // The domain's users' mailbox entries (um) of messages older than the profile's days.
+                const string old = @" dbo.fxtb_Messages m, dbo.fxtb_Users u WHERE m.xMessageID = um.xMessageID AND u.xUserID = um.xUserID
                                       AND u.xDomainID = @dmn AND m.xCrDate < @now - make_interval(days => @days)";
                 purged += r["xPurgeType"].ToString() == "DELETE"
-                    ? DbUtil.ExecuteNonQuery(@"WITH d AS (DELETE FROM dbo.fxtb_Users_Messages um USING dbo.fxtb_Messages m, dbo.fxtb_Users u
-                                                          WHERE m.xMessageID = um.xMessageID AND u.xUserID = um.xUserID AND u.xDomainID = @dmn
-                                                            AND m.xCrDate < @now - make_interval(days => @days) RETURNING um.xUserMsgID, um.xMessageID)
+                    ? DbUtil.ExecuteNonQuery(@"WITH d AS (DELETE FROM dbo.fxtb_Users_Messages um USING" + old + @" RETURNING um.xUserMsgID, um.xMessageID)
                                                DELETE FROM dbo.fxtb_Messages x WHERE x.xMessageID IN (SELECT xMessageID FROM d)
                                                  AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages o WHERE o.xMessageID = x.xMessageID
                                                                  AND o.xUserMsgID NOT IN (SELECT xUserMsgID FROM d))", q, conn)
-                    : DbUtil.ExecuteNonQuery("UPDATE dbo.fxtb_Users_Messages um SET xFolderID = 1007" + old + " AND um.xFolderID <> 1007", q, conn);
+                    : DbUtil.ExecuteNonQuery("UPDATE dbo.fxtb_Users_Messages um SET xFolderID = 1007 FROM" + old + " AND um.xFolderID <> 1007", q, conn);
                 DbUtil.ExecuteNonQuery(@"UPDATE dbo.fxtb_PurgeProfiles SET xLastPurgeDate = @now WHERE xDomainID = @dmn;
                                          INSERT INTO dbo.fxtb_ActionLogs (xDomainID, xActionID, xActionGrp, xActionTitle, xMessage, xSourceContent, xSourceID)
                                          VALUES (@dmn, 14, 'MESSAGE', 'PURGE', 'Messages older than ' || @days || ' days', 'DOMAIN', @dmn)", q, conn);
