@@ -14,14 +14,20 @@ namespace Portal.Tests
     {
         private const string Ns = "http://welsarixserver/services/";
 
-        /// <summary>Calls an operation; returns its result element's text (decoded), or the fault's.</summary>
-        private static string Call(PortalClient c, string operation, string body)
+        /// <summary>Calls an operation of wfApi; returns the text of its result element (or of the one named result), or the fault's.</summary>
+        private static string Call(PortalClient c, string operation, string body, string result = null)
         {
+            return Soap(c, "WebServices/wfApi.asmx", Ns, Ns + operation, operation, body, result);
+        }
+
+        /// <summary>Posts a SOAP call (action: its SOAPAction); returns the text of its result element (decoded), or the fault's.</summary>
+        private static string Soap(PortalClient c, string path, string ns, string action, string operation, string body, string result)
+        {
+            result = result ?? operation + "Result";
             var envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" "
-                + "xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><" + operation + " xmlns=\"" + Ns + "\">" + body + "</" + operation + "></soap:Body></soap:Envelope>";
-            var answer = c.PostBody("WebServices/wfApi.asmx", Encoding.UTF8.GetBytes(envelope),
-                F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"" + Ns + operation + "\""));
-            var m = Regex.Match(answer, "<" + operation + "Result>(.*?)</" + operation + "Result>|<faultstring>(.*?)</faultstring>|<" + operation + "Result />", RegexOptions.Singleline);
+                + "xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><" + operation + " xmlns=\"" + ns + "\">" + body + "</" + operation + "></soap:Body></soap:Envelope>";
+            var answer = c.PostBody(path, Encoding.UTF8.GetBytes(envelope), F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"" + action + "\""));
+            var m = Regex.Match(answer, "<" + result + "[^>]*>(.*?)</" + result + ">|<faultstring[^>]*>(.*?)</faultstring>|<" + result + " />", RegexOptions.Singleline);
             return HttpUtility.HtmlDecode(m.Success ? m.Groups[1].Value + m.Groups[2].Value : answer);
         }
 
@@ -52,9 +58,7 @@ namespace Portal.Tests
                 Assert.Contains("<string>" + id + "</string>", Call(c, "GetMessageList1", "<userID>" + user + "</userID><folderName>Outbox</folderName><sortDescending>true</sortDescending><maxResults>5</maxResults>"));
                 Assert.Equal("OK", Call(c, "MarkMsgAsUnread", "<userID>" + user + "</userID><msgID>" + id + "</msgID>"));
                 Assert.Equal("false", Call(c, "IsMessageRead", "<userID>" + user + "</userID><msgID>" + id + "</msgID>"));
-                var download = Regex.Match(c.PostBody("WebServices/wfApi.asmx", Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><DownloadMessageByte1 xmlns=\""
-                    + Ns + "\"><messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>PDF</downloadType><startPageIndex>0</startPageIndex></DownloadMessageByte1></soap:Body></soap:Envelope>"),
-                    F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"" + Ns + "DownloadMessageByte1\"")), "<output>([^<]*)</output>").Groups[1].Value;
+                var download = Call(c, "DownloadMessageByte1", "<messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>PDF</downloadType><startPageIndex>0</startPageIndex>", "output");
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(Convert.FromBase64String(download), 0, 4));
                 Assert.Equal("OK", Call(c, "CancelMessage", "<msgID>" + id + "</msgID>"));
                 Assert.Equal("OK", Call(c, "DeleteMessage", "<msgID>" + id + "</msgID><userID>" + user + "</userID>"));
@@ -95,14 +99,10 @@ namespace Portal.Tests
         }
 
         /// <summary>Calls an operation of a WCF service (basicHttpBinding); returns its result element's text, or the fault's.</summary>
-        private static string Wcf(PortalClient c, string service, string operation, string body)
+        private static string Wcf(PortalClient c, string service, string operation, string body, string result = null)
         {
             const string wf = "http://welsarixserver/services/wf/api";
-            var answer = c.PostBody("WebServices/" + service + ".svc", Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><"
-                + operation + " xmlns=\"" + wf + "\">" + body + "</" + operation + "></s:Body></s:Envelope>"),
-                F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"" + wf + "/" + service + "/" + operation + "\""));
-            var m = Regex.Match(answer, "<" + operation + "Result[^>]*>(.*?)</" + operation + "Result>|<faultstring[^>]*>(.*?)</faultstring>", RegexOptions.Singleline);
-            return HttpUtility.HtmlDecode(m.Success ? m.Groups[1].Value + m.Groups[2].Value : answer);
+            return Soap(c, "WebServices/" + service + ".svc", wf, wf + "/" + service + "/" + operation, operation, body, result);
         }
 
         [Fact]
@@ -153,9 +153,7 @@ namespace Portal.Tests
                 Assert.Contains("Subject=\"Wcf" + Run + "\"", Wcf(c, "wfUserApi", "GetMessageDetails", "<msgID>" + id + "</msgID>"));
                 Assert.Equal("MESSAGE_NOT_FOUND", Wcf(c, "wfUserApi", "GetMessageDetails", "<msgID>0" + id + "9</msgID>"));
                 Assert.Contains(">" + id + "<", Wcf(c, "wfUserApi", "GetMessageList1", "<folderName>Outbox</folderName><startDate></startDate><endDate></endDate><sortDescending>true</sortDescending><maxResults>5</maxResults>"));
-                var pdf = Regex.Match(c.PostBody("WebServices/wfUserApi.svc", Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><DownloadMessageByte1 xmlns=\"http://welsarixserver/services/wf/api\">"
-                    + "<messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>PDF</downloadType><startPageIndex>0</startPageIndex></DownloadMessageByte1></s:Body></s:Envelope>"),
-                    F("Content-Type", "text/xml; charset=utf-8", "SOAPAction", "\"http://welsarixserver/services/wf/api/wfUserApi/DownloadMessageByte1\"")), "<output>([^<]*)</output>").Groups[1].Value;
+                var pdf = Wcf(c, "wfUserApi", "DownloadMessageByte1", "<messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>PDF</downloadType><startPageIndex>0</startPageIndex>", "output");
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(Convert.FromBase64String(pdf), 0, 4));
                 Assert.Equal("555091,555092", PortalClient.Query(@"SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t
                     JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", long.Parse(id)));
