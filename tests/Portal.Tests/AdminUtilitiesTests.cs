@@ -89,11 +89,7 @@ namespace Portal.Tests
         [Fact]
         public void PurgeProfileIsSavedAndTheScheduledPurgeRuns()
         {
-            using (var user = StartAsUser("prg" + Run, "fSendMessage.aspx"))
-            {
-                user.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
-                user.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Old" + Run));
-            }
+            using (var user = StartAsUser("prg" + Run, "fSendMessage.aspx")) Send(user, "Old" + Run);
             PortalClient.Sql("UPDATE dbo.fxtb_Messages SET xCrDate = xCrDate - interval '5000 days' WHERE xSubject = $1", "Old" + Run);
             using (var c = Start("aPurge.aspx"))
             {
@@ -114,12 +110,8 @@ namespace Portal.Tests
         [Fact]
         public void AdministratorAssignsAUsersMessageToAnother()
         {
-            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "asb" + Run);
-            using (var user = StartAsUser("asa" + Run, "fSendMessage.aspx"))
-            {
-                user.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
-                user.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Asg" + Run));
-            }
+            PortalClient.NewUser("asb" + Run);
+            using (var user = StartAsUser("asa" + Run, "fSendMessage.aspx")) Send(user, "Asg" + Run);
             var ids = PortalClient.Query(@"SELECT um.xMessageID || '|' || um.xUserMsgID FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u USING (xUserID) WHERE u.xUserName = $1", "asa" + Run);
             using (var c = Start("WELSARIX_Web_Admin_Utilities_SearchForm.aspx"))
             using (var dialog = new PortalClient(c))

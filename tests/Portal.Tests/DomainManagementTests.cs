@@ -145,7 +145,7 @@ namespace Portal.Tests
                 Assert.Equal("1," + b, Parents(b));
                 Assert.Equal("1", PortalClient.Query("SELECT count(*) FROM dbo.fxtb_Domains_Joints WHERE xJntParentDomainID = $1", a));
 
-                PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES ($1, $2, 'x')", d, "docker" + Run);
+                PortalClient.NewUser("docker" + Run, d);
                 c.Get("Admin/DmnMgnt/aDmnInfo.aspx");
                 foreach (var full in new[] { b, d })
                 {

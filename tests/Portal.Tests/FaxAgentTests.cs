@@ -69,8 +69,7 @@ namespace Portal.Tests
         [Fact]
         public void IncomingCallLandsInTheInboxOfTheRoutedUser()
         {
-            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "fai" + Run);
-            var user = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "fai" + Run));
+            var user = PortalClient.NewUser("fai" + Run);
             PortalClient.Sql("INSERT INTO dbo.fxtb_IBRoutes (xPriority, xRouteByString, xDestTypeID, xDestExprID) VALUES (1, $1, 11, $2)",
                 "$$MESSAGE.XSACT.XMIT.CALLER_ID$$ = 5550000 OR $$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 88" + Run, user.ToString());
             var tiff = Path.Combine(Path.GetTempPath(), "incoming" + Run + ".tif");

@@ -116,8 +116,7 @@ namespace Portal.Tests
             using (var c = Start("admin_globalsetting_emailmappingform.aspx"))
             {
                 long dmn = NewDomain(c, 1, "MapDmn" + Run);
-                PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES ($1, $2, 'x')", dmn, "anon" + Run);
-                var anon = PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "anon" + Run);
+                var anon = PortalClient.NewUser("anon" + Run, dmn).ToString();
                 c.Get("Admin/GlobalSetting/EmailMappingSetting.aspx");
                 c.Post("tlbMenu", "0", F("txtExtDomain", "not a domain", "ddlDomain$i0$tvDomain", dmn.ToString()));
                 Assert.Equal("Enter the external e-mail domain, such as example.com.", Notice(c));

@@ -8,6 +8,17 @@ namespace Portal.Tests
     /// <summary>A user's mailbox folders (User/Messages/uMsg) from the user start page, with a message sent first.</summary>
     public class MailboxTests
     {
+        /// <summary>Sends a message to a fax number from the send page (in a dialog of c's session).</summary>
+        internal static void Send(PortalClient c, string subject, string recipient = "Ann")
+        {
+            using (var send = new PortalClient(c))
+            {
+                send.Get("User/Messages/fSendMessage.aspx");
+                send.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", recipient, "txtFaxNo", "555 0100"));
+                send.Post("btnSend", "", F("btnSend", "Send", "txtSubject", subject));
+            }
+        }
+
         /// <summary>The toolbar item (index as the toolbar posts it) whose text is given.</summary>
         internal static string Item(PortalClient c, string text)
         {
@@ -24,14 +35,8 @@ namespace Portal.Tests
         public void OutboxMessagesArePausedResumedCancelledTrashedAndDeleted()
         {
             using (var c = StartAsUser("mbx" + Run, "folder=Outbox"))
-            using (var send = new PortalClient(c))
             {
-                foreach (var subject in new[] { "First", "Second" })
-                {
-                    send.Get("User/Messages/fSendMessage.aspx");
-                    send.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
-                    send.Post("btnSend", "", F("btnSend", "Send", "txtSubject", subject + Run));
-                }
+                foreach (var subject in new[] { "First", "Second" }) Send(c, subject + Run);
                 // Refreshed every 30 seconds: the timer's tick reads the folder again.
                 c.Post("tlbMenu", Item(c, "30 seconds"));
                 Assert.Contains("\"interval\":30000", c.Html);
@@ -61,13 +66,11 @@ namespace Portal.Tests
         [Fact]
         public void MessagesAreForwardedToAUserOfTheDomain()
         {
-            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "mbt" + Run);
+            PortalClient.NewUser("mbt" + Run);
             using (var c = StartAsUser("mbf" + Run, "folder=Outbox"))
             using (var dialog = new PortalClient(c))
             {
-                dialog.Get("User/Messages/fSendMessage.aspx");
-                dialog.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "555 0100"));
-                dialog.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Fwd" + Run));
+                Send(c, "Fwd" + Run);
                 var ids = PortalClient.Query(@"SELECT um.xMessageID || '|' || um.xUserMsgID FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID
                     WHERE u.xUserName = $1", "mbf" + Run);
 
@@ -111,7 +114,7 @@ namespace Portal.Tests
         [Fact]
         public void FailedMessageIsRetriedPrintedAndAssigned()
         {
-            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "mbg" + Run);
+            PortalClient.NewUser("mbg" + Run);
             using (var c = StartAsUser("mbr" + Run, "folder=Failed"))
             using (var dialog = new PortalClient(c))
             {

@@ -178,6 +178,12 @@ namespace Portal.Tests
             }
         }
 
+        /// <summary>A new user of the domain (no usable password); its ID.</summary>
+        public static long NewUser(string name, long domain = 1)
+        {
+            return long.Parse(Query("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES ($1, $2, 'x') RETURNING xUserID", domain, name));
+        }
+
         /// <summary>The first row of a query, its columns joined by "|" (null when there is none).</summary>
         public static string Query(string sql, params object[] values)
         {

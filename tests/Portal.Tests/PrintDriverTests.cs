@@ -19,7 +19,7 @@ namespace Portal.Tests
         /// <summary>User IDs 1 and 2 are the driver's sign-in error codes: a user made after another has an ID above 2.</summary>
         private static void SkipLowIDs(string name)
         {
-            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", name + Run);
+            PortalClient.NewUser(name + Run);
         }
 
         [Fact]

@@ -20,8 +20,7 @@ namespace Portal.Tests
             using (var c = Start("admin_globalsetting_inboundrouteform.aspx"))
             {
                 long dmn = NewDomain(c, 1, "IbRoute" + Run);
-                PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES ($1, $2, 'x')", dmn, "ibu" + Run);
-                var user = PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "ibu" + Run);
+                var user = PortalClient.NewUser("ibu" + Run, dmn).ToString();
 
                 c.Get("Admin/GlobalSetting/IBRouteRuleForm.aspx");
                 c.Post("", "", F("ddlCondition1", "$$MESSAGE.XSACT.XMIT.CALLER_ID$$", "txtCondition1", "5550" + Run, "ddlCondOp", "AND",

@@ -20,16 +20,6 @@ namespace Portal.Tests
             return "User/Search/search.aspx?" + string.Join("&", q.Select(p => p.Key + "=" + WebUtility.UrlEncode(p.Value)));
         }
 
-        private static void Send(PortalClient c, string subject, string recipient)
-        {
-            using (var send = new PortalClient(c))
-            {
-                send.Get("User/Messages/fSendMessage.aspx");
-                send.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", recipient, "txtFaxNo", "555 0100"));
-                send.Post("btnSend", "", F("btnSend", "Send", "txtSubject", subject));
-            }
-        }
-
         private static string Status(string subject)
         {
             return PortalClient.Query("SELECT xStatusID FROM dbo.fxtb_Messages WHERE xSubject = $1", subject);

@@ -94,8 +94,7 @@ namespace Portal.Tests
         [Fact]
         public void OnlyADelegateeSendsOnBehalfOfItsDelegator()
         {
-            PortalClient.Sql("INSERT INTO dbo.fxtb_Users (xDomainID, xUserName, xPassword) VALUES (1, $1, 'x')", "sdb" + Run);
-            var boss = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "sdb" + Run));
+            var boss = PortalClient.NewUser("sdb" + Run);
             PortalClient.Sql("INSERT INTO dbo.fxtb_DelgProfiles (xUserID, xProfileName, xAllowSend) VALUES ($1, 'Senders', 1), ($1, 'Readers', 1)", boss);
             var senders = PortalClient.Query("SELECT xProfileID FROM dbo.fxtb_DelgProfiles WHERE xUserID = $1 AND xProfileName = 'Senders'", boss);
             var readers = PortalClient.Query("SELECT xProfileID FROM dbo.fxtb_DelgProfiles WHERE xUserID = $1 AND xProfileName = 'Readers'", boss);
