@@ -102,13 +102,24 @@ namespace WelsaRix.FaxServer.Agent
         /// <summary>Takes the ports' settings from the database and hands their state to the board.</summary>
         public void LoadChannels()
         {
-            foreach (DataRow r in Query("SELECT xPortNo, xEnabled, xSendEnabled, xReceiveEnabled FROM dbo.fxtb_FaxChannels WHERE xAgentID = @agent", "@agent", AgentID).Rows)
+            foreach (DataRow r in Query("SELECT * FROM dbo.fxtb_FaxChannels WHERE xAgentID = @agent", "@agent", AgentID).Rows)
             {
                 int c = Convert.ToInt32(r["xPortNo"]);
                 if (c < 0 || c >= Channels.Length) continue;
-                Channels[c].Enabled = Convert.ToBoolean(r["xEnabled"]);
-                Channels[c].SendEnabled = Convert.ToBoolean(r["xSendEnabled"]);
-                Channels[c].ReceiveEnabled = Convert.ToBoolean(r["xReceiveEnabled"]);
+                var ch = Channels[c];
+                ch.Enabled = Convert.ToBoolean(r["xEnabled"]);
+                ch.SendEnabled = Convert.ToBoolean(r["xSendEnabled"]);
+                ch.ReceiveEnabled = Convert.ToBoolean(r["xReceiveEnabled"]);
+                ch.AnswerRings = Convert.ToInt32(r["xAnswerRings"]);
+                ch.DialTimeout = Convert.ToInt32(r["xDialTimeOut"]);
+                ch.LocalID = r["xLocalCSID"].ToString();
+                ch.ToneDetectEnabled = Convert.ToBoolean(r["xToneDetectEnabled"]);
+                ch.ToneDetectDigits = Convert.ToInt32(r["xToneDetectDigits"]);
+                ch.ToneWaitTimeout = Convert.ToInt32(r["xToneWaitTimeOut"]);
+                ch.DTMFToneType = r["xGreetingType"].ToString();
+                ch.DTMFToneWav = r["xGreetingWavFile"].ToString();
+                ch.HeaderStyle = r["xHeaderStyle"].ToString();
+                ch.CustomHeader = r["xHeaderCustomString"].ToString();
                 ApplyChannel(c);
             }
         }
