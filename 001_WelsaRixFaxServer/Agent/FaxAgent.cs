@@ -249,7 +249,8 @@ namespace WelsaRix.FaxServer.Agent
         }
 
         /// <summary>Records a transmission's outcome, and its message's once no transmission of it is
-        /// waiting or being sent (sent: all delivered; failed: one failed), moving it out of the Outbox.</summary>
+        /// waiting or being sent (paused: one is paused; sent: all delivered; failed: one failed), moving
+        /// it out of the Outbox when sent or failed.</summary>
         private void Complete(long transmitID, FaxResult result, int pages, string error)
         {
             try
@@ -263,6 +264,7 @@ namespace WelsaRix.FaxServer.Agent
                 Execute(@"WITH m AS (UPDATE dbo.fxtb_Messages m SET xStatusID = CASE
                                          WHEN EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transmits_All x WHERE x.xMessageID = m.xMessageID AND x.xStatusID = 7) THEN 7
                                          WHEN EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transmits_All x WHERE x.xMessageID = m.xMessageID AND x.xStatusID = 5) THEN 5
+                                         WHEN EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transmits_All x WHERE x.xMessageID = m.xMessageID AND x.xStatusID = 23) THEN 23
                                          WHEN EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transmits_All x WHERE x.xMessageID = m.xMessageID AND x.xStatusID IN (1, 15)) THEN 1
                                          ELSE 0 END
                                      WHERE m.xMessageID = (SELECT xMessageID FROM dbo.fxtb_Messages_Transmits_All WHERE xMsgTransmitID = @id) AND m.xStatusID = 7
