@@ -152,17 +152,16 @@ namespace FXC3.BP
             return x.ToString(SaveOptions.DisableFormatting);
         }
 
-        /// <summary>A user's fax settings as XML: the domain's, with the user's own values over them.</summary>
+        /// <summary>A user's fax settings as XML: those in force for its domain, with the user's own values over them.</summary>
         public string GetUserFaxSetting(string userName)
         {
             long id = UserOf(userName, true);
             var x = new XElement("FaxSetting", new XAttribute("UserID", id));
-            foreach (DataRow r in Query(@"SELECT c.xConfigID, COALESCE(uc.xConfigValue, dc.xConfigValue, c.xDefaultValue) FROM dbo.fxtb_Configs c
-                                          JOIN dbo.fxtb_Users u ON u.xUserID = @id
-                                          LEFT JOIN dbo.fxtb_Domains_Configs dc ON dc.xDomainID = u.xDomainID AND dc.xConfigID = c.xConfigID
-                                          LEFT JOIN dbo.fxtb_Users_Configs uc ON uc.xUserID = u.xUserID AND uc.xConfigID = c.xConfigID
-                                          WHERE c.xConfigTypeID = 5 ORDER BY c.xConfigID", P("@id", id)).Rows)
-                x.Add(new XElement("Setting", new XAttribute("Name", r[0]), new XAttribute("Value", r[1])));
+            var own = Query("SELECT xConfigID, xConfigValue FROM dbo.fxtb_Users_Configs WHERE xUserID = @id", P("@id", id)).Rows.Cast<DataRow>()
+                .ToDictionary(r => r[0].ToString(), r => r[1].ToString());
+            long domain = Convert.ToInt64(Query("SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @id", P("@id", id)).Rows[0][0]);
+            foreach (var c in DomainConfigs(DomainConfigType.FaxSetting, domain))
+                x.Add(new XElement("Setting", new XAttribute("Name", c.ConfigID), new XAttribute("Value", own.ContainsKey(c.ConfigID) ? own[c.ConfigID] : c.ConfigValue)));
             return x.ToString(SaveOptions.DisableFormatting);
         }
 
