@@ -47,11 +47,7 @@ namespace FXC3.BP
         private long SetXsactState(long xsactID, string fromStates, int status)
         {
             var owner = MailboxOwnerID();
-            var dt = Query(@"SELECT t.xMessageID FROM dbo.fxtb_Messages_Transacts t JOIN dbo.fxtb_Messages m ON m.xMessageID = t.xMessageID
-                             WHERE t.xMsgTransactID = @x AND m.xMsgTypeID = 1
-                               AND EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages um WHERE um.xMessageID = m.xMessageID AND um.xUserID = @owner)",
-                P("@x", xsactID), P("@owner", owner));
-            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", true);
+            long message = OwnXsactMessage(xsactID, owner);
             Execute(@"WITH x AS (UPDATE dbo.fxtb_Messages_Transacts SET xStatusID = @status WHERE xMsgTransactID = @x AND xStatusID IN (" + fromStates + @")
                                  RETURNING xMsgTransactID, xMessageID),
                            a AS (UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = @status FROM x
@@ -62,7 +58,18 @@ namespace FXC3.BP
                 P("@x", xsactID), P("@status", status));
             Execute("UPDATE dbo.fxtb_Users_Messages um SET xFolderID = " + SystemFolderSql + @" FROM dbo.fxtb_Messages m
                      WHERE m.xMessageID = um.xMessageID AND um.xMessageID = @m AND um.xUserID = @owner AND um.xFolderID <> 1007",
-                P("@m", (long)dt.Rows[0][0]), P("@owner", owner));
+                P("@m", message), P("@owner", owner));
+            return message;
+        }
+
+        /// <summary>The message of a delivery of one of the owner's outbound messages (none: MessageNotFound).</summary>
+        private long OwnXsactMessage(long xsactID, long owner)
+        {
+            var dt = Query(@"SELECT t.xMessageID FROM dbo.fxtb_Messages_Transacts t JOIN dbo.fxtb_Messages m ON m.xMessageID = t.xMessageID
+                             WHERE t.xMsgTransactID = @x AND m.xMsgTypeID = 1
+                               AND EXISTS (SELECT 1 FROM dbo.fxtb_Users_Messages um WHERE um.xMessageID = m.xMessageID AND um.xUserID = @owner)",
+                P("@x", xsactID), P("@owner", owner));
+            if (dt.Rows.Count == 0) throw new FXCException(ErrorCodes.MessageNotFound, "The message does not exist.", true);
             return (long)dt.Rows[0][0];
         }
 
@@ -80,7 +87,7 @@ namespace FXC3.BP
         }
 
         /// <summary>Notifications are not kept (see RetryMsgFailedNotifyList): the delivery is only checked.</summary>
-        public void RetryXsactFailedNotify(long xsactID) { SetXsactState(xsactID, "-1", 0); }
+        public void RetryXsactFailedNotify(long xsactID) { OwnXsactMessage(xsactID, MailboxOwnerID()); }
         public void RetryFailedNotify(long xsactID) { RetryXsactFailedNotify(xsactID); }
 
         public void PrintMsgNetwork(long msgID, int printerProID, string paper, bool banner, List<int> deselected)
