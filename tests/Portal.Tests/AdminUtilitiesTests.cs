@@ -119,10 +119,7 @@ namespace Portal.Tests
                 dialog.Get("Admin/Utilities/Admin_Utilities_MessageAction.aspx?at=1&ids=" + ids);
                 dialog.Post("tlbMenu", "v:111", F("hfData", ids));
                 Assert.Equal("Choose a user.", Notice(dialog));
-                string index = null;
-                foreach (Match o in Regex.Matches(dialog.Html, "<option value=\"(\\d+)\" data-v=\"[^\"]*\">\\s*([^<\\s]+)\\s*</option>"))
-                    if (o.Groups[2].Value == "asb" + Run) index = o.Groups[1].Value;
-                dialog.Post("lbxUsrFrom", "transfer|to|" + index, F("hfData", ids));
+                PickUser(dialog, "asb" + Run, ids);
                 dialog.Post("tlbMenu", "v:111", F("hfData", ids));
                 Assert.Contains("assigned to user(s) successfully.", dialog.Html);
                 Assert.Equal("asb" + Run, PortalClient.Query(@"SELECT string_agg(u.xUserName, ',') FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u USING (xUserID)

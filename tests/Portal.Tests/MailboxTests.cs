@@ -19,6 +19,16 @@ namespace Portal.Tests
             }
         }
 
+        /// <summary>Moves the user to the chosen list of a forward or assign dialog (MessageAction) open for the messages ids.</summary>
+        internal static void PickUser(PortalClient dialog, string user, string ids)
+        {
+            string index = null;
+            foreach (Match o in Regex.Matches(dialog.Html, "<option value=\"(\\d+)\" data-v=\"[^\"]*\">\\s*([^<\\s]+)\\s*</option>"))
+                if (o.Groups[2].Value == user) index = o.Groups[1].Value;
+            Assert.NotNull(index);
+            dialog.Post("lbxUsrFrom", "transfer|to|" + index, F("hfData", ids));
+        }
+
         /// <summary>The toolbar item (index as the toolbar posts it) whose text is given.</summary>
         internal static string Item(PortalClient c, string text)
         {
@@ -78,10 +88,7 @@ namespace Portal.Tests
                 dialog.Get("User/Messages/MessageAction.aspx?at=2&ids=" + ids);
                 dialog.Post("tlbMenu", "v:103", F("hfData", ids));
                 Assert.Equal("Choose a user.", Notice(dialog));
-                var options = Regex.Matches(dialog.Html, "<option value=\"(\\d+)\" data-v=\"[^\"]*\">\\s*([^<\\s]+)\\s*</option>");
-                string index = null;
-                foreach (Match o in options) if (o.Groups[2].Value == "mbt" + Run) index = o.Groups[1].Value;
-                dialog.Post("lbxUsrFrom", "transfer|to|" + index, F("hfData", ids));
+                PickUser(dialog, "mbt" + Run, ids);
                 dialog.Post("tlbMenu", "v:103", F("hfData", ids));
                 Assert.Contains("closeWindow('Selected message(s) forwarded to user(s) successfully.','ok')", dialog.Html);
                 Assert.Equal("mbf" + Run + ":1002:true,mbt" + Run + ":1001:false", PortalClient.Query(@"SELECT string_agg(u.xUserName || ':' || um.xFolderID || ':' || um.xIsForwarded, ',' ORDER BY um.xUserMsgID)
@@ -141,8 +148,7 @@ namespace Portal.Tests
                 // Assigned to another user: out of this mailbox, into that user's Inbox.
                 var ids = msg + "|" + PortalClient.Query("SELECT xUserMsgID FROM dbo.fxtb_Users_Messages WHERE xMessageID = $1", msg);
                 dialog.Get("User/Messages/MessageAction.aspx?at=1&ids=" + ids);
-                foreach (Match o in Regex.Matches(dialog.Html, "<option value=\"(\\d+)\" data-v=\"[^\"]*\">\\s*([^<\\s]+)\\s*</option>"))
-                    if (o.Groups[2].Value == "mbg" + Run) dialog.Post("lbxUsrFrom", "transfer|to|" + o.Groups[1].Value, F("hfData", ids));
+                PickUser(dialog, "mbg" + Run, ids);
                 dialog.Post("tlbMenu", "v:111", F("hfData", ids));
                 Assert.Contains("closeWindow('Selected message(s) assigned to user(s) successfully.','ok')", dialog.Html);
                 Assert.Equal("mbg" + Run + ":1001", PortalClient.Query(@"SELECT string_agg(u.xUserName || ':' || um.xFolderID, ',')
