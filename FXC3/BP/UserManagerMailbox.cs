@@ -52,6 +52,12 @@ namespace FXC3.BP
                                           WHERE t.xMessageID = m.xMessageID AND t.xStatusID IN (" + transmitsFrom + @") RETURNING t.xMsgTransactID)
                               UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = @status FROM x
                               WHERE a.xMsgTransactID = x.xMsgTransactID AND a.xStatusID IN (" + transmitsFrom + ")", P("@status", status));
+            FileEntries(list);
+        }
+
+        /// <summary>Files the entries (but those in the Trash) in the folder their messages' state gives.</summary>
+        private void FileEntries(List<Owner> list)
+        {
             OnEntries(list, "UPDATE dbo.fxtb_Users_Messages um SET xFolderID = " + SystemFolderSql + @" FROM dbo.fxtb_Messages m
                              WHERE m.xMessageID = um.xMessageID AND um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner AND um.xFolderID <> 1007");
         }
@@ -110,7 +116,21 @@ namespace FXC3.BP
         public void ResumeMsgList(List<Owner> list) { SetState(list, "19, 23", 5, "5, 6, 19, 23"); LogEach(Entity.Log.LogType.Message_Resume, list); }
 
         /// <summary>Sends the messages again to all their recipients.</summary>
-        public void ResendMsgList(List<Owner> list) { SetState(list, "0, 1, 15", 5, "0, 1, 15"); LogEach(Entity.Log.LogType.Message_Resend, list); }
+        public void ResendMsgList(List<Owner> list)
+        {
+            SetState(list, "0, 1, 15", 5, "0, 1, 15");
+            // As on a send, an internal user has it again at once (in its Inbox); a message with nothing else to send is sent.
+            OnEntries(list, @"WITH a AS (UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = 0 WHERE a.xMessageID IN (SELECT um.xMessageID" + Entries + @")
+                                          AND a.xBaseAddrTypeID = 11 AND a.xStatusID = 5 RETURNING a.xMsgTransmitID, a.xMsgTransactID, a.xMessageID),
+                                   x AS (UPDATE dbo.fxtb_Messages_Transacts t SET xStatusID = 0 FROM a WHERE t.xMsgTransactID = a.xMsgTransactID),
+                                   i AS (UPDATE dbo.fxtb_Messages_Transmits_11 i SET xCompleteDate = now() AT TIME ZONE 'UTC' FROM a
+                                          WHERE i.xMsgTransmitID = a.xMsgTransmitID RETURNING i.xUserID, a.xMessageID),
+                                   u AS (INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) SELECT xUserID, xMessageID, 1001 FROM i)
+                              UPDATE dbo.fxtb_Messages m SET xStatusID = 0 FROM a WHERE m.xMessageID = a.xMessageID AND m.xStatusID = 5
+                                AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transmits_All o WHERE o.xMessageID = m.xMessageID AND o.xStatusID <> 0 AND o.xBaseAddrTypeID <> 11)");
+            FileEntries(list);
+            LogEach(Entity.Log.LogType.Message_Resend, list);
+        }
 
         /// <summary>Sends the messages again to the recipients they failed to reach.</summary>
         public void RetryFailedMsgList(List<Owner> list) { SetState(list, "1", 5, "1"); LogEach(Entity.Log.LogType.Message_Resend, list); }
@@ -211,8 +231,9 @@ namespace FXC3.BP
                 using (var bmp = Img.Util.ImgConvert.CreateBitmapFromFile(tiff, i, new System.Drawing.Rectangle(), Img.Util.ImgConvert.ImageScale.Original))
                 using (var page = new MemoryStream())
                 {
-                    bmp.Save(page, System.Drawing.Imaging.ImageFormat.Tiff);
-                    return page.ToArray();
+                    bmp.Save(page, System.Drawing.Imaging.ImageFormat.Png);
+                    int n;
+                    return DocumentFactory.Render.FaxPages(page.ToArray(), ".png", out n);
                 }
             }).ToList());
         }

@@ -105,7 +105,7 @@ namespace FXC3.BP
             if (doc.DocumentID > 0)
             {
                 if (Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocumentID, xDocName, xDocTypeID, xIsMerge, xFileBytes)
-                              SELECT @id, @seq, d.xDocumentID, d.xDocName, d.xDocTypeID, @merge, COALESCE(d.xFileBytes, convert_to(d.xContent, 'UTF8'))
+                              SELECT @id, @seq, d.xDocumentID, d.xDocName || d.xDocFileExt, d.xDocTypeID, @merge, COALESCE(d.xFileBytes, convert_to(d.xContent, 'UTF8'))
                               FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
                               WHERE d.xDocumentID = @doc AND f.xDomainID IN " + ScopeSql + @"
                                 AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3))", values) == 0)

@@ -407,6 +407,8 @@ namespace Telerik.Web.UI
             if (item.IsSeparator) { writer.Write("|"); }
             else if (button != null && button.ItemTemplate != null)
             {
+                // A templated button with a text is a button too, its template beside it.
+                if (button.Text.Length > 0) RenderLink(writer, item, idx, false);
                 button.EnsureChildControlsPublic();
                 foreach (Control c in button.Controls) c.RenderControl(writer);
             }

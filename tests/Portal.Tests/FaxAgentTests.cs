@@ -55,6 +55,35 @@ namespace Portal.Tests
         }
 
         [Fact]
+        public void LibraryPictureAndCoverPageAreFaxedAndAResendReachesTheInternalUserAtOnce()
+        {
+            var rita = PortalClient.NewUser("far" + Run);
+            var folder = int.Parse(PortalClient.Query("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1) RETURNING xFolderID", "Lib" + Run));
+            var scan = PortalClient.Query("INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDocFileExt, xFileBytes) VALUES ($1, 'Scan', 1, '.png', $2) RETURNING xDocumentID", folder, Png());
+            var cover = PortalClient.Query("INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDocFileExt, xContent) VALUES ($1, 'Cover', 2, '.html', '<html><body>Cover</body></html>') RETURNING xDocumentID", folder);
+            using (var c = StartAsUser("fal" + Run, "fSendMessage.aspx"))
+            {
+                c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Ann", "txtFaxNo", "55575" + Run));
+                c.Post("ajxManager", "AU:" + rita + ",");
+                c.Post("ajxManager", "SD:" + scan + "|Scan|1|False");
+                c.Post("ajxManager", "SD:" + cover + "|Cover|2|False");
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Lib" + Run));
+                var id = long.Parse(PortalClient.Query("SELECT xMessageID FROM dbo.fxtb_Messages WHERE xSubject = $1", "Lib" + Run));
+                const string sent = @"SELECT m.xStatusID || '|' || um.xFolderID || '|' || t.xPageCountSent || '|' || t.xAttempts FROM dbo.fxtb_Messages m
+                    JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID AND um.xUserID = m.xUserID
+                    JOIN dbo.fxtb_Messages_Transacts x ON x.xMessageID = m.xMessageID JOIN dbo.fxtb_Messages_Transmits_2 t USING (xMsgTransactID) WHERE m.xMessageID = $1";
+                // The cover page and the picture: two pages.
+                Assert.Equal("0|1003|2|1", Await("0|1003|2|1", sent, id));
+
+                // Resent from the Sent folder: the internal user has it again at once, the fax goes out again.
+                c.Get("User/Messages/uMsg.aspx?id=1003&folder=Sent");
+                c.Post("tlbMenu", MailboxTests.Item(c, "Resend"), F("grdMsg$sel", Row(c, "grdMsg", "Lib" + Run)));
+                Assert.Equal("2", PortalClient.Query("SELECT count(*) FROM dbo.fxtb_Users_Messages WHERE xUserID = $1 AND xMessageID = $2 AND xFolderID = 1001", rita, id));
+                Assert.Equal("0|1003|2|2", Await("0|1003|2|2", sent, id));
+            }
+        }
+
+        [Fact]
         public void JobTheBoardFailsLeavesTheMessageFailed()
         {
             // The board's line: the number does not answer.
@@ -64,12 +93,20 @@ namespace Portal.Tests
             Assert.Equal("1|1004", Await("1|1004", "SELECT m.xStatusID || '|' || um.xFolderID FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Users_Messages um USING (xMessageID) WHERE m.xMessageID = $1", id));
             Assert.Equal("55574" + Run + ":0:,55573" + Run + ":1:The fax was not delivered: NoAnswer.", PortalClient.Query(@"SELECT string_agg(t.xFaxNumber || ':' || a.xStatusID || ':' || t.xErrorMsg, ',' ORDER BY a.xMsgTransmitID)
                 FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transmits_All a USING (xMsgTransmitID) WHERE a.xMessageID = $1", id));
+            // Searched for, it shows the error.
+            using (var c = new PortalClient())
+            {
+                c.SignIn("faf" + Run, "pw1");
+                c.Get(SearchTests.Criteria("subj", "Fax faf" + Run));
+                Assert.Contains(" - The fax was not delivered: NoAnswer.", c.Html);
+            }
         }
 
         [Fact]
         public void IncomingCallLandsInTheInboxOfTheRoutedUser()
         {
-            var user = PortalClient.NewUser("fai" + Run);
+            var c = StartAsUser("fai" + Run, "folder=Inbox");
+            var user = long.Parse(PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "fai" + Run));
             PortalClient.Sql("INSERT INTO dbo.fxtb_IBRoutes (xPriority, xRouteByString, xDestTypeID, xDestExprID) VALUES (1, $1, 11, $2)",
                 "$$MESSAGE.XSACT.XMIT.CALLER_ID$$ = 5550000 OR $$MESSAGE.XSACT.XMIT.ROUTE_DIGITS$$ = 88" + Run, user.ToString());
             var tiff = Path.Combine(Path.GetTempPath(), "incoming" + Run + ".tif");
@@ -78,6 +115,12 @@ namespace Portal.Tests
             Assert.Equal("2|1001|1|5551234", Await("2|1001|1|5551234", @"SELECT m.xMsgTypeID || '|' || um.xFolderID || '|' || d.xPageCount || '|' || t.xFaxNumber FROM dbo.fxtb_Users_Messages um
                 JOIN dbo.fxtb_Messages m USING (xMessageID) JOIN dbo.fxtb_Messages_Documents d USING (xMessageID)
                 JOIN dbo.fxtb_Messages_Transmits_2 t ON t.xMsgTransactID = (SELECT xMsgTransactID FROM dbo.fxtb_Messages_Transacts WHERE xMessageID = m.xMessageID) WHERE um.xUserID = $1", user));
+            // The Inbox shows its caller ID.
+            using (c)
+            {
+                c.Get(c.Url.PathAndQuery.TrimStart('/'));
+                Assert.Contains(">5551234<", c.Html);
+            }
         }
 
         [Fact]
@@ -171,6 +214,13 @@ namespace Portal.Tests
                 var rule = PortalClient.Query("SELECT xCustomID FROM dbo.fxtb_FaxAgents_CustomRules WHERE xDialString = $1", "77" + Run);
                 a.Post("", "", F("hfCustomID", rule, "txtMoveRule", "1", "btnMoveRule", "Move"));
                 Assert.Equal("1|#|true", PortalClient.Query("SELECT xSeq || '|' || xAppendWith || '|' || xIsActive FROM dbo.fxtb_FaxAgents_CustomRules WHERE xCustomID = $1", int.Parse(rule)));
+                // Replaced with nothing: exported as a replace rule.
+                a.Post("tlbAddRules", "1", F("tlbAddRules$ctl00$txtDialStr", "88" + Run, "tlbAddRules$ctl00$ddlCustDRType", "r", "tlbAddRules$ctl00$txtCustDRValue", ""));
+                using (var export = new PortalClient(a))
+                {
+                    export.Get("Common/Dialog/ExportCustomDialingRule.aspx?aid=" + agent);
+                    Assert.Contains("\n88" + Run + ";r;;1\r\n", export.Html);
+                }
 
                 a.Post("tsFaxAgent", "4");
                 a.Post("lbxUnassigned", "transfer|to|0,1");

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 using static Portal.Tests.DomainManagementTests;
 using static Portal.Tests.MailboxTests;
@@ -12,7 +13,7 @@ namespace Portal.Tests
     /// sends them) and the administrator's search over its domains, with their actions.</summary>
     public class SearchTests
     {
-        private static string Criteria(params string[] kv)
+        internal static string Criteria(params string[] kv)
         {
             var q = F("usn", "", "msgno", "", "msgtrackvalue", "", "recpname", "", "faxno", "", "email", "", "csid", "", "subj", "", "ri", "",
                 "frmdate", "", "todate", "", "dmn", "0", "type", "NONE", "fail", "BOTH", "held", "BOTH", "print", "BOTH", "save", "BOTH");
@@ -63,6 +64,19 @@ namespace Portal.Tests
                 Assert.Null(Row(c, "grdSearch", "Gamma" + Run));
                 c.Post("tlbMenu", Item(c, "Search"), F("txtMsgUser", "srcha" + Run, "chkMsgUser", "on"));
                 Assert.NotNull(Row(c, "grdSearch", "Delta" + Run));
+                // Forward: the picked row's keys (data-keys) open the action dialog with the message, as the page's script does.
+                var keys = WebUtility.HtmlDecode(Regex.Match(c.Html, "<tr[^>]*data-keys=\"([^\"]*)\"[^>]*>(?:(?!</tr>).)*>Delta" + Run + "<", RegexOptions.Singleline).Groups[1].Value);
+                var ids = Regex.Match(keys, "\"xMessageID\":\"(\\d+)").Groups[1].Value + "|" + Regex.Match(keys, "\"xUserMsgID\":\"(\\d+)").Groups[1].Value;
+                PortalClient.NewUser("srchf" + Run);
+                using (var dialog = new PortalClient(c))
+                {
+                    dialog.Get("Admin/Utilities/Admin_Utilities_MessageAction.aspx?at=2&ids=" + ids);
+                    PickUser(dialog, "srchf" + Run, ids);
+                    dialog.Post("tlbMenu", "v:103", F("hfData", ids));
+                    Assert.Contains("forwarded to user(s) successfully", dialog.Html);
+                }
+                Assert.Equal("1001", PortalClient.Query(@"SELECT um.xFolderID FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u USING (xUserID)
+                    JOIN dbo.fxtb_Messages m USING (xMessageID) WHERE u.xUserName = $1 AND m.xSubject = $2", "srchf" + Run, "Delta" + Run));
                 // The advanced criteria apply once shown: only messages in queue (5) to Gail.
                 c.Post("tlbMenu", Item(c, "Search"), F("hfBasic", "0", "ddlMsgState", "5", "txtMsgRecp", "gail"));
                 Assert.Null(Row(c, "grdSearch", "Delta" + Run));

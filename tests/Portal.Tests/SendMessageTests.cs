@@ -48,7 +48,11 @@ namespace Portal.Tests
                 dialog.Get("User/Messages/SendPageAddrBook.aspx");
                 dialog.Post("tlbMenu", "v:0", F("grdAddrBook$sel", Row(dialog, "grdAddrBook", "Kim &lt;555 0201&gt;")));
                 c.Post("ajxManager", "AC:" + Regex.Match(dialog.Html, "returnData\\(\"([^\"]*)\"\\)").Groups[1].Value);
-                c.Post("ajxManager", "AU:" + PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "smr" + Run) + ",");
+                // "Users" opens the picker with its add-recipients action; the users chosen come back as "AU:".
+                dialog.Get("User/Messages/" + Regex.Match(c.Html, "setUrl\\('(MessageAction\\.aspx[^']*)'").Groups[1].Value);
+                MailboxTests.PickUser(dialog, "smr" + Run, "");
+                dialog.Post("tlbMenu", MailboxTests.Item(dialog, "Add recipients"));
+                c.Post("ajxManager", "AU:" + Regex.Match(dialog.Html, "returnArg\\('([^']*)'\\)").Groups[1].Value);
                 c.Post("ajxManager", "SD:" + PortalClient.Query("SELECT d.xDocumentID FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f USING (xFolderID) WHERE f.xFolderName = $1", "Sales" + Run) + "|Prices|1|False");
                 dialog.Get("User/Messages/fAttachDoc.aspx");
                 dialog.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page.png", Png());
@@ -63,7 +67,7 @@ namespace Portal.Tests
                 Assert.Equal("Ann:2:+15550100,Kim:2:5550201,Rita:11:" + PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "smr" + Run),
                     PortalClient.Query("SELECT string_agg(xName || ':' || xAddressTypeID || ':' || xCanonicalAddress, ',' ORDER BY xSeq) FROM dbo.fxtb_Messages_Recipients WHERE xMessageID = $1", id));
                 // The picture is kept as a one-page fax TIFF.
-                Assert.Equal("Prices:1:0,page.png:8:1", PortalClient.Query(@"SELECT string_agg(xDocName || ':' || xDocTypeID || ':' || xPageCount, ',' ORDER BY xSeq)
+                Assert.Equal("Prices.pdf:1:0,page.png:8:1", PortalClient.Query(@"SELECT string_agg(xDocName || ':' || xDocTypeID || ':' || xPageCount, ',' ORDER BY xSeq)
                     FROM dbo.fxtb_Messages_Documents WHERE xMessageID = $1 AND (xDocumentID IS NOT NULL OR substring(xFaxImage FROM 1 FOR 2) = 'II'::bytea)", id));
                 Assert.Equal("+15550100,5550201", PortalClient.Query("SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", id));
                 Assert.Equal("sms" + Run + ":1002,smr" + Run + ":1001", PortalClient.Query("SELECT string_agg(u.xUserName || ':' || m.xFolderID, ',' ORDER BY m.xFolderID DESC) FROM dbo.fxtb_Users_Messages m JOIN dbo.fxtb_Users u USING (xUserID) WHERE m.xMessageID = $1", id));
@@ -163,7 +167,7 @@ namespace Portal.Tests
                 c.Post("btnAddSvrDoc", "", F("btnAddSvrDoc", "Add", "ddlSvrDoc", doc));
                 c.Post("tlbMenu", "v:send", F("txtSubj", "Bulk" + Run, "chkSndMsgToMulCnt", "on"));
                 Assert.Equal("Broadcast message complete.", Notice(c));
-                Assert.Equal("Kim:5550203:Letter,Lou:5550203:Letter", PortalClient.Query(@"SELECT string_agg(r.xName || ':' || r.xCanonicalAddress || ':' || d.xDocName, ',' ORDER BY r.xName)
+                Assert.Equal("Kim:5550203:Letter.pdf,Lou:5550203:Letter.pdf", PortalClient.Query(@"SELECT string_agg(r.xName || ':' || r.xCanonicalAddress || ':' || d.xDocName, ',' ORDER BY r.xName)
                     FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Recipients r USING (xMessageID) JOIN dbo.fxtb_Messages_Documents d USING (xMessageID)
                     WHERE m.xSubject = $1", "Bulk" + Run));
 

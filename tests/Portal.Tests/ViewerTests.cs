@@ -15,7 +15,7 @@ namespace Portal.Tests
     /// drawn, printed and downloaded.</summary>
     public class ViewerTests
     {
-        /// <summary>Sends a message with a page to Ann and Bob and opens it in the viewer, as the Outbox does.</summary>
+        /// <summary>Sends a message with two pages to Ann and Bob and opens it in the viewer, as the Outbox does.</summary>
         private static PortalClient OpenSent(string user, string subject, string viewer = "User/Messages/MessageViewer.aspx")
         {
             var c = StartAsUser(user, "fSendMessage.aspx");
@@ -25,6 +25,7 @@ namespace Portal.Tests
                 c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecipientName", "Bob", "txtFaxNo", "555 0101"));
                 dialog.Get("User/Messages/fAttachDoc.aspx");
                 dialog.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page.png", Png());
+                dialog.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page2.png", Png());
                 c.Post("ajxManager", "AD:");
                 c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", subject));
             }
@@ -91,8 +92,16 @@ namespace Portal.Tests
                 Assert.Equal(0xFF, c.GetBytes(thumb)[0]);
                 var page = HttpUtility.HtmlDecode(Regex.Match(pane.Html, "src=\"\\.\\./\\.\\./(imgget\\.aspx[^\"]*)\"").Groups[1].Value);
                 Assert.Equal(0xD8, c.GetBytes(page)[1]);
+                // Download: a button with its format list beside it.
+                Assert.NotEqual("", MailboxTests.Item(c, "Download"));
+                Assert.Contains("ddlOutputFile", c.Html);
                 var data = "data=" + Msg("Pages" + Run) + "|0&isMsg=1";
                 Assert.Equal("II*", Encoding.ASCII.GetString(c.GetBytes("User/Messages/uDeliveryPages.aspx?" + data + "&type=TIFF"), 0, 3));
+                // The second page left out: the first as a fax TIFF (1 bit, G4: a few KB, not megabytes).
+                var kept = c.GetBytes("User/Messages/uDeliveryPages.aspx?" + data + "&des=1&type=TIFF");
+                using (var page1 = System.Drawing.Image.FromStream(new System.IO.MemoryStream(kept)))
+                    Assert.Equal(1, page1.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));
+                Assert.True(kept.Length < 20000, kept.Length + " bytes");
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(c.GetBytes("User/Messages/uPrintDelivery.aspx?" + data + "&type=PDF"), 0, 4));
                 Assert.Equal("true|true", PortalClient.Query(@"SELECT um.xIsPrinted || '|' || um.xIsSaved FROM dbo.fxtb_Users_Messages um
                     JOIN dbo.fxtb_Messages m USING (xMessageID) WHERE m.xSubject = $1", "Pages" + Run));

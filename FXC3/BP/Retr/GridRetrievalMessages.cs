@@ -19,7 +19,11 @@ namespace FXC3.BP.Retr
             @"m.xMessageID AS ""xMessageID"", m.xCrDate AS ""xCrDate"", m.xMessageNo AS ""xMsgNo"", m.xSenderName AS ""xSenderName"",
               (SELECT COALESCE(sum(d.xPageCount), 0)::int FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = m.xMessageID) AS ""xPageCount"",
               COALESCE((SELECT t.xTrackValue FROM dbo.fxtb_Messages_TrackRecs t WHERE t.xMessageID = m.xMessageID ORDER BY t.xTrackRecID LIMIT 1), '') AS ""xTrackValue"",
-              " + XmlRetrieval.StatusSql("m.xStatusID") + @" AS ""xMsgStatus"", m.xStatusID AS ""xMsgStatusID"", '' AS ""xMsgStatusErrInfo"", '' AS ""xCallerID"",
+              " + XmlRetrieval.StatusSql("m.xStatusID") + @" AS ""xMsgStatus"", m.xStatusID AS ""xMsgStatusID"",
+              COALESCE((SELECT f.xErrorMsg FROM dbo.fxtb_Messages_Transmits_2 f JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID)
+                        WHERE x.xMessageID = m.xMessageID AND f.xErrorMsg <> '' ORDER BY f.xMsgTransmitID LIMIT 1), '') AS ""xMsgStatusErrInfo"",
+              CASE WHEN m.xMsgTypeID = 2 THEN COALESCE((SELECT f.xFaxNumber FROM dbo.fxtb_Messages_Transmits_2 f JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID)
+                        WHERE x.xMessageID = m.xMessageID LIMIT 1), '') ELSE '' END AS ""xCallerID"",
               COALESCE((SELECT string_agg(CASE WHEN r.xName = '' THEN r.xDisplayAddress ELSE r.xName END, ', ' ORDER BY r.xSeq)
                         FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID), '') AS ""xRecpList"",
               m.xSubject AS ""xSubject"", '' AS ""xRouteInfo"", (m.xNotifySendFailed OR m.xNotifySendSuccess) AS ""xWithNotification""";

@@ -43,7 +43,7 @@
                 // The users of the domains ("AU:id,id,") from the user picker.
                 function openUsers() {
                     var oWnd = $find('<%= winAddrBook.ClientID %>');
-                    oWnd.setUrl('MessageAction.aspx' + (query('delg') ? '?delg=' + encodeURIComponent(query('delg')) + '&pro=' + encodeURIComponent(query('pro')) : ''));
+                    oWnd.setUrl('MessageAction.aspx?at=3' + (query('delg') ? '&delg=' + encodeURIComponent(query('delg')) + '&pro=' + encodeURIComponent(query('pro')) : ''));
                     oWnd.show();
                     return false;
                 }

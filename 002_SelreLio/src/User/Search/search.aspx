@@ -86,7 +86,7 @@
         <uc:FXCNotification ID="notification" runat="server" />
         <fx:FXGrid ID="grdSearch" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowCustomPaging="true" AllowSorting="true" AllowMultiRowSelection="true"
             OnNeedDataSource="grdSearch_NeedDataSource" OnItemDataBound="grdSearch_ItemDataBound" OnSortCommand="grdSearch_SortCommand">
-            <MasterTableView DataKeyNames="xMessageID,xUserMsgID" AllowCustomSorting="true">
+            <MasterTableView DataKeyNames="xMessageID,xUserMsgID" ClientDataKeyNames="xMessageID,xUserMsgID" AllowCustomSorting="true">
                 <Columns>
                     <telerik:GridClientSelectColumn UniqueName="select" />
                     <telerik:GridImageColumn UniqueName="view" ImageUrl="../../Images/check3.png" AlternateText="View" />
