@@ -141,6 +141,7 @@ namespace FXC3
         public const int SDK_USER_NOT_FOUND = 1001001;
         public const int SDK_NON_ADMIN_ROLE = 2000002;
         public const int SDK_INVALID_USER = 5000001;
+        public const int SDK_INVALID_ADMIN = 5000002;
         public const int SDK_INVALID_DOMAIN_NAME = 5000005;
         public const int SDK_MESSAGE_NOT_FOUND = 5001002;
         public const int SDK_FOLDER_NOT_FOUND = 5001007;

@@ -12,7 +12,8 @@ namespace FXC3.BP
     {
         internal const string DocStorePwdSalt = "fxtb_DocStores";
 
-        public void SaveDocStore(DocStore ds)
+        /// <summary>Saves a document store; returns its id (a new store's too).</summary>
+        public int SaveDocStore(DocStore ds)
         {
             if (string.IsNullOrWhiteSpace(ds.Name) || string.IsNullOrWhiteSpace(ds.Label) || string.IsNullOrWhiteSpace(ds.AddrRootPath))
                 throw new FXCException(ErrorCodes.DocStoreRequired, "Enter the name, label and root path of the document store.", true);
@@ -28,11 +29,11 @@ namespace FXC3.BP
                                  xDescription = @desc, xAddrRootPath = @root, xAddrMaskPath = @mask, xLoginName = @login, xLoginPwd = @pwd, xIsEncrypted = @enc
                           WHERE xStorageID = @id", p) == 0)
                     throw new FXCException(ErrorCodes.DocStoreNotFound, "The document store does not exist.", false);
-                return;
+                return ds.StorageID;
             }
-            ExecuteUnique(ErrorCodes.DocStoreExists, exists,
+            return Convert.ToInt32(QueryUnique(ErrorCodes.DocStoreExists, exists,
                 @"INSERT INTO dbo.fxtb_DocStores (xName, xLabel, xDescription, xAddrRootPath, xAddrMaskPath, xLoginName, xLoginPwd, xIsEncrypted)
-                  VALUES (@name, @label, @desc, @root, @mask, @login, @pwd, @enc)", p);
+                  VALUES (@name, @label, @desc, @root, @mask, @login, @pwd, @enc) RETURNING xStorageID", p).Rows[0][0]);
         }
 
         public void DeleteDocStoreList(List<int> storageIDs)

@@ -58,12 +58,12 @@ namespace FXC3.BP
             SaveRule(DomainRules, rule.CustomID, rule.DomainID, rule.DialString, rule.ReplaceWith, rule.AppendWith, rule.IsActive);
         }
 
-        /// <summary>A new rule (the page passes an empty value for the kind it did not choose), a rule's
+        /// <summary>A new rule (the page passes null for the kind it did not choose), a rule's
         /// active flag (only CustomID and IsActive given).</summary>
         public void SaveAgentCustomDialingRule(AgentCustomRule rule)
         {
             if (rule.CustomID == 0) CheckAgent(rule.AgentID);
-            SaveRule(AgentRules, rule.CustomID, rule.AgentID, rule.DialString, string.IsNullOrEmpty(rule.ReplaceWith) ? null : rule.ReplaceWith, rule.AppendWith, rule.IsActive);
+            SaveRule(AgentRules, rule.CustomID, rule.AgentID, rule.DialString, rule.ReplaceWith, rule.AppendWith, rule.IsActive);
         }
 
         /// <summary>Adds a rule at the end of its owner's rules, or changes one (only its active flag when no dial string is given).</summary>

@@ -25,13 +25,14 @@ namespace FXC3.BP
             return new SDKManager(ipAddress, new DbConnectionString(connStr));
         }
 
-        /// <summary>The web services' manager for a user, who must be the one the request is signed in as
-        /// (else FXCException INVALID_SESSION_USER), and active (else SDK_USER_NOT_FOUND).</summary>
+        /// <summary>The web services' manager for a user, who must be active (else SDK_USER_NOT_FOUND) and the
+        /// one the request is signed in as (else a manager that refuses every call: SDK_INVALID_ADMIN for an
+        /// administrator's, SDK_USER_NOT_FOUND for the others).</summary>
         public static ISDKManager CreateSDKMgr(long userID, string ipAddress, string connStr)
         {
             var conn = new DbConnectionString(connStr);
             if (userID <= 0 || SignedInUser(conn) != userID)
-                throw new FXCException(ErrorCodes.INVALID_SESSION_USER, "Authenticate as this user first.");
+                return new SDKManager(ipAddress, conn) { Refused = true };
             return new SDKManager(userID, ipAddress, conn);
         }
 

@@ -12,11 +12,18 @@ namespace FXC3.BP
 
         private long? _signedInUserID;
 
+        /// <summary>Made for a user the request is not signed in as: every call is refused.</summary>
+        internal bool Refused { get; set; }
+
         /// <summary>Made for no user: it acts for the one AuthenticateUser found, else for the user the
         /// request is signed in as (the services make a manager per call; read once).</summary>
         protected override long ActingUserID
         {
-            get { return _userID > 0 ? _userID : AuthenticatedUID > 0 ? AuthenticatedUID : (_signedInUserID ?? (_signedInUserID = ProviderBP.SignedInUser(_conn))).Value; }
+            get
+            {
+                if (Refused) throw new FXCException(ErrorCodes.SDK_USER_NOT_FOUND, "Authenticate as this user first.");
+                return _userID > 0 ? _userID : AuthenticatedUID > 0 ? AuthenticatedUID : (_signedInUserID ?? (_signedInUserID = ProviderBP.SignedInUser(_conn))).Value;
+            }
         }
 
         public long AuthenticateUser(string username, string password)

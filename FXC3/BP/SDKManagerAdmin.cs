@@ -15,6 +15,7 @@ namespace FXC3.BP
         /// <summary>The acting user, checked to be an administrator.</summary>
         private AdminManager Admin()
         {
+            if (Refused) throw new FXCException(ErrorCodes.SDK_INVALID_ADMIN, "Authenticate as this administrator first.");
             var role = Query("SELECT xRoleID FROM dbo.fxtb_Users WHERE xUserID = @uid");
             if (role.Rows.Count == 0) throw new FXCException(ErrorCodes.INVALID_SESSION_USER, "Authenticate first.");
             if (Convert.ToInt32(role.Rows[0][0]) > 2)

@@ -262,7 +262,7 @@ namespace FXC3.BP
             Mailbox().MoveMsgListToFolder(new List<Owner> { Entry(messageID) }, FolderID(newFolderName, false));
         }
 
-        /// <summary>The mailbox folders' names.</summary>
-        public string[] GetMsgFolders() { return Enum.GetNames(typeof(SystemFolder)); }
+        /// <summary>The user's folders: the system folders (no personal folders are kept).</summary>
+        public string[] GetMsgFolders() { return ActingUserID > 0 ? Enum.GetNames(typeof(SystemFolder)) : null; }
     }
 }

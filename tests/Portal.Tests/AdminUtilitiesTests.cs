@@ -138,12 +138,17 @@ namespace Portal.Tests
                     PortalClient.Sql("INSERT INTO dbo.fxtb_SysSerial (xSerialCode, xSerialName) VALUES ('S-' || $1, 'Lab')", Run);
                     PortalClient.Sql("INSERT INTO dbo.fxtb_SysLicenses (xLicType, xLicCode) VALUES ('LIC.GATEWAY', 'True') ON CONFLICT DO NOTHING");
                 }
+                PortalClient.Sql("INSERT INTO dbo.fxtb_FaxAgents (xServerName, xNumOfPorts) VALUES ($1, 4)", "lic" + Run);
                 c.Get("Admin/Support/Licensing.aspx");
                 Assert.Null(Notice(c));
+                // No licence allows an agent's ports.
+                Assert.Matches(new Regex(">lic" + Run + "<(?:(?!</tr>).)*>0<", RegexOptions.Singleline), c.Html);
                 Assert.StartsWith("S-", c.Fields()["txtSrlCode"]);
                 Assert.Contains("id=\"imgFxcGW\" src=\"../../Images/check3.png\"", c.Html);
                 c.Get("Admin/Utilities/aReports.aspx");
-                Assert.Contains("?uid=1&dmnID=1&wcDmnID=1", c.Html);
+                // The sites open over the administrator's domain with its sub-domains; the report by owner lists the domains under it.
+                Assert.Contains("'?uid=1&' + (scope || 'wcDmnID') + '=1'", c.Html);
+                Assert.Contains("openReport('/tblGridByOwner/Default.aspx', 'dmnID')", c.Html);
             }
         }
     }

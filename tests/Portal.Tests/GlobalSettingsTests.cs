@@ -59,6 +59,10 @@ namespace Portal.Tests
                 c.Post("tlbMenu", "0", F("txtName", "Scans" + Run, "txtLabel", "", "txtRootPath", "/srv/scans"));
                 Assert.Equal("Enter the name, label and root path of the document store.", Notice(c));
                 c.Post("tlbMenu", "0", F("txtName", "Scans" + Run, "txtLabel", "SC" + Run, "txtRootPath", "/srv/scans", "txtUsrName", "svc", "txtPwd", "pw1", "ddlEncrypt", "0"));
+                Assert.Equal("Document store is saved.", Notice(c));
+                // Saved again: the same store.
+                c.Post("tlbMenu", "0", F("txtName", "Scans" + Run, "txtLabel", "SC" + Run, "txtRootPath", "/srv/scans", "txtUsrName", "svc", "txtPwd", "", "ddlEncrypt", "0"));
+                Assert.Equal("Document store is saved.", Notice(c));
                 var id = PortalClient.Query("SELECT xStorageID FROM dbo.fxtb_DocStores WHERE xLabel = $1", "SC" + Run);
                 c.Get("Admin/GlobalSetting/DocStoreForm.aspx");
                 c.Post("tlbMenu", "0", F("txtName", "Other" + Run, "txtLabel", "sc" + Run, "txtRootPath", "/srv/other"));

@@ -50,6 +50,8 @@ namespace Portal.Tests
                     + "<documentBytes><anyType xsi:type=\"xsd:base64Binary\">" + Convert.ToBase64String(Png()) + "</anyType></documentBytes><documentIsMerge><boolean>false</boolean></documentIsMerge>";
                 Assert.Equal("0", Call(c, "AuthenticateUser", "<userName>ws" + Run + "</userName><password>wrong</password>"));
                 Assert.Equal("INVALID_USER", Call(c, "BasicSendMessageWithBytes", send));
+                Assert.Equal("INVALID_USER", Call(c, "MarkMsgAsRead", "<userID>" + user + "</userID><msgID>1</msgID>"));
+                Assert.Contains("System.Exception: INVALID_USER", Call(c, "GetMsgFolders", "<userID>" + user + "</userID>"));
                 Assert.Equal(user.ToString(), Call(c, "AuthenticateUser", "<userName>ws" + Run + "</userName><password>pw1</password>"));
                 var id = Call(c, "BasicSendMessageWithBytes", send);
                 Assert.Contains("Subject=\"Soap" + Run + "\" Status=\"In queue\" Created=", Call(c, "GetMessageDetails1", "<msgID>" + id + "</msgID>"));
@@ -74,6 +76,7 @@ namespace Portal.Tests
             long admin = NewUser("wsa" + Run, 2);
             using (var c = new PortalClient())
             {
+                Assert.Contains("System.Exception: INVALID_ADMIN", Call(c, "GetDomainList", "<adminID>" + admin + "</adminID>"));
                 Assert.Equal(admin.ToString(), Call(c, "AuthenticateUser", "<userName>wsa" + Run + "</userName><password>pw1</password>"));
                 Func<string, string> user = name => "<userID>" + admin + "</userID><domainName>Root</domainName><userName>" + name + "</userName><password>p1</password>"
                     + "<role>StandardUser</role><isExternalAuth>false</isExternalAuth><isActive>true</isActive><displayName>" + name + "</displayName><firstName>F</firstName>"

@@ -45,13 +45,17 @@ namespace FXC3.BP.Retr
             return dt;
         }
 
-        /// <summary>The fax agents with their ports (active and all) and whether they are active.</summary>
+        /// <summary>The fax agents with their licensed ports, their ports and whether they are active.</summary>
         public DataTable GetFaxAgentStatusDt()
         {
-            return Query(@"SELECT a.xAgentID AS ""xAgentID"", a.xServerName AS ""xServerName"", a.xServerIP AS ""xServerIP"", a.xNumOfPorts AS ""xNumOfPorts"",
+            var dt = Query(@"SELECT a.xAgentID AS ""xAgentID"", a.xServerName AS ""xServerName"", a.xServerIP AS ""xServerIP"", a.xNumOfPorts AS ""xNumOfPorts"",
                                   (SELECT count(*) FROM dbo.fxtb_FaxChannels c WHERE c.xAgentID = a.xAgentID)::int AS ""xPortCount"",
                                   CASE WHEN a.xIsActive THEN 'Active' ELSE 'Inactive' END AS ""xStatus""
                            FROM dbo.fxtb_FaxAgents a ORDER BY lower(a.xServerName)");
+            // The licensed ports are those the licence allows the agent, as the fax agent console counts them.
+            var obj = new ObjRetrieval(_userID, _conn);
+            foreach (DataRow r in dt.Rows) r["xNumOfPorts"] = obj.GetTotalLicensedPort((int)r["xAgentID"]);
+            return dt;
         }
     }
 }

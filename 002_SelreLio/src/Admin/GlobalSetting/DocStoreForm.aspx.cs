@@ -99,23 +99,23 @@ namespace SelreLio.Admin.GlobalSetting
                     LoginPwd = txtPwd.Text.Trim(),
                     IsEncrypted = Convert.ToBoolean(Convert.ToInt16(ddlEncrypt.SelectedValue.ToString()))
                 };
-                // Without an id in the query string, StorageID is 0.
-                ds.StorageID = (Request.QueryString["id"] != null) ? int.Parse(Request.QueryString["id"]) : 0;
+                // Without an id in the query string, StorageID is the one a first Save kept, else 0.
+                ds.StorageID = (Request.QueryString["id"] != null) ? int.Parse(Request.QueryString["id"]) : (int)(ViewState["id"] ?? 0);
                 // For an existing store, a blank password means the stored password is re-read and
                 // sent again, so editing other fields keeps the login. If the store cannot be
                 // read, the password stays empty.
-                if (String.IsNullOrEmpty(ds.LoginPwd) && Request.QueryString["id"] != null)
+                if (String.IsNullOrEmpty(ds.LoginPwd) && ds.StorageID > 0)
                 {
                     IObjRetrieval ret = ProviderBP.CreateObjRetrieval(authUser.UserID);
-                    DocStore stored = ret.GetDocStore(int.Parse(Request.QueryString["id"]));
+                    DocStore stored = ret.GetDocStore(ds.StorageID);
                     if (stored != null) ds.LoginPwd = stored.LoginPwd;
                 }
                 
                 string result = (GetLocalResourceObject("ResultSaved") == null) ? "Document store is saved." : GetLocalResourceObject("ResultSaved").ToString();
 
                 IAdminManager admMgr = ProviderBP.CreateAdminManager(authUser.UserID, authUser.IpAddress);
-                admMgr.SaveDocStore(ds);
-                
+                ViewState["id"] = admMgr.SaveDocStore(ds);
+                notification.SetNotification(result, FXCNotification.icon.ok, FXCNotification.Position.TopRight, -5, 5);
                 ajxManager.ResponseScripts.Add(String.Format("closeWin({0}, '{1}','ok')", val, result));
             }
             catch (FXC3.FXCException fxce)

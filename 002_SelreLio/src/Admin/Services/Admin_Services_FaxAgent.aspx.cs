@@ -674,14 +674,14 @@ namespace SelreLio.Admin.Services
                 RadTextBox txtCustDRValue = tlbAddRules.FindItemByValue("0").FindControl("txtCustDRValue") as RadTextBox;
 
                 // Type "r" fills ReplaceWith and "a" fills AppendWith, compared without regard to
-                // case. Any other type leaves both empty. A new rule always starts active.
+                // case; the other is left null. A new rule always starts active.
                 AgentCustomRule rule = new AgentCustomRule()
                 {
                     AgentID = agentID,
                     DialString = txtDialStr.Text.Trim(),
-                    ReplaceWith = ddlCustDRType.SelectedValue.Trim().ToLowerInvariant().Equals("r") ? txtCustDRValue.Text.Trim() : string.Empty,
+                    ReplaceWith = ddlCustDRType.SelectedValue.Trim().ToLowerInvariant().Equals("r") ? txtCustDRValue.Text.Trim() : null,
                     IsActive = true, //default for an new record
-                    AppendWith = ddlCustDRType.SelectedValue.Trim().ToLowerInvariant().Equals("a") ? txtCustDRValue.Text.Trim() : string.Empty
+                    AppendWith = ddlCustDRType.SelectedValue.Trim().ToLowerInvariant().Equals("a") ? txtCustDRValue.Text.Trim() : null
                 };
 
                 adminMgr.SaveAgentCustomDialingRule(rule);

@@ -82,7 +82,7 @@ namespace FXC3.BP.IF.Dir
         /// <summary>Sends one e-mail through the domain's relay settings (EMAIL_SEND_SERVER);
         /// priorityID is a System.Net.Mail.MailPriority value.</summary>
         /// <summary>Creates (no StorageID) or updates a document store; a system store (101-106) keeps its label.</summary>
-        void SaveDocStore(DocStore ds);
+        int SaveDocStore(DocStore ds);
 
         /// <summary>Deletes document stores; the system stores (101-106) stay.</summary>
         void DeleteDocStoreList(List<int> storageIDs);
