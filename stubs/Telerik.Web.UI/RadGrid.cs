@@ -975,9 +975,15 @@ namespace Telerik.Web.UI
             }
         }
 
+        /// <summary>The keys a row keeps: DataKeyNames, then the ClientDataKeyNames (which its client data reads) not among them.</summary>
+        private string[] KeyNames
+        {
+            get { var names = _master.DataKeyNames ?? new string[0]; return names.Concat((_master.ClientDataKeyNames ?? new string[0]).Except(names, StringComparer.OrdinalIgnoreCase)).ToArray(); }
+        }
+
         internal object GetDataKeyValue(int itemIndex, string keyName)
         {
-            var names = _master.DataKeyNames;
+            var names = KeyNames;
             int k = Array.FindIndex(names, n => string.Equals(n, keyName, StringComparison.OrdinalIgnoreCase));
             if (k < 0 || itemIndex < 0 || itemIndex >= _keys.Count) return null;
             var row = _keys[itemIndex];
@@ -1150,7 +1156,7 @@ namespace Telerik.Web.UI
                 {
                     var row = rows[r];
                     item.DataItem = row;
-                    var keyNames = _master.DataKeyNames ?? new string[0];
+                    var keyNames = KeyNames;
                     var key = new object[keyNames.Length];
                     for (int k = 0; k < key.Length; k++) { var v = Data.Eval(row, keyNames[k]); key[k] = v is DBNull ? null : v; }
                     _keys.Add(key);

@@ -29,6 +29,13 @@ namespace Portal.Tests
             dialog.Post("lbxUsrFrom", "transfer|to|" + index, F("hfData", ids));
         }
 
+        /// <summary>The "messageID|userMsgID" of the row that shows the cell, as the pages' selectedMsgs() builds it from the row's data-keys.</summary>
+        internal static string Keys(PortalClient c, string cell)
+        {
+            var keys = System.Net.WebUtility.HtmlDecode(Regex.Match(c.Html, "<tr[^>]*data-keys=\"([^\"]*)\"[^>]*>(?:(?!</tr>).)*>" + Regex.Escape(cell) + "<", RegexOptions.Singleline).Groups[1].Value);
+            return Regex.Match(keys, "\"xMessageID\":\"(\\d*)").Groups[1].Value + "|" + Regex.Match(keys, "\"xUserMsgID\":\"(\\d*)").Groups[1].Value;
+        }
+
         /// <summary>The toolbar item (index as the toolbar posts it) whose text is given.</summary>
         internal static string Item(PortalClient c, string text)
         {
@@ -81,8 +88,8 @@ namespace Portal.Tests
             using (var dialog = new PortalClient(c))
             {
                 Send(c, "Fwd" + Run);
-                var ids = PortalClient.Query(@"SELECT um.xMessageID || '|' || um.xUserMsgID FROM dbo.fxtb_Users_Messages um JOIN dbo.fxtb_Users u ON u.xUserID = um.xUserID
-                    WHERE u.xUserName = $1", "mbf" + Run);
+                c.Get(c.Url.PathAndQuery.TrimStart('/'));
+                var ids = Keys(c, "Fwd" + Run);
 
                 // The mailbox opens MessageAction with the picked messages; the user is moved to the chosen list.
                 dialog.Get("User/Messages/MessageAction.aspx?at=2&ids=" + ids);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Text.RegularExpressions;
 using Xunit;
 using static Portal.Tests.DomainManagementTests;
 using static Portal.Tests.MailboxTests;
@@ -65,8 +64,7 @@ namespace Portal.Tests
                 c.Post("tlbMenu", Item(c, "Search"), F("txtMsgUser", "srcha" + Run, "chkMsgUser", "on"));
                 Assert.NotNull(Row(c, "grdSearch", "Delta" + Run));
                 // Forward: the picked row's keys (data-keys) open the action dialog with the message, as the page's script does.
-                var keys = WebUtility.HtmlDecode(Regex.Match(c.Html, "<tr[^>]*data-keys=\"([^\"]*)\"[^>]*>(?:(?!</tr>).)*>Delta" + Run + "<", RegexOptions.Singleline).Groups[1].Value);
-                var ids = Regex.Match(keys, "\"xMessageID\":\"(\\d+)").Groups[1].Value + "|" + Regex.Match(keys, "\"xUserMsgID\":\"(\\d+)").Groups[1].Value;
+                var ids = Keys(c, "Delta" + Run);
                 PortalClient.NewUser("srchf" + Run);
                 using (var dialog = new PortalClient(c))
                 {

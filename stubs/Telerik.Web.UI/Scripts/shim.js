@@ -466,6 +466,8 @@
 
   // On load: template combos show the text of the selected node of the tree they hold; windows marked VisibleOnPageLoad open.
   w.addEventListener('DOMContentLoaded', function () {
+    // An asp:ScriptManager's ASP.NET AJAX replaces $find with its own, which knows none of these controls.
+    if (w.$find !== find) { var ajaxFind = w.$find; w.$find = function (id) { return find(id) || ajaxFind.apply(w, arguments); }; }
     d.querySelectorAll('[data-rad=combo]').forEach(function (e) {
       var input = el(e.id + '_Input'), dd = el(e.id + '_DropDown');
       if (!dd || !input || input.value) return;
