@@ -42,8 +42,8 @@ namespace FXC3.BP
         private const string Entries = " FROM dbo.fxtb_Users_Messages um WHERE um.xUserMsgID = ANY(@ids) AND um.xUserID = @owner";
 
         /// <summary>Sets the state of the owner's outbound messages among the entries that are in one
-        /// of the given states, with their transactions and transmissions not yet done, and files them.</summary>
-        private void SetState(List<Owner> list, string fromStates, int status, string transmitsFrom)
+        /// of the given states, with their transactions and transmissions not yet done, and files them (unless file is false).</summary>
+        private void SetState(List<Owner> list, string fromStates, int status, string transmitsFrom, bool file = true)
         {
             OnEntries(list, @"WITH m AS (UPDATE dbo.fxtb_Messages m SET xStatusID = @status
                                           WHERE m.xMessageID IN (SELECT um.xMessageID" + Entries + @") AND m.xMsgTypeID = 1 AND m.xStatusID IN (" + fromStates + @")
@@ -52,7 +52,7 @@ namespace FXC3.BP
                                           WHERE t.xMessageID = m.xMessageID AND t.xStatusID IN (" + transmitsFrom + @") RETURNING t.xMsgTransactID)
                               UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = @status FROM x
                               WHERE a.xMsgTransactID = x.xMsgTransactID AND a.xStatusID IN (" + transmitsFrom + ")", P("@status", status));
-            FileEntries(list);
+            if (file) FileEntries(list);
         }
 
         /// <summary>Files the entries (but those in the Trash) in the folder their messages' state gives.</summary>
@@ -118,7 +118,7 @@ namespace FXC3.BP
         /// <summary>Sends the messages again to all their recipients.</summary>
         public void ResendMsgList(List<Owner> list)
         {
-            SetState(list, "0, 1, 15", 5, "0, 1, 15");
+            SetState(list, "0, 1, 15", 5, "0, 1, 15", false);
             // As on a send, an internal user has it again at once (in its Inbox); a message with nothing else to send is sent.
             OnEntries(list, @"WITH a AS (UPDATE dbo.fxtb_Messages_Transmits_All a SET xStatusID = 0 WHERE a.xMessageID IN (SELECT um.xMessageID" + Entries + @")
                                           AND a.xBaseAddrTypeID = 11 AND a.xStatusID = 5 RETURNING a.xMsgTransmitID, a.xMsgTransactID, a.xMessageID),

@@ -1139,6 +1139,7 @@ namespace Telerik.Web.UI
             for (int c = 0; c < cols.Count; c++) if (rows != null) header.Cells[c].Text = cols[c].HeaderText ?? string.Empty;
 
             if (rows != null) _keys = new List<object[]>();
+            var keyNames = KeyNames;
             for (int r = 0; r < count; r++)
             {
                 var item = new GridDataItem(_master, r, r);
@@ -1156,7 +1157,6 @@ namespace Telerik.Web.UI
                 {
                     var row = rows[r];
                     item.DataItem = row;
-                    var keyNames = KeyNames;
                     var key = new object[keyNames.Length];
                     for (int k = 0; k < key.Length; k++) { var v = Data.Eval(row, keyNames[k]); key[k] = v is DBNull ? null : v; }
                     _keys.Add(key);
