@@ -203,8 +203,7 @@ namespace WelsaRix.FaxServer.Agent
                 foreach (DataRow d in Query("SELECT xDocName, xDocTypeID, xFileBytes, xFaxImage FROM dbo.fxtb_Messages_Documents WHERE xMessageID = @id ORDER BY xDocTypeID <> 2, xSeq", "@id", messageID).Rows)
                 {
                     int count;
-                    var fax = d["xFaxImage"] as byte[] ?? FXC3.DocumentFactory.Render.FaxPages(d["xFileBytes"] as byte[], Path.GetExtension(d["xDocName"].ToString()), out count)
-                        ?? (Convert.ToInt32(d["xDocTypeID"]) == 2 ? CoverPage(d["xFileBytes"] as byte[]) : null);
+                    var fax = d["xFaxImage"] as byte[] ?? FXC3.DocumentFactory.Render.Document(d["xFileBytes"] as byte[], d["xDocName"].ToString(), Convert.ToInt32(d["xDocTypeID"]), out count);
                     if (fax == null)
                     {
                         _log.WarnFormat("[{0}] message {1}: document {2} cannot be rendered as fax pages, left out", channel, messageID, d["xDocName"]);
@@ -229,23 +228,6 @@ namespace WelsaRix.FaxServer.Agent
             var job = new FaxJob { DialNumber = number, FaxFile = file, Tag = transmitID.ToString() };
             _log.InfoFormat("[{0}] sending transmission {1} to {2}", channel, transmitID, number);
             Driver.SendFax(channel, ref job, false);
-        }
-
-        /// <summary>A cover page document (its text) as its fax page, made by 001's cover-page builder; null when it cannot be.</summary>
-        private static byte[] CoverPage(byte[] text)
-        {
-            if (text == null) return null;
-            string input = Path.GetTempFileName(), output = input + ".tif";
-            try
-            {
-                File.WriteAllBytes(input, text);
-                return Imaging.FaxCoverPage.Create(input, null, null, 0, 0, output) ? File.ReadAllBytes(output) : null;
-            }
-            finally
-            {
-                File.Delete(input);
-                File.Delete(output);
-            }
         }
 
         private void OnSent(FaxSendEventArgs e)

@@ -435,7 +435,7 @@ namespace WelsaRix.FaxServer
 		/// Compressed input is decoded on read and encoded again on write. Uncompressed input is
 		/// copied raw.
 		/// </summary>
-		internal static void CopyStrips(Tiff input, Tiff output)
+		public static void CopyStrips(Tiff input, Tiff output)
 		{
 			bool isEncoded = false;
 			FieldValue[] res = input.GetField(TiffTag.COMPRESSION);

@@ -29,6 +29,13 @@ namespace SelreLio
         /// <summary>Runs the domains' scheduled purges (their auto-purge profiles) every minute.</summary>
         private static System.Threading.Timer purgeTimer;
 
+        /// <summary>Text (the pages) goes out as UTF-8, web.config's globalization, and says so: Mono's
+        /// header names no charset that the response has not been given.</summary>
+        protected void Application_PreSendRequestHeaders(object sender, EventArgs e)
+        {
+            if ((Response.ContentType ?? string.Empty).StartsWith("text/")) Response.Charset = Response.ContentEncoding.WebName;
+        }
+
         protected void Application_Start(object sender, EventArgs e)
         {
             log4net.Config.XmlConfigurator.Configure();

@@ -226,16 +226,7 @@ namespace FXC3.BP
                     }
                 using (var ms = new MemoryStream()) { pdf.Save(ms, false); return ms.ToArray(); }
             }
-            return DocumentFactory.Render.JoinFaxPages(keep.Select(i =>
-            {
-                using (var bmp = Img.Util.ImgConvert.CreateBitmapFromFile(tiff, i, new System.Drawing.Rectangle(), Img.Util.ImgConvert.ImageScale.Original))
-                using (var page = new MemoryStream())
-                {
-                    bmp.Save(page, System.Drawing.Imaging.ImageFormat.Png);
-                    int n;
-                    return DocumentFactory.Render.FaxPages(page.ToArray(), ".png", out n);
-                }
-            }).ToList());
+            return DocumentFactory.Render.KeepPages(tiff, keep);
         }
 
         /// <summary>Puts the messages in the Inbox of users of the owner's domains; marks them forwarded.</summary>

@@ -10,7 +10,7 @@ namespace FXC3.BP
 {
     /// <summary>Sending messages: a message is stored with its recipients (one transaction each,
     /// with a transmission to its address), documents and tracking keys, and put in its owner's
-    /// Outbox (Hold when it waits for a preview); the fax agent then delivers the fax transmissions.
+    /// Outbox (Hold when it waits for a preview, Sent when it has nothing left to send); the fax agent then delivers the fax transmissions.
     /// An internal user receives the message in its Inbox at once.</summary>
     public partial class UserManager
     {
@@ -58,8 +58,12 @@ namespace FXC3.BP
                           LEFT JOIN dbo.fxtb_TrackDicts_Values v ON v.xDictID = c.xDictID AND v.xDictValueID::text = @value
                           WHERE c.xTrackCfgID = @cfg", P("@id", id), P("@cfg", t.TrackCfgID), P("@value", t.TrackValue.Trim()));
             }
-            Execute("INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID, xIsRead) VALUES (@owner, @id, @folder, true)",
-                P("@owner", owner), P("@id", id), P("@folder", (int)(msg.HoldPreview ? SystemFolder.Hold : SystemFolder.Outbox)));
+            // A message with nothing left to send (to internal users only) is sent; the owner's entry goes in the folder of its state.
+            Execute(@"UPDATE dbo.fxtb_Messages m SET xStatusID = 0 WHERE m.xMessageID = @id AND m.xStatusID = 5
+                        AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transmits_All x WHERE x.xMessageID = m.xMessageID AND x.xStatusID <> 0);
+                      INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID, xIsRead)
+                      SELECT @owner, m.xMessageID, " + SystemFolderSql + ", true FROM dbo.fxtb_Messages m WHERE m.xMessageID = @id",
+                P("@owner", owner), P("@id", id));
             Log(Entity.Log.LogType.Message_Send, "MESSAGE", id, msg.Subject, DelegatorID);
             return created;
         }
@@ -98,21 +102,27 @@ namespace FXC3.BP
         }
 
         /// <summary>Stores a document of the message: a server document the user sees, or an uploaded
-        /// file, an image file also as a fax TIFF (001's imaging).</summary>
+        /// file, with its fax pages (an image file or a server cover page, by 001's imaging).</summary>
         private void SaveMsgDocument(long messageID, int seq, OBDocument doc)
         {
             var values = new[] { P("@id", messageID), P("@seq", seq), P("@doc", doc.DocumentID), P("@name", doc.FileName), P("@type", (int)doc.DocType), P("@merge", doc.IsMerge) };
+            int pages;
             if (doc.DocumentID > 0)
             {
-                if (Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocumentID, xDocName, xDocTypeID, xIsMerge, xFileBytes)
+                var saved = Query(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocumentID, xDocName, xDocTypeID, xIsMerge, xFileBytes)
                               SELECT @id, @seq, d.xDocumentID, d.xDocName || d.xDocFileExt, d.xDocTypeID, @merge, COALESCE(d.xFileBytes, convert_to(d.xContent, 'UTF8'))
                               FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
                               WHERE d.xDocumentID = @doc AND f.xDomainID IN " + ScopeSql + @"
-                                AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3))", values) == 0)
+                                AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3)) RETURNING xMsgDocID, xDocName, xDocTypeID, xFileBytes", values);
+                if (saved.Rows.Count == 0)
                     throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
+                // Its fax pages, as the fax agent sends them.
+                var row = saved.Rows[0];
+                byte[] faxPages = DocumentFactory.Render.Document(row["xFileBytes"] as byte[], (string)row["xDocName"], Convert.ToInt32(row["xDocTypeID"]), out pages);
+                Execute("UPDATE dbo.fxtb_Messages_Documents SET xFaxImage = @fax, xPageCount = @pages WHERE xMsgDocID = @msgdoc",
+                    P("@fax", faxPages), P("@pages", pages), P("@msgdoc", Convert.ToInt64(row["xMsgDocID"])));
                 return;
             }
-            int pages;
             byte[] fax = DocumentFactory.Render.FaxPages(doc.FileBytes, Path.GetExtension(doc.FileName ?? string.Empty), out pages);
             Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocName, xDocTypeID, xIsMerge, xFileBytes, xFaxImage, xPageCount)
                       VALUES (@id, @seq, @name, @type, @merge, @bytes, @fax, @pages)",

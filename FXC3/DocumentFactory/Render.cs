@@ -30,6 +30,53 @@ namespace FXC3.DocumentFactory
             }
         }
 
+        /// <summary>A message document as its fax pages: an image file as FaxPages gives it, a cover page
+        /// (docType 2, its text) as the page 001's cover-page builder makes; null (0 pages) for another.</summary>
+        public static byte[] Document(byte[] file, string name, int docType, out int pages)
+        {
+            var fax = FaxPages(file, System.IO.Path.GetExtension(name ?? string.Empty), out pages);
+            if (fax != null || docType != 2 || file == null) return fax;
+            string input = System.IO.Path.GetTempFileName(), output = input + ".tif";
+            try
+            {
+                System.IO.File.WriteAllBytes(input, file);
+                if (!WelsaRix.FaxServer.Imaging.FaxCoverPage.Create(input, null, null, 0, 0, output)) return null;
+                fax = System.IO.File.ReadAllBytes(output);
+                pages = Img.Util.ImgConvert.GetFrameCount(fax);
+                return fax;
+            }
+            finally
+            {
+                System.IO.File.Delete(input);
+                System.IO.File.Delete(output);
+            }
+        }
+
+        /// <summary>The given pages (numbers from 0) of a fax TIFF as they are, as one fax TIFF.</summary>
+        public static byte[] KeepPages(byte[] tiff, IEnumerable<int> keep)
+        {
+            string input = System.IO.Path.GetTempFileName(), output = System.IO.Path.GetTempFileName();
+            try
+            {
+                System.IO.File.WriteAllBytes(input, tiff);
+                using (var src = BitMiracle.LibTiff.Classic.Tiff.Open(input, "r"))
+                using (var dst = BitMiracle.LibTiff.Classic.Tiff.Open(output, "w"))
+                    foreach (var i in keep)
+                    {
+                        src.SetDirectory((short)i);
+                        WelsaRix.FaxServer.ImageConverter.CopyTags(src, dst);
+                        WelsaRix.FaxServer.ImageConverter.CopyStrips(src, dst);
+                        dst.WriteDirectory();
+                    }
+                return System.IO.File.ReadAllBytes(output);
+            }
+            finally
+            {
+                System.IO.File.Delete(input);
+                System.IO.File.Delete(output);
+            }
+        }
+
         /// <summary>Fax TIFFs joined, in their order, as one fax TIFF (CCITT G4).</summary>
         public static byte[] JoinFaxPages(IEnumerable<byte[]> tiffs)
         {

@@ -46,6 +46,8 @@ CREATE TABLE dbo.fxtb_Users (
     xCrDate                 timestamp NOT NULL DEFAULT (now() AT TIME ZONE 'UTC')
 );
 CREATE UNIQUE INDEX fxix_Users_Name ON dbo.fxtb_Users (lower(xUserName));
+-- User IDs 0, 1 and 2 are the refusals of the sign-in (AuthenticateUser: unknown, inactive user, inactive domain).
+ALTER SEQUENCE dbo.fxtb_users_xuserid_seq MINVALUE 3 START WITH 3 RESTART;
 
 -- Sibling domains have different names.
 CREATE UNIQUE INDEX fxix_Domains_Name ON dbo.fxtb_Domains (COALESCE(xParentDomainID, 0), lower(xDomainName));

@@ -2,6 +2,7 @@
 // pickers, RadButton, RadUpload, RadEditor, RadImageEditor. Each posts its value under its UniqueID
 // like the System.Web controls (RadTextBox: <UniqueID>=<text>; RadNumericTextBox: the number;
 // pickers: the date as yyyy-MM-dd, yyyy-MM-dd HH:mm or HH:mm; RadEditor: the HTML content).
+// RadButton runs its OnClientClicked handler on a click and posts back only with AutoPostBack (the default).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -357,7 +358,8 @@ namespace Telerik.Web.UI
         public bool PrimaryIconTop { get; set; }
     }
 
-    /// <summary>Stand-in for Telerik's RadButton: a submit button, or a check box when ToggleType is CheckBox/Radio.</summary>
+    /// <summary>Stand-in for Telerik's RadButton: a submit button that first calls OnClientClicked(sender, args)
+    /// and posts only with AutoPostBack, or a check box when ToggleType is CheckBox/Radio.</summary>
     public class RadButton : Button
     {
         [PersistenceMode(PersistenceMode.InnerProperty)]
@@ -379,6 +381,7 @@ namespace Telerik.Web.UI
         public int SelectedToggleStateIndex { get; set; }
         public string NavigateUrl { get; set; }
         public string Target { get; set; }
+        public string OnClientClicked { get; set; }
 
         public event EventHandler CheckedChanged;
 
@@ -396,6 +399,9 @@ namespace Telerik.Web.UI
         {
             if (ToggleType == ButtonToggleType.None)
             {
+                // OnClientClicked runs first; without AutoPostBack the click goes no further.
+                if (!string.IsNullOrEmpty(OnClientClicked)) OnClientClick = OnClientClicked + "(this, null);" + OnClientClick;
+                if (!AutoPostBack) OnClientClick += "return false;";
                 base.Render(writer);
                 return;
             }

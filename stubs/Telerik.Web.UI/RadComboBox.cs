@@ -6,7 +6,8 @@
 // Items are kept in ViewState by the combo.
 //
 // Rendering: without ItemTemplate an HTML <select name="<UniqueID>"> plus a hidden
-// "<ClientID>_Input" holding the selected text; with an ItemTemplate a read-only text input
+// "<ClientID>_Input" holding the selected text (with AllowCustomText a text box beside the list, which
+// takes the chosen item's text and can be typed over); with an ItemTemplate a read-only text input
 // "<ClientID>_Input" (name "<UniqueID>$Input"), a hidden field "<UniqueID>" (selected value) and a
 // drop-down <div> holding each item's template controls (item i is a naming container "i<n>", so a
 // tree in the first item is "<combo UniqueID>$i0$<tree ID>" and RadComboBoxItem.FindControl finds it).
@@ -499,7 +500,7 @@ namespace Telerik.Web.UI
                 writer.RenderEndTag();
             }
             writer.RenderEndTag();
-            RenderInput(writer, "hidden");
+            RenderInput(writer, AllowCustomText ? "text" : "hidden");
         }
 
         private void RenderInput(HtmlTextWriter writer, string type)

@@ -147,7 +147,7 @@ namespace Portal.Tests
                 Assert.Contains("id=\"imgFxcGW\" src=\"../../Images/check3.png\"", c.Html);
                 c.Get("Admin/Utilities/aReports.aspx");
                 // The sites open over the administrator's domain with its sub-domains; the report by owner lists the domains under it.
-                Assert.Contains("'?uid=1&' + (scope || 'wcDmnID') + '=1'", c.Html);
+                Assert.Contains("'?uid=" + PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = 'admin'") + "&' + (scope || 'wcDmnID') + '=1'", c.Html);
                 Assert.Contains("openReport('/tblGridByOwner/Default.aspx', 'dmnID')", c.Html);
             }
         }

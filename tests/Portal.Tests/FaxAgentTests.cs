@@ -69,6 +69,8 @@ namespace Portal.Tests
                 c.Post("ajxManager", "SD:" + cover + "|Cover|2|False");
                 c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Lib" + Run));
                 var id = long.Parse(PortalClient.Query("SELECT xMessageID FROM dbo.fxtb_Messages WHERE xSubject = $1", "Lib" + Run));
+                // Each document counts the pages it is sent with.
+                Assert.Equal("Scan.png:1,Cover.html:1", PortalClient.Query("SELECT string_agg(xDocName || ':' || xPageCount, ',' ORDER BY xSeq) FROM dbo.fxtb_Messages_Documents WHERE xMessageID = $1", id));
                 const string sent = @"SELECT m.xStatusID || '|' || um.xFolderID || '|' || t.xPageCountSent || '|' || t.xAttempts FROM dbo.fxtb_Messages m
                     JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID AND um.xUserID = m.xUserID
                     JOIN dbo.fxtb_Messages_Transacts x ON x.xMessageID = m.xMessageID JOIN dbo.fxtb_Messages_Transmits_2 t USING (xMsgTransactID) WHERE m.xMessageID = $1";

@@ -86,6 +86,13 @@ namespace Portal.Tests
                 c.Post("btnSend", "", F("btnSend", "Send", "chkDelay", null));
                 Assert.Equal("1|3|2", PortalClient.Query(@"SELECT m.xSendTypeID || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID)
                     || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = m.xMessageID) FROM dbo.fxtb_Messages m WHERE m.xSourceMessageID = $1", id));
+
+                // To a user only: nothing is left to send, so it is sent at once.
+                c.Get("User/Messages/fSendMessage.aspx");
+                c.Post("ajxManager", "AU:" + PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "smr" + Run) + ",");
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Memo" + Run));
+                Assert.Equal("0|1003", PortalClient.Query(@"SELECT m.xStatusID || '|' || um.xFolderID FROM dbo.fxtb_Messages m
+                    JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID AND um.xUserID = m.xUserID WHERE m.xSubject = $1", "Memo" + Run));
             }
             using (var other = StartAsUser("smo" + Run, "fSendMessage.aspx"))
             {

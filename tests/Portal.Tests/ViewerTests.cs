@@ -96,11 +96,16 @@ namespace Portal.Tests
                 Assert.NotEqual("", MailboxTests.Item(c, "Download"));
                 Assert.Contains("ddlOutputFile", c.Html);
                 var data = "data=" + Msg("Pages" + Run) + "|0&isMsg=1";
-                Assert.Equal("II*", Encoding.ASCII.GetString(c.GetBytes("User/Messages/uDeliveryPages.aspx?" + data + "&type=TIFF"), 0, 3));
-                // The second page left out: the first as a fax TIFF (1 bit, G4: a few KB, not megabytes).
+                var full = c.GetBytes("User/Messages/uDeliveryPages.aspx?" + data + "&type=TIFF");
+                Assert.Equal("II*", Encoding.ASCII.GetString(full, 0, 3));
+                // The second page left out: the first as a fax TIFF (1 bit, G4: a few KB, not megabytes), of the size it has in the full download.
                 var kept = c.GetBytes("User/Messages/uDeliveryPages.aspx?" + data + "&des=1&type=TIFF");
                 using (var page1 = System.Drawing.Image.FromStream(new System.IO.MemoryStream(kept)))
+                using (var pages = System.Drawing.Image.FromStream(new System.IO.MemoryStream(full)))
+                {
                     Assert.Equal(1, page1.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));
+                    Assert.Equal(pages.Size, page1.Size);
+                }
                 Assert.True(kept.Length < 20000, kept.Length + " bytes");
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(c.GetBytes("User/Messages/uPrintDelivery.aspx?" + data + "&type=PDF"), 0, 4));
                 Assert.Equal("true|true", PortalClient.Query(@"SELECT um.xIsPrinted || '|' || um.xIsSaved FROM dbo.fxtb_Users_Messages um

@@ -78,6 +78,12 @@ namespace Portal.Tests
             {
                 Assert.Contains("System.Exception: INVALID_ADMIN", Call(c, "GetDomainList", "<adminID>" + admin + "</adminID>"));
                 Assert.Equal(admin.ToString(), Call(c, "AuthenticateUser", "<userName>wsa" + Run + "</userName><password>pw1</password>"));
+                // The seeded administrator is accepted too: no user has an ID that is one of the refusals (0, 1, 2).
+                using (var seeded = new PortalClient())
+                {
+                    var id = Call(seeded, "AuthenticateUser", "<userName>admin</userName><password>admin</password>");
+                    Assert.True(long.Parse(id) > 2 && id == PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = 'admin'"), id);
+                }
                 Func<string, string> user = name => "<userID>" + admin + "</userID><domainName>Root</domainName><userName>" + name + "</userName><password>p1</password>"
                     + "<role>StandardUser</role><isExternalAuth>false</isExternalAuth><isActive>true</isActive><displayName>" + name + "</displayName><firstName>F</firstName>"
                     + "<middleName></middleName><lastName>L</lastName><companyName>C</companyName><preferAddrType>Fax</preferAddrType><email>x@example.com</email>"

@@ -1,6 +1,8 @@
 // Stand-in for Telerik's client-side API: a small shim over the plain HTML the stand-in controls
 // render (elements marked data-rad="..."). $find(id) returns a wrapper with the getters/setters the
-// portal's page scripts call; radalert/radconfirm/radopen/GetRadWindow work as in Telerik.
+// portal's page scripts call; radalert/radconfirm/radopen/GetRadWindow work as in Telerik. The AJAX
+// manager's request is a full postback: the windows open when it leaves the page are opened again. A
+// CustomValidator that names no control runs its client function, which Mono's validation skips.
 (function (w, d) {
   if (w.RadShim) return;
   function el(id) { return typeof id === 'string' ? d.getElementById(id) : id; }
@@ -337,11 +339,16 @@
       get_html: function () { return e.value; }, set_html: function (v) { e.value = v; }
     };
   }
+  // The AJAX manager's request is a full postback here: the windows open when the page goes are opened again after it, as they stay open in Telerik.
+  var keepWins = false;
+  w.addEventListener('pagehide', function () {
+    if (keepWins) sessionStorage.setItem('RadShim.wins', JSON.stringify({ page: location.pathname, wins: openWins.map(function (x) { return [x.get_id(), x.get_navigateUrl()]; }) }));
+  });
   function ajax(e) {
     var uid = e.getAttribute('data-uid');
     return {
       get_id: function () { return e.id; },
-      ajaxRequest: function (a) { post(uid, a === undefined || a === null ? '' : String(a)); },
+      ajaxRequest: function (a) { keepWins = true; post(uid, a === undefined || a === null ? '' : String(a)); },
       ajaxRequestWithTarget: function (target, a) { post(target, a === undefined || a === null ? '' : String(a)); },
       set_enableAJAX: function () { }, get_enableAJAX: function () { return false; }
     };
@@ -382,7 +389,13 @@
     };
   }
 
-  var makers = { tree: tree, combo: combo, toolbar: toolbar, window: win, input: input, ajax: ajax, grid: grid, tabstrip: tabstrip, listbox: input };
+  function listbox(e) {
+    var s = el(e.id + '_select'), lb = input(s || e);
+    lb.get_items = function () { var r = []; if (s) for (var i = 0; i < s.options.length; i++) r.push(comboItem(lb, s.options[i], i)); return list(r); };
+    return lb;
+  }
+
+  var makers = { tree: tree, combo: combo, toolbar: toolbar, window: win, input: input, ajax: ajax, grid: grid, tabstrip: tabstrip, listbox: listbox };
   function find(id) {
     var e = el(id);
     if (!e) return null;
@@ -473,6 +486,15 @@
       if (!dd || !input || input.value) return;
       var a = dd.querySelector('.RadTreeView a.rtSelected'); if (a) input.value = a.textContent;
     });
+    // Mono's client validation passes a CustomValidator that names no control without running its client
+    // function, which ASP.NET runs: such a validator names itself and runs its function.
+    (w.Page_Validators || []).forEach(function (v) {
+      if (v.controltovalidate || !v.clientvalidationfunction) return;
+      v.controltovalidate = v.id;
+      v.evaluationfunction = function (vo) { var a = { Value: '', IsValid: true }; fn(vo.clientvalidationfunction)(vo, a); return a.IsValid; };
+    });
     d.querySelectorAll('[data-rad=window][data-show="1"]').forEach(function (e) { win(e).show(); });
+    var kept = JSON.parse(sessionStorage.getItem('RadShim.wins') || 'null'); sessionStorage.removeItem('RadShim.wins');
+    if (kept && kept.page === location.pathname) kept.wins.forEach(function (x) { w.radopen(x[1], x[0]); });
   });
 })(window, document);

@@ -55,7 +55,8 @@
                         case 'import':
                             args.set_cancel(true);
                             var oWnd = $find('<%= winEdit.ClientID %>');
-                            oWnd.setUrl('../Utilities/Admin_Utilities_ImportContacts.aspx');
+                            oWnd.setUrl('../Utilities/Admin_Utilities_ImportContacts.aspx?abid=' + document.getElementById('<%= hfAddrBookID.ClientID %>').value
+                                + '&int=1&did=' + $find('<%= ddlDomain.Items[0].FindControl("tvDomain").ClientID %>').get_selectedNode().get_value());
                             oWnd.show();
                             break;
                         case 'new':

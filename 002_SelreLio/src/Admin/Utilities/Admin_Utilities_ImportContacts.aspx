@@ -18,10 +18,10 @@
                     w.add_close(function () { $find('<%= ajxManager.ClientID %>').ajaxRequest('CR' + key); });
                     w.show();
                 }
-                // Without a book given, the books of the user (the signed-in one, or the one picked with ?a=) are read.
+                // Without a book given, the books of the user (the signed-in one, or the one picked with ?a=) are read once, when the page opens.
                 window.addEventListener('load', function () {
                     var q = new URLSearchParams(window.location.search);
-                    if (!q.get('abid') && (!q.get('a') || document.getElementById('<%= hfFxcUsr.ClientID %>').value))
+                    if (<%= IsPostBack ? "false" : "true" %> && !q.get('abid') && (!q.get('a') || document.getElementById('<%= hfFxcUsr.ClientID %>').value))
                         $find('<%= ajxManager.ClientID %>').ajaxRequest('US');
                 });
             </script>
