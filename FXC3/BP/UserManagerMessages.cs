@@ -105,28 +105,28 @@ namespace FXC3.BP
         /// file, with its fax pages (an image file or a server cover page, by 001's imaging).</summary>
         private void SaveMsgDocument(long messageID, int seq, OBDocument doc)
         {
-            var values = new[] { P("@id", messageID), P("@seq", seq), P("@doc", doc.DocumentID), P("@name", doc.FileName), P("@type", (int)doc.DocType), P("@merge", doc.IsMerge) };
-            int pages;
+            string name = doc.FileName;
+            int type = (int)doc.DocType;
+            byte[] file = doc.FileBytes;
             if (doc.DocumentID > 0)
             {
-                var saved = Query(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocumentID, xDocName, xDocTypeID, xIsMerge, xFileBytes)
-                              SELECT @id, @seq, d.xDocumentID, d.xDocName || d.xDocFileExt, d.xDocTypeID, @merge, COALESCE(d.xFileBytes, convert_to(d.xContent, 'UTF8'))
-                              FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
-                              WHERE d.xDocumentID = @doc AND f.xDomainID IN " + ScopeSql + @"
-                                AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3)) RETURNING xMsgDocID, xDocName, xDocTypeID, xFileBytes", values);
-                if (saved.Rows.Count == 0)
+                var d = Query(@"SELECT d.xDocName || d.xDocFileExt, d.xDocTypeID, COALESCE(d.xFileBytes, convert_to(d.xContent, 'UTF8'))
+                                FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
+                                WHERE d.xDocumentID = @doc AND f.xDomainID IN " + ScopeSql + @"
+                                  AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3))", P("@doc", doc.DocumentID));
+                if (d.Rows.Count == 0)
                     throw new FXCException(ErrorCodes.DocumentNotFound, "The document does not exist.", false);
-                // Its fax pages, as the fax agent sends them.
-                var row = saved.Rows[0];
-                byte[] faxPages = DocumentFactory.Render.Document(row["xFileBytes"] as byte[], (string)row["xDocName"], Convert.ToInt32(row["xDocTypeID"]), out pages);
-                Execute("UPDATE dbo.fxtb_Messages_Documents SET xFaxImage = @fax, xPageCount = @pages WHERE xMsgDocID = @msgdoc",
-                    P("@fax", faxPages), P("@pages", pages), P("@msgdoc", Convert.ToInt64(row["xMsgDocID"])));
-                return;
+                name = (string)d.Rows[0][0];
+                type = Convert.ToInt32(d.Rows[0][1]);
+                file = d.Rows[0][2] as byte[];
             }
-            byte[] fax = DocumentFactory.Render.FaxPages(doc.FileBytes, Path.GetExtension(doc.FileName ?? string.Empty), out pages);
-            Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocName, xDocTypeID, xIsMerge, xFileBytes, xFaxImage, xPageCount)
-                      VALUES (@id, @seq, @name, @type, @merge, @bytes, @fax, @pages)",
-                values.Concat(new[] { P("@bytes", doc.FileBytes), P("@fax", fax), P("@pages", pages) }).ToArray());
+            // Its fax pages, as the fax agent sends them.
+            int pages;
+            byte[] fax = DocumentFactory.Render.Document(file, name, type, out pages);
+            Execute(@"INSERT INTO dbo.fxtb_Messages_Documents (xMessageID, xSeq, xDocumentID, xDocName, xDocTypeID, xIsMerge, xFileBytes, xFaxImage, xPageCount)
+                      VALUES (@id, @seq, NULLIF(@doc, 0), @name, @type, @merge, @bytes, @fax, @pages)",
+                P("@id", messageID), P("@seq", seq), P("@doc", doc.DocumentID), P("@name", name), P("@type", type), P("@merge", doc.IsMerge),
+                P("@bytes", file), P("@fax", fax), P("@pages", pages));
         }
 
         /// <summary>Stores a recipient with a transaction and a transmission for each address it
