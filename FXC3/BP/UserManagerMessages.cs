@@ -50,16 +50,11 @@ namespace FXC3.BP
             seq = 0;
             foreach (var r in recpList)
                 SaveRecipient(id, ++seq, r);
-            foreach (var t in (trackList ?? new List<TrackRec>()).Where(t => !string.IsNullOrWhiteSpace(t.TrackValue)))
-            {
-                // A key that offers a dictionary posts the entry's ID; the entry's value is stored beside it.
-                Execute(@"INSERT INTO dbo.fxtb_Messages_TrackRecs (xMessageID, xTrackCfgID, xDictValueID, xTrackValue)
-                          SELECT @id, c.xTrackCfgID, v.xDictValueID, COALESCE(v.xEntryValue, @value) FROM dbo.fxtb_TrackCfgs c
-                          LEFT JOIN dbo.fxtb_TrackDicts_Values v ON v.xDictID = c.xDictID AND v.xDictValueID::text = @value
-                          WHERE c.xTrackCfgID = @cfg", P("@id", id), P("@cfg", t.TrackCfgID), P("@value", t.TrackValue.Trim()));
-            }
-            // A message with nothing left to send (to internal users only) is sent; the owner's entry goes in the folder of its state.
-            Execute(@"UPDATE dbo.fxtb_Messages m SET xStatusID = 0 WHERE m.xMessageID = @id AND m.xStatusID = 5
+            foreach (var t in trackList ?? new List<TrackRec>())
+                AddTrackRec(id, t);
+            // A message with nothing left to send (to internal users only, delivered at once even when scheduled) is sent;
+            // the owner's entry goes in the folder of its state.
+            Execute(@"UPDATE dbo.fxtb_Messages m SET xStatusID = 0 WHERE m.xMessageID = @id AND m.xStatusID IN (5, 6)
                         AND NOT EXISTS (SELECT 1 FROM dbo.fxtb_Messages_Transmits_All x WHERE x.xMessageID = m.xMessageID AND x.xStatusID <> 0);
                       INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID, xIsRead)
                       SELECT @owner, m.xMessageID, " + SystemFolderSql + ", true FROM dbo.fxtb_Messages m WHERE m.xMessageID = @id",
@@ -85,8 +80,20 @@ namespace FXC3.BP
         /// (DelgProfileID) makes it a delegatee that may send.</summary>
         private long SenderID() { return DelegatorFor(true); }
 
+        /// <summary>Stores a tracking key's value given for a message (none when empty); a key that offers
+        /// a dictionary posts the entry's ID, and the entry's value is stored beside it.</summary>
+        private void AddTrackRec(long messageID, TrackRec t)
+        {
+            if (!string.IsNullOrWhiteSpace(t.TrackValue))
+                Execute(@"INSERT INTO dbo.fxtb_Messages_TrackRecs (xMessageID, xTrackCfgID, xDictValueID, xTrackValue)
+                          SELECT @id, c.xTrackCfgID, v.xDictValueID, COALESCE(v.xEntryValue, @value) FROM dbo.fxtb_TrackCfgs c
+                          LEFT JOIN dbo.fxtb_TrackDicts_Values v ON v.xDictID = c.xDictID AND v.xDictValueID::text = @value
+                          WHERE c.xTrackCfgID = @cfg", P("@id", messageID), P("@cfg", t.TrackCfgID), P("@value", t.TrackValue.Trim()));
+        }
+
         /// <summary>Changes the values of a message's tracking keys (TrackRecID, TrackValue; a key
-        /// with a dictionary takes the entry's ID) on a message the sender owns or sent.</summary>
+        /// with a dictionary takes the entry's ID) on a message the sender owns or sent; a key not
+        /// yet on the message (TrackRecID 0, as the "Add" dialog posts them) is added.</summary>
         public void SaveMsgTrackRec(long messageID, List<TrackRec> list)
         {
             if (Query("SELECT 1 FROM dbo.fxtb_Messages WHERE xMessageID = @id AND (xUserID = @owner OR xSentByUserID = @uid)",
@@ -95,7 +102,8 @@ namespace FXC3.BP
             const string entry = @"(SELECT v.xDictValueID, v.xEntryValue FROM dbo.fxtb_TrackDicts_Values v JOIN dbo.fxtb_TrackCfgs c ON c.xDictID = v.xDictID
                                     WHERE c.xTrackCfgID = r.xTrackCfgID AND v.xDictValueID::text = @value)";
             foreach (var t in list ?? new List<TrackRec>())
-                Execute(@"UPDATE dbo.fxtb_Messages_TrackRecs r SET xDictValueID = (SELECT e.xDictValueID FROM " + entry + @" e),
+                if (t.TrackRecID == 0) AddTrackRec(messageID, t);
+                else Execute(@"UPDATE dbo.fxtb_Messages_TrackRecs r SET xDictValueID = (SELECT e.xDictValueID FROM " + entry + @" e),
                               xTrackValue = COALESCE((SELECT e.xEntryValue FROM " + entry + @" e), @value)
                           WHERE r.xTrackRecID = @rec AND r.xMessageID = @id",
                     P("@id", messageID), P("@rec", t.TrackRecID), P("@value", (t.TrackValue ?? string.Empty).Trim()));

@@ -6,7 +6,8 @@
 // data keys are kept in ViewState, so SelectedItems / Items / item["col"].Text work on postbacks
 // without rebinding. With AllowCustomPaging the data source is the current page and
 // VirtualItemCount the total; otherwise the grid pages (and, unless AllowCustomSorting, sorts a
-// DataTable/DataView or list by SortExpressions) itself. Cells of empty values hold "&nbsp;".
+// DataTable/DataView or list by SortExpressions) itself. Cells of empty values hold "&nbsp;". A row's
+// style (such as Font.Bold set when it is bound) is rendered on its <tr>.
 // A GridCheckBoxColumn cell holds a disabled CheckBox and carries its value as the cell attribute
 // "value" ("True"/"False"), read as item["col"].Attributes["value"] (Admin/GlobalSetting/BlackListPubForm).
 //
@@ -1451,6 +1452,9 @@ namespace Telerik.Web.UI
                 writer.AddAttribute(HtmlTextWriterAttribute.Id, item.ClientID);
                 writer.AddAttribute(HtmlTextWriterAttribute.Class, (item.ItemType == GridItemType.AlternatingItem ? "rgAltRow" : "rgRow") + (item.Selected ? " rgSelectedRow" : string.Empty) + (string.IsNullOrEmpty(item.CssClass) ? string.Empty : " " + item.CssClass));
                 writer.AddAttribute("data-idx", item.ItemIndex.ToString(CultureInfo.InvariantCulture));
+                var rowStyle = item.ControlStyle.GetStyleAttributes(item);
+                foreach (string k in item.Style.Keys) rowStyle[k] = item.Style[k];
+                if (rowStyle.Count > 0) writer.AddAttribute(HtmlTextWriterAttribute.Style, rowStyle.Value);
                 var ck = _master.ClientDataKeyNames ?? new string[0];
                 if (ck.Length > 0)
                 {

@@ -67,6 +67,7 @@ namespace Portal.Tests
                 c.Post("tlbMenu", Item(c, "Resume"), F("grdMsg$sel", second));
                 c.Post("tlbMenu", Item(c, "Mark as unread"), F("grdMsg$sel", second));
                 Assert.Equal("5:1002:true,5:1002:false", State("mbx" + Run));
+                Assert.Matches("<tr [^>]*xIsRead&quot;:&quot;False[^>]*style=\"font-weight:bold;\"", c.Html);
                 c.Post("tlbMenu$tlbbtnSearch$txtQSearch", "", F("tlbMenu$tlbbtnSearch$txtQSearch", ""));
                 c.Post("tlbMenu", Item(c, "Cancel"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
                 Assert.Equal("15:1005:true,5:1002:false", State("mbx" + Run));

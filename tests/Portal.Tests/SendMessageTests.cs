@@ -31,7 +31,7 @@ namespace Portal.Tests
             PortalClient.Sql("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1)", "Sales" + Run);
             PortalClient.Sql(@"INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDocFileExt, xFileBytes)
                                SELECT xFolderID, 'Prices', 1, '.pdf', '\x25504446'::bytea FROM dbo.fxtb_DocFolders WHERE xFolderName = $1", "Sales" + Run);
-            PortalClient.Sql("INSERT INTO dbo.fxtb_TrackCfgs (xDomainID, xDisplayLabel) VALUES (1, $1)", "Case" + Run);
+            PortalClient.Sql("INSERT INTO dbo.fxtb_TrackCfgs (xDomainID, xDisplayLabel, xMaxLen) VALUES (1, $1, 40)", "Case" + Run);
             using (var c = StartAsUser("sms" + Run, "fSendMessage.aspx"))
             using (var dialog = new PortalClient(c))
             {
@@ -58,6 +58,9 @@ namespace Portal.Tests
                 dialog.PostFile("btnUpload", "", F("btnUpload", "Attach"), "upAttachDocfile0", "page.png", Png());
                 c.Post("ajxManager", "AD:");
                 var key = Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"[^>]*>").Groups[1].Value;
+                // A key's value longer than it allows stops the send.
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Quote", key, new string('C', 41)));
+                Assert.Null(PortalClient.Query("SELECT 1 FROM dbo.fxtb_Messages WHERE xUserID = $1", long.Parse(user)));
                 c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Quote", key, "C-77", "chkDelay", "on", "dtpDelay", "2030-01-05 09:30"));
                 var no = Regex.Match(Notice(c), @"^Message (\d+) created\.$");
                 Assert.True(no.Success, Notice(c));
@@ -76,7 +79,10 @@ namespace Portal.Tests
 
                 // Its tracking key is changed afterwards (uTrackingInfoEdit), by its sender only.
                 c.Get("User/Messages/uTrackingInfoEdit.aspx?type=1&msgid=" + id);
-                c.Post("tlbMenu", "v:0", F(Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value, "D-9"));
+                var edited = Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value;
+                c.Post("tlbMenu", "v:0", F(edited, new string('D', 41)));
+                Assert.DoesNotContain("Close('", c.Html);
+                c.Post("tlbMenu", "v:0", F(edited, "D-9"));
                 Assert.Contains("Close('Tracking keys updated'", c.Html);
                 Assert.Equal("D-9", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
 
@@ -87,12 +93,17 @@ namespace Portal.Tests
                 Assert.Equal("1|3|2", PortalClient.Query(@"SELECT m.xSendTypeID || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID)
                     || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = m.xMessageID) FROM dbo.fxtb_Messages m WHERE m.xSourceMessageID = $1", id));
 
-                // To a user only: nothing is left to send, so it is sent at once.
+                // To a user only: nothing is left to send, so it is sent at once, even when scheduled.
                 c.Get("User/Messages/fSendMessage.aspx");
                 c.Post("ajxManager", "AU:" + PortalClient.Query("SELECT xUserID FROM dbo.fxtb_Users WHERE xUserName = $1", "smr" + Run) + ",");
-                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Memo" + Run));
+                c.Post("btnSend", "", F("btnSend", "Send", "txtSubject", "Memo" + Run, "chkDelay", "on", "dtpDelay", "2030-01-05 09:30"));
                 Assert.Equal("0|1003", PortalClient.Query(@"SELECT m.xStatusID || '|' || um.xFolderID FROM dbo.fxtb_Messages m
                     JOIN dbo.fxtb_Users_Messages um ON um.xMessageID = m.xMessageID AND um.xUserID = m.xUserID WHERE m.xSubject = $1", "Memo" + Run));
+                // Sent without keys, it is given one afterwards ("Add").
+                var memo = long.Parse(PortalClient.Query("SELECT xMessageID FROM dbo.fxtb_Messages WHERE xSubject = $1", "Memo" + Run));
+                c.Get("User/Messages/uTrackingInfoEdit.aspx?type=0&msgid=" + memo);
+                c.Post("tlbMenu", "v:0", F(key, "M-1"));
+                Assert.Equal("M-1", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", memo));
             }
             using (var other = StartAsUser("smo" + Run, "fSendMessage.aspx"))
             {

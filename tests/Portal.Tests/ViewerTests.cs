@@ -73,6 +73,13 @@ namespace Portal.Tests
         {
             using (var c = OpenSent("vwo" + Run, "Outlook" + Run, "Outlook/MessageViewer.aspx"))
             {
+                // The content pane is offered where the domain allows OCR.
+                Assert.Equal("", MailboxTests.Item(c, "Content"));
+                PortalClient.Sql(@"INSERT INTO dbo.fxtb_Domains_Configs (xDomainID, xConfigID, xConfigValue) VALUES (1, 'DOMAIN.OCR.ALLOW', 'True')
+                                   ON CONFLICT (xDomainID, xConfigID) DO UPDATE SET xConfigValue = 'True', xIsSet = false");
+                c.Get(c.Url.PathAndQuery.TrimStart('/'));
+                PortalClient.Sql("UPDATE dbo.fxtb_Domains_Configs SET xConfigValue = 'False' WHERE xDomainID = 1 AND xConfigID = 'DOMAIN.OCR.ALLOW'");
+                Assert.NotEqual("", MailboxTests.Item(c, "Content"));
                 c.Post("tvMsgDetail", "click|#0:0");
                 Assert.Contains("uImageViewer.aspx?id=", Pane(c));
                 c.Post("tlbActions", MailboxTests.Item(c, "Cancel"));

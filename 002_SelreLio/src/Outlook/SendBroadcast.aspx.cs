@@ -311,6 +311,7 @@ namespace SelreLio.Outlook
             switch (e.Item.Value.ToLower())
             {
                 case "send":
+                    if (!Page.IsValid) break;
                     e.Item.Enabled = false;
                     string sender_name = txtSdrNm.Text.Trim();
                     string sender_uname = authUser.UserName;

@@ -55,7 +55,7 @@ namespace FXC3.BP.Retr
                 AllowDeletePermanent = on("USER.MSG.DELETE.PERMANENT.ALLOW"), AllowForward = true, AllowForwardToUser = true, AllowPrint = true,
                 AllowResend = true, AllowRetry = true, AllowAssign = on("USER.MSG.ASSIGN"), AllowApproval = true, AllowTracking = true,
                 AllowViewMsgHistory = on("USER.MSG.HISTORY.VIEW.ALLOW"), AllowPersonalFolder = Convert.ToInt32(ConfigValue("USER.P.FOLDER.LEVEL.ALLOW")),
-                PrintSaveFormat = "TIFF"
+                AllowOCR = on("DOMAIN.OCR.ALLOW"), PrintSaveFormat = "TIFF"
             };
             if (delegatorID <= 0) return up;
             var p = GetDelgProfile(delgProID);

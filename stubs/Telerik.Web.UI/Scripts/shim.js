@@ -2,7 +2,8 @@
 // render (elements marked data-rad="..."). $find(id) returns a wrapper with the getters/setters the
 // portal's page scripts call; radalert/radconfirm/radopen/GetRadWindow work as in Telerik. The AJAX
 // manager's request is a full postback: the windows open when it leaves the page are opened again. A
-// CustomValidator that names no control runs its client function, which Mono's validation skips.
+// CustomValidator that names no control runs its client function, which Mono's validation skips. A grid
+// row's double-click raises the grid's OnRowDblClick.
 (function (w, d) {
   if (w.RadShim) return;
   function el(id) { return typeof id === 'string' ? d.getElementById(id) : id; }
@@ -91,6 +92,12 @@
   function item(li) {
     return { get_value: function () { return li.getAttribute('data-v'); }, get_text: function () { return li.textContent; }, set_visible: function (v) { li.style.display = v ? '' : 'none'; }, set_enabled: function (v) { li.style.opacity = v ? '' : '0.5'; } };
   }
+  // A grid row's double-click raises its OnRowDblClick with the row (getDataKeyValue...) as the arguments.
+  d.addEventListener('dblclick', function (ev) {
+    var tr = ev.target.closest ? ev.target.closest('[data-rad=grid] tbody > tr[data-idx]') : null;
+    var e = tr && closest(tr, '[data-rad=grid]');
+    if (e) { var g = grid(e); raise(e, 'ondblclick', g, g._row(tr)); }
+  });
   d.addEventListener('click', function (ev) {
     var open = d.querySelectorAll('.rtvContextMenu'); open.forEach(function (m) { if (!m.contains(ev.target)) m.style.display = 'none'; });
     // A node checkbox: OnClientNodeChecked (it may set_category), then the post "check|<value>" keeps the checked state.

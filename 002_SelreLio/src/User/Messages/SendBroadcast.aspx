@@ -39,10 +39,10 @@
         </telerik:RadScriptBlock>
         <telerik:RadToolBar ID="tlbMenu" runat="server" OnButtonClick="tlbMenu_ButtonClick" Width="100%">
             <Items>
-                <telerik:RadToolBarButton ID="tlbbtnSend" runat="server" Value="send" Text="Send" meta:resourcekey="tlbbtnSendResource1" />
+                <telerik:RadToolBarButton ID="tlbbtnSend" runat="server" Value="send" Text="Send" ValidationGroup="save" meta:resourcekey="tlbbtnSendResource1" />
             </Items>
         </telerik:RadToolBar>
-        <asp:ValidationSummary ID="vs" runat="server" ForeColor="Red" />
+        <asp:ValidationSummary ID="vs" runat="server" ForeColor="Red" ValidationGroup="save" />
         <uc:FXCNotification ID="notification" runat="server" />
         <asp:Panel ID="pnlData" runat="server">
             <asp:Label ID="lblMsgInfo" runat="server" Font-Bold="true" Text="Message" meta:resourcekey="lblMsgInfoResource1" />

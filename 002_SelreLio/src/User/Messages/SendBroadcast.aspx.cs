@@ -189,6 +189,7 @@ namespace SelreLio.User.Messages
             switch (e.Item.Value.ToLower())
             {
                 case ("send"):
+                    if (!Page.IsValid) break;
                     e.Item.Enabled = false;
                     Send();
                     e.Item.Enabled = true;

@@ -164,7 +164,7 @@
                 </telerik:RadPageView>
             </telerik:RadMultiPage>
         </asp:Panel>
-        <telerik:RadButton ID="btnSend" runat="server" Text="Send" OnClick="btnSend_OnClick" meta:resourcekey="btnSendResource1" />
+        <telerik:RadButton ID="btnSend" runat="server" Text="Send" OnClick="btnSend_OnClick" ValidationGroup="save" meta:resourcekey="btnSendResource1" />
         <asp:HiddenField ID="hfMSS" runat="server" />
         <asp:HiddenField ID="hfMSF" runat="server" />
         <asp:HiddenField ID="hfMSB" runat="server" />

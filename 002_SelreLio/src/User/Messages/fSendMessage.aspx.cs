@@ -215,6 +215,7 @@ namespace SelreLio.User.Messages
 
         protected void btnSend_OnClick(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             try
             {
                 IObjRetrieval objRetr = ProviderBP.CreateObjRetrieval(authUser.UserID);

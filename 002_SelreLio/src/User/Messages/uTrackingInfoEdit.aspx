@@ -32,10 +32,10 @@
         </telerik:RadScriptBlock>
         <telerik:RadToolBar ID="tlbMenu" runat="server" OnButtonClick="tlbMenu_ButtonClick" Width="100%">
             <Items>
-                <telerik:RadToolBarButton ID="tlbbtnSave" runat="server" Value="0" Text="Save" meta:resourcekey="tlbbtnSaveResource1" />
+                <telerik:RadToolBarButton ID="tlbbtnSave" runat="server" Value="0" Text="Save" ValidationGroup="save" meta:resourcekey="tlbbtnSaveResource1" />
             </Items>
         </telerik:RadToolBar>
-        <asp:ValidationSummary ID="vs" runat="server" ForeColor="Red" />
+        <asp:ValidationSummary ID="vs" runat="server" ForeColor="Red" ValidationGroup="save" />
         <uc:FXCNotification ID="notification" runat="server" />
         <asp:Panel ID="pnlData" runat="server">
             <uc:trackingKey ID="tracking" runat="server" />

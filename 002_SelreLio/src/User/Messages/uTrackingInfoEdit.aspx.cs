@@ -118,6 +118,7 @@ namespace SelreLio.User.Messages
                 switch (itemIndex)
                 {
                     case 0:
+                        if (!Page.IsValid) break;
 
                         //save
                         try
