@@ -64,20 +64,32 @@ namespace Portal.Tests
             using (var c = UserSettingsTests.StartAsUser("pdw" + Run, "fSendMessage.aspx"))
             using (var bio = new PortalClient())
             {
+                // In a domain of its own, whose tracking key is required and at most 40 long: both screens check it.
+                PortalClient.Sql(@"WITH d AS (INSERT INTO dbo.fxtb_Domains (xParentDomainID, xDomainName) VALUES (1, $1) RETURNING xDomainID),
+                    j AS (INSERT INTO dbo.fxtb_Domains_Joints SELECT p, xDomainID FROM d, unnest(ARRAY[1, xDomainID]) p),
+                    k AS (INSERT INTO dbo.fxtb_TrackCfgs (xDomainID, xDisplayLabel, xMaxLen, xIsRequired) SELECT xDomainID, 'Job', 40, true FROM d)
+                    UPDATE dbo.fxtb_Users SET xDomainID = (SELECT xDomainID FROM d) WHERE xUserName = $1", "pdw" + Run);
                 var ui = c.PostBody("PrintDriverWin/PrintDriverPost.aspx", Png(), F("xFileName", "page.png"));
                 Assert.StartsWith("PrintDriverUI.aspx?xuserid=", ui);
                 c.Get("PrintDriverWin/" + ui + "&sender=&company=");
                 c.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecpName", "Win", "txtRecpFax", "555 0300"));
-                c.Post("toolbarMenu", "0");
+                var key = Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value;
+                c.Post("toolbarMenu", "0", F(key, new string('J', 41)));
+                Assert.Null(Notice(c));
+                c.Post("toolbarMenu", "0", F(key, "J-1"));
                 Assert.StartsWith("Message created:", Notice(c));
                 var uiBio = bio.PostBody("PrintDriver/PrintDriverPostBio.aspx?xuser=pdw" + Run, Png(), F("xPID", FXC3.Secure.InfoSecure.FXCEncrypt("pw1", "pdw" + Run), "xFileName", "page.png"));
                 Assert.StartsWith("PrintDriverUIBio.aspx?xuserid=", uiBio);
                 bio.Get("PrintDriver/" + uiBio + "&sender=&company=");
                 bio.Post("btnAddRecp", "", F("btnAddRecp", "Add", "txtRecpName", "Bio", "txtRecpFax", "555 0301"));
                 bio.Post("toolbarMenu", "0");
+                Assert.Null(Notice(bio));
+                bio.Post("toolbarMenu", "0", F(key, "J-2"));
                 Assert.StartsWith("Message created:", Notice(bio));
                 Assert.Equal("Bio,Win", PortalClient.Query(@"SELECT string_agg(r.xName, ',' ORDER BY r.xName) FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Recipients r USING (xMessageID)
                     JOIN dbo.fxtb_Users u ON u.xUserID = m.xUserID WHERE u.xUserName = $1", "pdw" + Run));
+                Assert.Equal("J-1,J-2", PortalClient.Query(@"SELECT string_agg(t.xTrackValue, ',' ORDER BY t.xTrackValue) FROM dbo.fxtb_Messages_TrackRecs t
+                    JOIN dbo.fxtb_Messages m USING (xMessageID) JOIN dbo.fxtb_Users u ON u.xUserID = m.xUserID WHERE u.xUserName = $1", "pdw" + Run));
             }
         }
     }

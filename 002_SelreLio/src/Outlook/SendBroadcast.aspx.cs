@@ -501,7 +501,17 @@ namespace SelreLio.Outlook
         {
             string message = string.Empty;
             IObjRetrieval objRetrv = ProviderBP.CreateObjRetrieval(delgID > 0 ? delgID : authUser.UserID);
-            OBMessage msg = new OBMessage();
+            OBMessage msg = new OBMessage()
+            {
+                BillingCode = txtBillCode.Text.Trim(),
+                Subject = txtSubj.Text.Trim(),
+                Notes = txtNote.Text.Trim(),
+                ScheduleDate = tpSchdDly.SelectedDate == null ? string.Empty : tpSchdDly.SelectedDate.ToString(),
+                NotifySendBatch = chkBatch.Checked,
+                NotifySendFailed = chkNOF.Checked,
+                NotifySendSuccess = chkNOS.Checked,
+                Priority = Convert.ToInt32(ddlPriority.SelectedValue.Trim())
+            };
             List<OBDocument> docLst = new List<OBDocument>();
             List<OBRecipient> recipientLst = new List<OBRecipient>();
             List<TrackRec> trackRecList = tracking.GetTrackRecList();

@@ -28,10 +28,10 @@
         <asp:Label ID="lblUser" runat="server" Text="User:" meta:resourcekey="lblUserResource1" /> <asp:Label ID="lblUserValue" runat="server" />
         <telerik:RadToolBar ID="toolbarMenu" runat="server" OnButtonClick="toolbarMenu_ButtonClick" Width="100%">
             <Items>
-                <telerik:RadToolBarButton runat="server" Value="10" Text="Send" meta:resourcekey="tlbbtnSendResource1" />
+                <telerik:RadToolBarButton runat="server" Value="10" Text="Send" ValidationGroup="save" meta:resourcekey="tlbbtnSendResource1" />
             </Items>
         </telerik:RadToolBar>
-        <asp:ValidationSummary ID="vsSave" runat="server" ForeColor="Red" />
+        <asp:ValidationSummary ID="vsSave" runat="server" ForeColor="Red" ValidationGroup="save" />
         <uc:FXCNotification ID="notification" runat="server" />
         <uc:FXCLabel ID="labeling" runat="server" />
         <asp:Panel ID="pnlData" runat="server">
