@@ -198,6 +198,8 @@ namespace WelsaRix.FaxServer
 							output.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
 
 							var buf = new byte[input.ScanlineSize()];
+							res = input.GetField(TiffTag.PHOTOMETRIC);
+							var invert = res != null && res[0].ToInt() == (int)Photometric.MINISBLACK;
 							// The loop counts source rows, so the doubled height is halved back
 							// before reading. Each source row is then written twice.
 							if (enhance)
@@ -206,6 +208,9 @@ namespace WelsaRix.FaxServer
 							for (var line = 0; line < height; line++)
 							{
 								input.ReadScanline(buf, line);
+								if (invert)
+									for (var i = 0; i < buf.Length; i++)
+										buf[i] = (byte)~buf[i];
 								output.WriteScanline(buf, scanLine++);
 								if (enhance)
 									output.WriteScanline(buf, scanLine++);
