@@ -320,7 +320,7 @@ namespace WelsaRix.FaxServer.Imaging
 					image.Dispose ();
 				} catch {}
 
-				_log.Debug (String.Format ("exit code: {0}, pages rendered: {1}", process.ExitCode, pagesRendered));
+				_log.Debug (String.Format ("exit code: {0}, pages rendered: {1}", process.HasExited ? process.ExitCode.ToString () : "n/a", pagesRendered));
 			} else {
 				// use print service
 				PrintServiceJob args = new PrintServiceJob ();
