@@ -90,8 +90,8 @@ namespace WelsaRix.FaxServer.Imaging
 				if (dpi <= 0) {
 					destRect.Width = FaxPixelWidth;
 					// Keeps the physical aspect ratio, e.g. an 8.5x11 inch page at 200 dpi
-					// (1700x2200) becomes 2236 rows.
-					destRect.Height = (int)((bitmap.Height / bitmap.VerticalResolution) * (float)FaxPixelWidth / (bitmap.Width / bitmap.HorizontalResolution));
+					// (1700x2200) becomes 2148 rows at 204x196 dpi.
+					destRect.Height = (int)((bitmap.Height / bitmap.VerticalResolution) * (float)FaxPixelWidth / (bitmap.Width / bitmap.HorizontalResolution) * 196f / 204f);
 				} else {
 					// The pixel count scales by dpi over the source resolution, e.g. 2400 pixels
 					// at 300 dpi to 200 dpi gives 1600.
