@@ -415,12 +415,12 @@ namespace SelreLio.Admin.DmnMgnt
             if (lst.Count > 0)
             {
                 // An "empty" marker means every user of this domain went into the group, so the
-                // list is shown empty instead of being refetched.
+                // list shows only the cached rows instead of being refetched.
                 TmpUsr itm = lst.Find(tmpUsr => tmpUsr.Status.Equals("empty"));
                 if (itm == null)
                     lbxUsrFrom.DataSource = lst;
                 else
-                    lbxUsrFrom.DataSource = new List<TmpUsr>();
+                    lbxUsrFrom.DataSource = lst.FindAll(tmpUsr => !tmpUsr.Status.Equals("empty"));
             }
             else
                 lbxUsrFrom.DataSource = objRetrieval.GetActiveUserListByDmnNotInGrp(Convert.ToInt64(dmnID),
@@ -447,7 +447,7 @@ namespace SelreLio.Admin.DmnMgnt
                 }
                 else
                 {
-                    foreach (RadListBoxItem itm in lbxGrpMbr.Items)
+                    foreach (RadListBoxItem itm in e.Items)
                     {
                         CheckTransfer(itm);
                     }
@@ -478,7 +478,9 @@ namespace SelreLio.Admin.DmnMgnt
                 {
                     // Every user of the shown domain is now in the group. The marker stops
                     // tvUsrFrom_NodeClick from refetching them.
-                    UserList.Add(new TmpUsr() { IDValue = "|" + PrevDmnID, Status = "empty" });
+                    List<TmpUsr> ulst = UserList;
+                    ulst.Add(new TmpUsr() { IDValue = "|" + PrevDmnID, Status = "empty" });
+                    UserList = ulst;
                 }
             }
         }
