@@ -134,7 +134,8 @@ namespace SelreLio.Admin.DmnMgnt
                         ddlFrmAuth.SelectedValue = Convert.ToInt32(addrBook.FBAEnabled).ToString();
                         txtDmn.Text = addrBook.LoginDomain;
                         txtUID.Text = addrBook.LoginUserID;
-                        hfPwd.Value = addrBook.LoginPassword;
+                        Session["ExtLoginPwd_" + addrBookID] = addrBook.LoginPassword;
+                        hfPwd.Value = String.Empty;
                         txtPublicAB.Text = addrBook.PublicAddressBook;
                     }
                     ddlAddrBookType.Enabled = false;
@@ -206,7 +207,7 @@ namespace SelreLio.Admin.DmnMgnt
                         addrBook.ServerAddress = txtSvrAddr.Text.Trim();
                         addrBook.LoginDomain = txtDmn.Text.Trim();
                         addrBook.LoginUserID = txtUID.Text.Trim();
-                        addrBook.LoginPassword = txtPwd.Text.Trim();
+                        addrBook.LoginPassword = GetLoginPassword();
                         if (addrBook.ConnectionType == 3)
                             addrBook.FBAEnabled = Convert.ToBoolean(int.Parse(ddlFrmAuth.SelectedValue.Trim()));
                         addrBook.PublicAddressBook = txtPublicAB.Text.Trim();
@@ -304,7 +305,7 @@ namespace SelreLio.Admin.DmnMgnt
                     addrBook.ServerAddress = txtSvrAddr.Text.Trim();
                     addrBook.LoginDomain = txtDmn.Text.Trim();
                     addrBook.LoginUserID = txtUID.Text.Trim();
-                    addrBook.LoginPassword = txtPwd.Text.Trim();
+                    addrBook.LoginPassword = GetLoginPassword();
                     if (addrBook.ConnectionType == 3)
                         addrBook.FBAEnabled = Convert.ToBoolean(int.Parse(ddlFrmAuth.SelectedValue.Trim()));
                     addrBook.PublicAddressBook = txtPublicAB.Text.Trim();
@@ -314,6 +315,17 @@ namespace SelreLio.Admin.DmnMgnt
             return addrBook;
 
 
+        }
+
+        private string GetLoginPassword()
+        {
+            string pwd = txtPwd.Text.Trim();
+            if (String.IsNullOrEmpty(pwd) && !String.IsNullOrWhiteSpace(hfAddrBookID.Value.Trim()))
+            {
+                object stored = Session["ExtLoginPwd_" + hfAddrBookID.Value.Trim()];
+                if (stored != null) pwd = (string)stored;
+            }
+            return pwd;
         }
 
         private void ReadData()
