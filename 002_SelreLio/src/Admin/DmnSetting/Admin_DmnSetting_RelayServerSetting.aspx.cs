@@ -222,7 +222,7 @@ namespace SelreLio.Admin.DmnSetting
         }
         /// <summary>
         /// Builds all seven relay entries from the form. On an error it notifies and returns an
-        /// empty list rather than throwing, and that list is still passed on by Save.
+        /// empty list rather than throwing, and Save then stops without saving.
         /// </summary>
         private List<DomainConfig> GetDmnCfgList()
         {
@@ -266,19 +266,22 @@ namespace SelreLio.Admin.DmnSetting
                 string rslt;
                 IObjRetrieval objRetr = ProviderBP.CreateObjRetrieval(authUser.UserID);
                 IAdminManager objDir = ProviderBP.CreateAdminManager(authUser.UserID, authUser.IpAddress);
+                List<DomainConfig> dmnCfgList = GetDmnCfgList();
+                if (dmnCfgList.Count == 0)
+                    return;
                 // 1 saves only the selected domain; any other value applies the same list to all
                 // domains.
                 if (val == 1)
                 {
                     //Save one
-                    objDir.SaveSetting(DomainConfigType.EMAIL_SEND_SERVER, GetDmnCfgList());
+                    objDir.SaveSetting(DomainConfigType.EMAIL_SEND_SERVER, dmnCfgList);
                     // Falls back to built-in English when the local resource key is absent.
                     rslt = GetLocalResourceObject("ResultSaved") == null ? "Setting is updated." : GetLocalResourceObject("ResultSaved").ToString().Trim();
                 }
                 else
                 {
                     //Save all
-                    objDir.ApplyToAll(DomainConfigType.EMAIL_SEND_SERVER, GetDmnCfgList());
+                    objDir.ApplyToAll(DomainConfigType.EMAIL_SEND_SERVER, dmnCfgList);
                     rslt = GetLocalResourceObject("ResultSavedAll") == null ? "Setting is applied to all domains." : GetLocalResourceObject("ResultSavedAll").ToString().Trim();
                 }
 
