@@ -227,9 +227,8 @@ namespace SelreLio.Admin.DmnSetting
 			try
 			{
 				IObjRetrieval objRetrieval = ProviderBP.CreateObjRetrieval(authUser.UserID);
-				// Every key read below must come back in this list. A single missing ID stops the
-				// remaining assignments, so later fields keep the values shown for the previous
-				// domain.
+				// Every key read below is looked up in this list. A missing ID clears that field's
+				// selection and unchecks its checkbox, and the remaining assignments still run.
 				List<DomainConfig> dmnCfgList = objRetrieval.GetDomainConfigList(DomainConfigType.UserPermission, Convert.ToInt64(dmnID));
 
 				//User
@@ -377,15 +376,17 @@ namespace SelreLio.Admin.DmnSetting
 		{
 			// Stored IDs are upper-cased with the invariant culture and then compared ordinally,
 			// so cfgID must be passed in upper case or it never matches. When no entry matches,
-			// Find returns the default DomainConfig and this line does not return a stored value.
-			return cfgList.Find(c => c.ConfigID.ToUpperInvariant().Equals(cfgID)).ConfigValue;
+			// Find returns the default DomainConfig and null is returned to clear the selection.
+			DomainConfig cfg = cfgList.Find(c => c.ConfigID.ToUpperInvariant().Equals(cfgID));
+			return (cfg == null) ? null : cfg.ConfigValue;
 		}
 
 		private bool GetCfgIsSet(List<DomainConfig> cfgList, string cfgID)
 		{
 			// Same lookup rule as GetCfgValue: cfgID must be upper case, and a missing ID yields
-			// the default DomainConfig instead of a stored flag.
-			return cfgList.Find(c => c.ConfigID.ToUpperInvariant().Equals(cfgID)).IsSet;
+			// the default DomainConfig, in which case false is returned instead of a stored flag.
+			DomainConfig cfg = cfgList.Find(c => c.ConfigID.ToUpperInvariant().Equals(cfgID));
+			return (cfg == null) ? false : cfg.IsSet;
 		}
 
 		#endregion
