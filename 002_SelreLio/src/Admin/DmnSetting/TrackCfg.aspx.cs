@@ -39,7 +39,8 @@ namespace SelreLio.Admin.DmnSetting
                         if (rt.FindNodeByValue(Request.QueryString["did"]) != null)
                             rt.FindNodeByValue(Request.QueryString["did"]).Selected = true;
 
-                        tvDomain_NodeClick(rt, null);
+                        if (rt.SelectedNode != null)
+                            tvDomain_NodeClick(rt, null);
                     }
                 }
             }
