@@ -48,9 +48,11 @@ namespace SelreLio.Admin.DmnSetting
             try
             {
                 IAdminManager mgr = ProviderBP.CreateAdminManager(base.authUser.UserID, base.authUser.IpAddress);
-                // Convert.ToInt64 gives 0 when "did" is absent and throws FormatException when it
-                // is not numeric; the general catch below shows that as a notification.
-                mgr.ImportDmnCustomDialingRule(Convert.ToInt64(Request.QueryString["did"]), txtDialRule.Text.Trim());
+                // Convert.ToInt64 gives 0 when no domain is selected and "did" is absent, and throws
+                // FormatException when it is not numeric; the general catch below shows that as a notification.
+                RadTreeView treeView = (RadTreeView)ddlDomain.Items[0].FindControl("tvDomain");
+                string did = (treeView != null && treeView.SelectedNode != null) ? treeView.SelectedNode.Value : Request.QueryString["did"];
+                mgr.ImportDmnCustomDialingRule(Convert.ToInt64(did), txtDialRule.Text.Trim());
                 // The client window is told to close only after the import call returns. On
                 // failure the window stays open and shows the notification.
                 ajxManager.ResponseScripts.Add(string.Format("closeWin('{0}','ok')", (GetLocalResourceObject("ResultImport") == null ? "Custom dialing rules has been imported." : GetLocalResourceObject("ResultImport").ToString())));
