@@ -210,7 +210,8 @@ namespace SelreLio.Admin.DmnSetting
                         UniqueName = p.Trim(),
                         DataField = p.Trim()
                     };
-                    grdReadDir.MasterTableView.Columns.Add(gbc);
+                    if (grdReadDir.MasterTableView.Columns.FindByUniqueNameSafe(p.Trim()) == null)
+                        grdReadDir.MasterTableView.Columns.Add(gbc);
                 }
             }
 
