@@ -187,7 +187,7 @@ namespace SelreLio.Admin.GlobalSetting
                 btnUpd.Visible = true;
                 txtDialStr.Text = (e.Item as GridDataItem)["DialString"].Text.Trim();
                 chkDialStr.Checked = Convert.ToBoolean((e.Item as GridDataItem)["IsActive"].Attributes["value"].Trim());
-                if (Convert.ToInt32((e.Item as GridDataItem)["BLpID"].Text.Trim()) == -1) hfBLeID.Value = (e.Item as GridDataItem)["Seq"].Text.Trim();
+                if (Convert.ToInt32((e.Item as GridDataItem)["BLpID"].Text.Trim()) == -1) hfBLeID.Value = "S" + (e.Item as GridDataItem)["Seq"].Text.Trim();
                 else hfBLeID.Value = (e.Item as GridDataItem)["BLeID"].Text.Trim();
             }
         }
@@ -217,7 +217,7 @@ namespace SelreLio.Admin.GlobalSetting
                 string strBleID;
                 // This picks the key the same way grdBLPub_ItemCommand did, so the value in
                 // hfBLeID can match.
-                if (Convert.ToInt32(objBLE.BLpID) == -1) strBleID = objBLE.Seq.ToString().Trim();
+                if (Convert.ToInt32(objBLE.BLpID) == -1) strBleID = "S" + objBLE.Seq.ToString().Trim();
                 else strBleID = objBLE.BLeID.ToString().Trim();
 
                 if (hfBLeID.Value.Trim().Equals(strBleID))
