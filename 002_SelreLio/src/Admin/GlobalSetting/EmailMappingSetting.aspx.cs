@@ -85,6 +85,7 @@ namespace SelreLio.Admin.GlobalSetting
         private void ResetField()
         {
             txtExtDomain.Text = "";
+            hfMapID.Value = "";
 
             RadTreeView tvDomain = (RadTreeView)ddlDomain.Items[0].FindControl("tvDomain");
             if (tvDomain.FindNodeByValue(authUser.DomainID.ToString()) != null) tvDomain.FindNodeByValue(authUser.DomainID.ToString()).Selected = true;
@@ -92,6 +93,7 @@ namespace SelreLio.Admin.GlobalSetting
 
             ddlAnon.SelectedValue = "1";
             txtAssignAnon.Text = "";
+            hfAssignAnonID.Value = "";
 
             ddlActvMapping.SelectedValue = "1";
         }
