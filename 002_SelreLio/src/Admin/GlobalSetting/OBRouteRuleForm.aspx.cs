@@ -12,6 +12,10 @@ namespace SelreLio.Admin.GlobalSetting
 {
     public class OBRouteRuleForm : SelreLio.AdminManagementBase
     {
+        /// <summary>
+        /// Shown in the hidden password fields instead of a stored remote server password.
+        /// </summary>
+        private const string PasswordMask = "********";
         protected System.Web.UI.HtmlControls.HtmlForm frmOBRRFrm;
         protected RadScriptBlock sb;
         protected Telerik.Web.UI.RadStyleSheetManager StyleSheetManager;
@@ -291,9 +295,9 @@ namespace SelreLio.Admin.GlobalSetting
                 ddlFaxAgent.SelectedValue = rtInfo.AgentID.ToString();
                 txtFaxServer.Text = rtInfo.ServerIP;
                 txtRmtUsrNm.Text = rtInfo.RemoteUsername1;
-                hfPwd.Value = rtInfo.RemotePassword1;
+                hfPwd.Value = String.IsNullOrEmpty(rtInfo.RemotePassword1) ? string.Empty : PasswordMask;
                 txtRmtUsrNm2.Text = rtInfo.RemoteUsername2;
-                hfPwd2.Value = rtInfo.RemotePassword2;
+                hfPwd2.Value = String.IsNullOrEmpty(rtInfo.RemotePassword2) ? string.Empty : PasswordMask;
                 SetGroupNumPort();
                 ddlAssignMethod.SelectedValue = rtInfo.PortAssignMethod.ToString();
                 if (ddlAssignMethod.SelectedValue.Trim().ToUpperInvariant().Equals("PORT"))
@@ -465,6 +469,15 @@ namespace SelreLio.Admin.GlobalSetting
                     rtInfo.RemotePassword1 = txtRmtPwd.Text.Trim();
                     rtInfo.RemoteUsername2 = txtRmtUsrNm2.Text.Trim();
                     rtInfo.RemotePassword2 = txtRmtPwd2.Text.Trim();
+                    // The mask coming back unchanged on an existing rule keeps the stored password.
+                    if (!String.IsNullOrWhiteSpace(hfRouteID.Value) && (rtInfo.RemotePassword1 == PasswordMask || rtInfo.RemotePassword2 == PasswordMask))
+                    {
+                        OBRoute stored = ProviderBP.CreateObjRetrieval(authUser.UserID).GetOBRoute(int.Parse(hfRouteID.Value.Trim()));
+                        if (rtInfo.RemotePassword1 == PasswordMask)
+                            rtInfo.RemotePassword1 = stored.RemotePassword1;
+                        if (rtInfo.RemotePassword2 == PasswordMask)
+                            rtInfo.RemotePassword2 = stored.RemotePassword2;
+                    }
                 }
 
                 if (rtInfo.OverridePriorityEnable)
