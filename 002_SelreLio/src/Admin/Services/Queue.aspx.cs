@@ -100,7 +100,7 @@ namespace SelreLio.Admin.Services
                     //Localization
                     if (intVal.Trim().ToLowerInvariant().Equals("no auto"))
                     {
-                        intVal = GetGlobalResourceObject("Common","IntervalNoAuto") == null ? intVal : GetGlobalResourceObject("Common","IntervalAuto").ToString().Trim();
+                        intVal = GetGlobalResourceObject("Common","IntervalNoAuto") == null ? intVal : GetGlobalResourceObject("Common","IntervalNoAuto").ToString().Trim();
                     }
                     else if (intVal.Trim().ToLowerInvariant().Contains("seconds"))
                     {
