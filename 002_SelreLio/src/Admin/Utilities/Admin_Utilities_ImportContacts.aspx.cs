@@ -24,6 +24,15 @@ namespace SelreLio.Admin.Utilities
         {
             try
             {
+                if (Request.QueryString["a"] != null)
+                {
+                    if (authUser.RoleID == FXC3UserRole.StandardUser || authUser.RoleID == FXC3UserRole.SuperUser)
+                    {
+                        FormsAuthentication.SignOut();
+                        FormsAuthentication.RedirectToLoginPage("error=1");
+                    }
+                }
+
                 if (!IsPostBack)
                 {
                     List<RetrieveTypes> alRetrieveTypeUserSetting = new List<RetrieveTypes>();
@@ -34,15 +43,6 @@ namespace SelreLio.Admin.Utilities
                     ddlVisibility.DataSource = Localize.VisibilityList(alDataSourceSetting[0]);
                     ddlPrefAddrType.DataSource = Localize.AddrTypeList(alDataSourceSetting[1]);
                     Page.DataBind();
-
-                    if (Request.QueryString["a"] != null)
-                    {
-                        if (authUser.RoleID == FXC3UserRole.StandardUser || authUser.RoleID == FXC3UserRole.SuperUser)
-                        {
-                            FormsAuthentication.SignOut();
-                            FormsAuthentication.RedirectToLoginPage("error=1");
-                        }
-                    }
 
                     if (Request.QueryString["abid"] != null)
                     {
@@ -233,7 +233,7 @@ namespace SelreLio.Admin.Utilities
                 if (e.Argument.Trim().ToUpperInvariant().Equals("US"))
                 {
                     IDictionary dsSource;
-                    long targetUserId = Request.QueryString["a"] == null ? authUser.UserID : System.Convert.ToInt64(hfFxcUsr.Value.Trim());
+                    long targetUserId = Request.QueryString["a"] == null || authUser.RoleID == FXC3UserRole.StandardUser || authUser.RoleID == FXC3UserRole.SuperUser ? authUser.UserID : System.Convert.ToInt64(hfFxcUsr.Value.Trim());
                     if (Request.QueryString["int"] == "1")
                         dsSource = DataRetrieval.GetDomainDataSources(targetUserId, RetrieveTypes.IntDomAddrBk, long.Parse(Request.QueryString["did"]));
                     else
