@@ -125,7 +125,8 @@ namespace SelreLio.Admin.Utilities
                 // Auto adjust to the previous page ONLY IF the current page is not in the 1st page
                 if (result.Rows.Count == 0 && pageNumber > 1)
                 {
-                    pageNumber = grdAudit.CurrentPageIndex - 1;
+                    pageNumber = pageNumber - 1;
+                    grdAudit.CurrentPageIndex = pageNumber - 1;
                     result = objRetr.GetActionLogDt(pageNumber, grdAudit.PageSize, OrderByField, OrderBySort,
                         dtpStart.IsEmpty ? string.Empty : Convert.ToDateTime(dtpStart.SelectedDate).ToString(@"G", CultureInfo.InvariantCulture),
                         dtpEnd.IsEmpty ? string.Empty : Convert.ToDateTime(dtpEnd.SelectedDate).ToString(@"G", CultureInfo.InvariantCulture),
