@@ -222,7 +222,8 @@ namespace SelreLio.Admin.Utilities
                     // filters.
                     if (dt.Rows.Count == 0 && currentPageIndex > 1)
                     {
-                        currentPageIndex = grdSearch.CurrentPageIndex - 1;
+                        currentPageIndex = currentPageIndex - 1;
+                        grdSearch.CurrentPageIndex = currentPageIndex - 1;
                         dt = retr.SearchDmnMsgDt(currentPageIndex, grdSearch.PageSize, OrderByField, OrderBySort,
                         P_DomainID, P_IncludeSubDomain, P_Sender, P_SenderExactMatch, P_StartDate, P_EndDate, P_MessageNum, P_MessageNumExactMatch,
                         P_TrackingNumber, P_TrackingNumberExactMatch, P_ToFax, P_ToFaxExactMatch, P_DialDID, P_DialDIDExactMatch, P_Email,
