@@ -31,6 +31,7 @@ namespace SelreLio
         {
           FormsAuthentication.SignOut();
           FormsAuthentication.RedirectToLoginPage("error=1");
+          Response.End();
         }
         else
           base.OnLoad(e);
