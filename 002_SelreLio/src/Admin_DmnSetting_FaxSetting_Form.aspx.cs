@@ -267,7 +267,7 @@ namespace SelreLio
             catch (Exception ex)
             {
                 this.notification.SetNotification(ex.Message, FXCNotification.icon.delete, FXCNotification.Position.TopRight, -5, 5);
-                return new List<DomainConfig>();
+                throw;
             }
         }
 
