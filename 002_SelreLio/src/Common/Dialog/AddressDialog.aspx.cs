@@ -36,6 +36,7 @@ namespace SelreLio.Common.Dialog
                         // invalid attampt to use this window.
                         FormsAuthentication.SignOut();
                         FormsAuthentication.RedirectToLoginPage("error=1");
+                        return;
                     }
 
                     if (Request.QueryString["id"] != null)
