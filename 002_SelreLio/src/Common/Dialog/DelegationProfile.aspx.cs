@@ -38,6 +38,7 @@ namespace SelreLio.Common.Dialog
                     {
                         FormsAuthentication.SignOut();
                         FormsAuthentication.RedirectToLoginPage("error=1");
+                        Response.End();
                     }
 
                 }
