@@ -123,7 +123,7 @@ namespace SelreLio.Outlook
         protected void Page_Load(object sender, EventArgs e)
         {
             // check for delegation 
-            if (!string.IsNullOrWhiteSpace(Request.QueryString["delg"].Trim()))
+            if (!string.IsNullOrWhiteSpace(Request.QueryString["delg"]))
             {
                 long.TryParse(Request.QueryString["delg"].Trim(), out delgID);
                 int.TryParse(Request.QueryString["pro"].Trim(), out delgProf);
