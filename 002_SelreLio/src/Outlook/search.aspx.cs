@@ -256,8 +256,9 @@ namespace SelreLio.Outlook
             int defRefIntIdx = -1;
             if (!String.IsNullOrWhiteSpace(defRefInt))
             {
-                // The default must equal one of the interval button values.
-                defRefIntIdx = tlbbtnRefreshInt.Buttons.FindButtonByValue(defRefInt).Index;
+                // A default that equals no interval button value selects no button.
+                var defRefIntBtn = tlbbtnRefreshInt.Buttons.FindButtonByValue(defRefInt);
+                if (defRefIntBtn != null) defRefIntIdx = defRefIntBtn.Index;
             }
             if (defRefIntIdx > -1)
             {
