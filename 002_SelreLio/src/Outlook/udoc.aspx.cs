@@ -278,6 +278,11 @@ namespace SelreLio.Outlook
                 if (pageIndex > Math.Ceiling(Convert.ToDouble(gridRetrieval.ItemCount) / Convert.ToDouble(grdDoc.PageSize)))
                 {
                     grdDoc.CurrentPageIndex = 0;
+                    pageIndex = 1;
+                    if (id == 0) dt = gridRetrieval.GetSharedDocumentDt(pageIndex, grdDoc.PageSize, OrderByField, OrderBySort, txtSearch.Text.Trim());
+                    else dt = gridRetrieval.GetDocumentDt(pageIndex, grdDoc.PageSize, OrderByField, OrderBySort, id, txtSearch.Text.Trim());
+                    grdDoc.DataSource = dt;
+                    grdDoc.VirtualItemCount = gridRetrieval.ItemCount;
                 }//if
             }
             catch (FXC3.FXCException fex)
