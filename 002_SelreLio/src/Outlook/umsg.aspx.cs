@@ -82,6 +82,8 @@ namespace SelreLio.Outlook
                     delegatorID = Convert.ToInt64(Request.QueryString["delg"].Trim());
                     delgProID = Convert.ToInt32(Request.QueryString["pro"].Trim());
                 }
+                if (ViewState["appFilter"] != null)
+                    appFilter = (ApprovalFilter)(int)ViewState["appFilter"];
                 if (!Page.IsPostBack)
                 {
                     grdMsg.PageSize = authUser.DefaultPageSize;
@@ -844,7 +846,7 @@ namespace SelreLio.Outlook
                 dt = gridRetr.GetApprovalMsgDt(appFilter, rtxt.Text.Trim(), pageNum, grdMsg.PageSize, OrderByField, OrderBySort);
                 if (dt.Rows.Count == 0 && pageNum > 1)
                 {
-                    pageNum = grdMsg.CurrentPageIndex - 1;
+                    pageNum = grdMsg.CurrentPageIndex;
                     dt = gridRetr.GetApprovalMsgDt(appFilter, rtxt.Text.Trim(), pageNum, grdMsg.PageSize, OrderByField, OrderBySort);
                 }
                 grdMsg.MasterTableView.ClientDataKeyNames = new string[] { "xMessageID", "xApprovalReqID" };
@@ -854,7 +856,7 @@ namespace SelreLio.Outlook
                 dt = gridRetr.GetUserMsgDt(pageNum, grdMsg.PageSize, OrderByField, OrderBySort, folderID, rtxt.Text.Trim());
                 if (dt.Rows.Count == 0 && pageNum > 1)
                 {
-                    pageNum = grdMsg.CurrentPageIndex - 1;
+                    pageNum = grdMsg.CurrentPageIndex;
                     dt = gridRetr.GetUserMsgDt(pageNum, grdMsg.PageSize, OrderByField, OrderBySort, folderID, rtxt.Text.Trim());
                 }
                 grdMsg.MasterTableView.ClientDataKeyNames = new string[] { "xMessageID", "xUserMsgID", "xIsRead" };
@@ -1053,11 +1055,11 @@ namespace SelreLio.Outlook
 
                     dt = gridRetr.GetApprovalMsgDt(appFilter, rtxt.Text.Trim(), pageNum, grdMsg.PageSize, OrderByField, OrderBySort);
                     // When a later page comes back empty, one more query runs with
-                    // CurrentPageIndex - 1 as the one-based page number. From index 2 (page 3),
-                    // that asks for page 1.
+                    // CurrentPageIndex as the one-based page number. From index 2 (page 3),
+                    // that asks for page 2.
                     if (dt.Rows.Count == 0 && pageNum > 1)
                     {
-                        pageNum = grdMsg.CurrentPageIndex - 1;
+                        pageNum = grdMsg.CurrentPageIndex;
                         dt = gridRetr.GetApprovalMsgDt(appFilter, rtxt.Text.Trim(), pageNum, grdMsg.PageSize, OrderByField, OrderBySort);
                     }
                     // Client script reads these keys from each row. Approval rows are keyed by
@@ -1069,7 +1071,7 @@ namespace SelreLio.Outlook
                     dt = gridRetr.GetUserMsgDt(pageNum, grdMsg.PageSize, OrderByField, OrderBySort, folderID, rtxt.Text.Trim());
                     if (dt.Rows.Count == 0 && pageNum > 1)
                     {
-                        pageNum = grdMsg.CurrentPageIndex - 1;
+                        pageNum = grdMsg.CurrentPageIndex;
                         dt = gridRetr.GetUserMsgDt(pageNum, grdMsg.PageSize, OrderByField, OrderBySort, folderID, rtxt.Text.Trim());
                     }
                     grdMsg.MasterTableView.ClientDataKeyNames = new string[] { "xMessageID", "xUserMsgID", "xIsRead" };
@@ -1286,6 +1288,7 @@ namespace SelreLio.Outlook
                     break;
             }
 
+            ViewState["appFilter"] = (int)appFilter;
             // Captures the check state before the rebind, so the selection survives the action or
             // setting change.
             CheckGrdSelection();
