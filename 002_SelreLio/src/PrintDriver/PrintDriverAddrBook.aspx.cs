@@ -171,6 +171,16 @@ namespace SelreLio.PrintDriver
         }
 
         /// <summary>
+        /// Escape a contact value for use inside a script string literal
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private static string EscapeScriptValue(string value)
+        {
+            return value.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("\\", "\\\\").Replace("'", "\\'").Replace("</", "<\\/");
+        }
+
+        /// <summary>
         /// Handle tool bar button clicked event
         /// </summary>
         /// <param name="sender"></param>
@@ -200,14 +210,14 @@ namespace SelreLio.PrintDriver
                             sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].AddressID);
                             sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].Seq);
                             sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].AddressTypeID);
-                            sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].Name.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
-                            sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].CompanyName.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
-                            sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].CanonicalAddress.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
-                            sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].DisplayAddress.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
+                            sbAddrInfo.AppendFormat("{0}&&", EscapeScriptValue(addrLst[idx].Name));
+                            sbAddrInfo.AppendFormat("{0}&&", EscapeScriptValue(addrLst[idx].CompanyName));
+                            sbAddrInfo.AppendFormat("{0}&&", EscapeScriptValue(addrLst[idx].CanonicalAddress));
+                            sbAddrInfo.AppendFormat("{0}&&", EscapeScriptValue(addrLst[idx].DisplayAddress));
                             sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].IsRRSOn);
                             sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].IsRRFOn);
                             sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].ContactTypeID);
-                            sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].NotifyAddress.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
+                            sbAddrInfo.AppendFormat("{0}&&", EscapeScriptValue(addrLst[idx].NotifyAddress));
                             sbAddrInfo.AppendFormat("{0}&&", addrLst[idx].ContactID);
                             sbAddrInfo.Append("!!");
                         }

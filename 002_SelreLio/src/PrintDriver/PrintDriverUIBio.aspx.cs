@@ -491,10 +491,10 @@ namespace SelreLio.PrintDriver
                             AddressID = addressID,
                             ExtAddrBookSeq = extAddrBookSeq,
                             AddressType = string.IsNullOrWhiteSpace(AddrBookRecord[3].Trim()) ? (int)AddressType.Fax : Convert.ToInt32(AddrBookRecord[3].Trim()),
-                            Name = AddrBookRecord[4].Trim(),
-                            CompanyName = AddrBookRecord[5].Trim(),
-                            CanonicalAddr = AddrBookRecord[6].Trim(),
-                            DisplayAddr = AddrBookRecord[7].Trim(),
+                            Name = AddrBookRecord[4].Replace("\\&\\", "&").Replace("\\!\\", "!").Trim(),
+                            CompanyName = AddrBookRecord[5].Replace("\\&\\", "&").Replace("\\!\\", "!").Trim(),
+                            CanonicalAddr = AddrBookRecord[6].Replace("\\&\\", "&").Replace("\\!\\", "!").Trim(),
+                            DisplayAddr = AddrBookRecord[7].Replace("\\&\\", "&").Replace("\\!\\", "!").Trim(),
                             IsRRSOn = (!string.IsNullOrWhiteSpace(AddrBookRecord[8].Trim())) && Convert.ToBoolean(AddrBookRecord[8].Trim()),
                             IsRRFOn = (!string.IsNullOrWhiteSpace(AddrBookRecord[9].Trim())) && Convert.ToBoolean(AddrBookRecord[9].Trim()),
                             ContactTypeID = string.IsNullOrWhiteSpace(AddrBookRecord[10].Trim()) ? 1 : Convert.ToInt32(AddrBookRecord[10].Trim()),
@@ -504,7 +504,7 @@ namespace SelreLio.PrintDriver
                         //add notification list
                         if (!string.IsNullOrWhiteSpace(AddrBookRecord[11].Trim()))
                         {
-                            string[] notifyfieldlist = AddrBookRecord[11].Trim().Split(new string[] { "||" }, StringSplitOptions.None);
+                            string[] notifyfieldlist = AddrBookRecord[11].Replace("\\&\\", "&").Replace("\\!\\", "!").Trim().Split(new string[] { "||" }, StringSplitOptions.None);
 
                             foreach (string notifyfield in notifyfieldlist)
                             {
