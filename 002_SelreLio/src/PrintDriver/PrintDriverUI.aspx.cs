@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -88,8 +89,8 @@ namespace SelreLio.PrintDriver
 
                 if (!IsPostBack)
                 {
-                    xsender = Request["sender"].ToString();
-                    xcompany = Request["company"].ToString();
+                    xsender = Request["sender"] ?? string.Empty;
+                    xcompany = Request["company"] ?? string.Empty;
 
 
                     var objretrieval = ProviderBP.CreateObjRetrieval(_userID);
@@ -532,7 +533,7 @@ namespace SelreLio.PrintDriver
                             IsRRSOn = String.IsNullOrWhiteSpace(argary[8].Trim()) ? false : Convert.ToBoolean(argary[8].Trim()),
                             IsRRFOn = String.IsNullOrWhiteSpace(argary[9].Trim()) ? false : Convert.ToBoolean(argary[9].Trim()),
                             ContactTypeID = String.IsNullOrWhiteSpace(argary[10].Trim()) ? 1 : Convert.ToInt32(argary[10].Trim()),
-                            Seq = xrecps.Count + 1
+                            Seq = xrecps.Count == 0 ? 1 : xrecps.Max(r => r.Seq) + 1
                         };
 
                         if (obrecp.ContactTypeID == 2 && !String.IsNullOrWhiteSpace(argary[12].Trim()))
@@ -624,7 +625,7 @@ namespace SelreLio.PrintDriver
                 AddressType = (int)addrtype,
                 IsRRFOn = isrrfon,
                 IsRRSOn = isrrson,
-                Seq = xrecips.Count + 1
+                Seq = xrecips.Count == 0 ? 1 : xrecips.Max(r => r.Seq) + 1
             };
 
             if (!String.IsNullOrWhiteSpace(notifyaddr))
