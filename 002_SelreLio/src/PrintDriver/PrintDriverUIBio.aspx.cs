@@ -94,8 +94,8 @@ namespace SelreLio.PrintDriver
 
                 if (!IsPostBack)
                 {
-                    guiName = Request["sender"].ToString();
-                    company = Request["company"].ToString();
+                    guiName = Request["sender"] != null ? Request["sender"].ToString() : String.Empty;
+                    company = Request["company"] != null ? Request["company"].ToString() : String.Empty;
                     FXC3.BP.IF.Retr.IObjRetrieval objretrieval = FXC3.BP.ProviderBP.CreateObjRetrieval(_userID);
                     byte[] bytes = objretrieval.GetPDImage(_path);
                     _imgPageCount = ImgConvert.GetFrameCount(bytes);
@@ -498,7 +498,7 @@ namespace SelreLio.PrintDriver
                             IsRRSOn = (!string.IsNullOrWhiteSpace(AddrBookRecord[8].Trim())) && Convert.ToBoolean(AddrBookRecord[8].Trim()),
                             IsRRFOn = (!string.IsNullOrWhiteSpace(AddrBookRecord[9].Trim())) && Convert.ToBoolean(AddrBookRecord[9].Trim()),
                             ContactTypeID = string.IsNullOrWhiteSpace(AddrBookRecord[10].Trim()) ? 1 : Convert.ToInt32(AddrBookRecord[10].Trim()),
-                            Seq = recps.Count + 1,
+                            Seq = recps.Count > 0 ? recps.Max(x => x.Seq) + 1 : 1,
                             ContactID = Convert.ToInt64(AddrBookRecord[12].Trim())
                         };
                         //add notification list
@@ -580,7 +580,7 @@ namespace SelreLio.PrintDriver
                 AddressType = (int)addrtype,
                 IsRRFOn = isrrfon,
                 IsRRSOn = isrrson,
-                Seq = recps.Count + 1
+                Seq = recps.Count > 0 ? recps.Max(x => x.Seq) + 1 : 1
             };
             if (!string.IsNullOrWhiteSpace(notifyaddr))
             {
