@@ -186,19 +186,19 @@ namespace SelreLio.PrintDriverWin
                         sb.AppendFormat("{0}&&", addrList[i].AddressID);
                         sb.AppendFormat("{0}&&", addrList[i].Seq);
                         sb.AppendFormat("{0}&&", addrList[i].AddressTypeID);
-                        sb.AppendFormat("{0}&&", addrList[i].Name.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
-                        sb.AppendFormat("{0}&&", addrList[i].CompanyName.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
-                        sb.AppendFormat("{0}&&", addrList[i].CanonicalAddress.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
-                        sb.AppendFormat("{0}&&", addrList[i].DisplayAddress.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
+                        sb.AppendFormat("{0}&&", addrList[i].Name.Replace("&", "\\&\\").Replace("!", "\\!\\"));
+                        sb.AppendFormat("{0}&&", addrList[i].CompanyName.Replace("&", "\\&\\").Replace("!", "\\!\\"));
+                        sb.AppendFormat("{0}&&", addrList[i].CanonicalAddress.Replace("&", "\\&\\").Replace("!", "\\!\\"));
+                        sb.AppendFormat("{0}&&", addrList[i].DisplayAddress.Replace("&", "\\&\\").Replace("!", "\\!\\"));
                         sb.AppendFormat("{0}&&", addrList[i].IsRRSOn);
                         sb.AppendFormat("{0}&&", addrList[i].IsRRFOn);
                         sb.AppendFormat("{0}&&", addrList[i].ContactTypeID);
-                        sb.AppendFormat("{0}&&", addrList[i].NotifyAddress.Replace("&", "\\&\\").Replace("!", "\\!\\").Replace("'", "\\'"));
+                        sb.AppendFormat("{0}&&", addrList[i].NotifyAddress.Replace("&", "\\&\\").Replace("!", "\\!\\"));
                         sb.AppendFormat("{0}&&", addrList[i].ContactID);
                         sb.Append("!!");
                     }
 
-                    AjaxManager.ResponseScripts.Add(string.Format("returnData('{0}')", sb.ToString()));
+                    AjaxManager.ResponseScripts.Add(string.Format("returnData('{0}')", HttpUtility.JavaScriptStringEncode(sb.ToString())));
                 }
             }
         }
@@ -240,8 +240,8 @@ namespace SelreLio.PrintDriverWin
                     {
                         if (((ControlItem)tvAddrBooks.SelectedNode).Value.Trim().Equals(addr.AddrBookID.Trim()))
                         {
-                            if (((intCategory < 2 || intCategory == 3) && item["xAddressID"].Text.Replace("&nbsp;", "").Trim().Equals(addr.AddressID.Trim()))
-                                || ((intCategory == 2 || intCategory > 3) && (item["xSeq"].Text.Trim().Replace("&nbsp;", "").Equals(addr.Seq.ToString()))))
+                            if (((intCategory < 2 || intCategory == 4) && item["xAddressID"].Text.Replace("&nbsp;", "").Trim().Equals(addr.AddressID.Trim()))
+                                || ((intCategory == 2 || intCategory == 3 || intCategory > 4) && (item["xSeq"].Text.Trim().Replace("&nbsp;", "").Equals(addr.Seq.ToString()))))
                             {
                                 e.Item.Selected = true;
                                 break;
@@ -381,8 +381,8 @@ namespace SelreLio.PrintDriverWin
                         {
                             if (item.Selected == false)
                             {
-                                if (((intCategory < 2 || intCategory == 3) && item["xAddressID"].Text.Trim().Equals(addr.AddressID.Trim()))
-                                    || ((intCategory == 2 || intCategory > 3) && item["xSeq"].Text.Trim().Equals(addr.Seq.ToString())))
+                                if (((intCategory < 2 || intCategory == 4) && item["xAddressID"].Text.Trim().Equals(addr.AddressID.Trim()))
+                                    || ((intCategory == 2 || intCategory == 3 || intCategory > 4) && item["xSeq"].Text.Trim().Equals(addr.Seq.ToString())))
                                 {
                                     removeList.Add(addr);
                                     break;
