@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using System.Web;
 using System.Web.UI;
@@ -87,8 +88,8 @@ namespace SelreLio.PrintDriverWin
                 }
                 if (!IsPostBack)
                 {
-                    sender2 = Request["sender"].ToString();
-                    company = Request["company"].ToString();
+                    sender2 = Request["sender"] ?? string.Empty;
+                    company = Request["company"] ?? string.Empty;
                     IObjRetrieval objRetrieve = ProviderBP.CreateObjRetrieval(_userID);
                     //----Image Preview----
                     byte[] content = objRetrieve.GetPDImage(_path);
@@ -522,7 +523,7 @@ namespace SelreLio.PrintDriverWin
                             IsRRSOn = (!string.IsNullOrWhiteSpace(elements[8].Trim()) && Convert.ToBoolean(elements[8].Trim())),
                             IsRRFOn = (!string.IsNullOrWhiteSpace(elements[9].Trim()) && Convert.ToBoolean(elements[9].Trim())),
                             ContactTypeID = string.IsNullOrWhiteSpace(elements[10].Trim()) ? 1 : Convert.ToInt32(elements[10].Trim()),
-                            Seq = list.Count + 1
+                            Seq = list.Count == 0 ? 1 : list.Max(x => x.Seq) + 1
                         };
                         if (recp.ContactTypeID == 2 && !string.IsNullOrWhiteSpace(elements[12].Trim()))
                             recp.ContactID = Convert.ToInt64(elements[12].Trim());
@@ -609,7 +610,7 @@ namespace SelreLio.PrintDriverWin
                 AddressType = (int)addrtype,
                 IsRRFOn = isrrfon,
                 IsRRSOn = isrrson,
-                Seq = list.Count + 1
+                Seq = list.Count == 0 ? 1 : list.Max(x => x.Seq) + 1
             };
             if (!string.IsNullOrWhiteSpace(notifyaddr))
             {
