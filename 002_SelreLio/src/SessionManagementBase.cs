@@ -145,6 +145,7 @@ namespace SelreLio
             if (authUser == null)
             {
                 FormsAuthentication.RedirectToLoginPage();
+                Response.End();
             }
             else
             {
