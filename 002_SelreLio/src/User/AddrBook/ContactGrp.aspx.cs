@@ -568,7 +568,7 @@ namespace SelreLio.User.AddrBook
                 cnt.xContactID = address.ContactID;
                 cnt.xAddressID = address.AddressID;
 
-                cnt.xSeq = tmpList.Count;
+                cnt.xSeq = NextSeq(tmpList);
                 if (notiEmlExist) cnt.xNotifyAddr = txtNotifyEml.Text.Trim();
 
                 tmpList.Add(cnt);
@@ -692,6 +692,14 @@ namespace SelreLio.User.AddrBook
             }
         }
 
+        private int NextSeq(List<TmpCnt> list)
+        {
+            int seq = 0;
+            foreach (TmpCnt tc in list)
+                if (tc.xSeq >= seq) seq = tc.xSeq + 1;
+            return seq;
+        }
+
         private List<ContactAddress> GetContactAddrList(ref bool notiEmlExist, ref short prefDelivery)
         {
             if (!string.IsNullOrWhiteSpace(txtNotifyEml.Text.Trim()))
@@ -756,7 +764,7 @@ namespace SelreLio.User.AddrBook
                         cnt1.xIsRRFOn = (!string.IsNullOrEmpty(cntDet[9]) && Convert.ToBoolean(cntDet[9].Trim()));
                         cnt1.xIsRRSOn = (!string.IsNullOrEmpty(cntDet[8]) && Convert.ToBoolean(cntDet[8].Trim()));
                         cnt1.xNotifyAddr = FormatNotiAddr(cntDet[11]);
-                        cnt1.xSeq = tmpList.Count;
+                        cnt1.xSeq = NextSeq(tmpList);
                         if (isAddr)
                         {
                             cnt1.xAddressID = Convert.ToInt64(ca.AddressID);
