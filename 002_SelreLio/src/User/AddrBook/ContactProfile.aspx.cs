@@ -157,52 +157,52 @@ namespace SelreLio.User.AddrBook
             //type 1: Email
             ContactAddress addr = LookupAddrList(l, 1);
             addr = ParseAddress(1, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 2: Fax
             addr = LookupAddrList(l, 2);
             addr = ParseAddress(2, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 3: URL/HTTP
             addr = LookupAddrList(l, 3);
             addr = ParseAddress(3, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 4: URL/FTP
             addr = LookupAddrList(l, 4);
             addr = ParseAddress(4, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 5: FILE
             addr = LookupAddrList(l, 5);
             addr = ParseAddress(5, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 6: NET PRINTER
             addr = LookupAddrList(l, 6);
             addr = ParseAddress(6, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 7: Mobile phone#
             addr = LookupAddrList(l, 7);
             addr = ParseAddress(7, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 9: RawFax
             addr = LookupAddrList(l, 9);
             addr = ParseAddress(9, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 10: Phone#
             addr = LookupAddrList(l, 10);
             addr = ParseAddress(10, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             //type 12: CSID 
             addr = LookupAddrList(l, 12);
             addr = ParseAddress(12, addr, contactID);
-            if (addr is not null) l.Add(addr);
+            if (addr is not null && !l.Contains(addr)) l.Add(addr);
 
             return l;
         }
