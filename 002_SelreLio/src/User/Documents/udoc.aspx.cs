@@ -110,7 +110,7 @@ namespace SelreLio.User.Documents
                     }
 
                     //update doc folder name to button
-                    if (!string.IsNullOrWhiteSpace(Request.QueryString["folder"].Trim()))
+                    if (!string.IsNullOrWhiteSpace(Request.QueryString["folder"]))
                     {
                         System.Web.UI.WebControls.Label lbl = tlbbtnFolderName.FindControl("lblDocs") as System.Web.UI.WebControls.Label;
                         // The folder name comes from the query string, so it is HTML-encoded
