@@ -310,6 +310,11 @@ namespace SelreLio.User.Messages
                 _trackRecCount = Convert.ToInt32(ViewState["trackCount"]);
             }
 
+            if (ViewState["msgType"] != null)
+            {
+                _msgType = Convert.ToInt32(ViewState["msgType"]);
+            }
+
             if (_msgType == (int)FXCConstants.MessageType.Delivery || _trackRecCount > 0) 
             {
                 trackings.SearchID = _msgID;
