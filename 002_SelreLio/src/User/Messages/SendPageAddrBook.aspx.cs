@@ -318,7 +318,13 @@ namespace SelreLio.User.Messages
                     // check to see if the pagesize is bigger than main page size while change node
                     // this would result exception for invalid page size
                     if (pageIndex > Math.Ceiling(Convert.ToDouble(gridRetr.ItemCount) / Convert.ToDouble(this.grdAddrBook.PageSize)))
+                    {
                         this.grdAddrBook.CurrentPageIndex = 0;
+                        dt = gridRetr.GetMsgContactAddrDt(1, this.grdAddrBook.PageSize, this.orderByField,
+                            this.orderBySort,
+                            Convert.ToInt32(selectedNode), txtSearch.Text.Trim(), selectedFilter);
+                        this.grdAddrBook.DataSource = dt;
+                    }
                 }
                 else
                 {
@@ -556,10 +562,10 @@ namespace SelreLio.User.Messages
 
                     foreach (Address addr in listCurrent)
                     {
-                        if (this.tvAddrBook.SelectedNode.Value.Trim().Equals(addr.AddrBookID.Trim()))
+                        if (this.SelectedNode.Value.Trim().Equals(addr.AddrBookID.Trim()))
                         {
 
-                            int node = Convert.ToInt32(this.tvAddrBook.SelectedNode.Category.Trim());
+                            int node = Convert.ToInt32(this.SelectedNode.Category.Trim());
 
                             foreach (GridDataItem item in this.grdAddrBook.Items)
                             {
