@@ -162,6 +162,7 @@ namespace SelreLio.User.Messages
                             AddServerDoc(doc.ToString());
                         }
                     }
+                    ViewState["CompanySender"] = _companySender;
                 }
 
                 if (rf)
@@ -232,7 +233,7 @@ namespace SelreLio.User.Messages
                 OBMessage msg = new OBMessage()
                 {
                     SenderName = senderName,
-                    SenderCompName = _companySender,
+                    SenderCompName = ViewState["CompanySender"] as string ?? string.Empty,
                     Subject = txtSubject.Text.Trim(),
                     Notes = txtNote.Text.Trim(),
                     NotifySendFailed = Convert.ToBoolean(int.Parse(hfMSF.Value)),
@@ -374,7 +375,8 @@ namespace SelreLio.User.Messages
 
         protected void grdDoc_ItemCommand(object sender, Telerik.Web.UI.GridCommandEventArgs e)
         {
-            int cmd = Convert.ToInt32(e.CommandName.Trim());
+            int cmd;
+            if (!int.TryParse(e.CommandName.Trim(), out cmd)) return;
 
             Telerik.Web.UI.GridDataItem itm = e.Item as Telerik.Web.UI.GridDataItem;
 
