@@ -222,7 +222,7 @@ namespace SelreLio.User.Messages
             log.DebugFormat("[uImageViewer-LoadFrame] Begin : {0}", index);
             //First Parameter in get method is page count or frame index
 
-             imgView.ImageUrl = string.Format("../../imgget.aspx?zoom={0}&rotate={1}&page={2}&id={3}&path={4}", hiddenZoom.Value, currentRotate.Value, index, _id, HttpUtility.UrlEncode(filePath));
+             imgView.ImageUrl = string.Format("../../imgget.aspx?zoom={0}&rotate={1}&page={2}&id={3}&isxsact={4}&path={5}", hiddenZoom.Value, currentRotate.Value, index, _id, Convert.ToInt32(_isTransact), HttpUtility.UrlEncode(filePath));
             log.DebugFormat("[uImageViewer-LoadFrame] End : {0}", index);
         }
 
@@ -304,7 +304,7 @@ namespace SelreLio.User.Messages
         {
             if (!currentRotate.Value.Equals("0"))
             {
-                imgView.ImageUrl = "../../imgget.aspx?zoom=" + hiddenZoom.Value + "&rotate=0&page=" + cboSelectFrame.SelectedValue + "&path=" + HttpUtility.UrlEncode(hiddenPath.Value);
+                imgView.ImageUrl = string.Format("../../imgget.aspx?zoom={0}&rotate={1}&page={2}&id={3}&isxsact={4}&path={5}", hiddenZoom.Value, 0, cboSelectFrame.SelectedValue, hiddenPath.Value, Convert.ToInt32(_isTransact), HttpUtility.UrlEncode(filePath));
                 currentRotate.Value = "0";
             }
         }
@@ -313,7 +313,7 @@ namespace SelreLio.User.Messages
         {
             if (!currentRotate.Value.Equals("90"))
             {
-                imgView.ImageUrl = "../../imgget.aspx?zoom=" + hiddenZoom.Value + "&rotate=90&page=" + cboSelectFrame.SelectedValue + "&path=" + HttpUtility.UrlEncode(hiddenPath.Value);
+                imgView.ImageUrl = string.Format("../../imgget.aspx?zoom={0}&rotate={1}&page={2}&id={3}&isxsact={4}&path={5}", hiddenZoom.Value, 90, cboSelectFrame.SelectedValue, hiddenPath.Value, Convert.ToInt32(_isTransact), HttpUtility.UrlEncode(filePath));
                 currentRotate.Value = "90";
             }
         }
@@ -322,7 +322,7 @@ namespace SelreLio.User.Messages
         {
             if (!currentRotate.Value.Equals("180"))
             {
-                imgView.ImageUrl = "../../imgget.aspx?zoom=" + hiddenZoom.Value + "&rotate=180&page=" + cboSelectFrame.SelectedValue + "&path=" + HttpUtility.UrlEncode(hiddenPath.Value);
+                imgView.ImageUrl = string.Format("../../imgget.aspx?zoom={0}&rotate={1}&page={2}&id={3}&isxsact={4}&path={5}", hiddenZoom.Value, 180, cboSelectFrame.SelectedValue, hiddenPath.Value, Convert.ToInt32(_isTransact), HttpUtility.UrlEncode(filePath));
                 currentRotate.Value = "180";
             }
         }
@@ -331,7 +331,7 @@ namespace SelreLio.User.Messages
         {
             if (!currentRotate.Value.Equals("270"))
             {
-                imgView.ImageUrl = "../../imgget.aspx?zoom=" + hiddenZoom.Value + "&rotate=270&page=" + cboSelectFrame.SelectedValue + "&path=" + HttpUtility.UrlEncode(hiddenPath.Value);
+                imgView.ImageUrl = string.Format("../../imgget.aspx?zoom={0}&rotate={1}&page={2}&id={3}&isxsact={4}&path={5}", hiddenZoom.Value, 270, cboSelectFrame.SelectedValue, hiddenPath.Value, Convert.ToInt32(_isTransact), HttpUtility.UrlEncode(filePath));
                 currentRotate.Value = "270";
             }
         }
