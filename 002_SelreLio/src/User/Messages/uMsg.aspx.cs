@@ -1025,7 +1025,7 @@ namespace SelreLio.User.Messages
                 msgDt = r.GetApprovalMsgDt(appFilter, txtSearch.Text.Trim(), pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort);
                 if (msgDt.Rows.Count == 0 && pageNum > 1)
                 {
-                    pageNum = grdMsg.CurrentPageIndex - 1;
+                    pageNum = grdMsg.CurrentPageIndex;
                     msgDt = r.GetApprovalMsgDt(appFilter, txtSearch.Text.Trim(), pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort);
                 }
 
@@ -1036,7 +1036,7 @@ namespace SelreLio.User.Messages
                 msgDt = r.GetUserMsgDt(pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort, folderID, txtSearch.Text.Trim());
                 if (msgDt.Rows.Count == 0 && pageNum > 1)
                 {
-                    pageNum = grdMsg.CurrentPageIndex - 1;
+                    pageNum = grdMsg.CurrentPageIndex;
                     msgDt = r.GetUserMsgDt(pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort, folderID, txtSearch.Text.Trim());
                 }
 
@@ -1254,7 +1254,7 @@ namespace SelreLio.User.Messages
                     msgDt = r2.GetApprovalMsgDt(appFilter, txtSearch.Text.Trim(), pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort);
                     if (msgDt.Rows.Count == 0 && pageNum > 1)
                     {
-                        pageNum = grdMsg.CurrentPageIndex - 1;
+                        pageNum = grdMsg.CurrentPageIndex;
                         msgDt = r2.GetApprovalMsgDt(appFilter, txtSearch.Text.Trim(), pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort);
                     }
 
@@ -1265,7 +1265,7 @@ namespace SelreLio.User.Messages
                     msgDt = r2.GetUserMsgDt(pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort, folderID, txtSearch.Text.Trim());
                     if (msgDt.Rows.Count == 0 && pageNum > 1)
                     {
-                        pageNum = grdMsg.CurrentPageIndex - 1;
+                        pageNum = grdMsg.CurrentPageIndex;
                         msgDt = r2.GetUserMsgDt(pageNum, grdMsg.PageSize, this.OrderByField, this.OrderBySort, folderID, txtSearch.Text.Trim());
                     }
 
