@@ -322,7 +322,8 @@ namespace SelreLio.User.Search
             int selectedIndex = -1;
             if (!string.IsNullOrWhiteSpace(selectedValue))
             {
-                selectedIndex = tlbbtnRefreshInt.Buttons.FindButtonByValue(selectedValue).Index;
+                RadToolBarButton selectedButton = tlbbtnRefreshInt.Buttons.FindButtonByValue(selectedValue);
+                selectedIndex = (selectedButton == null) ? -1 : selectedButton.Index;
             }
             if (selectedIndex > -1)
             {
