@@ -29,6 +29,11 @@ namespace SelreLio.User.Setting
         /// so no row is skipped when checkboxes are merged.
         /// </summary>
         private int savedSeq = 0;
+        /// <summary>
+        /// Set when the list is reloaded from the server in this request, so the grid's old
+        /// checkboxes are not merged into it.
+        /// </summary>
+        private bool reloaded = false;
         
         #endregion
 
@@ -198,7 +203,7 @@ namespace SelreLio.User.Setting
                         {
                             // The row whose values came from the popup in this request is skipped,
                             // so its stale grid checkboxes do not overwrite them.
-                            if (item["xSeq"].Text.Trim().Equals(ca.Sequence.ToString()) && ca.Sequence != savedSeq)
+                            if (!reloaded && item["xSeq"].Text.Trim().Equals(ca.Sequence.ToString()) && ca.Sequence != savedSeq)
                             {
                                 CheckBox p = item["xPrimary"].FindControl("chkPrimary") as CheckBox;
                                 CheckBox nor = item["xNOR"].FindControl("chkNOR") as CheckBox;
@@ -293,7 +298,7 @@ namespace SelreLio.User.Setting
                 case MenuItem.Save: Save(); break;
                 // Refresh reloads from the server and discards unsaved address edits held in
                 // ViewState.
-                case MenuItem.Refresh: PopulateField(); break;
+                case MenuItem.Refresh: PopulateField(); reloaded = true; grdAddr.Rebind(); break;
             }
         }
 
