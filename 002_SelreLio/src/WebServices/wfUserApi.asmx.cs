@@ -1573,7 +1573,7 @@ namespace SelreLio.WebServices
                 if (long.TryParse(deliveryID, out delID))
                 {
                     //exec
-                    output = sdkMgr.DownloadMessage(delID, true, 0, downloadType, startPageIndex, null);
+                    output = sdkMgr.DownloadMessage(delID, false, 0, downloadType, startPageIndex, null);
                 }
                 else
                 {
