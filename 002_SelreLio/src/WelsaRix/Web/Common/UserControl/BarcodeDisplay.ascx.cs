@@ -173,9 +173,9 @@ namespace WelsaRix.Web.Common.UserControl
                     Label lblpage = new Label();
                     lblpage.Text = objBar.AppearInPage.ToString();
                     Label lblvalue = new Label();
-                    lblvalue.Text = objBar.BarCodeValue;
+                    lblvalue.Text = HttpUtility.HtmlEncode(objBar.BarCodeValue);
                     Label lbltype = new Label();
-                    lbltype.Text = objBar.BarCodeType;
+                    lbltype.Text = HttpUtility.HtmlEncode(objBar.BarCodeType);
                     Label lblcount = new Label();
                     lblcount.Text = intCounter.ToString();
                     cell1.Controls.Add(lblcount);
