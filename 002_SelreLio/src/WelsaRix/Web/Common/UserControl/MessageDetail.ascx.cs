@@ -224,9 +224,9 @@ namespace WelsaRix.Web.Common.UserControl
         /// <param name="e">The e<see cref="GridItemEventArgs"/></param>
         protected void grdDelgHist_ItemDataBound(object sender, GridItemEventArgs e)
         {
-            if (e.Item.DataItem is GridDataItem)
+            if (e.Item is GridDataItem)
             {
-                GridDataItem dataItem = e.Item.DataItem as GridDataItem;
+                GridDataItem dataItem = e.Item as GridDataItem;
 
                 // xActionID must hold an integer; Convert.ToInt32 throws FormatException
                 // otherwise.
