@@ -152,6 +152,7 @@ namespace report_lib.R1 {
 
                 (sender as Telerik.Reporting.Processing.Chart).DataSource = FXC3.DL.DC.DbUtil.ExecuteQuery(szSQL, daParams, new FXC3.DL.DC.DbConnectionString(true));
             } catch (System.Exception) {
+                throw;
             }
         }
 
@@ -216,7 +217,7 @@ namespace report_lib.R1 {
             this.chart1.PlotArea.Appearance.SeriesPalette = "Light";
             this.chart1.PlotArea.EmptySeriesMessage.Appearance.Visible = true;
             this.chart1.PlotArea.EmptySeriesMessage.Visible = true;
-            this.chart1.PlotArea.XAxis.Appearance.ValueFormat = Telerik.Reporting.Charting.Styles.ChartValueFormat.LongTime;
+            this.chart1.PlotArea.XAxis.Appearance.ValueFormat = Telerik.Reporting.Charting.Styles.ChartValueFormat.ShortDate;
             this.chart1.PlotArea.XAxis.AutoScale = false;
             this.chart1.PlotArea.XAxis.AxisLabel.Appearance.RotationAngle = 320f;
             this.chart1.PlotArea.XAxis.AxisLabel.TextBlock.Text = "Date";
