@@ -185,7 +185,7 @@ namespace report_lib.outboundPortUtilPct
                             ,CONVERT(varchar,CONVERT(numeric(9,1),CASE WHEN SUM(f.x17pm)/3600.00 > 1 THEN 1 ELSE SUM(f.x17pm)/3600.00 END * 100)) + N'%' x17pm
                             ,CONVERT(varchar,CONVERT(numeric(9,1),CASE WHEN SUM(f.x18pm)/3600.00 > 1 THEN 1 ELSE SUM(f.x18pm)/3600.00 END * 100)) + N'%' x18pm
                         FROM dbo.fxfn_XmitTimeDisperse_get(1,@xStartDate,@xEndDate) f 
-                            RIGHT JOIN dbo.fxtb_Messages_Transmits_2 t2 WITH (NOLOCK) ON (t2.xMsgTransmitID = f.xMsgTransmitID) 
+                            JOIN dbo.fxtb_Messages_Transmits_2 t2 WITH (NOLOCK) ON (t2.xMsgTransmitID = f.xMsgTransmitID) 
                             JOIN dbo.fxtb_Messages_Transacts t WITH (NOLOCK) ON (t2.xMsgTransactID = t.xMsgTransactID) 
                             JOIN dbo.fxtb_Messages m WITH (NOLOCK) ON (t.xMessageID = m.xMessageID AND m.xUserID = @xUserID ) 
                             LEFT JOIN dbo.fxtb_Agents a WITH (NOLOCK) ON (t2.xAgentID = a.xAgentID) 
@@ -218,7 +218,7 @@ namespace report_lib.outboundPortUtilPct
                         ,CONVERT(varchar,CONVERT(numeric(9,1),CASE WHEN SUM(f.x17pm)/3600.00 > 1 THEN 1 ELSE SUM(f.x17pm)/3600.00 END * 100)) + N'%' x17pm
                         ,CONVERT(varchar,CONVERT(numeric(9,1),CASE WHEN SUM(f.x18pm)/3600.00 > 1 THEN 1 ELSE SUM(f.x18pm)/3600.00 END * 100)) + N'%' x18pm
                     FROM dbo.fxfn_XmitTimeDisperse_get(1,@xStartDate,@xEndDate) f 
-                        RIGHT JOIN dbo.fxtb_Messages_Transmits_2 t2 WITH (NOLOCK) ON (t2.xMsgTransmitID = f.xMsgTransmitID) 
+                        JOIN dbo.fxtb_Messages_Transmits_2 t2 WITH (NOLOCK) ON (t2.xMsgTransmitID = f.xMsgTransmitID) 
                         JOIN dbo.fxtb_Messages_Transacts t WITH (NOLOCK) ON (t2.xMsgTransactID = t.xMsgTransactID) 
                         JOIN dbo.fxtb_Messages m WITH (NOLOCK) ON (t.xMessageID = m.xMessageID AND m.xDomainID = @xDomainID ) 
                         LEFT JOIN dbo.fxtb_Agents a WITH (NOLOCK) ON (t2.xAgentID = a.xAgentID) 
@@ -249,7 +249,7 @@ namespace report_lib.outboundPortUtilPct
                         ,CONVERT(varchar,CONVERT(numeric(9,1),CASE WHEN SUM(f.x17pm)/3600.00 > 1 THEN 1 ELSE SUM(f.x17pm)/3600.00 END * 100)) + N'%' x17pm
                         ,CONVERT(varchar,CONVERT(numeric(9,1),CASE WHEN SUM(f.x18pm)/3600.00 > 1 THEN 1 ELSE SUM(f.x18pm)/3600.00 END * 100)) + N'%' x18pm
                     FROM dbo.fxfn_XmitTimeDisperse_get(1,@xStartDate,@xEndDate) f 
-                        RIGHT JOIN dbo.fxtb_Messages_Transmits_2 t2 WITH (NOLOCK) ON (t2.xMsgTransmitID = f.xMsgTransmitID) 
+                        JOIN dbo.fxtb_Messages_Transmits_2 t2 WITH (NOLOCK) ON (t2.xMsgTransmitID = f.xMsgTransmitID) 
                         JOIN dbo.fxtb_Messages_Transacts t WITH (NOLOCK) ON (t2.xMsgTransactID = t.xMsgTransactID) 
                         JOIN dbo.fxtb_Messages m WITH (NOLOCK) ON (t.xMessageID = m.xMessageID AND m.xDomainID IN (SELECT xJntChildDomainID FROM dbo.fxtb_Domains_Joints WITH (NOLOCK) WHERE xJntParentDomainID = @xDomainID) ) 
                         LEFT JOIN dbo.fxtb_Agents a WITH (NOLOCK) ON (t2.xAgentID = a.xAgentID) 
