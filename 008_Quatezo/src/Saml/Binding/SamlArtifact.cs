@@ -192,11 +192,11 @@ namespace Quatezo.Saml.Binding
         /// <returns></returns>
         public static byte[] GetSourceId(string identificationUrl)
         {
-            // The MD5 digest is 16 bytes, so the source id is the hash followed by 4 zero bytes. A
+            // The SHA-1 digest is 20 bytes, so the source id is the whole hash. A
             // null URL makes GetBytes throw.
             var remaining = new byte[20];
             var bytes = Encoding.UTF8.GetBytes(identificationUrl);
-            bytes = MD5.Create().ComputeHash(bytes);
+            bytes = SHA1.Create().ComputeHash(bytes);
 
             var length = Math.Min(remaining.Length, bytes.Length);
             Array.Copy(bytes, 0, remaining, 0, length);
