@@ -150,7 +150,7 @@ namespace Quatezo.Saml
             {
                 throw new SamlException(SamlExceptionStatus.SamlObjectIsNotSigned);
             }
-            xmlElement.AppendChild(this.signature);
+            xmlElement.AppendChild(xmlElement.OwnerDocument.ImportNode(this.signature, true));
         }
 
         /// <summary>
