@@ -332,7 +332,7 @@ namespace Quatezo.Saml
             }
             else
             {
-                returnValue = (XmlElement)signatureElement.SelectSingleNode("//*[local-name(.) = 'KeyInfo' and namespace-uri(.) = 'http://www.w3.org/2000/09/xmldsig#']");
+                returnValue = (XmlElement)signatureElement.SelectSingleNode("*[local-name(.) = 'KeyInfo' and namespace-uri(.) = 'http://www.w3.org/2000/09/xmldsig#']");
             }
 
             return returnValue;
