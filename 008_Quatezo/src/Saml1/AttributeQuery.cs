@@ -58,14 +58,14 @@ namespace Quatezo.Saml1
 		public static bool IsValid (XmlElement xmlElement)
 		{
 			if (xmlElement == null) throw new ArgumentNullException("xmlElement");
-			return xmlElement.LocalName.Equals("AttributeQuery") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:assertion");
+			return xmlElement.LocalName.Equals("AttributeQuery") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:protocol");
 		}
 
 		public override XmlElement GetXml (XmlDocument xmlDocument)
 		{
 			if (xmlDocument == null) throw new ArgumentNullException("xmlDocument");
 
-			XmlElement element = xmlDocument.CreateElement("saml", "AttributeQuery", "urn:oasis:names:tc:SAML:1.0:assertion");
+			XmlElement element = xmlDocument.CreateElement("samlp", "AttributeQuery", "urn:oasis:names:tc:SAML:1.0:protocol");
 
 			// The subject goes first as the element's child. Nothing checks for null here, so a
 			// query without a subject fails at AppendChild.
