@@ -48,13 +48,13 @@ namespace Quatezo.Saml1
 		public static bool IsValid (XmlElement xmlElement)
 		{
 			if (xmlElement == null) throw new ArgumentNullException("xmlElement");
-			return xmlElement.LocalName.Equals("AuthenticationQuery") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:assertion");
+			return xmlElement.LocalName.Equals("AuthenticationQuery") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:protocol");
 		}
 
 		public override XmlElement GetXml (XmlDocument xmlDocument)
 		{
 			if (xmlDocument == null) throw new ArgumentNullException("xmlDocument");
-			XmlElement element = xmlDocument.CreateElement("saml", "AuthenticationQuery", "urn:oasis:names:tc:SAML:1.0:assertion");
+			XmlElement element = xmlDocument.CreateElement("samlp", "AuthenticationQuery", "urn:oasis:names:tc:SAML:1.0:protocol");
 			// The subject is appended first. A missing subject makes AppendChild fail.
 			element.AppendChild(base.GetXml(xmlDocument));
 			element.SetAttribute("AuthenticationMethod", _authenticationMethod);
