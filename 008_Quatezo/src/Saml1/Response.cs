@@ -71,8 +71,8 @@ namespace Quatezo.Saml1 {
       // Parsed responses get a typed list, so adding an XmlElement through Assertions throws here,
       // unlike with the parameterless constructor's ArrayList.
       _assertions = new List<Assertion>();
-      // The result is discarded, so an element with another name is still parsed as a response.
-      IsValid(xmlElement);
+      // An element with another name is rejected before its children are parsed.
+      CheckXml(xmlElement);
       foreach (XmlNode node in xmlElement.ChildNodes) {
         if (node is XmlElement) {
           XmlElement childElement = (XmlElement) node;
