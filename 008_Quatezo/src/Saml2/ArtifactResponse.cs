@@ -38,11 +38,15 @@ namespace Quatezo.Saml2
             if (!IsValid(xmlElement)) {
                 throw new SamlException(SamlExceptionStatus.XmlIsNotAnArtifactResponse);
             }
-            // The last element child wins, so Issuer, Signature or Status can end up as Message
-            // when no later child follows them.
+            // The last element child other than Issuer, Signature, Extensions or Status is taken
+            // as Message; if there is none, Message stays null.
             foreach (XmlNode node in xmlElement.ChildNodes) {
-                if (node is XmlElement) {
-                    m_message = (XmlElement) node;
+                XmlElement child = node as XmlElement;
+                if (child != null
+                    && !(child.LocalName == "Issuer" && child.NamespaceURI == "urn:oasis:names:tc:SAML:2.0:assertion")
+                    && !(child.LocalName == "Signature" && child.NamespaceURI == SignedXml.XmlDsigNamespaceUrl)
+                    && !((child.LocalName == "Extensions" || child.LocalName == "Status") && child.NamespaceURI == "urn:oasis:names:tc:SAML:2.0:protocol")) {
+                    m_message = child;
                 }
             }
         }
