@@ -179,9 +179,12 @@ namespace Quatezo.Saml2
             if (m_subject != null) {
                 assertionElement.AppendChild(m_subject.GetXml(xmlDocument));
             }
-            // Advice is read on parse but never written out here.
+            // Advice follows Conditions, as the schema orders them.
             if (m_conditions != null) {
                 assertionElement.AppendChild(m_conditions.GetXml(xmlDocument));
+            }
+            if (m_advice != null) {
+                assertionElement.AppendChild(m_advice.GetXml(xmlDocument));
             }
             // This throws if Statements was set to null.
             foreach (Statement statement in m_statements) {
