@@ -44,9 +44,9 @@ namespace Quatezo.Saml2
 
             if (data != null)
             {
-                // The cast to XmlElement throws if the list holds text or whitespace nodes, as the
-                // ChildNodes stored by the XML constructor can.
-                foreach (XmlElement dataElement in data)
+                // The list may hold text or whitespace nodes, as the ChildNodes stored by the
+                // XML constructor can, so each entry is taken as a plain node.
+                foreach (XmlNode dataElement in data)
                 {
                     // Each node is imported because it may belong to a different document.
                     element.AppendChild(element.OwnerDocument.ImportNode(dataElement, true));
