@@ -338,7 +338,7 @@ namespace Quatezo.Saml2.Metadata
 		{}
 
 		/// <summary>
-		/// Only the element name is checked here; the profile text is not read into ProfileUri.
+		/// The element name is checked before the profile text is read into ProfileUri.
 		/// </summary>
 		public AttributeProfile(XmlElement xmlElement) : base(xmlElement)
 		{
@@ -346,6 +346,7 @@ namespace Quatezo.Saml2.Metadata
 			{
 				throw new SamlException(SamlExceptionStatus.XmlIsNotAnAttributeProfile);
 			}
+			_profileUri = xmlElement.InnerText;
 		}
 
 		#endregion
@@ -701,7 +702,7 @@ namespace Quatezo.Saml2.Metadata
 		{}
 
 		/// <summary>
-		/// Only the element name is checked; the text is not read into Format.
+		/// The element name is checked before the text is read into Format.
 		/// </summary>
 		public NameIdFormat(XmlElement xmlElement) : base(xmlElement)
 		{
@@ -709,6 +710,7 @@ namespace Quatezo.Saml2.Metadata
 			{
 				throw new SamlException(SamlExceptionStatus.XmlIsNotANameIdFormat);
 			}
+			_format = xmlElement.InnerText;
 		}
 
 		#endregion
