@@ -19,6 +19,9 @@ namespace Quatezo.Saml2
 		/// <summary> Proxy Count. </summary>
 		private int proxyCount;
 
+		/// <summary> Whether Proxy Count is present. </summary>
+		private bool proxyCountSpecified;
+
 		/// <summary> Requester IDs. </summary>
 		private IList<RequesterId> requesterIds;
 
@@ -46,6 +49,8 @@ namespace Quatezo.Saml2
 			{
 				throw new SamlException(SamlExceptionStatus.FailedToConvertProxyCountToInteger);
 			}
+
+			proxyCountSpecified = xmlElement.HasAttribute("ProxyCount");
 
 			foreach (XmlNode node in xmlElement.ChildNodes)
 			{
@@ -86,7 +91,10 @@ namespace Quatezo.Saml2
 		{
 			XmlElement xmlElement = xmlDocument.CreateElement("samlp", "Scoping", Saml20Constants.PROTOCOL);
 
-			xmlElement.SetAttribute("ProxyCount", this.proxyCount.ToString());
+			if (proxyCountSpecified)
+			{
+				xmlElement.SetAttribute("ProxyCount", this.proxyCount.ToString());
+			}
 
 			if (idpList != null)
 			{
@@ -133,6 +141,7 @@ namespace Quatezo.Saml2
 			set
 			{
 				proxyCount = value;
+				proxyCountSpecified = true;
 			}
 		}
 
