@@ -73,6 +73,7 @@ namespace report_lib.R2
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }

@@ -67,13 +67,13 @@ namespace Quatezo.Saml1
 		public static bool IsValid (XmlElement xmlElement)
 		{
 			if (xmlElement == null) throw new ArgumentNullException("xmlElement");
-			return xmlElement.LocalName.Equals("AuthorizationDecisionQuery") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:assertion");
+			return xmlElement.LocalName.Equals("AuthorizationDecisionQuery") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:protocol");
 		}
 
 		public override XmlElement GetXml (XmlDocument xmlDocument)
 		{
 			if (xmlDocument == null) throw new ArgumentNullException("xmlDocument");
-			XmlElement element = xmlDocument.CreateElement("saml", "AuthorizationDecisionQuery", "urn:oasis:names:tc:SAML:1.0:assertion");
+			XmlElement element = xmlDocument.CreateElement("samlp", "AuthorizationDecisionQuery", "urn:oasis:names:tc:SAML:1.0:protocol");
 			element.AppendChild(base.GetXml(xmlDocument));
 			// Resource is always written, even when it is null.
 			element.SetAttribute("Resource", _resource);

@@ -59,9 +59,7 @@ namespace Quatezo.Saml1 {
         throw new ArgumentNullException("xmlElement");
       }
 
-      // RespondWith is matched in the SAML 1.0 assertion namespace, not the protocol namespace
-      // used by Request.
-      return xmlElement.LocalName.Equals("RespondWith") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:assertion");
+      return xmlElement.LocalName.Equals("RespondWith") && xmlElement.NamespaceURI.Equals("urn:oasis:names:tc:SAML:1.0:protocol");
     }
 
     /// <summary>
@@ -80,7 +78,7 @@ namespace Quatezo.Saml1 {
         throw new ArgumentNullException("xmlDocument");
       }
 
-      XmlElement xmlElement = xmlDocument.CreateElement("saml", "RespondWith", "urn:oasis:names:tc:SAML:1.0:assertion");
+      XmlElement xmlElement = xmlDocument.CreateElement("samlp", "RespondWith", "urn:oasis:names:tc:SAML:1.0:protocol");
       // CreateTextNode escapes the value, so characters such as '<' are written as entities, not
       // markup.
       xmlElement.AppendChild(xmlDocument.CreateTextNode(_value));
