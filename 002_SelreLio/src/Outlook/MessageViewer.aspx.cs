@@ -276,6 +276,11 @@ namespace SelreLio.Outlook
             {
                 _trackRecCount = Convert.ToInt32(this.ViewState["trackCount"]);
             }
+
+            if (this.ViewState["msgType"] != null)
+            {
+                _msgType = Convert.ToInt32(this.ViewState["msgType"]);
+            }
             
             if (_msgType == 1 || _trackRecCount > 0)
             {

@@ -135,9 +135,9 @@ namespace SelreLio.Admin.Services
             int idx = -1;
             if (!string.IsNullOrWhiteSpace(selInterval))
             {
-                // The default interval must match the Value of one of the buttons built above.
+                // A default interval that matches no Value of the buttons built above selects no button.
                 RadToolBarButton rtb = (RadToolBarButton)tlbbtnRefreshInt.Buttons.FindButtonByValue(selInterval);
-                idx = rtb.Index;
+                if (rtb != null) idx = rtb.Index;
             }
 
 

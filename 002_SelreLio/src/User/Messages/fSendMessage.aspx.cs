@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -506,7 +507,7 @@ namespace SelreLio.User.Messages
         private void AddRecp(OBRecipient recp)
         {
             List<OBRecipient> list = RecpList;
-            recp.Seq = list.Count + 1;
+            recp.Seq = list.Count == 0 ? 1 : list.Max(x => x.Seq) + 1;
             list.Add(recp);
             RecpList = list;
             grdRecp.Rebind();
@@ -560,7 +561,7 @@ namespace SelreLio.User.Messages
                             IsRRSOn = !string.IsNullOrWhiteSpace(member[8].Trim()) && Convert.ToBoolean(member[8].Trim()),
                             IsRRFOn = !string.IsNullOrWhiteSpace(member[9].Trim()) && Convert.ToBoolean(member[9].Trim()),
                             ContactTypeID = string.IsNullOrWhiteSpace(member[10].Trim()) ? (int)ContactType.SINGLE : Convert.ToInt32(member[10].Trim()),
-                            Seq = list.Count + 1,
+                            Seq = list.Count == 0 ? 1 : list.Max(x => x.Seq) + 1,
                             ExtAddrBookID = addrBookID == 0 ? member[0].Trim() : string.Empty
                         };
                         if (r.ContactTypeID == (int)ContactType.GROUP && !string.IsNullOrWhiteSpace(member[12].Trim()))
@@ -614,7 +615,7 @@ namespace SelreLio.User.Messages
                         OBRecipient r = new OBRecipient()
                         {
                             UserID = user.UserID,
-                            Seq = list.Count + 1,
+                            Seq = list.Count == 0 ? 1 : list.Max(x => x.Seq) + 1,
                             AddressType = (int)AddrTypes.INTERNAL,
                             CanonicalAddr = user.UserID.ToString(),
                             DisplayAddr = user.Name,
