@@ -19,18 +19,18 @@ namespace SelreLio.Common.Dialog
         #region Page Event
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Request.QueryString["a"] != null)
+            {
+                if (this.authUser.RoleID == FXC3UserRole.StandardUser || this.authUser.RoleID == FXC3UserRole.SuperUser)
+                {
+                    // invalid attampt to use this window.
+                    FormsAuthentication.SignOut();
+                    FormsAuthentication.RedirectToLoginPage("error=1");
+                }
+            }
+
             if (!this.Page.IsPostBack)
             {
-                if (Request.QueryString["a"] != null)
-                {
-                    if (this.authUser.RoleID == FXC3UserRole.StandardUser || this.authUser.RoleID == FXC3UserRole.SuperUser)
-                    {
-                        // invalid attampt to use this window.
-                        FormsAuthentication.SignOut();
-                        FormsAuthentication.RedirectToLoginPage("error=1");
-                    }
-                }
-
                 this.grdUsr.PageSize = this.authUser.DefaultPageSize;
 
                 // ===============================================
