@@ -15,6 +15,11 @@ namespace SelreLio.Admin.GlobalSetting
 {
     public partial class aOBRRAttemptForm : AdminManagementBase
     {
+        /// <summary>
+        /// Shown in the hidden password fields instead of a stored remote server password.
+        /// </summary>
+        private const string PasswordMask = "********";
+
         protected void Page_Load(object sender, EventArgs e)
         {
             try
@@ -63,8 +68,8 @@ namespace SelreLio.Admin.GlobalSetting
                 txtFaxServer.Text = attempt.ServerIP;
                 txtRmtUsrNm.Text = attempt.RemoteUsername1;
                 txtRmtUsrNm2.Text = attempt.RemoteUsername2;
-                hfPwd1.Value = attempt.RemotePassword1;
-                hfPwd2.Value = attempt.RemotePassword2;
+                hfPwd1.Value = String.IsNullOrEmpty(attempt.RemotePassword1) ? string.Empty : PasswordMask;
+                hfPwd2.Value = String.IsNullOrEmpty(attempt.RemotePassword2) ? string.Empty : PasswordMask;
             }
             catch (FXCException ex)
             {
@@ -139,6 +144,15 @@ namespace SelreLio.Admin.GlobalSetting
 
                 if (Request.QueryString["obid"] != null) attempt.OBRouteID = Convert.ToInt32(Request.QueryString["obid"]);
                 attempt.AttemptID = (Request.QueryString["id"] != null) ? int.Parse(Request.QueryString["id"]) : 0;
+                // The mask coming back unchanged on an existing attempt keeps the stored password.
+                if (attempt.AttemptID > 0 && (attempt.RemotePassword1 == PasswordMask || attempt.RemotePassword2 == PasswordMask))
+                {
+                    OBRouteAttempt stored = ProviderBP.CreateObjRetrieval(authUser.UserID).GetOBRouteAttempt(attempt.AttemptID);
+                    if (attempt.RemotePassword1 == PasswordMask)
+                        attempt.RemotePassword1 = stored.RemotePassword1;
+                    if (attempt.RemotePassword2 == PasswordMask)
+                        attempt.RemotePassword2 = stored.RemotePassword2;
+                }
 
                 string description = GetLocalResourceObject("ResultSaved") == null ? "Alternative network routing is saved." : GetLocalResourceObject("ResultSaved").ToString();
 
