@@ -85,18 +85,21 @@ namespace SelreLio.Admin.DmnSetting
 
 				IObjRetrieval objRetrieval = ProviderBP.CreateObjRetrieval(authUser.UserID);
 				IAdminManager adminManager = ProviderBP.CreateAdminManager(authUser.UserID, authUser.IpAddress);
+				List<DomainConfig> dmnCfgList = GetDmnConfig();
+				if (dmnCfgList.Count == 0)
+					return;
 
 				// A value of 1 saves for the selected domain only. Any other value applies the
 				// same settings to every domain.
 				if (val == 1)
 				{
-					adminManager.SaveSetting(DomainConfigType.UserPermission, GetDmnConfig());
+					adminManager.SaveSetting(DomainConfigType.UserPermission, dmnCfgList);
 					// When the local resource is missing, fixed English text is shown instead.
 					resultMsg = (GetLocalResourceObject("ResultSaved") == null) ? "Setting is updated." : GetLocalResourceObject("ResultSaved").ToString().Trim();
 				}
 				else
 				{
-					adminManager.ApplyToAll(DomainConfigType.UserPermission, GetDmnConfig());
+					adminManager.ApplyToAll(DomainConfigType.UserPermission, dmnCfgList);
 					// When the local resource is missing, fixed English text is shown instead.
 					resultMsg = (GetLocalResourceObject("ResultSavedAll") == null) ? "Setting is applied to all domains." : GetLocalResourceObject("ResultSavedAll").ToString().Trim();
 				}
