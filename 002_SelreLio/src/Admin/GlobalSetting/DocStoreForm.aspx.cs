@@ -79,6 +79,7 @@ namespace SelreLio.Admin.GlobalSetting
             txtAddrMask.Text = "";
             txtUsrName.Text = "";
             txtPwd.Text = "";
+            ViewState["id"] = null;
 
             // A new store defaults the encryption combo to "1".
             ddlEncrypt.SelectedValue = "1";
