@@ -289,7 +289,21 @@ namespace SelreLio.Outlook
                     // to the first. Example: 45 items at page size 20 make 3 pages, so idx 4
                     // resets to page 0.
                     if(idx > Math.Ceiling(Convert.ToDouble(objGridRetr.ItemCount) / Convert.ToDouble(grdAddrBk.PageSize)))
+                    {
                         grdAddrBk.CurrentPageIndex = 0;
+                        idx = 1;
+                        if (cat == (int)FXC3.DL.Category.InternalDomainAddressBook)
+                            dt = objGridRetr.GetIntDmnABContactDt(idx, grdAddrBk.PageSize,
+                                                           this.OrderByField, OrderBySort, Convert.ToInt32(filter), txt.Text.Trim());
+                        else if (filter.Equals("0"))
+                            dt = objGridRetr.GetSharedContactDt(idx, grdAddrBk.PageSize,
+                                                           this.OrderByField, OrderBySort, txt.Text.Trim());
+                        else
+                            dt = objGridRetr.GetAddrBookContactDt(idx, grdAddrBk.PageSize,
+                                                           this.OrderByField, OrderBySort, Convert.ToInt32(filter), txt.Text.Trim());
+                        grdAddrBk.DataSource = dt;
+                        grdAddrBk.VirtualItemCount = objGridRetr.ItemCount;
+                    }
                 }
                 else
                 {

@@ -1077,6 +1077,13 @@ namespace SelreLio.Outlook
                     grdMsg.MasterTableView.ClientDataKeyNames = new string[] { "xMessageID", "xUserMsgID", "xIsRead" };
                 }
 
+                // Past the last page the grid resets to the first below, so fetch page 1 now.
+                if (pageNum > Math.Ceiling(Convert.ToDouble(gridRetr.ItemCount) / Convert.ToDouble(grdMsg.PageSize)))
+                {
+                    if (folderID == 1011) dt = gridRetr.GetApprovalMsgDt(appFilter, rtxt.Text.Trim(), 1, grdMsg.PageSize, OrderByField, OrderBySort);
+                    else dt = gridRetr.GetUserMsgDt(1, grdMsg.PageSize, OrderByField, OrderBySort, folderID, rtxt.Text.Trim());
+                }
+
                 // The retrieved table must not already have this column, or Add throws. The
                 // description is filled only when all three status columns are present; otherwise
                 // it stays empty.

@@ -93,7 +93,12 @@ namespace SelreLio.PrintDriver
                     grdAddrBookContacts.DataSource = dt;
                     grdAddrBookContacts.VirtualItemCount = objGrd.ItemCount;
                     if (pageindex > Math.Ceiling(Convert.ToDouble(objGrd.ItemCount) / Convert.ToDouble(grdAddrBookContacts.PageSize)))
+                    {
                         grdAddrBookContacts.CurrentPageIndex = 0;
+                        dt = objGrd.GetMsgContactAddrDt(1, grdAddrBookContacts.PageSize, orderByField, orderBySort, Convert.ToInt32(nodeValue), txtSearch.Text.Trim(), 0);
+                        grdAddrBookContacts.DataSource = dt;
+                        grdAddrBookContacts.VirtualItemCount = objGrd.ItemCount;
+                    }
                 }
                 else
                 {

@@ -100,7 +100,12 @@ namespace SelreLio.PrintDriverWin
                     grdAddrBookContacts.VirtualItemCount = objGridRetr.ItemCount;
 
                     if (pageIndex > Math.Ceiling(System.Convert.ToDouble(objGridRetr.ItemCount) / System.Convert.ToDouble(grdAddrBookContacts.PageSize)))
+                    {
                         grdAddrBookContacts.CurrentPageIndex = 0;
+                        dt = objGridRetr.GetMsgContactAddrDt(1, grdAddrBookContacts.PageSize, orderByField, orderBySort, Convert.ToInt32(strAddrBookID), radTxtBox.Text.Trim(), 0);
+                        grdAddrBookContacts.DataSource = dt;
+                        grdAddrBookContacts.VirtualItemCount = objGridRetr.ItemCount;
+                    }
                 }
                 else
                 {

@@ -532,7 +532,13 @@ namespace SelreLio.Admin.DmnMgnt
                     grdABEdit.DataSource = dtContactList;
                     grdABEdit.VirtualItemCount = gridRetrieval.ItemCount;
 
-                    if (currentPage > Math.Ceiling(Convert.ToDouble(gridRetrieval.ItemCount) / Convert.ToDouble(grdABEdit.PageSize))) grdABEdit.CurrentPageIndex = 0;
+                    if (currentPage > Math.Ceiling(Convert.ToDouble(gridRetrieval.ItemCount) / Convert.ToDouble(grdABEdit.PageSize)))
+                    {
+                        grdABEdit.CurrentPageIndex = 0;
+                        dtContactList = gridRetrieval.GetAddrBookContactDt(1, grdABEdit.PageSize, OrderByField, OrderBySort, addrBookID, txtCtrl.Text.Trim());
+                        grdABEdit.DataSource = dtContactList;
+                        grdABEdit.VirtualItemCount = gridRetrieval.ItemCount;
+                    }
 
                 }
             }

@@ -141,7 +141,16 @@ namespace SelreLio.Admin.Utilities
                 // If the page lies past the last one, the grid returns to the first page. For
                 // example, 45 items at 20 per page give 3 pages, so page 4 resets.
                 if ((pageNumber) > Math.Ceiling(Convert.ToDouble(objRetr.ItemCount) / Convert.ToDouble(grdAudit.PageSize)))
+                {
                     grdAudit.CurrentPageIndex = 0;
+                    pageNumber = 1;
+                    result = objRetr.GetActionLogDt(pageNumber, grdAudit.PageSize, OrderByField, OrderBySort,
+                        dtpStart.IsEmpty ? string.Empty : Convert.ToDateTime(dtpStart.SelectedDate).ToString(@"G", CultureInfo.InvariantCulture),
+                        dtpEnd.IsEmpty ? string.Empty : Convert.ToDateTime(dtpEnd.SelectedDate).ToString(@"G", CultureInfo.InvariantCulture),
+                        ddlActGrp.SelectedValue.Trim(), ddlActTitle.SelectedValue.Trim(), txtPrimaryUsr.Text, txtSecondaryUsr.Text, int.Parse(ddlIsError.SelectedValue));
+                    grdAudit.DataSource = result;
+                    grdAudit.VirtualItemCount = objRetr.ItemCount;
+                }
             }
             catch (FXC3.FXCException fxcEx)
             {

@@ -233,7 +233,18 @@ namespace SelreLio.User.AddrBook
                     grdAddrBk.DataSource = dt;
                     grdAddrBk.VirtualItemCount = grdR.ItemCount;
                     if (pageIndex > Math.Ceiling(Convert.ToDouble(grdR.ItemCount) / Convert.ToDouble(grdAddrBk.PageSize)))
+                    {
                         grdAddrBk.CurrentPageIndex = 0;
+                        pageIndex = 1;
+                        if (grdCat == (int)BookCat.SharedOrg)
+                            dt = grdR.GetIntDmnABContactDt(pageIndex, grdAddrBk.PageSize, this.OrderByField, this.OrderBySort, Convert.ToInt32(grdId), txtSearch.Text.Trim());
+                        else if (grdId.Equals("0"))
+                            dt = grdR.GetSharedContactDt(pageIndex, grdAddrBk.PageSize, this.OrderByField, this.OrderBySort, txtSearch.Text.Trim());
+                        else
+                            dt = grdR.GetAddrBookContactDt(pageIndex, grdAddrBk.PageSize, this.OrderByField, this.OrderBySort, Convert.ToInt32(grdId), txtSearch.Text.Trim());
+                        grdAddrBk.DataSource = dt;
+                        grdAddrBk.VirtualItemCount = grdR.ItemCount;
+                    }
                 }
                 else
                 {

@@ -307,7 +307,17 @@ namespace SelreLio.User.Documents
                 grdDoc.VirtualItemCount = objGridRetrieval.ItemCount;
                 // Back to the first page if the current one lies past the last. With 0 items, page
                 // 1 itself resets.
-                if (pageIndex > Math.Ceiling(Convert.ToDouble(objGridRetrieval.ItemCount) / Convert.ToDouble(grdDoc.PageSize))) grdDoc.CurrentPageIndex = 0;
+                if (pageIndex > Math.Ceiling(Convert.ToDouble(objGridRetrieval.ItemCount) / Convert.ToDouble(grdDoc.PageSize)))
+                {
+                    grdDoc.CurrentPageIndex = 0;
+                    pageIndex = 1;
+                    if (intDocFolderID == 0)
+                        dt = objGridRetrieval.GetSharedDocumentDt(pageIndex, grdDoc.PageSize, this.OrderByField, this.OrderBySort, txtSearch.Text.Trim());
+                    else
+                        dt = objGridRetrieval.GetDocumentDt(pageIndex, grdDoc.PageSize, this.OrderByField, this.OrderBySort, intDocFolderID, txtSearch.Text.Trim());
+                    grdDoc.DataSource = dt;
+                    grdDoc.VirtualItemCount = objGridRetrieval.ItemCount;
+                }
             }
             catch (FXCException fxcEx)
             {
