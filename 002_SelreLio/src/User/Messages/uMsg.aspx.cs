@@ -176,6 +176,8 @@ namespace SelreLio.User.Messages
                     delegatorID = Convert.ToInt64(Request.QueryString["delg"].Trim());
                     delgProID = Convert.ToInt32(Request.QueryString["pro"].Trim());
                 }
+                if (ViewState["appFilter"] != null)
+                    appFilter = (ApprovalFilter)(int)ViewState["appFilter"];
 
                 if (!Page.IsPostBack)
                 {
@@ -1509,6 +1511,7 @@ namespace SelreLio.User.Messages
                     break;
             }
 
+            ViewState["appFilter"] = (int)appFilter;
             // Runs after every button, so the result of the action and the current selection
             // appear in the same rebind.
             CheckGrdSelection();
