@@ -113,6 +113,8 @@ namespace FaxServer.Tests
             Assert.All(pages, p =>
             {
                 Assert.Equal(1728, p.Width);
+                // 8.5x11 inches at 204x196 dpi: 11 * 1728 / 8.5 * 196 / 204 rows, not square pixels
+                Assert.InRange(p.Height, 2146, 2150);
                 Assert.Equal(204f, p.XRes);
                 Assert.Equal(196f, p.YRes);
                 Assert.Equal(Compression.CCITTFAX4, p.Compression);

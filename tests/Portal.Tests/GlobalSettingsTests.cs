@@ -128,6 +128,10 @@ namespace Portal.Tests
                     "ddlAnon", "1", "hfAssignAnonID", anon));
                 Assert.Equal(dmn + "|false|true|" + anon, PortalClient.Query(
                     "SELECT xDomainID || '|' || xIsAllowSubDomainSearch || '|' || xIsAllowAnonymousUser || '|' || xAnonymousUserID FROM dbo.fxtb_EmailMaps WHERE xExtDomain = $1", "m" + Run + ".example.test"));
+                // Refresh (a new form), then another mapping: added beside the first.
+                c.Post("tlbMenu", "2");
+                c.Post("tlbMenu", "0", F("txtExtDomain", "n" + Run + ".example.test", "ddlDomain$i0$tvDomain", dmn.ToString()));
+                Assert.Equal("2", PortalClient.Query("SELECT count(*) FROM dbo.fxtb_EmailMaps WHERE xExtDomain IN ($1, $2)", "m" + Run + ".example.test", "n" + Run + ".example.test"));
                 c.Get("Admin/GlobalSetting/EmailMappingSetting.aspx");
                 c.Post("tlbMenu", "0", F("txtExtDomain", "M" + Run + ".example.test", "ddlDomain$i0$tvDomain", "1"));
                 Assert.Equal("This e-mail domain is already mapped.", Notice(c));
@@ -135,8 +139,9 @@ namespace Portal.Tests
                 c.Get("Admin/GlobalSetting/admin_globalsetting_emailmappingform.aspx");
                 var row = Row(c, "grdEmlMap", "m" + Run + ".example.test");
                 Assert.Contains(">anon" + Run + "<", c.Html);
-                c.Post("tlbMenu", "1", F("grdEmlMap$sel", row));
+                c.Post("tlbMenu", "1", F("grdEmlMap$sel", row + "," + Row(c, "grdEmlMap", "n" + Run + ".example.test")));
                 Assert.Null(Row(c, "grdEmlMap", "m" + Run + ".example.test"));
+                Assert.Null(Row(c, "grdEmlMap", "n" + Run + ".example.test"));
             }
         }
     }

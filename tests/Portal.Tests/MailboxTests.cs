@@ -78,6 +78,17 @@ namespace Portal.Tests
                 c.Get("User/Messages/uMsg.aspx?id=1007&folder=Trash");
                 c.Post("tlbMenu", Item(c, "Delete"), F("grdMsg$sel", Row(c, "grdMsg", "First" + Run)));
                 Assert.Equal("5:1002:false", State("mbx" + Run));
+
+                // Three pages of two in the Inbox: once the third page's messages are trashed, the second page is shown.
+                PortalClient.Sql(@"WITH m AS (INSERT INTO dbo.fxtb_Messages (xUserID, xSentByUserID, xDomainID, xSubject, xStatusID, xCrDate)
+                                     SELECT u.xUserID, u.xUserID, 1, 'In' || n || $2, 0, now() - n * interval '1 minute' FROM dbo.fxtb_Users u, generate_series(1, 6) n WHERE u.xUserName = $1 RETURNING xUserID, xMessageID)
+                                   INSERT INTO dbo.fxtb_Users_Messages (xUserID, xMessageID, xFolderID) SELECT xUserID, xMessageID, 1001 FROM m", "mbx" + Run, Run);
+                c.Get("User/Messages/uMsg.aspx?id=1001&folder=Inbox");
+                c.Post("grdMsg", "PageSize|2");
+                c.Post("grdMsg", "Page|2");
+                c.Post("tlbMenu", Item(c, "Move to trash"), F("grdMsg$sel", Row(c, "grdMsg", "In5" + Run) + "," + Row(c, "grdMsg", "In6" + Run)));
+                Assert.Equal("0|1", Row(c, "grdMsg", "In3" + Run) + "|" + Row(c, "grdMsg", "In4" + Run));
+                Assert.Null(Row(c, "grdMsg", "In1" + Run));
             }
         }
 

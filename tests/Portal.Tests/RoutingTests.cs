@@ -138,6 +138,20 @@ namespace Portal.Tests
                 Assert.Equal("1|" + agent + "|GROUP|" + group + "|40|true|70", PortalClient.Query(@"SELECT xServerType || '|' || xAgentID || '|' || xPortAssignMethod || '|' ||
                     xPortID || '|' || xPriority || '|' || xOverridePriorityEnable || '|' || xOverridePriority FROM dbo.fxtb_OBRoutes WHERE xOBRouteID = $1", int.Parse(route)));
 
+                // Routed to a fax server: the stored password stays out of the page, and its mask posted back keeps it.
+                c.Get("Admin/GlobalSetting/OBRouteRuleForm.aspx?id=" + route);
+                c.Post("tlbMenu", "0", F("ddlRouteType", "2", "txtFaxServer", "fax1.example.test", "txtRmtUsrNm", "relay", "txtRmtPwd", "Secret" + Run));
+                Assert.Contains("closeWin('Outbound Routing Rule is saved.','ok')", c.Html);
+                var pwd = PortalClient.Query("SELECT xRemotePassword1 FROM dbo.fxtb_OBRoutes WHERE xOBRouteID = $1", int.Parse(route));
+                c.Get("Admin/GlobalSetting/OBRouteRuleForm.aspx?id=" + route);
+                Assert.DoesNotContain("Secret" + Run, c.Html);
+                Assert.Equal("********", c.Fields()["hfPwd"]);
+                // The page's script puts the hidden field's value into the empty password box.
+                c.Post("tlbMenu", "0", F("txtRmtPwd", c.Fields()["hfPwd"], "txtPriority", "45"));
+                Assert.NotEqual("", pwd);
+                Assert.Equal("2|fax1.example.test|45|" + pwd, PortalClient.Query(
+                    "SELECT xServerType || '|' || xServerIP || '|' || xPriority || '|' || xRemotePassword1 FROM dbo.fxtb_OBRoutes WHERE xOBRouteID = $1", int.Parse(route)));
+
                 // Two alternative routes: a port of the agent, then a remote fax server; reordered and one deleted.
                 c.Get("Admin/GlobalSetting/aOBRRAttemptForm.aspx?obid=" + route);
                 c.Post("ddlFaxAgent", "", F("ddlFaxAgent", agent));

@@ -86,12 +86,14 @@ namespace Portal.Tests
                 Assert.Contains("Close('Tracking keys updated'", c.Html);
                 Assert.Equal("D-9", PortalClient.Query("SELECT xTrackValue FROM dbo.fxtb_Messages_TrackRecs WHERE xMessageID = $1", id));
 
-                // Resent from the Outbox entry: its recipients, documents and keys come back.
+                // Resent from the Outbox entry: its recipients, documents, keys and sender company come back.
+                PortalClient.Sql("UPDATE dbo.fxtb_Messages SET xSenderCompName = $2 WHERE xMessageID = $1", id, "Acme" + Run);
                 c.Get("User/Messages/fSendMessage.aspx?rf=r&mid=" + id + "&umid=" + PortalClient.Query("SELECT xUserMsgID FROM dbo.fxtb_Users_Messages WHERE xMessageID = $1 AND xFolderID = 1002", id));
                 Assert.Equal("RE: Quote|D-9", c.Fields()["txtSubject"] + "|" + c.Fields()[Regex.Match(c.Html, "name=\"(tracking\\$txtTrack\\d+)\"").Groups[1].Value]);
                 c.Post("btnSend", "", F("btnSend", "Send", "chkDelay", null));
                 Assert.Equal("1|3|2", PortalClient.Query(@"SELECT m.xSendTypeID || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Recipients r WHERE r.xMessageID = m.xMessageID)
                     || '|' || (SELECT count(*) FROM dbo.fxtb_Messages_Documents d WHERE d.xMessageID = m.xMessageID) FROM dbo.fxtb_Messages m WHERE m.xSourceMessageID = $1", id));
+                Assert.Equal("Acme" + Run, PortalClient.Query("SELECT xSenderCompName FROM dbo.fxtb_Messages WHERE xSourceMessageID = $1", id));
 
                 // To a user only: nothing is left to send, so it is sent at once, even when scheduled.
                 c.Get("User/Messages/fSendMessage.aspx");

@@ -164,6 +164,11 @@ namespace Portal.Tests
                 Assert.Contains(">" + id + "<", Wcf(c, "wfUserApi", "GetMessageList1", "<folderName>Outbox</folderName><startDate></startDate><endDate></endDate><sortDescending>true</sortDescending><maxResults>5</maxResults>"));
                 var pdf = Wcf(c, "wfUserApi", "DownloadMessageByte1", "<messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>PDF</downloadType><startPageIndex>0</startPageIndex>", "output");
                 Assert.Equal("%PDF", Encoding.ASCII.GetString(Convert.FromBase64String(pdf), 0, 4));
+                // By one of its deliveries (DownloadMessageByte3): the message's pages, as by the message.
+                var delivery = PortalClient.Query("SELECT max(xMsgTransactID) FROM dbo.fxtb_Messages_Transacts WHERE xMessageID = $1 AND xMsgTransactID <> $1", long.Parse(id));
+                var tiff = Wcf(c, "wfUserApi", "DownloadMessageByte1", "<messageID>" + id + "</messageID><deliveryNum>0</deliveryNum><downloadType>TIFF</downloadType><startPageIndex>0</startPageIndex>", "output");
+                Assert.StartsWith("SUkq", tiff);
+                Assert.Equal(tiff, Wcf(c, "wfUserApi", "DownloadMessageByte3", "<deliveryID>" + delivery + "</deliveryID><downloadType>TIFF</downloadType><startPageIndex>0</startPageIndex>", "output"));
                 Assert.Equal("555091,555092", PortalClient.Query(@"SELECT string_agg(t.xFaxNumber, ',' ORDER BY t.xFaxNumber) FROM dbo.fxtb_Messages_Transmits_2 t
                     JOIN dbo.fxtb_Messages_Transacts x USING (xMsgTransactID) WHERE x.xMessageID = $1", long.Parse(id)));
 

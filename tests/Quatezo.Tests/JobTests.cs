@@ -37,6 +37,10 @@ namespace Quatezo.Tests
             var cert = TestKeys.Certificate;
             var assertion = NewAssertion("alice");
             assertion.Sign(cert);
+            var holder = new XmlDocument();
+            holder.LoadXml("<holder/>");
+            assertion.ExportSignature(holder.DocumentElement);
+            Assert.Equal("Signature", holder.DocumentElement.FirstChild.LocalName);
             var response = new Response { Issuer = new Issuer("https://idp.test"), Status = new Status("urn:oasis:names:tc:SAML:2.0:status:Success", null) };
             response.Assertions.Add(assertion.GetXml());
             response.Sign(cert);
@@ -105,6 +109,10 @@ namespace Quatezo.Tests
             var resolved = new ArtifactResolve(TestKeys.Reload(resolve.GetXml()));
             Assert.True(resolved.Validate(TestKeys.Certificate));
             Assert.Equal(artifact.ToString(), resolved.Artifact.ArtifactValue);
+
+            // a response without a resolved message has no Message (not its Status)
+            var noMessage = new ArtifactResponse { Issuer = new Issuer("https://idp.test"), Status = new Status("urn:oasis:names:tc:SAML:2.0:status:Success", null) };
+            Assert.Null(new ArtifactResponse(TestKeys.Reload(noMessage.GetXml())).Message);
         }
 
         [Fact]
@@ -121,8 +129,13 @@ namespace Quatezo.Tests
             request.Queries.Add(new Saml1.AttributeQuery { Subject = subject });
             request.Sign(cert);
             var soap = request.ToSoap(SoapVersion.Soapv11);
+            const string Protocol = "urn:oasis:names:tc:SAML:1.0:protocol";
+            Assert.Single(soap.OwnerDocument.GetElementsByTagName("AttributeQuery", Protocol));
             var received = Saml1.Request.Create(new MemoryStream(Encoding.UTF8.GetBytes(soap.OwnerDocument.OuterXml)), SoapVersion.Soapv11);
             Assert.True(received.Validate(cert));
+            var peer = new XmlDocument();
+            peer.LoadXml("<samlp:Request xmlns:samlp='" + Protocol + "' RequestID='_r1' MajorVersion='1' MinorVersion='1' IssueInstant='2024-01-01T00:00:00Z'><samlp:AttributeQuery/></samlp:Request>");
+            Assert.IsType<Saml1.AttributeQuery>(Assert.Single(new Saml1.Request(peer.DocumentElement).Queries));
 
             var response = new Saml1.Response { Status = new Saml1.Status(Saml1.StatusCodes.Success) };
             response.Assertions.Add(assertion);
