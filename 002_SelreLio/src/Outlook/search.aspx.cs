@@ -140,8 +140,8 @@ namespace SelreLio.Outlook
                     // Many string and bool arguments sit side by side here, so swapping two still
                     // compiles. The order must follow SearchUsrMsgDt's parameter list.
                     dt = objR.SearchUsrMsgDt(pageIndex, grdSearch.PageSize, OrderByField, OrderBySort, dmn, usn, chkusn, frmdate, todate, msgno, chkmsgno, msgtrackvalue, chkmsgtrackvalue, recpname, chkrecpname, faxno, chkfaxno, email, chkemail, csid, chkcsid, subj, chksubj, ocrCaseSensitive, type, fail, held, ri, chkri, print, save, ocr);
-                    // Past the last page the grid resets to the first below, so fetch page 1 now.
-                    if (pageIndex > Math.Ceiling(System.Convert.ToDouble(objR.ItemCount) / System.Convert.ToDouble(grdSearch.PageSize)))
+                    // Past the last page the grid resets to the first below, so fetch page 1 now unless it is the page fetched.
+                    if (pageIndex > 1 && pageIndex > Math.Ceiling(System.Convert.ToDouble(objR.ItemCount) / System.Convert.ToDouble(grdSearch.PageSize)))
                         dt = objR.SearchUsrMsgDt(1, grdSearch.PageSize, OrderByField, OrderBySort, dmn, usn, chkusn, frmdate, todate, msgno, chkmsgno, msgtrackvalue, chkmsgtrackvalue, recpname, chkrecpname, faxno, chkfaxno, email, chkemail, csid, chkcsid, subj, chksubj, ocrCaseSensitive, type, fail, held, ri, chkri, print, save, ocr);
                     // Add two temporary column
                     dt.Columns.Add(new System.Data.DataColumn("xMsgType"));

@@ -1077,8 +1077,8 @@ namespace SelreLio.Outlook
                     grdMsg.MasterTableView.ClientDataKeyNames = new string[] { "xMessageID", "xUserMsgID", "xIsRead" };
                 }
 
-                // Past the last page the grid resets to the first below, so fetch page 1 now.
-                if (pageNum > Math.Ceiling(Convert.ToDouble(gridRetr.ItemCount) / Convert.ToDouble(grdMsg.PageSize)))
+                // Past the last page the grid resets to the first below, so fetch page 1 now unless it is the page fetched.
+                if (pageNum > 1 && pageNum > Math.Ceiling(Convert.ToDouble(gridRetr.ItemCount) / Convert.ToDouble(grdMsg.PageSize)))
                 {
                     if (folderID == 1011) dt = gridRetr.GetApprovalMsgDt(appFilter, rtxt.Text.Trim(), 1, grdMsg.PageSize, OrderByField, OrderBySort);
                     else dt = gridRetr.GetUserMsgDt(1, grdMsg.PageSize, OrderByField, OrderBySort, folderID, rtxt.Text.Trim());

@@ -231,8 +231,8 @@ namespace SelreLio.Admin.Utilities
                         P_RoutingInfo, P_RoutingInfoExactMatch, P_Print, P_Save, txtContent.Text.Trim());
                     }
 
-                    // Past the last page the grid resets to the first below, so fetch page 1 now.
-                    if (currentPageIndex > Math.Ceiling(Convert.ToDouble(retr.ItemCount) / Convert.ToDouble(grdSearch.PageSize)))
+                    // Past the last page the grid resets to the first below, so fetch page 1 now unless it is the page fetched.
+                    if (currentPageIndex > 1 && currentPageIndex > Math.Ceiling(Convert.ToDouble(retr.ItemCount) / Convert.ToDouble(grdSearch.PageSize)))
                         dt = retr.SearchDmnMsgDt(1, grdSearch.PageSize, OrderByField, OrderBySort,
                         P_DomainID, P_IncludeSubDomain, P_Sender, P_SenderExactMatch, P_StartDate, P_EndDate, P_MessageNum, P_MessageNumExactMatch,
                         P_TrackingNumber, P_TrackingNumberExactMatch, P_ToFax, P_ToFaxExactMatch, P_DialDID, P_DialDIDExactMatch, P_Email,

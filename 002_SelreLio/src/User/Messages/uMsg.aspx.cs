@@ -1274,8 +1274,8 @@ namespace SelreLio.User.Messages
                     grdMsg.MasterTableView.ClientDataKeyNames = new string[] { "xMessageID", "xUserMsgID", "xIsRead" };
                 }
 
-                // Past the last page the grid resets to the first below, so fetch page 1 now.
-                if (pageNum > Math.Ceiling(Convert.ToDouble(r2.ItemCount) / Convert.ToDouble(grdMsg.PageSize)))
+                // Past the last page the grid resets to the first below, so fetch page 1 now unless it is the page fetched.
+                if (pageNum > 1 && pageNum > Math.Ceiling(Convert.ToDouble(r2.ItemCount) / Convert.ToDouble(grdMsg.PageSize)))
                 {
                     if (folderID == (int)SystemFolder.Approval) msgDt = r2.GetApprovalMsgDt(appFilter, txtSearch.Text.Trim(), 1, grdMsg.PageSize, this.OrderByField, this.OrderBySort);
                     else msgDt = r2.GetUserMsgDt(1, grdMsg.PageSize, this.OrderByField, this.OrderBySort, folderID, txtSearch.Text.Trim());

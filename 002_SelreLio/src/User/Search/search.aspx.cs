@@ -194,8 +194,8 @@ namespace SelreLio.User.Search
                     dt = objGridRetrieval.SearchUsrMsgDt(pageIndex, grdSearch.PageSize, this.OrderByField, this.OrderBySort
                                                          , dmn, usn, chkusn, frmdate, todate, msgno, chkmsgno, msgtrackvalue, chkmsgtrackvalue, recpname, chkrecpname, faxno, chkfaxno, email, chkemail, csid, chkcsid, subj, chksubj, boxID
                                                          , type, fail, held, ri, chkri, print, save, ocrs);
-                    // Past the last page the grid resets to the first below, so fetch page 1 now.
-                    if (pageIndex > Math.Ceiling(Convert.ToDouble(objGridRetrieval.ItemCount) / Convert.ToDouble(grdSearch.PageSize)))
+                    // Past the last page the grid resets to the first below, so fetch page 1 now unless it is the page fetched.
+                    if (pageIndex > 1 && pageIndex > Math.Ceiling(Convert.ToDouble(objGridRetrieval.ItemCount) / Convert.ToDouble(grdSearch.PageSize)))
                         dt = objGridRetrieval.SearchUsrMsgDt(1, grdSearch.PageSize, this.OrderByField, this.OrderBySort
                                                              , dmn, usn, chkusn, frmdate, todate, msgno, chkmsgno, msgtrackvalue, chkmsgtrackvalue, recpname, chkrecpname, faxno, chkfaxno, email, chkemail, csid, chkcsid, subj, chksubj, boxID
                                                              , type, fail, held, ri, chkri, print, save, ocrs);
