@@ -77,6 +77,8 @@ namespace Portal.Tests
                 });
 
                 c.Get("Admin/GlobalSetting/PrinterSetting.aspx");
+                c.Post("tlbMenu", "2", F("ddlFontWgt", "400"));
+                Assert.Equal("700", c.Fields()["ddlFontWgt"]);
                 c.Post("tlbMenu", "0", F("txtPrinterLbl", "", "txtServerNm", "127.0.0.1", "txtPrinterNm", port));
                 Assert.Equal("Enter the printer's label, server and name.", Notice(c));
                 c.Post("tlbMenu", "1", F("txtPrinterLbl", "Front desk " + Run, "txtServerNm", "127.0.0.1", "txtPrinterNm", port, "ddlPaperSize", "A4",

@@ -143,7 +143,7 @@ namespace SelreLio.Admin.GlobalSetting
             ddlPaperSize.SelectedValue = "Custom";
             ddlFontNm.SelectedValue = "Arial";
             ddlFontSz.SelectedValue = "10";
-            ddlFontWgt.SelectedValue = "Bold";
+            ddlFontWgt.SelectedValue = "700";
             ddlAllowBanner.SelectedValue = "1";
             txtHMargin.Text = "0.20";
             txtVMargin.Text = "0.20";
