@@ -107,6 +107,9 @@ namespace Portal.Tests
                     FROM dbo.fxtb_BlackListPubs p WHERE p.xBLpName = $1", "Robo" + Run));
 
                 c.Get("Admin/GlobalSetting/admin_globalsetting_blacklistpubs.aspx");
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", "Spam" + Run));
+                Assert.DoesNotContain(">Robo" + Run + "<", c.Html);
+                c.Post("tlbMenu$tlbbtnSearch$txtSearch", "", F("tlbMenu$tlbbtnSearch$txtSearch", "robocallers"));
                 var row = Row(c, "grdBlackList", "Robo" + Run);
                 Assert.Contains(">Message outbound<", Regex.Match(c.Html, "<tr[^>]*>(?:(?!</tr>).)*>Robo" + Run + "<(?:(?!</tr>).)*</tr>", RegexOptions.Singleline).Value);
                 c.Post("tlbMenu", "2", F("grdBlackList$sel", row));

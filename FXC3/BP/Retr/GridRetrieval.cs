@@ -486,13 +486,15 @@ namespace FXC3.BP.Retr
                   WHERE p.xDomainID IN " + ScopeSql + " ORDER BY lower(p.xLabel)"));
         }
 
-        public DataTable GetBLPublicationDt()
+        public DataTable GetBLPublicationDt(string search)
         {
             return Counted(Query(
                 @"SELECT p.xBLpID AS ""xBLpID"", p.xBLpName AS ""xBLpName"", p.xDescription AS ""xDescription"", p.xCreator AS ""xCreator"",
                          p.xMsgTypeID AS ""xMsgTypeID"", p.xIsActive AS ""xIsActive"",
                          (SELECT count(*) FROM dbo.fxtb_BlackListPubs_Entries e WHERE e.xBLpID = p.xBLpID)::int AS ""xEntryCount"", p.xCrDate AS ""xCrDate""
-                  FROM dbo.fxtb_BlackListPubs p ORDER BY lower(p.xBLpName)"));
+                  FROM dbo.fxtb_BlackListPubs p
+                  WHERE @search = '' OR p.xBLpName ILIKE '%' || @search || '%' OR p.xDescription ILIKE '%' || @search || '%'
+                  ORDER BY lower(p.xBLpName)", P("@search", search)));
         }
 
         public DataTable GetDocStoreDt()

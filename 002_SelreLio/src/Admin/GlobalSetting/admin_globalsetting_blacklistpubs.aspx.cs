@@ -108,7 +108,7 @@ namespace SelreLio.Admin.GlobalSetting
 				RadTextBox txtSearch = (RadTextBox)tb.FindControl("txtSearch");
 
                 IGridRetrieval mgr = ProviderBP.CreateGridRetrieval(authUser.UserID);                
-				grdBlackList.DataSource = mgr.GetBLPublicationDt();
+				grdBlackList.DataSource = mgr.GetBLPublicationDt(txtSearch.Text.Trim());
 			}
 			catch(FXC3.FXCException ex)
 			{

@@ -100,8 +100,9 @@ namespace FXC3.BP.IF.Retr
         /// <summary>The printers of the acting user's domains: xPrinterID, xLabel, xName, xServerName,
         /// xDomainName, xVisibilityID, xIsActive.</summary>
         DataTable GetPrinterDt();
-        /// <summary>All publications: xBLpID, xBLpName, xDescription, xCreator, xMsgTypeID, xIsActive, xEntryCount, xCrDate.</summary>
-        DataTable GetBLPublicationDt();
+        /// <summary>The publications whose name or description holds <paramref name="search"/> (all when it is empty):
+        /// xBLpID, xBLpName, xDescription, xCreator, xMsgTypeID, xIsActive, xEntryCount, xCrDate.</summary>
+        DataTable GetBLPublicationDt(string search);
         /// <summary>xStorageID, xName, xLabel, xDescription, xAddrRootPath, xIsEncrypted.</summary>
         DataTable GetDocStoreDt();
         /// <summary>The mappings to the acting user's domains: xMapID, xExtDomain, xDomainName,
