@@ -152,7 +152,8 @@ namespace Portal.Tests
                 Assert.Contains("closeWin()", a.Html);
                 Assert.Equal("3:CSID " + Run + ":WavFile", PortalClient.Query("SELECT xAnswerRings || ':' || xLocalCSID || ':' || xGreetingType FROM dbo.fxtb_FaxChannels WHERE xChannelID = $1", int.Parse(port)));
                 using (var call = new SelreLio.FaxAgentCall("127.0.0.1", "2373", false))
-                    Assert.Equal("CSID " + Run + "|3", call.FAChannel.GetChanLocalID(0, 1) + "|" + call.FAChannel.GetChanAnswerRing(0, 1));
+                    Assert.Equal("CSID " + Run + "|3|45|7000", call.FAChannel.GetChanLocalID(0, 1) + "|" + call.FAChannel.GetChanAnswerRing(0, 1)
+                        + "|" + call.FAChannel.GetChanDialTimeout(0, 1) + "|" + call.FAChannel.GetChannelToneWaitTimeout(0, 1));
             }
         }
 

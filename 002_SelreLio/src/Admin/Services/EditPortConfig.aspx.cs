@@ -227,13 +227,13 @@ namespace SelreLio.Admin.Services
                         for (int prt = 0; prt < numChannel; prt++)
                         {
                             fxc.ConfigureAnswerRings(prt, Int32.Parse(txtAnsRing.Text.Trim()));
-                            fxc.ConfigureDialTimeout(prt, Int32.Parse(txtTWTmout.Text.Trim()));
+                            fxc.ConfigureDialTimeout(prt, Int32.Parse(txtDialTmOut.Text.Trim()));
                             fxc.ConfigureToneDetectDigits(prt, Int32.Parse(txtTDDigit.Text.Trim()));
                             fxc.ConfigureLocalID(prt, txtLclCSID.Text.Trim());
                             fxc.ConfigureHeaderStyle(prt, ddlHdrStyle.SelectedValue, txtCustFxHdr.Text.Trim());
 
                             //Fix Post Message Failure
-                            fxc.ConfigureDialTimeout(prt, iTmp);
+                            fxc.ConfigureToneWaitTimeout(prt, iTmp);
                             fxc.ConfigureDTMFToneType(prt, ddlGType.SelectedValue);
                             fxc.ConfigureDTMFToneWav(prt, txtGWavFile.Text.Trim());
 
@@ -245,13 +245,13 @@ namespace SelreLio.Admin.Services
                     using (FaxAgentCall fxc = new FaxAgentCall(stIpAdr, stPrt, isTsu))
                     {
                         fxc.ConfigureAnswerRings(iPrt, Int32.Parse(txtAnsRing.Text.Trim()));
-                        fxc.ConfigureDialTimeout(iPrt, Int32.Parse(txtTWTmout.Text.Trim()));
+                        fxc.ConfigureDialTimeout(iPrt, Int32.Parse(txtDialTmOut.Text.Trim()));
                         fxc.ConfigureToneDetectDigits(iPrt, Int32.Parse(txtTDDigit.Text.Trim()));
                         fxc.ConfigureLocalID(iPrt, txtLclCSID.Text.Trim());
                         fxc.ConfigureHeaderStyle(iPrt, ddlHdrStyle.SelectedValue, txtCustFxHdr.Text.Trim());
                         
                         //Fix Post Message Failure
-                        fxc.ConfigureDialTimeout(iPrt, iTmp);
+                        fxc.ConfigureToneWaitTimeout(iPrt, iTmp);
                         fxc.ConfigureDTMFToneType(iPrt, ddlGType.SelectedValue);
                         fxc.ConfigureDTMFToneWav(iPrt, txtGWavFile.Text.Trim());
 
