@@ -191,11 +191,13 @@ namespace Portal.Tests
                     FROM dbo.fxtb_Messages m JOIN dbo.fxtb_Messages_Recipients r USING (xMessageID) JOIN dbo.fxtb_Messages_Documents d USING (xMessageID)
                     WHERE m.xSubject = $1", "Bulk" + Run));
                 // The Outlook broadcast's message carries its page's fields too.
+                PortalClient.Sql("UPDATE dbo.fxtb_Users SET xDisplayName = 'Sam' WHERE xUserID = $1", user);
+                c.SignIn("sbc" + Run, "pw1");
                 c.Get("Outlook/SendBroadcast.aspx?delg=");
                 c.Post("btnRetrieveCntList", "", F("btnRetrieveCntList", "Retrieve", "ddlCnt", book + "|0"));
                 c.Post("btnAddSvrDoc", "", F("btnAddSvrDoc", "Add", "ddlSvrDoc", doc));
                 c.Post("tlbMenu", "v:send", F("txtSubj", "Look" + Run, "txtNote", "N", "ddlPriority", "70", "txtBillCode", "B-7", "tpSchdDly", "2030-01-05 09:30"));
-                Assert.Equal("N|70|B-7|2030-01-05 09:30:00", PortalClient.Query("SELECT xNotes || '|' || xPriority || '|' || xBillingCode || '|' || xScheduleDate FROM dbo.fxtb_Messages WHERE xSubject = $1", "Look" + Run));
+                Assert.Equal("N|70|B-7|2030-01-05 09:30:00|Sam|", PortalClient.Query("SELECT xNotes || '|' || xPriority || '|' || xBillingCode || '|' || xScheduleDate || '|' || xSenderName || '|' || xSenderCompName FROM dbo.fxtb_Messages WHERE xSubject = $1", "Look" + Run));
 
                 // An imported CSV list, in one message; a wrong number in a file is reported with its line.
                 dialog.Get("User/Messages/UIImportCSVBroadcast.aspx");

@@ -503,6 +503,8 @@ namespace SelreLio.Outlook
             IObjRetrieval objRetrv = ProviderBP.CreateObjRetrieval(delgID > 0 ? delgID : authUser.UserID);
             OBMessage msg = new OBMessage()
             {
+                SenderName = txtSdrNm.Text.Trim(),
+                SenderCompName = txtSdrComp.Text.Trim(),
                 BillingCode = txtBillCode.Text.Trim(),
                 Subject = txtSubj.Text.Trim(),
                 Notes = txtNote.Text.Trim(),

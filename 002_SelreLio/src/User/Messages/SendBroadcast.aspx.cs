@@ -422,6 +422,8 @@ namespace SelreLio.User.Messages
             IObjRetrieval provObj = ProviderBP.CreateObjRetrieval(delgID > 0 ? delgID : authUser.UserID);
             OBMessage obMsg = new OBMessage()
             {
+                SenderName = txtSdrNm.Text.Trim(),
+                SenderCompName = txtSdrComp.Text.Trim(),
                 BillingCode = txtBillCode.Text.Trim(),
                 Subject = txtSubj.Text.Trim(),
                 Notes = txtNote.Text.Trim(),
