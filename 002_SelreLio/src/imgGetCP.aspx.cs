@@ -30,7 +30,12 @@ public partial class imgGetCP : System.Web.UI.Page
       _isMsg = 1; 
     }
 
-    FXC3.BP.IF.Retr.IObjRetrieval ret = new FXC3.BP.Retr.ObjRetrieval(0);
+    if (!User.Identity.IsAuthenticated)
+    {
+      Response.StatusCode = 404;
+      return;
+    }
+    FXC3.BP.IF.Retr.IObjRetrieval ret = new FXC3.BP.Retr.ObjRetrieval(ProviderBP.CreateLoginMgr(Request.UserHostAddress, SelreLio.Global.connStr).GetLoggedUser(User.Identity.Name).UserID);
 
     if (_isMsg == 1)
     {

@@ -147,7 +147,7 @@ namespace Portal.Tests
             PortalClient.Sql("INSERT INTO dbo.fxtb_DocFolders (xDomainID, xFolderName) VALUES (1, $1)", "Logos" + Run);
             var folder = PortalClient.Query("SELECT xFolderID FROM dbo.fxtb_DocFolders WHERE xFolderName = $1", "Logos" + Run);
             PortalClient.Sql(@"INSERT INTO dbo.fxtb_Documents (xFolderID, xDocName, xDocTypeID, xDocFileExt, xFileBytes)
-                               VALUES ($1, 'Logo', 4, '.png', '\x89504e47'::bytea), ($1, 'Terms', 1, '.pdf', '\x25504446'::bytea)", int.Parse(folder));
+                               VALUES ($1, 'Logo', 4, '.png', $2), ($1, 'Terms', 1, '.pdf', '\x25504446'::bytea)", int.Parse(folder), Png());
             using (var c = StartAsUser("cpt" + Run, "fSendMessage.aspx"))
             {
                 c.Get("Common/Dialog/TokenManager.aspx");
@@ -157,6 +157,10 @@ namespace Portal.Tests
                         .Cast<Match>().Select(m => m.Groups[1].Value).ToArray());
 
                 c.Get("Common/Dialog/ImageManager.aspx");
+                // The picture the editor inserts for an image is that document's.
+                var src = Regex.Match(c.Html, "'\\.\\./\\.\\./(imgGetCP\\.aspx\\?id=)' \\+ node\\.get_value\\(\\) \\+ '([^']*)'");
+                var logo = PortalClient.Query("SELECT xDocumentID FROM dbo.fxtb_Documents WHERE xFolderID = $1 AND xDocName = 'Logo'", int.Parse(folder));
+                Assert.Equal(0xFF, c.GetBytes(src.Groups[1].Value + logo + src.Groups[2].Value)[0]);
                 c.Post("tvDocFolder", "expand|" + folder);
                 Assert.Contains(">Logo<", c.Html);
                 Assert.DoesNotContain(">Terms<", c.Html);

@@ -86,10 +86,13 @@ namespace FXC3.BP.Retr
             return dt.Rows.Count == 0 ? null : GetMsgImage(Convert.ToInt64(dt.Rows[0][0]));
         }
 
-        /// <summary>The pages of a document's image file as a fax TIFF, null for another kind of file.</summary>
+        /// <summary>The pages of a document's image file as a fax TIFF, null for another kind of file or
+        /// a document the acting user does not see (as in the cover page editor's image list).</summary>
         public byte[] GetDocumentImage(long id)
         {
-            var dt = Query("SELECT xFileBytes, xDocFileExt FROM dbo.fxtb_Documents WHERE xDocumentID = @id", P("@id", id));
+            var dt = Query(@"SELECT d.xFileBytes, d.xDocFileExt FROM dbo.fxtb_Documents d JOIN dbo.fxtb_DocFolders f ON f.xFolderID = d.xFolderID
+                             WHERE d.xDocumentID = @id AND (@uid = 0 OR f.xDomainID = (SELECT xDomainID FROM dbo.fxtb_Users WHERE xUserID = @uid)
+                               AND (d.xUserID IS NULL OR d.xUserID = @uid OR d.xVisibilityID IN (2, 3)))", P("@id", id));
             int pages;
             return dt.Rows.Count == 0 || dt.Rows[0][0] == DBNull.Value ? null : DocumentFactory.Render.FaxPages((byte[])dt.Rows[0][0], dt.Rows[0][1].ToString(), out pages);
         }

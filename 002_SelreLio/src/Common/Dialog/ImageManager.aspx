@@ -25,7 +25,7 @@
                     var node = args.get_node();
                     if (node.get_category() != 'image') return;
                     var img = document.createElement('img');
-                    img.src = '../../imgGetCP.aspx?id=' + node.get_value() + '&page=1&zoom=0&rotate=0';
+                    img.src = '../../imgGetCP.aspx?id=' + node.get_value() + '&page=1&zoom=0&rotate=0&ismsg=0';
                     img.alt = node.get_text();
                     img.setAttribute('data-docid', node.get_value());
                     insert(img.outerHTML);
