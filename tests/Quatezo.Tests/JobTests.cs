@@ -52,6 +52,8 @@ namespace Quatezo.Tests
             Assert.Equal("alice", parsedAssertion.Subject.NameId.NameIdentifier);
             Assert.True(parsedAssertion.Conditions.IsWithinTimePeriod());
             Assert.True(parsedAssertion.Validate(cert));
+            // without a key, a self-signed certificate in the signature is not trusted
+            Assert.False(parsedAssertion.Validate());
         }
 
         [Fact]
@@ -123,6 +125,7 @@ namespace Quatezo.Tests
             var assertion = new Saml1.Assertion { Issuer = "https://idp.test" };
             assertion.Statements.Add(new Saml1.AuthenticationStatement(Saml1.AuthenticationMethodIdenfifiers.Password) { Subject = subject });
             assertion.Sign(cert);
+            Assert.Equal("Signature", assertion.GetXml().LastChild.LocalName);
             Assert.True(new Saml1.Assertion(TestKeys.Reload(assertion.GetXml())).Validate(cert));
 
             var request = new Saml1.Request();

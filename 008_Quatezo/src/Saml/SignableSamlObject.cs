@@ -359,7 +359,8 @@ namespace Quatezo.Saml
         }
 
         /// <summary>
-        ///     Verifies the XML signature using the key information embedded in the signature.
+        ///     Verifies the XML signature using the X.509 certificate embedded in the signature,
+        ///     which must chain to a trusted root; a bare key embedded in the signature is not used.
         /// </summary>
         /// <returns>
         ///     <b>true</b> if the signature is verified; otherwise <b>false</b>.
@@ -709,9 +710,13 @@ namespace Quatezo.Saml
                     signedXml.KeyInfo = keyInfo;
                 }
 
-                ConfigureValidationKey(signedXml);
+                X509Certificate2 certificate = ConfigureValidationKey(signedXml);
 
-                return signedXml.CheckSignature() && ReferencesSignedElement(signedXml, signedElement);
+                // Without a key from the caller, the signature is checked only with the certificate
+                // embedded in it, and only if that certificate chains to a trusted root.
+                bool verified = keyInfo != null ? signedXml.CheckSignature()
+                    : certificate != null && signedXml.CheckSignature(certificate, false);
+                return verified && ReferencesSignedElement(signedXml, signedElement);
             }
             catch (Exception ex)
             {
@@ -937,10 +942,13 @@ namespace Quatezo.Saml
         ///     signed object.
         /// </summary>
         /// <param name="signedXml">The signed xml that represents the signature element.</param>
+        /// <returns>
+        ///     The certificate the key was taken from, or <b>null</b> for a bare key.
+        /// </returns>
         /// <exception cref="SamlException">
         ///     Thrown if signing key could not be configured.
         /// </exception>
-        private static void ConfigureValidationKey(SignedXml signedXml)
+        private static X509Certificate2 ConfigureValidationKey(SignedXml signedXml)
         {
             IEnumerator keyInfoEnumerator = signedXml.KeyInfo.GetEnumerator();
             while (keyInfoEnumerator.MoveNext())
@@ -954,7 +962,7 @@ namespace Quatezo.Saml
                         X509Certificate2 certificate2 = new X509Certificate2(certificate);
                         AsymmetricAlgorithm key = certificate2.PublicKey.Key;
                         signedXml.SigningKey = key;
-                        return;
+                        return certificate2;
                     }
                 }
 
@@ -963,7 +971,7 @@ namespace Quatezo.Saml
                 {
                     RSAKeyValue rsaKey = (RSAKeyValue) keyInfoEnumerator.Current;
                     signedXml.SigningKey = rsaKey.Key;
-                    return;
+                    return null;
                 }
 
                 // Use the DSA public key..
@@ -971,7 +979,7 @@ namespace Quatezo.Saml
                 {
                     DSAKeyValue dsaKey = (DSAKeyValue) keyInfoEnumerator.Current;
                     signedXml.SigningKey = dsaKey.Key;
-                    return;
+                    return null;
                 }
             }
 

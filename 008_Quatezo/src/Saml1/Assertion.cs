@@ -199,12 +199,6 @@ namespace Quatezo.Saml1
             assertionElement.SetAttribute("MinorVersion", this.minorVersion.ToString());
             assertionElement.SetAttribute("AssertionID", this.assertionID);
             assertionElement.SetAttribute("Issuer", this.issuer);
-            if (this.SignatureElement != null)
-            {
-                assertionElement.AppendChild(
-                    xmlDocument.ImportNode(this.SignatureElement, true));
-            }
-
             assertionElement.SetAttribute("IssueInstant", Utility.ToDateTimeString(this.issueInstant));
             if (this.conditions != null)
             {
@@ -217,6 +211,11 @@ namespace Quatezo.Saml1
             foreach (Statement statement in this.statements)
             {
                 assertionElement.AppendChild(statement.GetXml(xmlDocument));
+            }
+            if (this.SignatureElement != null)
+            {
+                assertionElement.AppendChild(
+                    xmlDocument.ImportNode(this.SignatureElement, true));
             }
             return assertionElement;
         }
