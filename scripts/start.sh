@@ -33,6 +33,10 @@ fi
 
 # Web server: fastcgi-mono-server4 and nginx (the portal at /, the report sites at /reportwebAppAjax, /tblGrid, /tblGridByOwner, /top10).
 apps="/:$root/002_SelreLio/src,/reportwebAppAjax:$root/003_reportwebAppAjax/src,/tblGrid:$root/004_defaulttblGridweb/src,/tblGridByOwner:$root/005_defaulttblGridwebbyOwner/src,/top10:$root/007_TheTop10web/src"
+# One machine key for the portal and the report sites (the sites read the portal's sign-in), made once.
+[ -f "$run/machineKey.config" ] || printf '<machineKey validationKey="%s" decryptionKey="%s" validation="SHA1" decryption="AES" />\n' \
+  "$(openssl rand -hex 64)" "$(openssl rand -hex 32)" > "$run/machineKey.config"
+for app in $(echo "$apps" | tr ',' '\n' | cut -d: -f2); do cp "$run/machineKey.config" "$app/"; done
 # Windows time-zone names the portal asks for, linked to the IANA zones (Mono on Linux knows these only).
 export TZDIR=${TZDIR:-$root/conf/zoneinfo}
 nohup fastcgi-mono-server4 --applications="$apps" --socket=tcp:127.0.0.1:$FASTCGI_PORT \

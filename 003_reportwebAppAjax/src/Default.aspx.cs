@@ -40,6 +40,7 @@ namespace report_webApp_Ajax
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            report_lib.ReportAccess.Demand(Context);
             userID = Request.QueryString["uid"];
             strMyID = Request.QueryString["usrID"];
             domainID = Request.QueryString["dmnID"];

@@ -19,6 +19,7 @@ namespace default_tblGrid_web
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            report_lib.ReportAccess.Demand(Context);
             userid = Request.QueryString["uid"];
             if (!this.Page.IsPostBack)
             {

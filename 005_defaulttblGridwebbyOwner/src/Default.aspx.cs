@@ -26,6 +26,7 @@ namespace default_tblGrid_web_byOwner
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            report_lib.ReportAccess.Demand(Context);
             strDomainID = Request.QueryString["dmnID"];
             userID = Request.QueryString["uid"];
 

@@ -20,6 +20,7 @@ namespace TheTop10_web
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            report_lib.ReportAccess.Demand(Context);
             userid = Request.QueryString["uid"];
             strDomainID = Request.QueryString["dmnID"];
             childDomainID = Request.QueryString["wcDmnID"];
