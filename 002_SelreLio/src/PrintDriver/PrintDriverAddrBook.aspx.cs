@@ -36,6 +36,9 @@ namespace SelreLio.PrintDriver
                     _userID = long.Parse(Request["xuserid"].Trim());
                 else
                     throw new Exception("Invalid user!");
+                // Only the user whose send screen this browser opened (PrintDriverUI keeps it in the session).
+                if (!_userID.Equals(Session["PDUserID"]))
+                    throw new Exception("Invalid user!");
 
                 if (!Page.IsPostBack)
                 {

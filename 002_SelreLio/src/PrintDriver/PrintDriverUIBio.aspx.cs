@@ -82,6 +82,15 @@ namespace SelreLio.PrintDriver
                         _path = Request["xpath"].ToString().Trim().Replace("@", "+");
                 }
 
+                // The driver's upload (xpath) that the signed-in driver made vouches for the user on the
+                // first request; the session keeps it for the postbacks and the address book.
+                if (!IsPostBack && FXC3.BP.ProviderBP.CreateObjRetrieval(_userID).GetPDImage(_path) != null) Session["PDUserID"] = _userID;
+                if (!_userID.Equals(Session["PDUserID"]))
+                {
+                    DisableComponent();
+                    throw new Exception(GetLocalResourceObject("MsgAuthenticationLoginFail").ToString().Trim());
+                }
+
                 if (_isRaw)
                 {
                     _faxType = AddressType.RawFax;

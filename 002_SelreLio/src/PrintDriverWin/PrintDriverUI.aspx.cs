@@ -52,7 +52,7 @@ namespace SelreLio.PrintDriverWin
                     }
                     _userID = long.Parse(Request["xuserid"].ToString().Trim());
                     xuserid.Value = _userID.ToString();
-                    if (!(_userID != 1 && _userID != 2) || _userID == 0)
+                    if (!(_userID != 1 && _userID != 2) || _userID == 0 || _userID != authUser.UserID)
                     {
                         DisableComponent();
                         throw new Exception(GetLocalResourceObject("MsgAuthenticationLoginFail").ToString().Trim());

@@ -188,10 +188,10 @@ namespace FXC3.BP.Retr
         public string GetFXCUtilityVersionInfo() { return Version(); }
 
         /// <summary>The pages of a printed document (its key) as a fax TIFF when it is an image,
-        /// else as it was printed; null for an unknown key.</summary>
+        /// else as it was printed; null for an unknown key or another user's (a retrieval made with user 0 reads any).</summary>
         public byte[] GetPDImage(string path)
         {
-            var dt = Query("SELECT xFileName, xFileBytes FROM dbo.fxtb_PDUploads WHERE xPath = @path", P("@path", path ?? string.Empty));
+            var dt = Query("SELECT xFileName, xFileBytes FROM dbo.fxtb_PDUploads WHERE xPath = @path AND (@uid = 0 OR xUserID = @uid)", P("@path", path ?? string.Empty));
             if (dt.Rows.Count == 0) return null;
             int pages;
             var bytes = (byte[])dt.Rows[0][1];
