@@ -79,7 +79,8 @@ namespace SelreLio.PrintDriver
 
                 // The driver's upload (xpath) that the signed-in driver made vouches for the user on the
                 // first request; the session keeps it for the postbacks and the address book.
-                if (!IsPostBack && ProviderBP.CreateObjRetrieval(_userID).GetPDImage(_path) != null) Session["PDUserID"] = _userID;
+                byte[] printed = IsPostBack ? null : ProviderBP.CreateObjRetrieval(_userID).GetPDImage(_path);
+                if (printed != null) Session["PDUserID"] = _userID;
                 if (!_userID.Equals(Session["PDUserID"]))
                 {
                     DisableComponent();
@@ -103,7 +104,7 @@ namespace SelreLio.PrintDriver
 
 
                     var objretrieval = ProviderBP.CreateObjRetrieval(_userID);
-                    var pdimg = objretrieval.GetPDImage(_path);
+                    var pdimg = printed;
 
                     _imgPageCount = ImgConvert.GetFrameCount(pdimg);
 

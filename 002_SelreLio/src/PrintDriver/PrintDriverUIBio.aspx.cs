@@ -84,7 +84,8 @@ namespace SelreLio.PrintDriver
 
                 // The driver's upload (xpath) that the signed-in driver made vouches for the user on the
                 // first request; the session keeps it for the postbacks and the address book.
-                if (!IsPostBack && FXC3.BP.ProviderBP.CreateObjRetrieval(_userID).GetPDImage(_path) != null) Session["PDUserID"] = _userID;
+                byte[] printed = IsPostBack ? null : FXC3.BP.ProviderBP.CreateObjRetrieval(_userID).GetPDImage(_path);
+                if (printed != null) Session["PDUserID"] = _userID;
                 if (!_userID.Equals(Session["PDUserID"]))
                 {
                     DisableComponent();
@@ -106,7 +107,7 @@ namespace SelreLio.PrintDriver
                     guiName = Request["sender"] != null ? Request["sender"].ToString() : String.Empty;
                     company = Request["company"] != null ? Request["company"].ToString() : String.Empty;
                     FXC3.BP.IF.Retr.IObjRetrieval objretrieval = FXC3.BP.ProviderBP.CreateObjRetrieval(_userID);
-                    byte[] bytes = objretrieval.GetPDImage(_path);
+                    byte[] bytes = printed;
                     _imgPageCount = ImgConvert.GetFrameCount(bytes);
                     User user = objretrieval.GetUser(_userID);
                     if (_imgPageCount > 0)
